@@ -1,0 +1,8 @@
+using UnityEngine;
+using ExitGames.Client.Photon;
+using Protocol;
+using System.Xml.Serialization;
+
+class SpriteParameter
+{
+}

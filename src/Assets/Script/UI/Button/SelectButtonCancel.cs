@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SelectButtonCancel : MonoBehaviour {
+
+	void OnClick()
+	{
+		Game.Instance.GameAppExit();
+	}
+}

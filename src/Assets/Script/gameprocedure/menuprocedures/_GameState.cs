@@ -1,0 +1,16 @@
+public enum E_TIP_TYPE
+{
+    ETT_TALENT = 1,
+    ETT_SKILL = 2,
+    ETT_TASK = 3,
+    ETT_ACTION = 4,
+    ETT_SOUL_MAX = 5,
+    ETT_CAN_EHANCE = 6,
+    ETT_CAN_IDENTIFY = 7,
+    ETT_CAN_EMBED = 8,
+    ETT_JOIN_GUILD = 9,
+    ETT_EXCHANGE = 10,
+    ETT_TOWER = 11,
+    ETT_ACTION_PANAL = 12,
+    ETT_NIAN = 13,
+}

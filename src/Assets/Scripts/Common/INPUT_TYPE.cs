@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum INPUT_TYPE
+{
+    NullType = 0,
+    OnlyNumber = 1,
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameObjectInfo : MonoBehaviour 
+{
+    public int ID;
+}

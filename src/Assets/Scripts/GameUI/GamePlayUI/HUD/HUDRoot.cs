@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class HUDRoot : MonoBehaviour {
+
+    public GameObject[] hidePanels;
+	// Use this for initialization
+	void Start () 
+    {
+        foreach (GameObject go in hidePanels)
+        {
+            if (go)
+            {
+                go.SetActive(false);
+            }
+        }
+	}
+
+}

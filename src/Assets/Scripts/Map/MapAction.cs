@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class MapAction
+{    
+    public MapAction()
+	{
+	}
+	
+	public virtual void DoAction()
+	{
+	}
+	
+
+}

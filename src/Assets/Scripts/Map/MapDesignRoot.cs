@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class MapDesignRoot
+{
+	public SurvivalMapDesignRoot survivalDesign;
+    public StoryMapDesignRoot storyDesign;
+    public NianMapDesignRoot nianDesign;
+}

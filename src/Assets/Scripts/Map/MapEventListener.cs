@@ -1,0 +1,10 @@
+public class MapEventListener
+{
+    public MapEventListener()
+    {
+    }
+
+    public virtual void DoTrigger()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface I_PlayerGuild {
+	void SetCreateGuildDiamond(int mValue);
+	int GetCreateGuildDiamond();
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SplashButton : MonoBehaviour
+{
+	void OnClick()
+	{
+		SplashController.Instance.ButtonNextPics();
+	}
+}

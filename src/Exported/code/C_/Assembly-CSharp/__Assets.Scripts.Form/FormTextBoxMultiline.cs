@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class FormTextBoxMultiline : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+
+    void Update()
+    {
+    }
+}

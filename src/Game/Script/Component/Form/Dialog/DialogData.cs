@@ -1,0 +1,8 @@
+public enum E_DIALOG_TYPE 
+{
+    E_ENDDIALOG,
+    E_TASKDETAIL,
+    E_TASKACCEPT,	
+    E_TASKGIVEUP,	
+    E_TASKFINISH	
+}

@@ -1,0 +1,192 @@
+//rpc event
+public enum E_OP_TYPE : byte
+{
+    RaiseEvent = 253,
+    Ping = 249,
+    AUTH_ACCOUNT = 248,
+    GET_ROLE_INFO = 247,
+    CREATE_ROLE = 246,
+    SELECT_ROLE = 245,
+    CREATE_ROOM = 244,
+    OP_CLG_COMMAND = 243,
+    OP_PAUSE_GAME = 242,
+    OP_CODE_SAVE = 241,
+    OP_LADDER_CODE = 240,
+    OP_ROLE_LOOK_INFO = 239,
+    QUICK_TEAM = 238,
+    LEAVE_ROOM = 237,
+    RETURN_TO_ROLE_LIST = 236,
+    ROOM_GAME_START = 234,
+    OP_CODE_TALENT = 232,
+    OP_CODE_SKILL = 231,
+    STORE_INFO = 230,
+    STORE_BUY = 229,
+    DEL_ROLE = 228,
+    ADD_ROLESLOT = 227,
+    ADD_BAGPAGE = 226,
+    OP_STORY_LADDER_INFO = 225,
+    OP_STORY_REWARD_INFO = 224,
+    OP_CODE_TASK = 223,
+    ADD_SKILLPAGE = 222,//视野不在列表可见，也是不再使用
+    ADD_WAREHOUSEPAGE = 221,
+    BEGINNER_STEP = 220,		// 新手引导步骤
+    QUERY_GAMEVERSION = 218,
+    OP_BEAD_NUMBER = 217,//技能数量，某些特殊BUFF无敌时标记
+    UPDATE_LADDAR_DATA = 215,
+    ASK_LADDAR = 214,
+    ASK_SELF_RANK = 213,
+    ASK_AUCTION = 212,//查看拍卖信息（所有数据）
+    SELL_ON_AUCTION = 211,//拍卖一个道具
+    DEALINFO_AUCTION = 210,//查询交易信息
+    BUY_FROM_AUCTION = 209,//购买
+    RECEIVE_FROM_AUCTION = 208,//收取
+    GUILD_SKILL = 207,		// 公会技能
+    OP_CODE_SURVIVAL = 206,
+    KAKAO_OP = 204,
+    OP_CODE_DAYEVENT = 201,
+    BID_FROM_AUCTION = 200,//竞价
+    BIDINFO_AUCTION = 199,//竞价信息
+    SELLINFO_AUCTION = 198,//寄卖信息
+    FRIST_RETURN_MONEY = 197,
+    PAY_VIPGOLD = 196,
+    TICKET_OPENTICKET = 195,
+    TICKET_GETITEM = 194,
+    GET_NEW_ITEM = 191,	// 客户端不处理过期
+    REMOVE_ITEM = 190,
+    ROLE_ATTRIBUTE = 189,
+    ADD_CSP = 188,
+    OP_CODE_TEAM = 187,
+    CREATE_PUBLICZONE = 186,
+    GUILD = 184,
+    SERVER_NOTIFICATION = 183,
+    OP_CODE_PVP = 182,
+    PVP_UI_MSG = 181,
+    OP_CODE_ITEM = 180,
+    REQUEST_ENTER_ROOM = 179,
+    OP_CODE_NIANROOM = 178,
+    OP_CODE_ROOMEVENT = 177,
+    OP_CODE_STORYROOM = 174,
+    OP_CODE_SURVIVALROOM = 173,
+    OP_CODE_GM_COMMAND = 172,
+    OP_CODE_CHAT_SYSTEM = 171,
+    OP_SYNC_BASE_INFO = 170,
+    OP_CODE_LEVEL_UP = 169,
+    OP_KICK_OUT = 168,
+    OP_HERO_REVIVE = 167,
+    OP_ENEMY = 166,
+    OP_FRIEND = 165,
+    OP_SERVER_QUEUE_UP = 164,
+    OP_CODE_MAIL = 163,
+    OP_AWARD = 162,
+    OP_HEARTBEAT = 161,
+    OP_INVESTIGATION = 160,
+    OP_SERVERSTATE = 159,
+    OP_CODE_GAMEROOMS = 158,
+    OP_EXCHANGE_TICKET = 157,
+    OP_VIP = 156,
+    OP_TEAMSYSTEM = 155,
+    OP_STOREBUYBYBASEID = 154,
+    OP_BUFF = 153,
+    OP_ACTIVITY = 152,
+    OP_GUILDSHOP = 151,
+    OP_TOCLEARCD = 150,
+    OP_OFFLINEEXP = 149,
+    OP_LOTTERY = 148,//抽奖
+    OP_CODE_MELEE = 147,
+    OP_CODE_ROLE_SOUL = 146,
+    OP_CODE_SPRITE = 145,
+    OP_CODE_LOTTERYSCORE = 144,
+    OP_CODE_ACTIONLIST = 143,
+    OP_CODE_FESTIVAL_DATA = 142,
+    OP_CODE_WORLDBOSS = 141,
+    OP_CODE_JPVIP                   = 140,//日服vip活动
+    OP_CODE_DISCOUNT                = 139,
+    OP_CODE_REVIEW                  = 138,  // audit
+
+    OP_ACTIVE_TASK                  = 137,  // active task
+    OP_TW_OPEN_FLAG                 = 136,  // task window open flag.
+};
+
+public enum E_AUTH_ACCOUNT : byte
+{
+    ACCOUNT = 0,
+    PASSWORD,
+    ZoneID,
+    PLATFORM_USER_ID = 4,
+    PLATFORM_SDK,
+    CLIENTVER,
+    UNITYVER,
+}
+
+public enum E_GET_ROLE_INFO : byte
+{
+    ROLE_INFO = 0,
+    ROLE_SLOT,
+    ACCOUNT_MONEY,
+    UNLOCK_COST,
+    ROLE_NUM,
+    MAX_CSP,
+    MAX_CSP_RECOVER_TIMES,
+    VIP_LEVEL,
+}
+
+public enum E_LOGIN_ROLE_INFO : byte
+{
+    ROLE_ID = 0,
+    ROLE_NAME,
+    ROLE_TYPE,
+    ROLE_SEX,
+    ROLE_LEVEL,
+}
+
+public enum E_GET_ITEM_INFO : byte
+{
+    ITEM_INFO = 0,
+    ITEM_UID,
+}
+
+public enum E_REVIVE_TYPE : byte
+{
+    REVIVE_NONE = 0,
+    REVIVE_Potion,
+    REVIVE_PayVipMoney,
+    REVIVE_RltInCD,
+    REVIVE_RltNoDie,
+}
+
+public enum E_ROOM_INFO : byte
+{
+    GAMEID = 0,
+    GAMETYPE,
+    ROOMNAME,
+    SCENEID,
+    HARDLEVEL,
+    PASSWORD,
+    MEMBERCOUNT,
+    MAPID,
+    STORYID,
+}
+
+public enum E_ROOM_SEARCH : byte
+{
+    PAGEINDEX = 0,
+    ROOMCOUNT,
+    ROOMS,
+    SCENEID,
+    HARDLEVEL,
+    MAPID,
+}
+
+public enum GAME_START : byte
+{
+    GAME_STORY_ID = 0,
+}
+
+public enum GAMEROOM_MODE
+{
+    PUBZONEMODE = 1,
+    STORYMODE,
+    LEVELMODE,
+    SURVIVALMODE,
+    PVPMODE,
+}

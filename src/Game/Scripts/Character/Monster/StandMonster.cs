@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class StandMonster : MonoBehaviour {
+
+    public bool SleepAtBegin = false;
+
+}

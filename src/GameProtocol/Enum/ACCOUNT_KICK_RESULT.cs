@@ -1,0 +1,7 @@
+public enum ACCOUNT_KICK_RESULT : byte
+{
+    NONE = 0,
+    ACKR_OLD_PLAYER = 1,
+    ACKR_HEARTBEAT_DELAY = 2,
+    ACKR_CLOSE_ACCOUNT = 3,
+}

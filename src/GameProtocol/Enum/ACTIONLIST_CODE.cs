@@ -1,0 +1,5 @@
+public enum ACTIONLIST_CODE : byte
+{
+    NONE = 0,
+    LIST = 1,
+}

@@ -1,0 +1,6 @@
+public enum ACTIVE_DATA : byte
+{
+    ID,
+    START_TIME,
+    END_TIME,
+}

@@ -1,0 +1,9 @@
+public enum ACTIVE_TASK_KEY : byte
+{
+    OP_CODE = 0,
+    ACTIVE_TASK_DATA = 1,
+
+    ACTIVE_TASK_ID = 2,
+    ACTIVE_TASK_PHASE = 3,
+    ACTIVE_TASK_ISCOMPLETE = 4,
+}

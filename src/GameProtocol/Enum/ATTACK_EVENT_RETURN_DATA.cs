@@ -1,0 +1,10 @@
+public enum ATTACK_EVENT_RETURN_DATA : byte
+{
+    START = 0,
+    ATTACK_TYPE,
+    DAMAGE_CUR_HP,
+    DAMAGE_SELF_HP,
+    DAMAGE_HP,
+    DAMAGE_DIED,
+    DAMAGE_SELF_DIED,
+}

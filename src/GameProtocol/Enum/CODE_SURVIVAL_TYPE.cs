@@ -1,0 +1,14 @@
+public enum CODE_SURVIVAL_TYPE : byte
+{
+    NONE = 0,
+    VISIT_NPC = 1,
+    SHOW_REWARDUI = 2,
+    SHOW_SURVIVALUI = 3,
+    GET_REWARD = 4,
+    VIP_PAY_TIMES = 5,
+    SHOW_LEVELLIMIT = 6,
+
+    VISIT_NIAN_NPC = 7,
+    SHOW_NIAN_UI = 8,
+    BUY_NIAN_TIMES = 9,
+}

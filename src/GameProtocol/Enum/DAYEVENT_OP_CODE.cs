@@ -1,0 +1,7 @@
+public enum DAYEVENT_OP_CODE : byte
+{
+    START = 0,
+    CS_REQUEST_AWARD,
+    SC_ACHIEVE_DAYEVENT,
+    SC_CLEAR_DAYEVENT,
+}

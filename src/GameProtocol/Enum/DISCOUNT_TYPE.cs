@@ -1,0 +1,8 @@
+// 折扣类型
+public enum DISCOUNT_TYPE : byte
+{
+    NONE = 0,
+	STORE_DISCOUNT = 1,
+	LOTTERY_DISCOUNT,
+	ENHANCE_DISCOUNT,
+}

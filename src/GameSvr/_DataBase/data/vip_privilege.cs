@@ -1,0 +1,5 @@
+public enum EnumVipGoodsUseStatus
+{
+    Activated = 1,
+    HasBeenUsed = 2
+}

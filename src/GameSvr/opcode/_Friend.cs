@@ -1,0 +1,41 @@
+public enum FriendOPType : byte
+{
+    OP_GET_FRIENDLIST = 0,
+    OP_ADD_FRIEND,
+    OP_ADD_REPLY,
+    OP_REMOVE_FRIEND,
+    OP_FRIEND_CHAT,
+    OP_FRIEND_ONLINE,
+}
+
+public enum FriendParam : byte
+{
+    EFP_OP_TYPE = 0,
+    EFP_ROLEID,
+    EFP_RLT,
+    EFP_ROLENAME,
+    EFP_CHATCONTENT,
+    EFP_DATA,
+    EFP_LVL,
+    EFP_ONLINE,
+    EFP_CLASS,
+    EFP_AMOUNT,
+    EFP_ROLETYPE,
+    EFP_ROLELEVEL,
+    EFP_ROLESEX,
+    EFP_PAGE_INDEX,
+    EFP_ACCOUNTID,
+}
+
+public enum FriendRequestResult
+{
+    SC_REQUEST_SUCCESS = 0,   // 已经发送对方，对方不在线
+    SC_REQUEST_OUTLINE,       // 发送请求成功，对方在线
+    SC_REQUEST_GETREQUEST,    // 收到对方申请，查看
+    SC_REQUEST_ACCEPT,        // 接受对方请求，成为好友
+    SC_REQUEST_REFUSE,        // 拒绝对方请求
+    SC_REQUEST_FULL,          // 对方好友已经满
+    SC_REQUEST_RECEIVE,       // 自己好友已经满
+    SC_REQUEST_BEDEL,         // 玩家proxy
+    SC_REQUEST_NOTEXIST,      // 角色不存在,
+};

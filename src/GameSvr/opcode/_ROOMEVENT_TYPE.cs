@@ -1,0 +1,116 @@
+public enum E_EV_TYPE : byte
+{
+    EV_OBJECT_ADD = 4,//从后面数第二个大的枚举
+    EV_MOVE = 101,
+    EV_PLAYER_ATTACK = 116,
+    EV_PLAYER_SKILL = 120,
+    EV_PLAYER_POS = 103,
+    EV_ActiveMonsterRegion = 250,
+    EV_MONSTER_ANI = 111,
+    EV_MONSTER_HP = 112,
+    EV_MONSTER_HP_EX = 113,
+    EV_MONSTER_FIRE = 115,
+    EV_PLAYER_DIRINPUT = 117,//人物的移动输入(0-3)
+    EV_MONSTER_AIEVENT = 118,
+    EV_MONSTER_PATROL = 119,
+    EV_BOSS_TRIGGER = 121,//NPC消息 吼叫后激活动画
+    EV_PLAYER_CANCLELASER = 122,
+    EV_PLAYER_DRESS = 125,
+    EV_PLAYER_THROWITEM = 126,
+    EV_PLAYER_PICKUPTHROWITEM = 127, //人物捡一个扔的物品
+    EV_PLAYER_THROWITEMPICKED = 128, //拾取者捡走被扔物品
+    EV_PLAYER_DOREVIVE = 129,
+    EV_PLAYER_HP = 130,
+    EV_PLAYER_DIE = 131, //新服务器怪物死亡
+    EV_PLAYER_PICKUPSELF = 132,//主角捡自己笔记扔的物品
+    EV_MONSTER_SKILLID = 133,//怪物使用技能
+    EV_SCENE_TRIGGER = 134,//场景使用技能触发
+    EV_MONSTER_NEWTARGET = 135,//新的怪物目标, param1:monsterobjid param2:targetobjid
+    EV_FINISH_ENTER_MAP = 136, // 完成地图加载
+    EV_MST_TRANS = 137,//怪物传送
+    EV_MST_NAVDEST = 138,//怪物导航
+    EV_MST_NAVSTOP = 139,//怪物姑且停止导航
+    EV_ROOM_READY = 142,//组队副本策划需求：全部成员读条到地图后触发
+    EV_PLAYER_BUFF_ADD = 144,//人物的buff添加
+    EV_PLAYER_BUFF_REMOVE = 145,//人物的buff移除
+    EV_MST_BUFF_ADD = 146,//怪物的Debuff添加
+    EV_MST_BUFF_REMOVE = 147,//怪物的Debuff移除
+    EV_PLAYER_NORMALHIT = 148,
+    EV_PLAYER_CHAT = 149,
+    EV_TRANSDOOR_STATE = 150,
+    EV_SURVIVAL_STATE = 151,
+    EV_SOULPOINT_EFFECT = 152,  // 被击杀者身上出现的特效
+    EV_SURVIVAL_PLAYERSTATE = 153,
+    EV_FRIEND_CHAT = 154,
+    EV_PLAYER_AUTOWAY = 155,
+    EV_PLAYER_AUTOWAYSTOP = 156,
+    EV_PLAYER_INI_HP = 157,//玩家设定初始hp
+    EV_TEAM_CODE = 158,//开始
+    EV_TEAM_START_GAME = 159,
+    EV_SUMMON = 160,//召唤
+    EV_MST_HOLDSKILL_END = 162,//怪物蓄力技能的结束
+    EV_MST_ZRUN = 163,//怪物移动
+    EV_MST_RUNZRUN = 164,
+    EV_SERVER_NOTIFICATION = 165,
+    EV_PLAYER_INI_SKILL = 166,//玩家设定初始技能
+    EV_STORYROOM_CODE = 167,
+    EV_CREATE_MONSTER = 169,//创建怪物事件
+    EV_TRANS_NEXT_SCENE = 170,
+    EV_SRUVIVAL_CODE = 171,
+    EV_CHAT_SYSTEM = 172,
+    EV_ATTACK_RESULT = 173,
+    EV_ROOMOBJ_REMOVE = 174,
+    EV_THROW_ITEM = 175,
+    EV_DROPITEM_OWNER = 176,
+    EV_ROOMOBJ_REGION = 177,//玩家新进入房间事件
+    EV_ROOMMST_MASTER = 178,//怪物换族长事件
+    EV_MONSTER_HATE = 179,
+
+    EV_IMMEDIATE_DIE = 180,//立即死亡
+
+    EV_MONSTER_CURRENTHP = 181,
+    EV_MONSTER_ESCAPE = 182,//怪物逃跑
+    EV_ROOMPLAYER_FULL = 183,
+    EV_ROOM_NEWLEADER = 184,
+    EV_FIRSTBLOOD = 185,
+    EV_GENERAL_BUFF_PROPERTY_BC = 186,//广播物理buff
+    EV_ROOMPLACE = 187,
+    EV_PVPRESULT = 188, // UI优化.
+    EV_MONSTER_CURMOVESPEED = 189,
+    EV_QUICK_TEAM = 190,
+    EV_FORMAT_SYSCHAT = 191,//拼接文字的系统广播事件
+    EV_ROOM_SETTINGS = 192,
+    EV_PVPRESULTAGAIN = 193,
+    EV_GAMESTART = 194,
+    EV_LOTTERY_REFRESHRECORD = 195,
+    EV_MELEE = 196,
+	EV_CLEAR_DAYEVENT = 197,
+    EV_OBJECT_ATTACKSPEED = 198,
+    EV_SPRITE_CHANGE = 199,
+	EV_SPRITE_NEWLEVEL = 200,
+    EV_SPRITE_CASTSKILL = 201,
+    EV_ROLE_GUILDPROTECT = 202,
+    EV_OBJECT_HP_SUCK = 203,
+    EV_NIAN_CODE = 204,
+    EV_WORLDBOSS_SORT = 205,
+}
+
+// operate procedure.
+public enum E_ROOMSET_TYPE : byte
+{
+    ERT_USEDRUG = 1,        // use drug or not.
+    ERT_SHOWCOUNTDOWN = 2,  // show count down or not.
+    ERT_MAX,
+}
+
+// param position.
+public enum E_ROOMSET_PARAM : byte
+{
+    ERP_DATA = 0,
+    ERP_TYPE = 1,
+}
+
+public enum FormatChat_Type : byte
+{
+    FCT_WILDTIPS = 0,
+}

@@ -1,0 +1,77 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class LevelRewardGrid : MonoBehaviour
+{
+    private Dictionary<string, LevelRewardSlot> m_slots;
+    private UIGrid m_grid;
+    
+
+    // Use this for initialization
+    void Awake()
+    {
+        m_slots = new Dictionary<string, LevelRewardSlot>();
+        m_grid = this.GetComponent(typeof(UIGrid)) as UIGrid;
+    }
+
+    public void RefreshSlots(int targetCount)
+    {
+		if (m_template != null)
+		{
+			int nCount = Mathf.Max(targetCount, this.transform.childCount);
+			string sname = string.Empty;
+			LevelRewardSlot kTmp  = null;
+			for (int i = 0; i < nCount; i++) 
+			{
+				sname = m_template.name + (i + 1000).ToString();
+				if (m_slots.ContainsKey(sname))
+				{
+					kTmp = m_slots[sname];
+				}else
+				{
+					GameObject child = NGUITools.AddChild(this.gameObject,m_template);
+					child.name = sname;
+					kTmp = child.GetComponent(typeof(LevelRewardSlot)) as LevelRewardSlot;
+					kTmp.nIndex = i;
+					m_slots[sname] = kTmp;
+				}
+				kTmp.gameObject.SetActive(i < targetCount);
+				kTmp.Refresh();
+			}
+		}
+
+        m_grid.Reposition(false);
+    }
+
+    public void RefreshSlotsGift(int targetCount)
+    {
+        if (m_template != null)
+        {
+            int nCount = Mathf.Max(targetCount, this.transform.childCount);
+            string sname = string.Empty;
+            LevelRewardSlot kTmp = null;
+            for (int i = 0; i < nCount; i++)
+            {
+                sname = m_template.name + (i + 1000).ToString();
+                if (m_slots.ContainsKey(sname))
+                {
+                    kTmp = m_slots[sname];
+                }
+                else
+                {
+                    GameObject child = NGUITools.AddChild(this.gameObject, m_template);
+                    child.name = sname;
+                    kTmp = child.GetComponent(typeof(LevelRewardSlot)) as LevelRewardSlot;
+                    kTmp.nIndex = i;
+                    m_slots[sname] = kTmp;
+                }
+                kTmp.gameObject.SetActive(i < targetCount);
+                kTmp.RefreshGift();
+            }
+        }
+
+        m_grid.Reposition(false);
+    }
+    
+    public GameObject m_template;
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+internal static class OperationCodeGuild
+{
+    internal const byte IsExist = 1;   
+    internal const byte ShowList = 2;     
+    internal const byte CreateNew = 3;    
+    internal const byte CreateNewOK = 4; 
+    internal const byte ApplyJoin = 5;    
+    internal const byte ApplyJoinCancel=25;
+    internal const byte WaitAppllyList = 6;  
+    internal const byte ApplicationYes = 7;   
+    internal const byte ApplicationYesSuccess=8;  
+    internal const byte ValidateGuildNameMsg = 9;  
+    internal const byte ValidateGuildNameSuccess = 10;  
+    internal const byte InsertGuild = 11;   
+    internal const byte InsertGuildSuccess = 12;   
+    internal const byte GetGuildInfo = 13; 
+    internal const byte ApplyJoinCancelSuccess = 14;
+    internal const byte DissolutionGuild = 15;
+    internal const byte GuildMemberGetDataTable = 16;
+    internal const byte GuildMemberExit = 17;
+    internal const byte GuildMemberKickedOut = 18;
+    internal const byte GetGuildMemberDetailInfo = 19;
+    internal const byte ManageOperationShow = 20;
+    internal const byte UpdateLeaveMessage = 21;
+    internal const byte UpdateIntroduction = 22;
+    internal const byte ApplicationFail = 23;
+    internal const byte GuildMemberDelete = 24;
+    internal const byte GuildPurview = 25;
+    internal const byte GetTotalPageCountForGuild = 26;
+    internal const byte GetPlayerShowName = 27;
+    internal const byte GetTotalPageCountForGuildSucMember = 28;
+    internal const byte GetTotalPageCountForGuildWaitApply = 29;
+    internal const byte UpdatePost = 30;
+    internal const byte GetGuildNameApplicationStart = 31;
+    internal const byte GetIsJoinGuild = 32;
+    internal const byte GetDataTable_GuildHoly = 33;
+    internal const byte Update_GuildHoly = 34;
+    internal const byte GetInfo_GuildHoly = 35;
+    public const byte Update_CurrentCompleted_Holy = 36;
+    public const byte GetDataTable_GuildSkill = 37;
+    public const byte Update_CurrentCompleted_Skill = 38;
+    public const byte ConditionCheck_CompletedSkill = 39;
+    public const byte ConditionCheck_CompletedHoly = 40;
+    public const byte ExceptionMessage = 41;
+    public const byte GetDataTable_GuildEvent = 42;
+    public const byte Get_PlayerRoleGuildInfo = 43;
+    public const byte ClearGuildID_Client = 44;
+    public const byte GetDataTable_Vip = 101;
+    public const byte VipReceiveGoods = 102;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum PRICE_TYPE
+{
+    EPT_MONEY = 0,
+    EPT_VIP,
+
+    EPT_MAX,
+}

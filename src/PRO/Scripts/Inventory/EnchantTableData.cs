@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EnchantTableData : MonoBehaviour
+{
+	public	UILabel	m_Label;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PVPBtn_Kick : MonoBehaviour {
+
+    public int nIndex;
+
+    public void OnClick()
+    {
+		GameUIPVPInRoom.Instance.OnBtnKick(nIndex);
+    }
+}

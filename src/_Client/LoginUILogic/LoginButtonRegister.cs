@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LoginButtonRegister : MonoBehaviour {
+	
+	void OnClick()
+	{
+        Game.Instance.GameAppExit();
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+
+
+public enum STOREBYBASEID_ERROR
+{
+    SUCCESS_INFO = 0,
+    ERROR_NOVIPGOLD = 1,
+    ERROR_NOGOLD = 2,
+    ERROR_AMOUNT_ZERO = 3,
+    ERROR_BASEID_NULL = 4,
+    ERROR_GOODID_NULL = 5,
+    ERROR_PAYFAIL = 6,
+}

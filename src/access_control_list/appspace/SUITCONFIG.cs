@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public enum SUITCONFIG
+{
+	SUIT_ID					= 0,
+	SUIT_NAME				= 1,
+	EQUIP1					= 2,
+	EQUIP2					= 3,
+	EQUIP3					= 4,
+	EQUIP4					= 5,
+	EQUIP5					= 6,
+	EQUIP6					= 7,
+	PROPERTY1_TYPE			= 8,
+	PROPERTY1_VALUE			= 9,
+	EQUIP_NUM1				= 10,
+	PROPERTY2_TYPE			= 11,
+	PROPERTY2_VALUE			= 12,
+	EQUIP_NUM2				= 13,
+	PROPERTY3_TYPE			= 14,
+	PROPERTY3_VALUE			= 15,
+	EQUIP_NUM3				= 16,
+	PROPERTY4_TYPE			= 17,
+	PROPERTY4_VALUE			= 18,
+	EQUIP_NUM4				= 19,
+	PROPERTY5_TYPE			= 20,
+	PROPERTY_END			= 20,
+	PROPERTY5_VALUE			= 21,
+	EQUIP_NUM5				= 22,
+	EFFECT_BODY				= 23,
+	EFFECT_SHOE				= 24,
+	END						= 25,
+	EQUIP_COUNT				= 26,
+}

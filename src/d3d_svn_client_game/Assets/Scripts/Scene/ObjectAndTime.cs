@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public  class ObjectAndTime
+{
+    public GameObject m_Obj;
+    public float m_Time;
+}
