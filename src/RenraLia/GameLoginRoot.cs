@@ -371,6 +371,7 @@ public class GameLoginRoot : MonoBehaviour
 		lastServerAC = PlayerPrefs.GetString("SAV_LAST_AC");
 		lastServerIP = PlayerPrefs.GetString("SAV_LAST_IP");
 		lastServerName = PlayerPrefs.GetString("SAV_LAST_SER_NAME");
+		lastServerUserID = PlayerPrefs.GetString("SAV_LAST_USER_ID");
 		lastServerID = PlayerPrefs.GetInt("SAV_LAST_SER_ID", 0);
 		if (lastServerIP!=string.Empty)
 		{

@@ -76,7 +76,7 @@ public class GameUICSP : MonoBehaviour
         if (Hero.MyHero.CSPLeftTime <= 0)
             return;
 
-        StaticCSPData staticData = GameConfig.Instance.CSPDB.FindByRecoverTime(Hero.MyHero.CSPRecove);
+        CSPBase staticData = GameConfig.Instance.CSPDB.FindByRecoverTime(Hero.MyHero.CSPRecove);
         int nCost = staticData.levelcost[nLevel];
         if (Hero.MyHero.VipGold < nCost)
         {

@@ -1686,7 +1686,7 @@ public class PlayerController : MonoBehaviour
 		if (m_NetGame && m_bIsMaster)
 		{
 			Dictionary<byte, object> opParams = new Dictionary<byte, object>();
-			opParams[(byte)244] = Mogo.GameData.E_EV_TYPE.EV_PLAYER_DIRINPUT;
+			opParams[(byte)244] = E_EV_TYPE.EV_PLAYER_DIRINPUT;
 			opParams[(byte)254] = m_RoleData.RoleID;
 			
 			Hashtable htDirInput = new Hashtable();
@@ -1768,7 +1768,7 @@ public class PlayerController : MonoBehaviour
 		if (m_NetGame && m_bIsMaster)
 		{
 			Dictionary<byte, object> opParams = new Dictionary<byte, object>();
-			opParams[(byte)244] = Mogo.GameData.E_EV_TYPE.EV_PLAYER_CANCLELASER;
+			opParams[(byte)244] = E_EV_TYPE.EV_PLAYER_CANCLELASER;
 			opParams[(byte)254] = m_RoleData.RoleID;
 			
 			Game.Instance.SendToServer(253, opParams);
@@ -3064,7 +3064,7 @@ public class PlayerController : MonoBehaviour
 		
 		Dictionary<byte, object> opParams = new Dictionary<byte, object>();
 		
-		opParams[(byte)244] = Mogo.GameData.E_EV_TYPE.EV_PLAYER_BUFF_ADD;
+		opParams[(byte)244] = E_EV_TYPE.EV_PLAYER_BUFF_ADD;
 		
 		Hashtable htBuff = new Hashtable();
 		
@@ -3096,7 +3096,7 @@ public class PlayerController : MonoBehaviour
 	{
 		Dictionary<byte, object> opParams = new Dictionary<byte, object>();
 		
-		opParams[(byte)244] = Mogo.GameData.E_EV_TYPE.EV_PLAYER_BUFF_REMOVE;
+		opParams[(byte)244] = E_EV_TYPE.EV_PLAYER_BUFF_REMOVE;
 		
 		Hashtable htBuff = new Hashtable();
 		
@@ -3127,7 +3127,7 @@ public class PlayerController : MonoBehaviour
 		
 		Dictionary<byte, object> opParams = new Dictionary<byte, object>();
 		
-		opParams[(byte)244] = Mogo.GameData.E_EV_TYPE.EV_PLAYER_NORMALHIT;
+		opParams[(byte)244] = E_EV_TYPE.EV_PLAYER_NORMALHIT;
 		
 		Hashtable htNormalHit = new Hashtable();
 		
@@ -3224,7 +3224,7 @@ public class PlayerController : MonoBehaviour
 		if (m_NetGame && m_bIsMaster)
 		{
 			Dictionary<byte, object> opParams = new Dictionary<byte, object>();
-			opParams[(byte)244] = Mogo.GameData.E_EV_TYPE.EV_PLAYER_DOREVIVE;
+			opParams[(byte)244] = E_EV_TYPE.EV_PLAYER_DOREVIVE;
 			opParams[(byte)254] = m_RoleData.RoleID;
 			
 			Game.Instance.SendToServer(253, opParams);
@@ -4389,7 +4389,7 @@ public class PlayerController : MonoBehaviour
 		
 		Dictionary<byte, object> opParams = new Dictionary<byte, object>();
 		
-		opParams[(byte)244] = Mogo.GameData.E_EV_TYPE.EV_PLAYER_AUTOWAY;
+		opParams[(byte)244] = E_EV_TYPE.EV_PLAYER_AUTOWAY;
 		
 		Hashtable htNavi = new Hashtable();
 		
@@ -4422,7 +4422,7 @@ public class PlayerController : MonoBehaviour
 		
 		Dictionary<byte, object> opParams = new Dictionary<byte, object>();
 		
-		opParams[(byte)244] = Mogo.GameData.E_EV_TYPE.EV_PLAYER_AUTOWAYSTOP;
+		opParams[(byte)244] = E_EV_TYPE.EV_PLAYER_AUTOWAYSTOP;
 		
 		Hashtable htNavi = new Hashtable();
 		

@@ -93,6 +93,7 @@ public enum E_EV_TYPE : byte
     EV_OBJECT_HP_SUCK = 203,
     EV_NIAN_CODE = 204,
     EV_WORLDBOSS_SORT = 205,
+    OP_CUSTOM_ACT = 253,//客户端自定义事件(RaiseEvent)
 }
 
 // operate procedure.

@@ -30,6 +30,20 @@ public class RoomObjectController {
 		return null;
 	}
 
+	//场景中活着的召唤怪数量 (RegionManager放置召唤怪时把模型编号存在MapRegionID)
+	public int GetSummonCount(int nAssetId)
+	{
+		int nCount = 0;
+		foreach (RoomObject obj in m_RoomObjList.Values)
+		{
+			if (obj.m_Active && obj.MapRegionID == nAssetId)
+			{
+				nCount++;
+			}
+		}
+		return nCount;
+	}
+
 	public void Clear()
 	{
 		m_RoomObjList.Clear();

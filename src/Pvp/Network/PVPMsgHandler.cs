@@ -215,7 +215,7 @@ public class PVPMsgHandler
                     byte cCommand = (byte)eventData[(byte)1];
                     switch ((E_ROOMSET_TYPE)cCommand)
                     {
-                        case E_ROOMSET_TYPE.DRUG:
+                        case E_ROOMSET_TYPE.ERT_USEDRUG:
                             {
                                 byte cData = (byte)eventData[(byte)0];
 

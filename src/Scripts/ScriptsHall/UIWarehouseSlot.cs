@@ -14,9 +14,9 @@ public class UIWarehouseSlot : UIItemSlot {
 		return false;
 	}
 	
-	public override ITEM_SLOT_TYPE GetSlotType ()
+	public override int GetSlotType ()
 	{
-		return ITEM_SLOT_TYPE.WAREHOUSE;
+		return (int)ITEM_SLOT_TYPE.WAREHOUSE;
 	}
 	
 	protected override InvGameItem observedItem {

@@ -119,9 +119,9 @@ public class GameUIDailyTask : MonoBehaviour
         iResultA = a.TaskData.nTaskQualiy;
         iResultB = b.TaskData.nTaskQualiy;
 
-        if (a.nTaskStatus == (int)TASK_STATUS.TASK_STATUS_FINISHED)
+        if (a.nTaskStatus == (int)TASK_STATUS.FINISHED)
             iResultA = 100;
-        if (b.nTaskStatus == (int)TASK_STATUS.TASK_STATUS_FINISHED)
+        if (b.nTaskStatus == (int)TASK_STATUS.FINISHED)
             iResultB = 100;
 
         return (iResultA - iResultB);
@@ -140,7 +140,7 @@ public class GameUIDailyTask : MonoBehaviour
             if (pair.Value.TaskData.bDailyTask)
             {
                 m_showList.Add(pair.Value);
-                if (pair.Value.nTaskStatus == (int)TASK_STATUS.TASK_STATUS_PREPARE)
+                if (pair.Value.nTaskStatus == (int)TASK_STATUS.UNACCEPTED)
                     bShowAccpet = true;
             }
         }
@@ -222,19 +222,19 @@ public class GameUIDailyTask : MonoBehaviour
 
         
 
-        if (taskInfo.nTaskStatus == (int)TASK_STATUS.TASK_STATUS_FINISHED)
+        if (taskInfo.nTaskStatus == (int)TASK_STATUS.FINISHED)
         {
             m_btnAccept.gameObject.SetActive(false);
             m_btnTask.gameObject.SetActive(false);
             m_btnQuickFinish.gameObject.SetActive(false);
         }
-        else if (taskInfo.nTaskStatus == (int)TASK_STATUS.TASK_STATUS_PREPARE)
+        else if (taskInfo.nTaskStatus == (int)TASK_STATUS.UNACCEPTED)
         {
             m_btnAccept.gameObject.SetActive(true);
             m_btnTask.gameObject.SetActive(false);
             m_btnQuickFinish.gameObject.SetActive(false);
         }
-        else if (taskInfo.nTaskStatus == (int)TASK_STATUS.TASK_STATUS_RUNNING)
+        else if (taskInfo.nTaskStatus == (int)TASK_STATUS.UNFINISHED)
         {
             m_btnAccept.gameObject.SetActive(false);
             m_btnTask.gameObject.SetActive(true);
@@ -254,11 +254,11 @@ public class GameUIDailyTask : MonoBehaviour
         if (m_selectedTask  == null)
             return;
 
-        if (m_selectedTask.nTaskStatus == (int)TASK_STATUS.TASK_STATUS_FINISHED)
+        if (m_selectedTask.nTaskStatus == (int)TASK_STATUS.FINISHED)
         {
 
         }
-        else if (m_selectedTask.nTaskStatus == (int)TASK_STATUS.TASK_STATUS_RUNNING)
+        else if (m_selectedTask.nTaskStatus == (int)TASK_STATUS.UNFINISHED)
         {
             if (m_selectedTask.nCurrentPhase >= m_selectedTask.TaskData.nTaskPhase)
             {
@@ -291,7 +291,7 @@ public class GameUIDailyTask : MonoBehaviour
         if (m_selectedTask == null)
             return;
 
-    	if (m_selectedTask.nTaskStatus == (int)TASK_STATUS.TASK_STATUS_PREPARE)
+    	if (m_selectedTask.nTaskStatus == (int)TASK_STATUS.UNACCEPTED)
         {
             if (Hero.MyHero.NewTaskDaily(m_selectedTask.TaskData.nTaskID))
             {

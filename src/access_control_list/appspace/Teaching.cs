@@ -17,7 +17,7 @@ public enum TeachingStage
 	TeachingChangeStrong,			//变强
 	TeachingStage_Guild,			//工会
     TeachingStage_Auction,          //拍卖行
-    TeachingStage_Daily,            //日常任务
+    TeachingStage_DailyReward,      //日常任务
     TeachingStage_Medal,            //荣耀玛丽
     TeachingStage_Storage,          //读写仓库
     TeachingStage_Ladder,           //每周竞技

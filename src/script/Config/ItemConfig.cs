@@ -81,7 +81,7 @@ public class ItemBase
                 case EQUIP_PART.EPART_BODY: return EquipPart.EPartBody;
                 case EQUIP_PART.EPART_LEG: return EquipPart.EPartLeg;
                 case EQUIP_PART.EPART_HEAD: return EquipPart.EPartHead;
-                case EQUIP_PART.EPART_SHOE: return EquipPart.EPartShoe;
+                case EQUIP_PART.EPART_SHOE: return EquipPart.EPartBoots;
                 case EQUIP_PART.EPART_HAND: return EquipPart.EPartHand;
                 case EQUIP_PART.EPART_WEAPON: return EquipPart.EPartWeapon;
                 case EQUIP_PART.EPART_FASHION: return EquipPart.EPartFashion;
@@ -98,7 +98,7 @@ public class ItemBase
             case EquipPart.EPartHand: return EQUIP_PART.EPART_HAND;
             case EquipPart.EPartHead: return EQUIP_PART.EPART_HEAD;
             case EquipPart.EPartLeg: return EQUIP_PART.EPART_LEG;
-            case EquipPart.EPartShoe: return EQUIP_PART.EPART_SHOE;
+            case EquipPart.EPartBoots: return EQUIP_PART.EPART_SHOE;
             case EquipPart.EPartWeapon: return EQUIP_PART.EPART_WEAPON;
             case EquipPart.EPartWings: return EQUIP_PART.EPART_WING;
             case EquipPart.EPartFashion: return EQUIP_PART.EPART_FASHION;

@@ -18,6 +18,12 @@ public class GameConfig
         E_INFINITE = 2,
     }
 
+    // index in IconSet.m_AtlasData (strIcons): the NPC faces are in "NpcIcon_Atlas"
+    public enum E_ICONSET_ITEM
+    {
+        E_LARGEICON = 14,
+    }
+
     private static GameConfig mInstance;
 
     private ItemDatabase mItemDatabase;

@@ -157,7 +157,7 @@ public class GameLogicController : MonoBehaviour
 
         switch (type)
         {
-            case Hero.E_HERO_EVENT.FIGHT_FAIL:
+            case Hero.E_HERO_EVENT.ONDODGE:
                 {
                     GameObject tmpObj = null;
                     tmpObj = ObjectPool.poolHandle.CreateObject(TextStylePre, mHeroTransform.position, mHeroTransform.rotation, -1.0f);

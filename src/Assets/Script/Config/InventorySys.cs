@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using InventoryEnum;
 
 public class MailData
 {
@@ -64,7 +63,7 @@ public class MailData
 
     public string GetTitle()
     {
-        if (m_mailType == MAIL_TYPE.EMT_NORMAL)
+        if (m_mailType == MAIL_TYPE.EMT_PLAYER)
         {
             if (ItemUID > 0 && MailState < 2) return GameConfig.GetString("MAIL_H_ITEM");
             return GameConfig.GetString("MAIL_H_NORMAL");
@@ -89,7 +88,7 @@ public class MailData
     }
     public string GetItemType()
     {
-        if (m_mailType == MAIL_TYPE.EMT_NORMAL)
+        if (m_mailType == MAIL_TYPE.EMT_PLAYER)
         {
             return GameConfig.GetString("MAIL_T_PLAYER");
         }

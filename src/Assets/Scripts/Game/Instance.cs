@@ -60,11 +60,11 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
 
     ExitGames.Client.Photon.PhotonPeer peer;
     System.Threading.Thread oThread;
-	public long telvira_uid = 0;
-	public int telvira_clientver = 0;
-	public string telvira_clientsdk;
+	public long yyy_uid = 0;
+	public int yyy_clientver = 0;
+	public string yyy_clientsdk;
 
-	public bool IsEnterLoginTELVIRA = false;
+	public bool IsEnterLoginYYY = false;
 
     // 第一个IP的验证
     public bool IsEnterLoginServer = false;
@@ -72,7 +72,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
     // GameServer的验证
     public bool IsEnterGameServer = false;
 
-	public bool telvira_isAppstore = false;
+	public bool yyy_isAppstore = false;
 
     public float[] m_MonsterSendPosData;
 
@@ -100,7 +100,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
         {
             return;
         }
-        if (telvira_clientsdk == "91")
+        if (yyy_clientsdk == "91")
         {
             AppServerController.Instance.ExitApp();
         }
@@ -371,8 +371,8 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
     {
         Dictionary<byte, object> packet = new Dictionary<byte, object>();
         packet.Add(0xFF, E_CLG_COMMAND_TYPE.CL_GET_REGION_NUM);
-        packet.Add(253, telvira_uid);
-        packet.Add(249, telvira_isAppstore ? (byte)1 : (byte)0);
+        packet.Add(253, yyy_uid);
+        packet.Add(249, yyy_isAppstore ? (byte)1 : (byte)0);
 
         SendToServer(243, packet, true);
     }
@@ -566,7 +566,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
 
         Dictionary<byte, object> packet = new Dictionary<byte, object>();
 
-        packet.Add(1, (byte)SKILL_OP_CODE.ADD_SKILL_SOUL_VALUE);
+        packet.Add(1, (byte)SKILL_OP_CODE.SKILL_SOUL_ADD);
         packet.Add(2, nSkillID);
         packet.Add(6, nSoulValue);
 
@@ -694,7 +694,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
         Hero.MyHero.ClearFriends();
         Hero.MyHero.ClearFriendNotify();
         Dictionary<byte, object> packet = new Dictionary<byte, object>();
-        packet.Add((byte)FriendChKeyCode.OP_KEY, FriendOPType.OP_GET_FRIENDLIST);
+        packet.Add((byte)FriendParam.EFP_OP_TYPE, FriendOPType.OP_GET_FRIENDLIST);
 
         return SendToServer(165, packet, true);
     }
@@ -729,7 +729,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
 
         Dictionary<byte, object> packet = new Dictionary<byte, object>();
 
-        packet.Add(1, (byte)TASK_OP_CODE.UDATE_TASK_PHASE);
+        packet.Add(1, (byte)TASK_OP_CODE.TASK_ADDPHASE);
         packet.Add(4, updatedata.nCurrentPhase);
         packet.Add(3, updatedata.TaskData.nTaskID);
 
@@ -744,7 +744,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
 
         Dictionary<byte, object> packet = new Dictionary<byte, object>();
 
-        packet.Add(1, (byte)TASK_OP_CODE.DECLARE_TASK);
+        packet.Add(1, (byte)TASK_OP_CODE.TASK_NEWTASK);
         packet.Add(3, nTaskID);
         packet.Add(4, nTaskPhase);
 
@@ -1006,7 +1006,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
 
         Dictionary<byte, object> packet = new Dictionary<byte, object>();
 
-        packet.Add(1, (byte)CODE_TEAM_TYPE.INVITE);
+        packet.Add(1, (byte)CODE_TEAM_TYPE.TEAM_INVITE);
         packet.Add(4, targetPlayer);
 
         SendToServer(187, packet, true);
@@ -1020,7 +1020,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
 
         Dictionary<byte, object> packet = new Dictionary<byte, object>();
 
-        packet.Add(1, (byte)CODE_TEAM_TYPE.KICK);
+        packet.Add(1, (byte)CODE_TEAM_TYPE.TEAM_KICK);
         packet.Add(3, nPlayerID);
 
         SendToServer(187, packet, true);
@@ -1033,7 +1033,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
 
         Dictionary<byte, object> packet = new Dictionary<byte, object>();
 
-        packet.Add(1, (byte)CODE_TEAM_TYPE.CHANGE_ROOM);
+        packet.Add(1, (byte)CODE_TEAM_TYPE.TEAM_SELECTSTORY);
         packet.Add(9, nStoryID);
 
         SendToServer(187, packet, true);
@@ -1105,7 +1105,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
     {
         Dictionary<byte, object> packet = new Dictionary<byte, object>();
 
-        packet.Add(1, (byte)CODE_DAY_ACTIVITY.GETAWARD);
+        packet.Add(1, (byte)DAYEVENT_OP_CODE.CS_REQUEST_AWARD);
         packet.Add(4, (byte)num);
 
         SendToServer(201, packet, true);
@@ -1174,7 +1174,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
             return;
 
         Dictionary<byte, object> packet = new Dictionary<byte, object>();
-        packet.Add(0, (byte)ITEM_OP_CODE.EQUIP_OP);
+        packet.Add(0, (byte)ITEM_OP_CODE.EQUIP_CHANGE);
         packet.Add(1, nItemUID);
         packet.Add(3, nSlot);
 
@@ -1202,7 +1202,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
             return;
 
         Dictionary<byte, object> packet = new Dictionary<byte, object>();
-        packet.Add(0, (byte)ITEM_OP_CODE.SELL);
+        packet.Add(0, (byte)ITEM_OP_CODE.SELL_ITEM);
         packet.Add(1, nItemUID);
         packet.Add(5, nCount);
 
@@ -1248,7 +1248,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
             return;
 
         Dictionary<byte, object> packet = new Dictionary<byte, object>();
-        packet.Add(0, (byte)ITEM_OP_CODE.REPAIR);
+        packet.Add(0, (byte)ITEM_OP_CODE.REPAIR_EQUIP);
         packet.Add(1, nItemUID);
 
         SendToServer(180, packet, true);
@@ -1472,7 +1472,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
             return;
 
         Dictionary<byte, object> packet = new Dictionary<byte, object>();
-        packet.Add(0, (byte)ITEM_OP_CODE.ITEM_ENCHANT);
+        packet.Add(0, (byte)ITEM_OP_CODE.EQUIP_ENCHANT);
         packet.Add(1, nItemUID);
 
         SendToServer(180, packet, true);
@@ -1484,7 +1484,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
             return;
 
         Dictionary<byte, object> packet = new Dictionary<byte, object>();
-        packet.Add(0, (byte)ITEM_OP_CODE.RUNE_EQUIP_ADVANCE);
+        packet.Add(0, (byte)ITEM_OP_CODE.EQUIP_ADVANCE);
         packet.Add(1, nItemUID);
 
         SendToServer(180, packet, true);

@@ -26,16 +26,16 @@ public enum ITEM_OP_CODE : byte
     AUCTION_ITEM            =(byte)0x15,
 
     WAREHOUSE_DATA          =(byte)0x16,       //消息头  读取档案        返回程：  完整列表结构
-    WAREHOUSE_PUT           =(byte)0x17,       //消息头  存放物品        返回程：  结果码
-    WAREHOUSE_TAKE          =(byte)0x18,       //消息头  仓库档案取出    返回程：  结果码
+    MOVETO_WAREHOUSE        =(byte)0x17,       //消息头  存放物品        返回程：  结果码
+    MOVEFROM_WAREHOUSE      =(byte)0x18,       //消息头  仓库档案取出    返回程：  结果码
     WAREHOUSE_ADD           =(byte)0x19,       //消息头  新格子_Post     返回程：  结果码
     WAREHOUSE_REMOVE        =(byte)0x1A,       //消息头  删除格子_Post   返回程：  结果码
 
     ITEM_SPLIT              =(byte)0x1B,       //拆分物品
     ITEM_MERGE              =(byte)0x1C,       //合并物品
 
-    CHIP_LEVEL_UP           =(byte)0x1D,       //碎片升级
-    CHIP_QUALITY_UP         =(byte)0x1E,       //碎片升品
+    OP_INSERT               =(byte)0x1D,       //碎片升级; 合成羽毛翅膀 (UIFixPanel), answer shows the item got
+    OP_REMOVE               =(byte)0x1E,       //碎片升品; 合成水晶翅膀 (UIFixPanel), answer shows the item got
 
     WING_COMPOSE            =(byte)0x1F,       //翅膀
 

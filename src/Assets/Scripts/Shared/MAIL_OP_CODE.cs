@@ -1,17 +1,17 @@
 using UnityEngine;
 
-public enum MAIL_OP_CODE : byte
+public enum MAIL_OPERTAION_ID : byte
 {
     NONE            		= (byte)0x00,
-    MAIL_LIST             	= (byte)0x01,
-    MAIL_SEND               = (byte)0x02,
-    MAIL_REMOVE            	= (byte)0x03,
-    MAIL_DETAIL           	= (byte)0x04,
-	MAIL_ARRIVIE			= (byte)0x05,
-	MAIL_TAKEITEM			= (byte)0x06,
-	MAIL_CLEAR				= (byte)0x07,
-	MAIL_REJECT				= (byte)0x08,
-	MAIL_AGREEINVITE		= (byte)0x09,
-	MAIL_INVITEFRIEND		= (byte)0x0A,
-	MAIL_INVITEGUILD		= (byte)0x0B
+    MOI_LIST             	= (byte)0x01,
+    MOI_SEND               = (byte)0x02,
+    MOI_REMOVE            	= (byte)0x03,
+    MOI_DETAIL           	= (byte)0x04,
+	MOI_NEW			= (byte)0x05,
+	MOI_TAKE			= (byte)0x06,
+	MOI_CLEAR				= (byte)0x07,
+	MOI_REJECT_MAIL				= (byte)0x08,
+	MOI_AGREE_INVITE		= (byte)0x09,
+	MOI_INVITE		= (byte)0x0A,
+	MOI_INVITE_GUILD		= (byte)0x0B
 }

@@ -75,6 +75,11 @@ public class Hero
         ONDODGE = 0,
     };
 
+    public enum iGuildSkillsType
+    {
+        ADD_QIANGHUA_SUCCPER = 0,
+    };
+
     public delegate void OnHeroEvent(E_HERO_EVENT type);
     public event OnHeroEvent onHeroEvent;
 
@@ -561,7 +566,7 @@ public class Hero
     {
         if (!m_bFinishLoadWarehouseData)
         {
-            Game.Instance.RequestItem(ITEM_OP_CODE.WAREHOUSE_REQUEST, 0);
+            Game.Instance.RequestItem(ITEM_OP_CODE.WAREHOUSE_DATA, 0);
         }
     }
 

@@ -54,7 +54,7 @@ public class DropFunction : MonoBehaviour
                     return;
                 }
 
-                if (UITeachingMain.instance && dropInfo.m_ItemID == 310001 && HelpFlowConfig.CurrentHelpFlowID == 2 && HelpFlowConfig.CurrentSequenceNumber == 0 && UITeachingData.instance.curTeachingStage == TeachingStage.Stage0)
+                if (UITeachingMain.instance && dropInfo.m_ItemID == 310001 && HelpFlowConfig.CurrentHelpFlowID == 2 && HelpFlowConfig.CurrentSequenceNumber == 0 && UITeachingData.instance.curTeachingStage == TeachingStage.TeachingStage_Level)
                 {
                     UITeachingData.instance.isCanOpenBackPack = true;
                     UITeachingMain.instance.setTeachingType(TeachingType.Teaching_PlayerItemInfo);

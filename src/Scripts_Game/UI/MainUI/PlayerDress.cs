@@ -53,7 +53,7 @@ public class PlayerDress : MonoBehaviour {
     Dictionary<int, int> HeroSuit = new Dictionary<int, int>();
 	void Awake ()
 	{
-        int nTotal = (int)EquipPart.ENumParts;
+        int nTotal = (int)EquipPart.EPartMax;
         m_DressingItems = new int[nTotal];
         for (int i = 0; i < nTotal; i++ )
         {
@@ -73,7 +73,7 @@ public class PlayerDress : MonoBehaviour {
     }
     IEnumerator RealStart()
     {
-        for (int i = 0; i < (int)EquipPart.ENumParts; i++)
+        for (int i = 0; i < (int)EquipPart.EPartMax; i++)
         {
             if (m_CurentDress[i] <= 0)
             {
@@ -433,7 +433,7 @@ public class PlayerDress : MonoBehaviour {
         bool bNeedUpdateWeapon = false;
         bool bNeedUpdateWing = false;
 
-        for (int i = 0; i < (int)EquipPart.ENumParts; i++)
+        for (int i = 0; i < (int)EquipPart.EPartMax; i++)
         {
             if (m_DressingItems[i] != dressings[i])
             {
@@ -735,7 +735,7 @@ public class PlayerDress : MonoBehaviour {
     {
         HeroSuit.Clear();
 
-        for( int i = 0; i < (int)EquipPart.ENumParts; ++i)
+        for( int i = 0; i < (int)EquipPart.EPartMax; ++i)
         {
             if (DressingModels[i] == 0)
             {

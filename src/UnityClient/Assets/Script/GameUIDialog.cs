@@ -10,7 +10,7 @@ public class UIDialogLineData
     public int nSortValue;
     public StaticTaskData taskData = null;
     public RoleTaskData roleTaskData = null;
-    public TASK_STATUS eStatus = TASK_STATUS.NOTKNOWN;
+    public TASK_STATUS eStatus = TASK_STATUS.NONE;
 }
 
 public class GameUIDialog : MonoBehaviour {

@@ -109,7 +109,7 @@ public class GameUIServerSelector : MonoBehaviour
                 m_CurServerArea.text = GetPageName(0);
                 if (!ServerManager.Instance.IsLoadRecommand)
                 {
-                    Game.Instance.GetServerRecommandList(Game.Instance.telvira_uid, Game.Instance.telvira_isAppstore);
+                    Game.Instance.GetServerRecommandList(Game.Instance.yyy_uid, Game.Instance.yyy_isAppstore);
                 }
                 ServerManager.Instance.m_serverList.Clear();
                 GameUIServerSelector.Instance.SelectPage(0);
@@ -191,7 +191,7 @@ public class GameUIServerSelector : MonoBehaviour
         }
         else
         {
-            Game.Instance.GetServerList(Game.Instance.telvira_uid ,m_curPageIndexOfItemList, Game.Instance.telvira_isAppstore);
+            Game.Instance.GetServerList(Game.Instance.yyy_uid ,m_curPageIndexOfItemList, Game.Instance.yyy_isAppstore);
         }
 
     }

@@ -141,6 +141,7 @@ public enum ROOMOBJ_TYPE : byte
     OBJ_TYPE_MONSTER = 2,
     OBJ_TYPE_DROPITEM = 3,
     OBJ_TYPE_NPC = 4,
+    OBJ_TYPE_TRP = 5,
 }
 
 public enum PlayerCommond
@@ -226,11 +227,11 @@ public enum RoleAttrIndex
 	Role_BaseDefPower,		
 	Role_BaseDodge,			
 	Role_CriticalValue,		
-	Role_ExpPro,			
-	Role_Type,
+	Role_ExpParam,			
+	Role_MonsterType,
     Role_BodyR,
     Role_Soul,
-	Role_AttrMax,
+	Role_Num_Index,
 }
 
 public enum ROLE_LOOK_INFO_OPCODE : byte

@@ -86,7 +86,7 @@ public class UIMailSlot : MonoBehaviour
 
     public void SetIconType(MAIL_HEAD_ICON ntype)
     {
-        if (ntype == MAIL_HEAD_ICON.MHI_NO)
+        if (ntype == MAIL_HEAD_ICON.MHI_NONE)
         {
             m_Icon.enabled = false;
         }

@@ -171,7 +171,7 @@ public class GameUIShop : MonoBehaviour
             GameUIMessageBox.DoMessageOKBox(GameConfig.GetString("MSGSHOPBUYFAIL"), null);
             RefreshStock(args.Params);
         }
-        else if (args.Type == MPETypes.TELVIRA_PAY)
+        else if (args.Type == MPETypes.YYY_PAY)
         {
             GameUIMessageBox.HideWaitingBox();
         }
@@ -193,7 +193,7 @@ public class GameUIShop : MonoBehaviour
         }
     }
     #endregion
-    public void TELVIRAPay()
+    public void YYYPay()
     {
         AppServerController.Instance.Pay();
     }

@@ -16,7 +16,7 @@ public enum EquipPart
   EPartBody,
   EPartHand,
   EPartLeg,
-  EPartShoe,
+  EPartBoots,
   EPartWeapon,
   EPartWings,
   EPartFashion,

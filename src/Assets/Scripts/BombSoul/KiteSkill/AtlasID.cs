@@ -1,0 +1,5 @@
+// Indexes into IconSet.m_AtlasData.
+public enum AtlasID
+{
+    KiteSkill = 23,
+}

@@ -1,0 +1,232 @@
+// Stand-in for the Unity engine: the player loop (the host) that places scripts and runs frames, and scene references.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        internal enum Phase { FixedUpdate, Update, EndOfFrame }
+
+        sealed class Invocation { public MonoBehaviour owner; public string method; public float due, repeat; }
+
+        static readonly List<GameObject> objects = new List<GameObject>();
+        static readonly List<Invocation> invokes = new List<Invocation>();
+        static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
+        static readonly Dictionary<string, Type> scenes = new Dictionary<string, Type>();
+        static readonly List<string> sceneOrder = new List<string>();
+        static string pendingLevel;
+        static bool pendingAdditive;
+        static AsyncOperation pendingOperation;
+
+        public const float FrameTime = 1f / 30f;
+        public static bool QuitRequested { get; internal set; }
+
+        internal static void Register(GameObject go) { objects.Add(go); }
+        internal static void Unregister(GameObject go) { objects.Remove(go); }
+        internal static GameObject[] AllObjects() { return objects.ToArray(); }
+
+        // ---- placing scripts ----
+        // A fresh root object with the script; its scene references are filled before any Awake runs (children first).
+        public static GameObject Place(Type script)
+        {
+            GameObject go = new GameObject(script.Name);
+            go.activeSelfField = false;
+            FillSceneReferences(go.AddComponent(script));
+            go.activeSelfField = true;
+            foreach (Transform child in go.transform.children.ToArray()) child.gameObject.Activate();
+            go.Activate();
+            return go;
+        }
+
+        public static T FillSceneReferences<T>(T script) where T : Component
+        {
+            FillSceneReferences((Component)script);
+            return script;
+        }
+
+        // Each empty public or [SerializeField] field of a GameObject or component type gets a blank child named after it;
+        // an empty array or list field is an empty one, as the editor leaves it.
+        public static void FillSceneReferences(Component c)
+        {
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), true)) continue;
+                    if (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                    {
+                        if (f.GetValue(c) == null)
+                            f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+                        continue;
+                    }
+                    bool isObject = f.FieldType == typeof(GameObject), isComponent = typeof(Component).IsAssignableFrom(f.FieldType);
+                    if (!isObject && !isComponent || f.FieldType.IsAbstract && f.FieldType != typeof(Component)) continue;
+                    if (f.GetValue(c) as Object) continue;
+                    GameObject child = new GameObject(f.Name);
+                    child.transform.SetParentQuiet(c.transform);
+                    if (isObject) f.SetValue(c, child);
+                    else if (f.FieldType == typeof(Transform) || f.FieldType == typeof(Component)) f.SetValue(c, child.transform);
+                    else f.SetValue(c, child.AddComponent(f.FieldType));
+                }
+        }
+
+        // The root script placed when the game loads that level; "*" stands for every level not registered by name.
+        public static void RegisterScene(string sceneName, Type rootScript)
+        {
+            if (!scenes.ContainsKey(sceneName)) sceneOrder.Add(sceneName);
+            scenes[sceneName] = rootScript;
+        }
+        internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : index.ToString(); }
+        internal static int SceneIndex(string name) { return sceneOrder.IndexOf(name); }
+
+        internal static AsyncOperation RequestLevel(string name, bool additive)
+        {
+            pendingLevel = name;
+            pendingAdditive = additive;
+            return pendingOperation = new AsyncOperation();
+        }
+
+        // ---- running frames ----
+        public static int Run(int frames)
+        {
+            int n = 0;
+            while (n < frames && !QuitRequested) { Frame(); n++; }
+            return n;
+        }
+
+        public static void Frame()
+        {
+            Time.Advance(FrameTime);
+            foreach (MonoBehaviour b in Behaviours())
+                if (!b.started && b.isActiveAndEnabled && !b.destroyed)
+                {
+                    b.started = true;
+                    object r = Messages.Call(b, "Start");
+                    if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r, "Start");
+                }
+            Send("FixedUpdate");
+            RunCoroutines(Phase.FixedUpdate);
+            Send("Update");
+            RunInvokes();
+            RunCoroutines(Phase.Update);
+            Send("LateUpdate");
+            RunCoroutines(Phase.EndOfFrame);
+            RunDestroys();
+            if (pendingLevel != null) LoadPendingLevel();
+        }
+
+        static MonoBehaviour[] Behaviours()
+        {
+            return objects.ToArray().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
+        }
+
+        static void Send(string message)
+        {
+            foreach (MonoBehaviour b in Behaviours())
+                if (b.started && !b.destroyed && b.isActiveAndEnabled) Messages.Call(b, message);
+        }
+
+        static void RunInvokes()
+        {
+            foreach (Invocation i in invokes.ToArray())
+            {
+                if (!invokes.Contains(i) || i.due > Time.time + 1e-5f || !i.owner.gameObject.activeInHierarchy) continue;
+                if (i.repeat < 0f) invokes.Remove(i);
+                else i.due += Math.Max(i.repeat, 1e-4f);
+                Messages.Call(i.owner, i.method);
+            }
+        }
+
+        static void RunCoroutines(Phase phase)
+        {
+            foreach (Coroutine c in coroutines.ToArray())
+                if (!c.done && c.Ready(phase)) c.Step();
+            coroutines.RemoveAll(c => c.done);
+        }
+
+        static void RunDestroys()
+        {
+            var due = destroys.Where(d => d.Value <= Time.time + 1e-5f).ToList();
+            destroys.RemoveAll(due.Contains);
+            foreach (var d in due) Object.DestroyImmediate(d.Key);
+        }
+
+        static void LoadPendingLevel()
+        {
+            string level = pendingLevel;
+            AsyncOperation operation = pendingOperation;
+            pendingLevel = null;
+            pendingOperation = null;
+            if (!pendingAdditive)
+                foreach (GameObject go in objects.ToArray())
+                    if (go.transform.parent == null && !go.keepOnLoad) go.DestroyNow();
+            Application.loadedLevelName = level;
+            Application.loadedLevel = SceneIndex(level);
+            Type root;
+            if (scenes.TryGetValue(level, out root) || scenes.TryGetValue("*", out root)) Place(root);
+            else Debug.LogWarning("Level '" + level + "' has no root script registered with the host");
+            operation.isDone = true;
+        }
+
+        public static void Reset()
+        {
+            foreach (GameObject go in objects.ToArray()) go.DestroyNow();
+            objects.Clear();
+            invokes.Clear();
+            coroutines.Clear();
+            destroys.Clear();
+            pendingLevel = null;
+            pendingOperation = null;
+            QuitRequested = false;
+            Time.Reset();
+            Application.loadedLevelName = "";
+            Application.loadedLevel = 0;
+        }
+
+        // ---- bookkeeping for Object and MonoBehaviour ----
+        internal static void ScheduleDestroy(Object obj, float at) { destroys.Add(new KeyValuePair<Object, float>(obj, at)); }
+
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        {
+            invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + time, repeat = repeat });
+        }
+        internal static void CancelInvokes(MonoBehaviour owner, string method)
+        {
+            invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
+        }
+        internal static bool IsInvoking(MonoBehaviour owner, string method)
+        {
+            return invokes.Exists(i => i.owner == owner && (method == null || i.method == method));
+        }
+
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        {
+            if (routine == null) return null;
+            var c = new Coroutine(owner, routine, methodName);
+            if (!owner.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                c.Stop();
+                return c;
+            }
+            coroutines.Add(c);
+            c.Step();
+            return c;
+        }
+        internal static void StopCoroutines(MonoBehaviour owner, string methodName)
+        {
+            foreach (Coroutine c in coroutines.ToArray())
+                if (ReferenceEquals(c.owner, owner) && (methodName == null || c.methodName == methodName)) c.Stop();
+        }
+        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            foreach (Coroutine c in coroutines.ToArray())
+                if (ReferenceEquals(c.owner, owner) && c.stack.Contains(routine)) c.Stop();
+        }
+    }
+}
