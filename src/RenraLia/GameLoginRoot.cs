@@ -442,7 +442,7 @@ public class GameLoginRoot : MonoBehaviour
 			return;
 		}
 		ShowLoad(GameConfig.GetString("LOGINGETSERVER"));
-		loginServerIp = "203.0.113.11:4530";
+		loginServerIp = System.Environment.GetEnvironmentVariable("LOGIN_SERVER_ADDRESS") ?? LOGINSERVERIP;
 		Game.Instance.StartNewConnect(loginServerIp, "LoginServer");
 		RoleLoginDataHandle.Instance.ClearData();
 		StartCheckTimeout();

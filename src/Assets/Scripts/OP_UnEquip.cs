@@ -119,7 +119,7 @@ public class GameUIEquipProperty : MonoBehaviour {
 				{
 					show = SHOWITEMTYPE.onetip;
 				}
-				else if (part != EQUIP_PART.PART_NONE)
+				else if (part != EQUIP_PART.EPART_NONE)
 				{
 					//如果该物品有装备位置
 					equipment = Hero.MyHero.myRoleData.Equipments[(int)(part-1)];
@@ -206,7 +206,7 @@ public class GameUIEquipProperty : MonoBehaviour {
 					}
 				}
 
-				if (part == EQUIP_PART.PART_NONE)
+				if (part == EQUIP_PART.EPART_NONE)
 				{
 					show = SHOWITEMTYPE.onetip;
 					if (bNeedShowButtons)

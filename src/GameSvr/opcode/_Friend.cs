@@ -8,23 +8,24 @@ public enum FriendOPType : byte
     OP_FRIEND_ONLINE,
 }
 
-public enum FriendParam : byte
+public enum IFLDDATA : byte
 {
-    EFP_OP_TYPE = 0,
-    EFP_ROLEID,
-    EFP_RLT,
-    EFP_ROLENAME,
-    EFP_CHATCONTENT,
+    OP_TYPE = 0,
+    ROLE_ID,
+    HTB_ADD_RESULT,
+    NAME,
+    ROLE_NAME_BY_ADD = NAME,
+    CONTEXT,
     EFP_DATA,
-    EFP_LVL,
-    EFP_ONLINE,
-    EFP_CLASS,
+    LEVEL,
+    FRIEND_ONLINE,
+    FRIEND_CLASS,
     EFP_AMOUNT,
     EFP_ROLETYPE,
     EFP_ROLELEVEL,
     EFP_ROLESEX,
     EFP_PAGE_INDEX,
-    EFP_ACCOUNTID,
+    FRIEND_YUNYOYO_ID,
 }
 
 public enum FriendRequestResult

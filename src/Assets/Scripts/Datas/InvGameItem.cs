@@ -588,7 +588,7 @@ public class InvGameItem
     /// </summary>
     public int GetNextEnhanceUID()
     {
-        if ((this.baseItem.type >= (int)EItemType.EIT_Weapon) && (this.baseItem.type <= (int)EItemType.EIT_Decoration))
+        if ((this.baseItem.type >= (int)EItemType.EIT_Sword) && (this.baseItem.type <= (int)EItemType.EIT_Necklace))
         {
             int id = ENHANCETYPE + (this.EnhancedLevel + 1) * 100 + this.baseItem.type;
             return id;
@@ -605,7 +605,7 @@ public class InvGameItem
         if (ItemQuality != 0)
             return 0;
 
-        if ((this.baseItem.type >= (int)EItemType.EIT_Weapon) && (this.baseItem.type <= (int)EItemType.EIT_Decoration))
+        if ((this.baseItem.type >= (int)EItemType.EIT_Sword) && (this.baseItem.type <= (int)EItemType.EIT_Necklace))
         {
             int id = FORGETYPE + (int)E_FORGE_TYPE.EET_Type1 * 100 + this.baseItem.type;
             return id;
@@ -622,7 +622,7 @@ public class InvGameItem
         if (ItemQuality != 0)
             return 0;
 
-        if ((this.baseItem.type >= (int)EItemType.EIT_Weapon) && (this.baseItem.type <= (int)EItemType.EIT_Decoration))
+        if ((this.baseItem.type >= (int)EItemType.EIT_Sword) && (this.baseItem.type <= (int)EItemType.EIT_Necklace))
         {
             int id = FORGETYPE + (int)E_FORGE_TYPE.EET_Type2 * 100 + this.baseItem.type;
             return id;
@@ -636,7 +636,7 @@ public class InvGameItem
     /// </summary>
     public bool IsDressItem()
     {
-        return (this.baseItem.slot >= EQUIP_PART.EPART_WEAPON && this.baseItem.slot <= EQUIP_PART.EPART_DECORATE) ? true : false;
+        return (this.baseItem.slot >= EQUIP_PART.EPART_WEAPON && this.baseItem.slot <= EQUIP_PART.EPART_FASHION) ? true : false;
     }
 
     /// <summary>
@@ -646,7 +646,7 @@ public class InvGameItem
     {
         get
         {
-            if (this.baseItem.slot >= EQUIP_PART.EPART_WEAPON && this.baseItem.slot <= EQUIP_PART.EPART_SPECIAL
+            if (this.baseItem.slot >= EQUIP_PART.EPART_WEAPON && this.baseItem.slot <= EQUIP_PART.EPART_NECKLACE
                 && ItemQuality != 0 && this.baseItem.slot != EQUIP_PART.EPART_WING && this.baseItem.slot != EQUIP_PART.EPART_FASHION)
             {
                 float value = 10f * this.ItemInternalLevel * qualityFactor[this.ItemQuality] * slotFactor[(int)this.baseItem.slot];

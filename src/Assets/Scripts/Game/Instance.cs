@@ -694,7 +694,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
         Hero.MyHero.ClearFriends();
         Hero.MyHero.ClearFriendNotify();
         Dictionary<byte, object> packet = new Dictionary<byte, object>();
-        packet.Add((byte)FriendParam.EFP_OP_TYPE, FriendOPType.OP_GET_FRIENDLIST);
+        packet.Add((byte)IFLDDATA.OP_TYPE, FriendOPType.OP_GET_FRIENDLIST);
 
         return SendToServer(165, packet, true);
     }

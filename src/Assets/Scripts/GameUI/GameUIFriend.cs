@@ -207,7 +207,7 @@ public class GameUIFriend : MonoBehaviour {
 		m_SendData.Clear();
 		m_SendData.Add((int)IFLDDATA.OP_TYPE, FriendOPType.OP_ADD_FRIEND);
 		m_SendData.Add((int)IFLDDATA.ROLE_NAME_BY_ADD, sname);
-		SendDataToServer((byte)MsgID.FRIEND, m_SendData,true);
+		SendDataToServer((byte)E_OP_TYPE.OP_FRIEND, m_SendData,true);
 	}
 	public void C2S_FriendAddReply( bool agree,string sname)
 	{
@@ -215,14 +215,14 @@ public class GameUIFriend : MonoBehaviour {
 		m_SendData.Add((int)IFLDDATA.OP_TYPE, FriendOPType.OP_ADD_REPLY);
 		m_SendData.Add((int)IFLDDATA.ROLE_NAME_BY_ADD, sname);
 		m_SendData.Add((int)IFLDDATA.HTB_ADD_RESULT, agree);
-		SendDataToServer((byte)MsgID.FRIEND, m_SendData,true);
+		SendDataToServer((byte)E_OP_TYPE.OP_FRIEND, m_SendData,true);
 	}
 	public void C2S_FriendRemove(int nRoleId)
 	{
 		m_SendData.Clear();
 		m_SendData.Add((int)IFLDDATA.OP_TYPE, FriendOPType.OP_REMOVE_FRIEND);
 		m_SendData.Add((int)IFLDDATA.ROLE_ID, nRoleId);
-		SendDataToServer((byte)MsgID.FRIEND, m_SendData,true);
+		SendDataToServer((byte)E_OP_TYPE.OP_FRIEND, m_SendData,true);
 	}
 	public void C2S_FriendChat(int nFriendRoleId,string cont)
 	{
@@ -230,7 +230,7 @@ public class GameUIFriend : MonoBehaviour {
 		m_SendData.Add((int)IFLDDATA.OP_TYPE, FriendOPType.OP_FRIEND_CHAT);
 		m_SendData.Add((int)IFLDDATA.ROLE_ID, nFriendRoleId);
 		m_SendData.Add((int)IFLDDATA.CONTEXT, cont);
-		SendDataToServer((byte)MsgID.FRIEND, m_SendData, true);
+		SendDataToServer((byte)E_OP_TYPE.OP_FRIEND, m_SendData, true);
 	}
 
 	public void S2C_FriendAddRlt (int nRlt,string sname)

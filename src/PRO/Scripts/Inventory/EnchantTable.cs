@@ -56,7 +56,7 @@ public class EnchantTable : MonoBehaviour
 			for (index = 1; index < childCount; index++)
 			{
 				obj = this.transform.GetChild (index).gameObject;
-				if (count <= EQUIP_PROPERTY.EQUIP_PROPERTY_MAGIC_DMG) {
+				if (count <= EQUIP_PROPERTY.EQUIP_PROPERTY_SEAL) {
 					obj.SetActive (true);
 					data = obj.GetComponent <EnchantTableData>();
 					data.m_Label.text = GameConfig.GetString (count.ToString());
@@ -75,7 +75,7 @@ public class EnchantTable : MonoBehaviour
 			for (index = 0; index < childCount; index++)
 			{
 				obj = this.transform.GetChild (index).gameObject;
-				if (count <= EQUIP_PROPERTY.EQUIP_PROPERTY_HP_IMMUNITY) {
+				if (count <= EQUIP_PROPERTY.EQUIP_PROPERTY_DEBUFF_IMMUNITY) {
 					obj.SetActive (true);
 					data = obj.GetComponent <EnchantTableData>();
 					data.m_Label.text = GameConfig.GetString (count.ToString());

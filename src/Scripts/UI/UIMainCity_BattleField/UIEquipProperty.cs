@@ -67,8 +67,8 @@ public class UIEquipProperty : MonoBehaviour
 		EquipIcon.MakePixelPerfect();	
 		if(!isbaseitem)
 		{
-			if(	item.baseItem.type != (int)EItemType.EPOST_TYPE_DRUG &&
-				item.baseItem.type != (int)EItemType.EPOST_TYPE_CROSS_SKILL &&
+			if(	item.baseItem.type != (int)EItemType.EIT_DRUG &&
+				item.baseItem.type != (int)EItemType.EIT_SKILL_BOOK &&
 				item.IsEquip() )
 			{
 				string strequipscore = GameConfig.GetString("TIP_EQUIPSCORE") + "\n[ffff00]" + item.GetEquipGS();
@@ -117,7 +117,7 @@ public class UIEquipProperty : MonoBehaviour
 		
 		EItemType etype = (EItemType)baseItem.type;
 		BaseEquipType.text = GameConfig.GetString(etype.ToString());
-		if(etype > EItemType.EPOST_TYPE_SKILL)
+		if(etype > EItemType.EIT_NO_EQUIP_START)
 		{
 			if(baseItem != null)
 			{
@@ -128,7 +128,7 @@ public class UIEquipProperty : MonoBehaviour
 		}
 		else
 		{
-				if(item.baseItem.limitrole != (int)ROLE_CLASS.CLASS_ALL)
+				if(item.baseItem.limitrole != (int)RoleType.ROLE_COMMON)
 				{
 					if(Hero.MyHero.TestRoleLimit(item.baseItem.limitrole))
 					{
@@ -187,7 +187,7 @@ public class UIEquipProperty : MonoBehaviour
 			}
 
 			BaseLimitLvl.text = "[ffffff]" + GameConfig.GetString("TIP_LIMITLEVEL") + "  [ffdc00]" + item.baseItem.limitlevel.ToString();
-			if(item.baseItem.type == (int)EItemType.EPOST_TYPE_DRUG || item.baseItem.type == (int)EItemType.EPOST_TYPE_CROSS_SKILL)
+			if(item.baseItem.type == (int)EItemType.EIT_DRUG || item.baseItem.type == (int)EItemType.EIT_SKILL_BOOK)
 			{
 				BaseCurDurability.text = string.Empty;
 			}
@@ -514,21 +514,21 @@ public class UIEquipProperty : MonoBehaviour
 				}
 				
 				int curval = 0;
-				if (item.GetItemType() == (int)EItemType.EPOST_TYPE_ARMOR || item.GetItemType() == (int)EItemType.EPOST_TYPE_CUN)
+				if (item.GetItemType() == (int)EItemType.EIT_Head || item.GetItemType() == (int)EItemType.EIT_Leg)
 				{
 					if((curval = GodBlessConfig.m_GodBlessList[curlv, (int)EGODBLESS_ATTR.Egodbless_helmet]) > 0)
 					{
 						GodblessProperties += string.Format(GameConfig.GetString("GODBLESS_ATTR_HELMET"), curval);	
 					}
 				}
-				else if (item.GetItemType() == (int)EItemType.EPOST_TYPE_NECKLACE || item.GetItemType() == (int)EItemType.EPOST_TYPE_RING)
+				else if (item.GetItemType() == (int)EItemType.EIT_Necklace || item.GetItemType() == (int)EItemType.EIT_Ring)
 				{
 					if((curval = GodBlessConfig.m_GodBlessList[curlv, (int)EGODBLESS_ATTR.Egodbless_necklace]) > 0)
 					{
 						GodblessProperties += string.Format(GameConfig.GetString("GODBLESS_ATTR_NECKLACE"), curval);
 					}
 				}
-				else if (item.GetItemType() == (int)EItemType.EPOST_TYPE_BOOT || item.GetItemType() == (int)EItemType.EPOST_TYPE_JADE)
+				else if (item.GetItemType() == (int)EItemType.EIT_Shoe || item.GetItemType() == (int)EItemType.EIT_Hand)
 				{
 					if((curval = GodBlessConfig.m_GodBlessList[curlv, (int)EGODBLESS_ATTR.Egodbless_shoe]) > 0)
 					{

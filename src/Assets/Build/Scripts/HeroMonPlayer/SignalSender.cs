@@ -27,7 +27,7 @@ public class SignalSender
         {
             if (item != null && item.receiver != null)
             {
-                item.receiver.SendMessage(item.action, SendMessageOptions.DontRequireReceiver);
+                item.receiver.SendMessage(item.action, null, SendMessageOptions.DontRequireReceiver);
             }
         }
     }

@@ -336,7 +336,7 @@ public class GuildOnlineShop : MonoBehaviour
             return;
         }
 
-        if (m_viewItem.baseItem.type == (int)ItemBase.C_TYPE_.ITEM_TYPE_MISSION)
+        if (m_viewItem.baseItem.type == (int)EItemType.EIT_TASK_ITEM)
         {
             GameUIMessageBox.DoMessageBox(GameConfig.GetString("MSGSHOPBUY"), HandlerMsgBox);
         }
@@ -388,7 +388,7 @@ public class GuildOnlineShop : MonoBehaviour
             return;
         }
 
-        if (m_viewItem.baseItem.type == (int)ItemBase.C_TYPE_.ITEM_TYPE_MISSION)
+        if (m_viewItem.baseItem.type == (int)EItemType.EIT_TASK_ITEM)
         {
             GameUIMessageBox.DoMessageBox(GameConfig.GetString("MSGSHOPBUY"), HandlerMsgBox2);
         }

@@ -169,7 +169,7 @@ public class GuildShopItemSlot : UIItemSlot
                 m_imgGold.enabled = false;
             }
             //任务物品得货币不用显示
-            if (mItem.GetItemType() == (byte)ItemBase.C_TYPE_.ITEM_TYPE_MISSION)
+            if (mItem.GetItemType() == (int)EItemType.EIT_TASK_ITEM)
             {
                 label.enabled = false;
             }

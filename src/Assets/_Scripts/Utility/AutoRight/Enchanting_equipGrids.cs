@@ -70,7 +70,7 @@ public class Enchanting_equipGrids : MonoBehaviour {
 				}
 				if (slot_st.UIIsBing != null)
 				{
-					if (item.BindFlag == (int)ITEM_BIND_FLAGS.ITEM_BIND_YES)
+					if (item.BindFlag == (int)EBindFlag.EBINDFLAG_YES)
 					{
 						slot_st.UIIsBing.enabled = true;
 					}
@@ -81,7 +81,7 @@ public class Enchanting_equipGrids : MonoBehaviour {
 				}
 				if (item.IsStackable())
 				{
-					if (item.BindFlag == (int)ITEM_BIND_FLAGS.ITEM_BIND_YES)
+					if (item.BindFlag == (int)EBindFlag.EBINDFLAG_YES)
 					{
 						slot_st.label.text = Hero.MyHero.GetBingItemCountByBaseItemUID(item.baseItem.uid, true).ToString();
 					}

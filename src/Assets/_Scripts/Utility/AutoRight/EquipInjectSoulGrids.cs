@@ -85,7 +85,7 @@ public class EquipInjectSoulGrids : MonoBehaviour
 				}
 				if (slot.m_Equip != null)
 				{
-					if (item.BindFlag == (int)ITEM_BIND_FLAGS.ITEM_BIND_YES)
+					if (item.BindFlag == (int)EBindFlag.EBINDFLAG_YES)
 					{
 						slot.m_Equip.enabled = true;
 					}

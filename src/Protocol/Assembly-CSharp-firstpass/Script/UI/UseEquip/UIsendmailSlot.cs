@@ -23,9 +23,9 @@ public class UIsendmailSlot : UIItemSlot
 		return true;
 	}
 	
-	public override ITEM_SLOT_TYPE GetSlotType()
+	public override int GetSlotType()
 	{
-		return ITEM_SLOT_TYPE.MAILSEND;
+		return (int)ITEM_SLOT_TYPE.MAILSEND;
 	}
 	
 	protected override InvGameItem observedItem

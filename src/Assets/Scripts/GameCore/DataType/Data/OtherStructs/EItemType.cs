@@ -52,4 +52,8 @@ public enum EItemType
 	EIT_AUCTION_OTHER = 1002,	// 拍卖专用，其他
 	EIT_AUCTION_CLIP = 1003,    // 拍卖专用，道具碎片
 	EIT_MaxCount = 1004,
+
+	EIT_OtherBindItem,	// 总是绑定的物品
+	ToMaterial,	// 进阶材料
+	ToItem,	// 进阶所得物品
 }
