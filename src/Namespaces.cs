@@ -6,6 +6,10 @@ namespace Cloud.Message
 {
 }
 
+namespace Data
+{
+}
+
 namespace Engine.Utility
 {
 }
@@ -30,6 +34,10 @@ namespace Mogo.GameData
 {
 }
 
+namespace Mogo.Util
+{
+}
+
 namespace Networking
 {
 }
@@ -47,5 +55,29 @@ namespace Resource
 }
 
 namespace Welrovo.Util
+{
+}
+
+namespace Games.Mission
+{
+}
+
+namespace Welrovo.FSM
+{
+}
+
+namespace Games.Pets
+{
+}
+
+namespace SUNFLOWER.Logger
+{
+}
+
+namespace Engine.Utility.Log
+{
+}
+
+namespace com.ralvimex.proto.AllMessage
 {
 }

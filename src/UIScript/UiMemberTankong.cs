@@ -32,7 +32,7 @@ public class ButtonOpenMemberEvent : MonoBehaviour {
 	void OnClick()
 	{
 		if(isDisable)return;
-		if(mType == MEMBER_TYPE.MEMBER_JIPIN)
+		if(mType == MEMBER_TYPE.MEMBER_SYSTEM)
 		{
 			if(isNotOpen)
 			{
@@ -94,7 +94,7 @@ public class ButtonOpenMemberEvent : MonoBehaviour {
 		Color disableColor = UnityEngine.Color.grey;
 		Color enableColor = UnityEngine.Color.white;
 
-		if(mType == MEMBER_TYPE.MEMBER_JIPIN)
+		if(mType == MEMBER_TYPE.MEMBER_SYSTEM)
 		{
 			if(isNotOpen)
 			{

@@ -28,14 +28,14 @@ public enum IFLDDATA : byte
     FRIEND_YUNYOYO_ID,
 }
 
-public enum FriendRequestResult
+public enum FriendAdd_Result
 {
-    SC_REQUEST_SUCCESS = 0,   // 已经发送对方，对方不在线
-    SC_REQUEST_OUTLINE,       // 发送请求成功，对方在线
-    SC_REQUEST_GETREQUEST,    // 收到对方申请，查看
+    printSucc = 0,   // 已经发送对方，对方不在线
+    printNotOnLine,       // 发送请求成功，对方在线
+    confirmBox,    // 收到对方申请，查看
     SC_REQUEST_ACCEPT,        // 接受对方请求，成为好友
     SC_REQUEST_REFUSE,        // 拒绝对方请求
-    SC_REQUEST_FULL,          // 对方好友已经满
+    printAnotherIsFriend,          // 对方好友已经满
     SC_REQUEST_RECEIVE,       // 自己好友已经满
     SC_REQUEST_BEDEL,         // 玩家proxy
     SC_REQUEST_NOTEXIST,      // 角色不存在,

@@ -39,7 +39,7 @@ public class LadderItem : MonoBehaviour {
         m_bg.gameObject.SetActive(false);
     }
 
-    void Destroy()
+    void OnDestroy()
     {
         ms_slot.Clear();
     }

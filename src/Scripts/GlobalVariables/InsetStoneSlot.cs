@@ -20,7 +20,7 @@ public class InsetStoneSlot : UIItemSlot
     }
     public override int GetSlotType()
     {
-        return (int)(SlotType.ST_WEAR);
+        return (int)(E_SlotType.ST_WEAR);
     }
     protected override InvGameItem observedItem
     {

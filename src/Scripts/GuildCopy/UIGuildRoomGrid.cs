@@ -26,7 +26,7 @@ public class UIGuildRoomGrid : MonoBehaviour
 
                 if (button != null)
                 {
-                    UIFixPanel.Instance.UIfixSlotcheck.Add(button.m_Check);
+                    UIGuildCopy.Instance.m_GuildCopy_check.Add(button.m_Check);
                 }
 
 

@@ -116,7 +116,7 @@ public class WorldBossMsgHandler
             //广播伤害信息
             case (byte)WorldBossEventCode.EventCode_BroadDmg:
                 {
-                    if (Hero.MyHero.GetGameMapType() != MapType.WorldBoss)
+                    if (Hero.MyHero.GetGameMapType() != (int)MapType.GM_WORLDBOSS)
                     {
                         return;
                     }

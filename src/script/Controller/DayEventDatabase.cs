@@ -34,6 +34,11 @@ public class DayEventDatabase : CsvLoader
         rows = null;
     }
 
+    public int Count
+    {
+        get { return m_dicMap.Count; }
+    }
+
     public DayEventBase FindByID(int nID)
     {
         DayEventBase info;

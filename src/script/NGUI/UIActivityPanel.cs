@@ -2,16 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 
-public enum E_TabPanal
-{
-    ETP_Actions,
-    ETP_CumulativeRecharge,
-    ETP_ExchagePanel,   //兑换面板
-    ETP_FirstConsumption,//首冲面板
-    ETP_WarmPrompt,   //温馨提示面板
-    ETP_TimingGift,     //定时礼包面板
-    ETP_LotteryScore,   //充值积分 抽奖面板
-}
 public class UIActivityPanel : MonoBehaviour {
     public Transform btnClose;
     public GameObject pancelGoods;

@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public enum E_YearPanel
-{
-    E_ActionPanel,
-    E_ExchangePanel,
-}
-
 public class UIYearAction : MonoBehaviour
 {	
     private static UIYearAction mInstance;

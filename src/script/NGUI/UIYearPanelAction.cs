@@ -96,7 +96,7 @@ public class UIYearPanelAction : MonoBehaviour
         {
             if (Hero.MyHero.VipGold < m_nPrice)
             {
-                GameUIMessageBox.DoMessageBox(GameConfig.GetString("NOT_ENOUGH_DIAMONDS"));
+                GameUIMessageBox.DoMessageOKBox(GameConfig.GetString("NOT_ENOUGH_DIAMONDS"));
             }
             else
             {

@@ -766,7 +766,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
     }
 
 
-    public bool SendToServer(byte cmd, Dictionary<byte, object> dt, bool bSendReliable)
+    public bool SendToServer(byte cmd, Dictionary<byte, object> dt, bool bSendReliable = true)
     {
         if (Connected == false)
         {

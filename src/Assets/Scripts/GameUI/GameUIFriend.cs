@@ -409,7 +409,7 @@ public class GameUIFriend : MonoBehaviour {
 					{
 						sOnlineTips = string.Format(GameConfig.GetString("CHAT_FRIEND_ONLINE"), Tools.GetFriendColorName(Hero.MyHero.m_TempFriendName));
 					}
-					GameUIHUDChatBox.Instance.ShowAA(sOnlineTips,(int)CHAT_CHANNEL.CHAT_SYSTEM_TIP,string.Empty,string.Empty,0);
+					GameUIHUDChatBox.Instance.ShowAA(sOnlineTips,(int)WG_share_data.ChannelInfo.SYSTEM,string.Empty,string.Empty,0);
 					RefreshList();
 				}
 				break;

@@ -1,9 +1,9 @@
 using UnityEngine;
 
-public enum KaKaoInviteCodeGift : byte
+public enum IC_RESULT : byte
 {
-	KAKAO_GIFT_SUCCESS = (byte)0x00,
-	KAKAO_GIFT_BAG_FULL = (byte)0x01,
-	KAKAO_GIFT_INVALID_CODE = (byte)0x02,
-	KAKAO_GIFT_RE_GET = (byte)0x03,
+	OK = (byte)0x00,
+	BAG_NO_ROOM = (byte)0x01,
+	NONEXIST_CODE = (byte)0x02,
+	HAD_USED_TWO = (byte)0x03,
 };

@@ -669,3 +669,205 @@ public class UIKakaoInGameSlot : MonoBehaviour
         
     }
 }
+
+// KAKAO 好友界面
+public class GameUIKakao : MonoBehaviour
+{
+    public enum E_STATUS
+    {
+        E_GAMEPLAYER = 0,
+        E_KAKAOFRIEND = 1,
+        E_INGAMEFRIEND = 2,
+        E_GETCSP = 3,
+    }
+
+    public GameObject m_uiRoot;
+    public GameObject m_panelGamePlayer;
+    public GameObject m_panelKakaoFriend;
+    public GameObject m_panelInGame;
+    public GameObject m_panelCSP;
+
+    public UIKakaoGamePlayerGrid m_gridGamePlayer;
+    public UIKakaoFriendGrid m_gridKakaoFriend;
+    public UIKakaoInGameGrid m_gridInGame;
+    public UIKakaoCSPGrid m_gridCSP;
+
+    private E_STATUS m_curStatus = E_STATUS.E_GAMEPLAYER;
+    // 有KAKAO账号的游戏好友
+    private List<KakaoGameRoleBase> m_lstInGame = new List<KakaoGameRoleBase>();
+
+    private static GameUIKakao mInstance = null;
+    public static GameUIKakao Instance
+    {
+        get { return mInstance; }
+    }
+
+    void Awake()
+    {
+        mInstance = this;
+    }
+
+    void Start()
+    {
+        MultiplayManager.Instance.onMPEvent += OnMPEventHandler;
+    }
+
+    void OnDestroy()
+    {
+        MultiplayManager.Instance.onMPEvent -= OnMPEventHandler;
+        mInstance = null;
+    }
+
+    public void SetShow(bool bShow)
+    {
+        m_uiRoot.SetActive(bShow);
+        if (bShow)
+        {
+            SetCurStatus(E_STATUS.E_GAMEPLAYER);
+        }
+    }
+
+    public void SetCurStatus(E_STATUS eStatus)
+    {
+        m_curStatus = eStatus;
+
+        m_panelGamePlayer.SetActive(eStatus == E_STATUS.E_GAMEPLAYER);
+        m_panelKakaoFriend.SetActive(eStatus == E_STATUS.E_KAKAOFRIEND);
+        m_panelInGame.SetActive(eStatus == E_STATUS.E_INGAMEFRIEND);
+        m_panelCSP.SetActive(eStatus == E_STATUS.E_GETCSP);
+
+        switch (eStatus)
+        {
+            case E_STATUS.E_GAMEPLAYER:
+                RefreshGamePlayer();
+                AppServerController.Instance.KakaoGetGamePlayerList();
+                KakaoMsgHandler.Instance.KaKaoRequestCSPSendData();
+                break;
+
+            case E_STATUS.E_KAKAOFRIEND:
+                RefreshKakaoFriend();
+                AppServerController.Instance.KakaoGetFriendList();
+                if (!KakaoManager.Instance.m_bRequestKakaoInvitedData)
+                {
+                    KakaoMsgHandler.Instance.KaKaoRequestInviteData();
+                }
+                break;
+
+            case E_STATUS.E_INGAMEFRIEND:
+                RefreshInGame();
+                break;
+
+            case E_STATUS.E_GETCSP:
+                RefreshCSP();
+                KakaoMsgHandler.Instance.KaKaoRequestRecvData();
+                break;
+        }
+    }
+
+    // 输入邀请码领取奖励
+    public void SetVoucherCode()
+    {
+        GameUIMessageBox.DoInputBox(GameConfig.GetString("KAKAO_VOUCHER_INPUT"), VoucherCodeHandler, GameConfig.GetString("UICONFIRM"), string.Empty, INPUT_TYPE.OnlyNumber, 0);
+    }
+
+    bool VoucherCodeHandler(bool bYes, string content)
+    {
+        if (!bYes || content == string.Empty)
+        {
+            return true;
+        }
+
+        int nCode = 0;
+        if (!int.TryParse(content, out nCode))
+        {
+            GameUIMessageBox.DoMessageOKBox(GameConfig.GetString("KAKAO_INVAILD_CODE"), null);
+            return true;
+        }
+
+        KakaoMsgHandler.Instance.KakaoGetInviteCodeGift(nCode);
+        return true;
+    }
+
+    private void OnMPEventHandler(MPEventArgs args)
+    {
+        switch (args.Type)
+        {
+            case MPETypes.KAKAO_GAMEPLAYERLIST:
+                if (m_curStatus == E_STATUS.E_GAMEPLAYER)
+                    RefreshGamePlayer();
+                break;
+
+            case MPETypes.KAKAO_FRIENDLIST:
+                if (m_curStatus == E_STATUS.E_KAKAOFRIEND)
+                    RefreshKakaoFriend();
+                break;
+
+            case MPETypes.KAKAO_CSPLIST:
+                if (m_curStatus == E_STATUS.E_GETCSP)
+                    RefreshCSP();
+                break;
+
+            default:
+                break;
+        }
+    }
+
+    void RefreshGamePlayer()
+    {
+        m_gridGamePlayer.RefreshSlots(KakaoManager.Instance.m_lstGamePlayer.Count);
+    }
+
+    void RefreshKakaoFriend()
+    {
+        m_gridKakaoFriend.RefreshSlots(KakaoManager.Instance.m_lstKakaoFriend.Count);
+    }
+
+    void RefreshCSP()
+    {
+        m_gridCSP.RefreshSlots(KakaoManager.Instance.m_lstCSPRecvData.Count);
+    }
+
+    void RefreshInGame()
+    {
+        m_lstInGame.Clear();
+        int nCount = Hero.MyHero.GetFriendCount();
+        for (int i = 0; i < nCount; i++)
+        {
+            cFriendInfo info = Hero.MyHero.GetFriendInfo(i, false);
+            if (info == null || info.m_yunyoyoID <= 0)
+                continue;
+
+            KakaoGameRoleBase role = new KakaoGameRoleBase();
+            role.brirovoID = info.m_yunyoyoID;
+            role.RoleName = info.m_Name;
+            role.Level = info.m_Level;
+            role.RoleType = info.m_Class;
+            m_lstInGame.Add(role);
+        }
+        m_gridInGame.RefreshSlots(m_lstInGame.Count);
+    }
+
+    // 当前列表 (游戏好友 或 KAKAO好友) 中的一项
+    public KakaoBase GetItemByIndex(int nIndex)
+    {
+        List<KakaoBase> lst = m_curStatus == E_STATUS.E_KAKAOFRIEND ? KakaoManager.Instance.m_lstKakaoFriend : KakaoManager.Instance.m_lstGamePlayer;
+        if (nIndex < 0 || nIndex >= lst.Count)
+            return null;
+        return lst[nIndex];
+    }
+
+    public KakaoCSPBase GetCSPByIndex(int nIndex)
+    {
+        List<KakaoCSPBase> lst = KakaoManager.Instance.m_lstCSPRecvData;
+        if (nIndex < 0 || nIndex >= lst.Count)
+            return null;
+        return lst[nIndex];
+    }
+
+    public KakaoGameRoleBase GetInGameByIndex(int nIndex)
+    {
+        if (nIndex < 0 || nIndex >= m_lstInGame.Count)
+            return null;
+        return m_lstInGame[nIndex];
+    }
+}

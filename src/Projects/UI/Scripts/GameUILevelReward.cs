@@ -42,7 +42,7 @@ public class GameUILevelReward : MonoBehaviour
 
     }
 
-    void Destroy()
+    void OnDestroy()
     {
         MultiplayManager.Instance.onMPEvent -= this.HandleMPEvent;
         mInstance = null;

@@ -66,7 +66,7 @@ public class GameUIAuction : MonoBehaviour
     private Dictionary<string, int> m_type = new Dictionary<string, int>();
     private Dictionary<string, int> m_quality = new Dictionary<string, int>();
     private TABSTATUS m_curTabStatus = TABSTATUS.BUYITEM;
-    private int m_nWaitServerSearchType = (int)EItemType.EITEM_TYPE_WEAPONRY;
+    private int m_nWaitServerSearchType = (int)EItemType.EIT_Sword;
     private bool m_isWaitServerSearch = false;
     private bool m_isWaitServerAuction = false;
     private int m_nSearchItemType = 0;
@@ -103,7 +103,7 @@ public class GameUIAuction : MonoBehaviour
             m_type.Clear();
             m_popupType.items.Clear();
 
-            for (int i = (int)EItemType.EITEM_TYPE_WEAPONRY; i <= (int)EItemType.EITEM_TYPE_PIECE; i++)
+            for (int i = (int)EItemType.EIT_Sword; i <= (int)EItemType.EIT_Necklace; i++)
             {
                 EItemType type = (EItemType)i;
                 localTableString = GameConfig.GetString(type.ToString());
@@ -122,7 +122,7 @@ public class GameUIAuction : MonoBehaviour
             m_sort.Clear();
             m_popupSort.items.Clear();
 
-            for (int i = (int)EItemSort.EItem_Sort_BZ; i < (int)EItemSort.EItem_Sort_Count; i++)
+            for (int i = (int)EItemSort.EIS_NONE; i < (int)EItemSort.EIS_MaxCount; i++)
             {
                 EItemSort sortType = (EItemSort)i;
                 localTableString = GameConfig.GetString(sortType.ToString());
@@ -139,7 +139,7 @@ public class GameUIAuction : MonoBehaviour
             m_quality.Clear();
             m_popupQuality.items.Clear();
 
-            for (int i = (int)EQuality.NULL; i <= (int)EQuality.ORANGE; i++)
+            for (int i = (int)EQuality.EQ_ALL; i <= (int)EQuality.EQ_Orange; i++)
             {
                 EQuality quality = (EQuality)i;
                 localTableString = GameConfig.GetString(quality.ToString());
@@ -476,7 +476,7 @@ public class GameUIAuction : MonoBehaviour
     //重置搜索框
     public void DefaultSearchType()
     {
-        m_nSearchItemType = (int)EItemType.EITEM_TYPE_WEAPONRY;
+        m_nSearchItemType = (int)EItemType.EIT_Sword;
     }
 
     //搜索指定类型拍卖物品

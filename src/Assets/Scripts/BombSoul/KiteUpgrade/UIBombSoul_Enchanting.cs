@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Games.GlobalDefine;
+using Games.GlobleDefine;
 public class UIBombSoul_Enchanting: MonoBehaviour {
     private static UIBombSoul_Enchanting m_Instance;
 	public Enchanting_equipGrids m_EquipGrids;

@@ -42,6 +42,6 @@ public class UIShopSortSlot : MonoBehaviour
     {
         SetFoucs(m_nIndex);
         GameUIShop.Instance.m_curPageForShown = 0;
-        GameUIShop.Instance.SelectSort((ItemInShopType)m_nIndex);
+        GameUIShop.Instance.SelectSort(m_nIndex);
     }
 }

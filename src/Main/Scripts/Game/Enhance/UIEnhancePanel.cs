@@ -148,7 +148,7 @@ public class UIEnhancePanel : MonoBehaviour {
             Dictionary<byte, object> send = new Dictionary<byte, object>();
             send.Add((byte)0, STOREBYBASEID_CODE.OP_BUY_RESULT);
             send.Add((byte)1, StoreByBaseIDData.buyGoods);
-            Game.Instance.SendToServer((byte)OPERATION.OPT_STOREBYBASEID, send);
+            Game.Instance.SendToServer((byte)E_OP_TYPE.OP_STOREBUYBYBASEID, send);
         }
         else
         {
@@ -580,12 +580,12 @@ public class UIEnhancePanel : MonoBehaviour {
             }
 
             if (StonePercentTip_Detail.Instance.CheckUseIcon2)//使用幸运星
-                Game.Instance.RequestForge((byte)B2GMessageType.ENCHANTS_ENHANTS, UIEnhancePanel.Instance.kItem.ItemUID, iMetalID, iProtectID);
+                Game.Instance.RequestForge((byte)ITEM_OP_CODE.EQUIP_ENHANCE, UIEnhancePanel.Instance.kItem.ItemUID, iMetalID, iProtectID);
             else if (StonePercentTip_Detail.Instance.iscoins)//使用金币
             {
                 if (StonePercentTip_Detail.Instance.enoughtprice)
                 {
-                    Game.Instance.RequestForge((byte)B2GMessageType.ENCHANTS_ENHANTS, UIEnhancePanel.Instance.kItem.ItemUID, iMetalID, iProtectID);
+                    Game.Instance.RequestForge((byte)ITEM_OP_CODE.EQUIP_ENHANCE, UIEnhancePanel.Instance.kItem.ItemUID, iMetalID, iProtectID);
                 }
                 else
                 {
@@ -594,7 +594,7 @@ public class UIEnhancePanel : MonoBehaviour {
             }
             else if (StonePercentTip_Detail.Instance.enoughtprice)
             {
-                Game.Instance.RequestForge((byte)B2GMessageType.ENCHANTS_ENHANTS, UIEnhancePanel.Instance.kItem.ItemUID, iMetalID, iProtectID);
+                Game.Instance.RequestForge((byte)ITEM_OP_CODE.EQUIP_ENHANCE, UIEnhancePanel.Instance.kItem.ItemUID, iMetalID, iProtectID);
             }
             else
             {
@@ -653,7 +653,7 @@ public class UIEnhancePanel : MonoBehaviour {
     {
         if (EnhanceCalculate.Instance.coins_price * discount <= Hero.MyHero.Gold)
         {
-            Game.Instance.RequestForge((byte)B2GMessageType.ENCHANTS_ENHANTS, kItem.ItemUID, (MetalCB.isChecked ? 1 : 0), (ProtectCB.isChecked ? 1 : 0));
+            Game.Instance.RequestForge((byte)ITEM_OP_CODE.EQUIP_ENHANCE, kItem.ItemUID, (MetalCB.isChecked ? 1 : 0), (ProtectCB.isChecked ? 1 : 0));
         }
         else
         {
@@ -733,7 +733,7 @@ public class UIEnhancePanel : MonoBehaviour {
             Dictionary<byte, object> send = new Dictionary<byte, object>();
             send.Add((byte)0, STOREBYBASEID_CODE.OP_PRICE_INFO);
             send.Add((byte)1, StoreByBaseIDData.buyGoods);
-            Game.Instance.SendToServer((byte)OPERATION.OPT_STOREBYBASEID, send);
+            Game.Instance.SendToServer((byte)E_OP_TYPE.OP_STOREBUYBYBASEID, send);
         }
     }
     //根据服务器发送的信息判断是否可以购买
@@ -988,17 +988,17 @@ public class UIEnhancePanel : MonoBehaviour {
                     }
                 }
                 int iValue = 0;
-                if (item.GetItemType() == (int)GameItemType.ITEMTYPE_HEAD_D || item.GetItemType() == (int)GameItemType.ITEMTYPE_HEAD_L)//头盔
+                if (item.GetItemType() == (int)EItemType.EIT_Head || item.GetItemType() == (int)EItemType.EIT_Leg)//头盔
                 {
                     if ((iValue = GodBlessConfig.m_GodBlessList[iLevel, 32]) > 0)//不为零显示
                         m_girdEffect.AddContent(string.Format(GameConfig.GetString("GODBLESS_ATTR_HELMET"), iValue), string.Empty);
                 }
-                else if (item.GetItemType() == (int)GameItemType.ITEMTYPE_NECKLACE || item.GetItemType() == (int)GameItemType.ITEMTYPE_RING)//项链或者戒指
+                else if (item.GetItemType() == (int)EItemType.EIT_Necklace || item.GetItemType() == (int)EItemType.EIT_Ring)//项链或者戒指
                 {
                     if ((iValue = GodBlessConfig.m_GodBlessList[iLevel, 33]) > 0)//不为零显示
                         m_girdEffect.AddContent(string.Format(GameConfig.GetString("GODBLESS_ATTR_NECKLACE"), iValue), string.Empty);
                 }
-                else if (item.GetItemType() == (int)GameItemType.ITEMTYPE_SHOES_H || item.GetItemType() == (int)GameItemType.ITEMTYPE_SHOES_L)//靴子
+                else if (item.GetItemType() == (int)EItemType.EIT_Shoe || item.GetItemType() == (int)EItemType.EIT_Hand)//靴子
                 {
                     if ((iValue = GodBlessConfig.m_GodBlessList[iLevel, 34]) > 0)//不为零显示
                         m_girdEffect.AddContent(string.Format(GameConfig.GetString("GODBLESS_ATTR_SHOE"), iValue), string.Empty);
@@ -1071,17 +1071,17 @@ public class UIEnhancePanel : MonoBehaviour {
                             }
                         }
                         int iValue = 0;
-                        if (kItem.GetItemType() == (int)GameItemType.ITEMTYPE_HEAD_D || kItem.GetItemType() == (int)GameItemType.ITEMTYPE_HEAD_L)//头盔
+                        if (kItem.GetItemType() == (int)EItemType.EIT_Head || kItem.GetItemType() == (int)EItemType.EIT_Leg)//头盔
                         {
                             if ((iValue = GodBlessConfig.m_GodBlessList[iLevel, 32]) > 0)//不为零显示
                                 m_girdSuccessEffect.AddContent(string.Format(GameConfig.GetString("GODBLESS_ATTR_HELMET"), iValue), string.Empty);
                         }
-                        else if (kItem.GetItemType() == (int)GameItemType.ITEMTYPE_NECKLACE || kItem.GetItemType() == (int)GameItemType.ITEMTYPE_RING)//项链或者戒指
+                        else if (kItem.GetItemType() == (int)EItemType.EIT_Necklace || kItem.GetItemType() == (int)EItemType.EIT_Ring)//项链或者戒指
                         {
                             if ((iValue = GodBlessConfig.m_GodBlessList[iLevel, 33]) > 0)//不为零显示
                                 m_girdSuccessEffect.AddContent(string.Format(GameConfig.GetString("GODBLESS_ATTR_NECKLACE"), iValue), string.Empty);
                         }
-                        else if (kItem.GetItemType() == (int)GameItemType.ITEMTYPE_SHOES_H || kItem.GetItemType() == (int)GameItemType.ITEMTYPE_SHOES_L)//靴子
+                        else if (kItem.GetItemType() == (int)EItemType.EIT_Shoe || kItem.GetItemType() == (int)EItemType.EIT_Hand)//靴子
                         {
                             if ((iValue = GodBlessConfig.m_GodBlessList[iLevel, 34]) > 0)//不为零显示
                                 m_girdSuccessEffect.AddContent(string.Format(GameConfig.GetString("GODBLESS_ATTR_SHOE"), iValue), string.Empty);
@@ -1091,7 +1091,7 @@ public class UIEnhancePanel : MonoBehaviour {
                             if ((iValue = GodBlessConfig.m_GodBlessList[iLevel, 35]) > 0)//不为零显示
                                 m_girdSuccessEffect.AddContent(string.Format(GameConfig.GetString("GODBLESS_ATTR_WEAPON"), iValue), string.Empty);
                         }
-                        Game.Instance.RequestForge((byte)B2GMessageType.COMPLEX_FORGE, kItem.ItemUID, (int)0, 0);
+                        Game.Instance.RequestForge((byte)ITEM_OP_CODE.EQUIP_GODBLESS, kItem.ItemUID, (int)0, 0);
                     }
                     return true;
                 }, false);

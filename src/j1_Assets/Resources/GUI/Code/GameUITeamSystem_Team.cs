@@ -303,28 +303,28 @@ public class GameUITeamSystem_Team : MonoBehaviour
     {
         Dictionary<byte, object> dic = new Dictionary<byte, object>();
         dic.Add((byte)eReqSysTeam.Dismiss, 0);
-        Game.Instance.SendToServer((int)ClientCommand.REQSYSTEMTEAM, dic, true);
+        Game.Instance.SendToServer((int)E_OP_TYPE.OP_TEAMSYSTEM, dic, true);
     }
 
     public void Net_GetTeam()
     {
         Dictionary<byte, object> dic = new Dictionary<byte, object>();
         dic.Add((byte)eReqSysTeam.My, 0);
-        Game.Instance.SendToServer((int)ClientCommand.REQSYSTEMTEAM, dic, true);
+        Game.Instance.SendToServer((int)E_OP_TYPE.OP_TEAMSYSTEM, dic, true);
     }
 
     public void Net_KickPerson(int id)
     {
         Dictionary<byte, object> dic = new Dictionary<byte, object>();
         dic.Add((byte)eReqSysTeam.Kick, id);
-        Game.Instance.SendToServer((int)ClientCommand.REQSYSTEMTEAM, dic, true);
+        Game.Instance.SendToServer((int)E_OP_TYPE.OP_TEAMSYSTEM, dic, true);
     }
 
     public void Net_QuitTeam()
     {
         Dictionary<byte, object> dic = new Dictionary<byte, object>();
         dic.Add((byte)eReqSysTeam.Exit, 0);
-        Game.Instance.SendToServer((int)ClientCommand.REQSYSTEMTEAM, dic, true);
+        Game.Instance.SendToServer((int)E_OP_TYPE.OP_TEAMSYSTEM, dic, true);
     }
 
     public void Net_Receive_Team(ExitGames.Client.Photon.OperationResponse operationResponse)

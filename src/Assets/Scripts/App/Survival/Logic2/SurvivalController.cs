@@ -69,7 +69,7 @@ public class SurvivalController : MonoBehaviour
     {
         if (Game.Instance.IsNetGame)
         {
-            if (Hero.MyHero.CurrentMapInfo == null || Hero.MyHero.CurrentMapInfo.MapType != (int)EN_MapType.EN_MAP_TYPE_SURVIVAL)
+            if (Hero.MyHero.CurrentMapInfo == null || Hero.MyHero.CurrentMapInfo.MapType != (int)MAP_TYPE.MAP_SURVIVAL)
             {
                 Destroy(this);
                 return;

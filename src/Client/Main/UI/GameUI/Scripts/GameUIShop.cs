@@ -304,7 +304,7 @@ public class GameUIShop : MonoBehaviour
         }
 
         // if item is bag, skip check
-        if (m_viewItem.baseItem.type == EItemType.Bag)
+        if (m_viewItem.baseItem.type == (int)EItemType.EIT_GIFT)
         {
             GameUIMessageBox.DoMessageBox(GameConfig.GetString("MSGSHOPBUY"), HandlerMsgBox, false);
             return;
@@ -366,7 +366,7 @@ public class GameUIShop : MonoBehaviour
         }
 
         // if item is bag, skip check
-        if (m_viewItem.baseItem.type == EItemType.Bag)
+        if (m_viewItem.baseItem.type == (int)EItemType.EIT_GIFT)
         {
             GameUIMessageBox.DoMessageBox(GameConfig.GetString("MSGSHOPBUY"), HandlerMsgBox2, false);
             return;

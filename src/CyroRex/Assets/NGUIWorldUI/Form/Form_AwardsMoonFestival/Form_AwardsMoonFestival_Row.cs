@@ -238,7 +238,7 @@ public class Form_AwardsMoonFestival_Row : MonoBehaviour
             Dictionary<byte, object> htInfo = new Dictionary<byte, object>();
             htInfo.Add((byte)MessageStatus.OPER_RESULT, 0);
             htInfo.Add((byte)MessageStatus.ItemId, this.ID);
-            Game.Instance.SendToServer((byte)Protocol.PROT_S_AWARD_MOON, htInfo, true);
+            Game.Instance.SendToServer((byte)E_OP_TYPE.OP_AWARD, htInfo, true);
         }
     }
     /// <summary>

@@ -1,0 +1,19 @@
+// Survival room event (E_EV_TYPE) and its sub-codes in ParameterCode.Value1 (numbers as in CODE_SURVIVAL_ROOM_TYPE).
+public static class GameLogicConstant
+{
+    public const byte EventSurvival = (byte)E_EV_TYPE.EV_SRUVIVAL_CODE;
+
+    public const byte SURVIVAL_INIT = (byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_START;
+    public const byte SURVIVAL_NEXTWAVE = (byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_IDLE;
+    public const byte SURVIVAL_GAMEPLAY = (byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_GAMEPLAY;
+    public const byte SURVIVAL_REWARD = (byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_REWARD;
+    public const byte SURVIVAL_GAMEOVER = (byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_GAMEOVER;
+    public const byte SURVIVAL_GAMEENDING = (byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_ENDING;
+    public const byte SURVIVAL_SK = (byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_SKILL_INFO;
+    public const byte SURVIVAL_SK1CD = (byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_USESKILL1;
+    public const byte SURVIVAL_SK2CD = (byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_USESKILL2;
+    public const byte SURVIVAL_SK3CD = (byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_USESKILL3;
+    public const byte SURVIVAL_TOWER_GOD = (byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_TOWER_GODMODE_ON;
+    public const byte SURVIVAL_TOWER_GODEND = (byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_TOWER_GODMODE_OFF;
+    public const byte SURVIVAL_REWARD_ADDMONEY = 17;
+}

@@ -1,0 +1,5 @@
+public enum FriendChat_Result
+{
+	printNetOK = 0,
+	printFriendNotOnLine = 1,
+}

@@ -1,0 +1,4 @@
+public enum FriendInvite_Result
+{
+	printSucc = 0,
+}

@@ -1,0 +1,5 @@
+public enum FriendRemove_Result
+{
+	printSucc = 0,
+	printTargetRemove = 1,
+}

@@ -1,0 +1,4 @@
+public enum MsgBoxType
+{
+	MBT_WORDSFILTER = 0,
+}

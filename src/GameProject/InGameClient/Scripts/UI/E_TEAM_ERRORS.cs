@@ -1,0 +1,10 @@
+// 组队操作 (op 187) 的返回码; 0 为成功
+public enum E_TEAM_ERRORS : ushort
+{
+    E_TEAMERR_INVITE_SUC = 1,
+    E_TEAMERR_ROLE_OFFLINE = 2,
+    E_TEAMERR_ROLE_INTEAM = 3,
+    E_TEAMERR_IN_INGAME = 4,
+    E_TEAMERR_TEAM_FULL = 5,
+    E_TEAMERR_ROLE_INSYSTEM = 6,
+}
