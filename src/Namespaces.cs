@@ -74,6 +74,10 @@ namespace SUNFLOWER.Logger
 {
 }
 
+namespace StoryConfigManager
+{
+}
+
 namespace Engine.Utility.Log
 {
 }

@@ -3,27 +3,27 @@
 // then runs frames until Application.Quit or the number of frames given.
 //   dotnet run --project examples/UnityHost -- [RootScript] [frames]
 using System;
+using System.Linq;
 using UnityEngine;
 
 static class Program
 {
-    // The scenes that the code loads by name, and the root script that runs in each:
-    // SplashController loads Ayala (login), GameSceneManager goes through Loading to the game
-    // scenes, each set up by LoadGameScene.
-    static readonly string[,] Scenes =
+    // The scenes that the code loads by name, and the root scripts that run in each:
+    // SplashController loads Ayala (login, where the kept network handler NetMsgHandler starts),
+    // GameSceneManager goes through Loading to the game scenes ("*"), each set up by LoadGameScene.
+    static readonly string[][] Scenes =
     {
-        { "Ayala", "GameLoginRoot" },
-        { "Loading", "LoadingController" },
+        new[] { "Ayala", "NetMsgHandler", "GameLoginRoot" },
+        new[] { "Loading", "LoadingController" },
+        new[] { "*", "LoadGameScene" },
     };
-    const string GameSceneRoot = "LoadGameScene";
 
     static int Main(string[] args)
     {
         string root = args.Length > 0 ? args[0] : "SplashController";
         int frames = args.Length > 1 ? int.Parse(args[1]) : 300;
-        for (int i = 0; i < Scenes.GetLength(0); i++)
-            Register(Scenes[i, 0], Scenes[i, 1]);
-        Register("*", GameSceneRoot);
+        foreach (string[] scene in Scenes)
+            Host.RegisterScene(scene[0], Array.ConvertAll(scene, Script).Skip(1).ToArray());
         Type first = Script(root);
         if (first == null)
         {
@@ -34,13 +34,6 @@ static class Program
         int ran = Host.Run(frames);
         Console.WriteLine("UnityHost: ran " + ran + " frames" + (Host.QuitRequested ? ", quit by the game" : ""));
         return 0;
-    }
-
-    static void Register(string scene, string script)
-    {
-        Type type = Script(script);
-        if (type != null) Host.RegisterScene(scene, type);
-        else Console.Error.WriteLine("UnityHost: " + script + " is not in the build yet; scene " + scene + " has no root");
     }
 
     // a script of the game by its class name (null while that file is still out of the build)

@@ -1,13 +1,5 @@
 using UnityEngine;
 
-public enum GameUIChooseIconType
-{
-    GameUIChooseIconTypeQuest = 0,//任务
-    GameUIChooseIconTypeStrength,//强化
-    GameUIChooseIconTypeItem,//物品强化
-    GameUIChooseIconTypePoint,//带电量的装备
-}
-
 public class GameUIChooseIcon : MonoBehaviour {
 
     public GameObject[] chooseIcon;

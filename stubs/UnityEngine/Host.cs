@@ -17,7 +17,7 @@ namespace UnityEngine
         static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
-        static readonly Dictionary<string, Type> scenes = new Dictionary<string, Type>();
+        static readonly Dictionary<string, Type[]> scenes = new Dictionary<string, Type[]>();
         static readonly List<string> sceneOrder = new List<string>();
         static string pendingLevel;
         static bool pendingAdditive;
@@ -75,11 +75,11 @@ namespace UnityEngine
                 }
         }
 
-        // The root script placed when the game loads that level; "*" stands for every level not registered by name.
-        public static void RegisterScene(string sceneName, Type rootScript)
+        // The root scripts placed, in order, when the game loads that level; "*" stands for every level not registered by name.
+        public static void RegisterScene(string sceneName, params Type[] rootScripts)
         {
             if (!scenes.ContainsKey(sceneName)) sceneOrder.Add(sceneName);
-            scenes[sceneName] = rootScript;
+            scenes[sceneName] = rootScripts;
         }
         internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : index.ToString(); }
         internal static int SceneIndex(string name) { return sceneOrder.IndexOf(name); }
@@ -167,8 +167,9 @@ namespace UnityEngine
                     if (go.transform.parent == null && !go.keepOnLoad) go.DestroyNow();
             Application.loadedLevelName = level;
             Application.loadedLevel = SceneIndex(level);
-            Type root;
-            if (scenes.TryGetValue(level, out root) || scenes.TryGetValue("*", out root)) Place(root);
+            Type[] roots;
+            if (scenes.TryGetValue(level, out roots) || scenes.TryGetValue("*", out roots))
+                foreach (Type root in roots) Place(root);
             else Debug.LogWarning("Level '" + level + "' has no root script registered with the host");
             operation.isDone = true;
         }

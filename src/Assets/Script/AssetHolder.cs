@@ -3,6 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 
 public class AssetHolder : MonoBehaviour {
+	// effect ids (ES assets) named in code; PrepareESAsset ignores ids <= 0
+	public enum E_ESASSET
+	{
+		ARCEFFECT = 1,
+	}
+
 	// static loading flag
 	public static int ms_loadStatus = 0;
 	public static bool IsLoadFinish() {

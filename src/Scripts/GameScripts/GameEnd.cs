@@ -22,7 +22,7 @@ public class GameEnd : MonoBehaviour
             return;
         m_bEnd = true;
 
-        if (Hero.MyHero.GetGameMapType() == (int)EGameMap.MAP_TYPE_STORY)
+        if (Hero.MyHero.GetGameMapType() == (int)MAP_TYPE.MAP_STORY)
         {
             return;
         }

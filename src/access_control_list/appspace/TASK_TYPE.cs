@@ -16,7 +16,7 @@ public enum TaskType
 	ID_NONE						= 0,		//不配置
 	MONSTER_KILL_ID				= 1,		//杀指定ID的怪
 	MONSTER_KILL_TYPE			= 2,		//杀某类型的怪
-	ITEM_COLLECTION				= 3,		//收集指定的物品
+	AssignmentCollection		= 3,		//收集指定的物品
 	SCENE_PASS					= 4,		//通过指定场景关卡
 	ATTACK_WITH_WEAPON			= 5,		//攻击X次
 	DEFENSE_WITH_EQUIP			= 6,		//护甲防御X次
@@ -31,4 +31,5 @@ public enum TaskType
 	PVP_FINISHED				= 15,		//PVP
 	MONSTER_KILL_ID_DIFFICULT	= 16,		//在指定难度下杀死指定id的怪
 	MONSTER_DROP_ITEM			= 17,		//击杀怪物收集道具
+	ForgeCollection				= 18,		//收集打造的物品
 }

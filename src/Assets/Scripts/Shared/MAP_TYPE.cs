@@ -16,4 +16,5 @@ public enum MAP_TYPE
     MAP_MELEE_WAIT=0x0B,    //竞技场准备地图
     MAP_NIAN=0x0c,			//年兽
 	MAP_WORLDBOSS =0xD,	//世界BOSS
+	MAP_UNION = 0x0E,	// read by GameUIDeath (revives as in the wild); no map of this type in the tables
 }

@@ -233,6 +233,7 @@ public class MutualSystem : IEvent
 
                 for (byte i = 0; i < hashData.Count; i += 3)
                 {
+                    _mutual = new cFriendInfo();
                     _mutual.m_Name = hashData[i].ToString();
 
 
@@ -251,6 +252,7 @@ public class MutualSystem : IEvent
                 Hashtable hashDataShield = (Hashtable)receiver[(byte)1];
                 for (int i = 0; i < hashDataShield.Count; )
                 {
+                    _mutual = new cFriendInfo();
 
                     _mutual.m_Name = hashDataShield[i++].ToString();
                     _mutual.m_Class = (byte)(int)hashDataShield[i++];

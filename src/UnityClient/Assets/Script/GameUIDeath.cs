@@ -69,20 +69,20 @@ public class GameUIDeath : MonoBehaviour
 
             m_btnForceRevive.gameObject.SetActive(false);
 
-            if (Hero.MyHero.GetGameMapType() == (int)E_MAPTYPE.E_MAP_WILD
-                || Hero.MyHero.GetGameMapType() == (int)E_MAPTYPE.E_MAP_UNION)
+            if (Hero.MyHero.GetGameMapType() == (int)MAP_TYPE.MAP_WILD
+                || Hero.MyHero.GetGameMapType() == (int)MAP_TYPE.MAP_UNION)
             {
                 SetDeathUI(E_DEATH_TYPE.E_WILD);
             }
-            else if (Hero.MyHero.GetGameMapType() == (int)E_MAPTYPE.E_MAP_STORY)
+            else if (Hero.MyHero.GetGameMapType() == (int)MAP_TYPE.MAP_STORY)
             {
                 SetDeathUI(E_DEATH_TYPE.E_STORY);
             }
-            else if (Hero.MyHero.GetGameMapType() == (int)E_MAPTYPE.E_MAP_SURVIVAL || Hero.MyHero.GetGameMapType() == (int)E_MAPTYPE.E_MAP_WORLDBOSS)
+            else if (Hero.MyHero.GetGameMapType() == (int)MAP_TYPE.MAP_SURVIVAL || Hero.MyHero.GetGameMapType() == (int)MAP_TYPE.MAP_WORLDBOSS)
             {
                 SetDeathUI(E_DEATH_TYPE.E_SURVIVAL);
             }
-            else if (Hero.MyHero.GetGameMapType() == (int)E_MAPTYPE.E_MAP_GUILD)
+            else if (Hero.MyHero.GetGameMapType() == (int)MAP_TYPE.MAP_GUILD)
             {
                 SetDeathUI(E_DEATH_TYPE.E_GUILD);
             }

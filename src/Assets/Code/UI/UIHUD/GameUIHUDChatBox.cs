@@ -104,14 +104,6 @@ public class GameUIHUDChatBox : MonoBehaviour
 	
 	static Vector3 hidpanel_pos;
 
-	public enum EQUIPINVEST_OP_CODE : byte
-	{
-		NONE = 0,
-		OP_EQUIP_INDEX,					// server 传回来的装备列表
-		OP_EQUIP_INFO,					// server 传回来的查询的装备信息
-		OP_CLIENT_REQUIRE_RELEASE = 100,
-		OP_CLIENT_REQUIRE_INVEST = 101,
-	}
 	public static GameUIHUDChatBox Instance
 	{
 		get { return mInstance; }

@@ -283,7 +283,7 @@ public class GameUIMessageBox : MonoBehaviour
 		}
 	}
 
-	public static void DoInputBox(string showContent, InputBoxResultHandler handler, string buttonContent, string defaultString = "",INPUT_TYPE type = INPUT_TYPE.INPUT_TYPE_DEFAULT, int maxChar = 0)
+	public static void DoInputBox(string showContent, InputBoxResultHandler handler, string buttonContent, string defaultString = "",INPUT_TYPE type = INPUT_TYPE.NullType, int maxChar = 0)
 	{
 		Instance.ClearAllMsgBox();
 		if (Instance != null)

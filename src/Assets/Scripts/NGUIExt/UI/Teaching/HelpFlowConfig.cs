@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Engine.Utility;
 using UnityEngine;
-using Game.UI;
 
 
 public class HelpButtonClickStatus

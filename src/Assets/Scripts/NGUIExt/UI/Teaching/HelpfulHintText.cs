@@ -1,6 +1,4 @@
 using UnityEngine;
-using Game.Network.Packet;
-using Game.UI;
 
 public class HelpfulHintText : MonoBehaviour
 {

@@ -1,5 +1,3 @@
-using Game.UI;
-using Game.Network.Packet;
 
 public class UITeachingData
 {
