@@ -23,7 +23,7 @@ static class Program
         string root = args.Length > 0 ? args[0] : "SplashController";
         int frames = args.Length > 1 ? int.Parse(args[1]) : 300;
         foreach (string[] scene in Scenes)
-            Host.RegisterScene(scene[0], Array.ConvertAll(scene, Script).Skip(1).ToArray());
+            Host.RegisterScene(scene[0], scene.Skip(1).Select(Script).Where(t => t != null).ToArray());
         Type first = Script(root);
         if (first == null)
         {

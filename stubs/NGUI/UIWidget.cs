@@ -1,4 +1,4 @@
-// Replacement for NGUI (UIWidget, UILabel, UISprite, UISlicedSprite, UIFilledSprite): written from the calls in src/.
+// Replacement for NGUI (UIWidget, UILabel, UISprite, UISlicedSprite, UIFilledSprite, UITexture): written from the calls in src/.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -44,6 +44,11 @@ public class UISprite : UIWidget
 
 public class UISlicedSprite : UISprite
 {
+}
+
+public class UITexture : UIWidget
+{
+    public Texture mainTexture;
 }
 
 public class UIFilledSprite : UISprite

@@ -91,6 +91,8 @@ namespace UnityEngine
         public byte[] bytes { get; private set; }
         public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
         public float progress { get { return 1f; } }
+        // a blank placeholder image named after the address, as no image is decoded here
+        public Texture2D texture { get { return error != null ? null : new Texture2D(0, 0, TextureFormat.RGBA32, false) { name = url }; } }
         public AssetBundle assetBundle { get { return error != null ? null : bundle ?? (bundle = new AssetBundle { name = url }); } }
         AssetBundle bundle;
         public void Dispose() { }

@@ -12,6 +12,12 @@ public class UIHelpButton : MonoBehaviour
     private static HelpButtonType s_curHelpType = HelpButtonType.help_Close;
     private static UIHelpButton s_instance = null;
 
+    // the help button of the open screen (GameUIMainMenu closes its explain panel)
+    public static UIHelpButton m_Instance
+    {
+        get { return s_instance; }
+    }
+
     public static HelpButtonType CurHelpType
     {
         get { return s_curHelpType; }

@@ -335,7 +335,7 @@ public class GameUIMainMenu : MonoBehaviour
         SettingChat.setSettingChatActive(false);
         GameUIAward.Instance.SetShow(false);
         UIMailPanelControl.Instance.UIRootMailpanel.SetActive(false);
-        UIHelpControl.m_Instance.m_ExplainPanel.SetActive(false);
+        UIHelpButton.m_Instance.m_ExplainPanel.SetActive(false);
         UIVIPPanel.Instance.SetShow(false);
         UIJPVIPPanel.Instance.SetShow(false);
         GuildMain.Instance.CloseGuildUI();
