@@ -9,11 +9,13 @@ using UnityEngine;
 static class Program
 {
     // The scenes that the code loads by name, and the root scripts that run in each:
-    // SplashController loads Ayala (login, where the kept network handler NetMsgHandler starts),
-    // GameSceneManager goes through Loading to the game scenes ("*"), each set up by LoadGameScene.
+    // SplashController loads Ayala (login: the kept network handler NetMsgHandler, the panels whose
+    // Instance GameLoginRoot switches, and GameLoginRoot itself), GameSceneManager goes through
+    // Loading to the game scenes ("*"), each set up by LoadGameScene.
     static readonly string[][] Scenes =
     {
-        new[] { "Ayala", "NetMsgHandler", "GameLoginRoot" },
+        new[] { "Ayala", "NetMsgHandler", "GameUIUpdater", "GameUILogin", "GameUIServerSelector", "GameUICharacter",
+            "GameUIMessageBox", "GameLoginRoot" },
         new[] { "Loading", "LoadingController" },
         new[] { "*", "LoadGameScene" },
     };
