@@ -50,8 +50,14 @@ namespace UnityEngine
         }
 
         // Each empty public or [SerializeField] field of a GameObject or component type gets a blank child named after it;
-        // an empty array or list field is an empty one, as the editor leaves it.
+        // an empty array or list field is an empty one, as the editor leaves it. The component put on such a child has its
+        // own references filled the same way (as a prefab wires its parts), three levels deep at most.
         public static void FillSceneReferences(Component c)
+        {
+            FillSceneReferences(c, 3);
+        }
+
+        static void FillSceneReferences(Component c, int depth)
         {
             for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -71,7 +77,12 @@ namespace UnityEngine
                     child.transform.SetParentQuiet(c.transform);
                     if (isObject) f.SetValue(c, child);
                     else if (f.FieldType == typeof(Transform) || f.FieldType == typeof(Component)) f.SetValue(c, child.transform);
-                    else f.SetValue(c, child.AddComponent(f.FieldType));
+                    else
+                    {
+                        Component part = child.AddComponent(f.FieldType);
+                        f.SetValue(c, part);
+                        if (depth > 1) FillSceneReferences(part, depth - 1);
+                    }
                 }
         }
 

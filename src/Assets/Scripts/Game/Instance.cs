@@ -256,9 +256,10 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
         }
         if (oThread != null)
         {
-            oThread.Abort();
-            oThread.Join();
+            // the pump ends its loop once it is no longer oThread (Thread.Abort is not supported on .NET)
+            System.Threading.Thread pump = oThread;
             oThread = null;
+            pump.Join();
         }
 
         oThread = new System.Threading.Thread(Instance.Update);
@@ -272,9 +273,10 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
     {
         if (oThread != null)
         {
-            oThread.Abort();
-            oThread.Join();
+            // the pump ends its loop once it is no longer oThread (Thread.Abort is not supported on .NET)
+            System.Threading.Thread pump = oThread;
             oThread = null;
+            pump.Join();
         }
         if (peer != null)
         {
@@ -296,7 +298,7 @@ public class Game : ExitGames.Client.Photon.IPhotonPeerListener
 
     public void Update()
     {
-        while (true)
+        while (oThread == System.Threading.Thread.CurrentThread)
         {
             PeerOpCustomData opcustomData;
             EventDataQueue.Instance.DeOpCustomData(out opcustomData);
