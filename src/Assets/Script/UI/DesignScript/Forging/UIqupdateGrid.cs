@@ -4,11 +4,16 @@ public class UIQupdateGrid : MonoBehaviour {
 
     public GameObject m_template;
 
+    protected virtual int ItemAmount()
+    {
+        return UIFixCalculate.Calcul_Qupdate_ItemAmount();
+    }
+
     public void RefreshGrid()
     {
         int ChildDiff = 0; int ChildNum = 0;
 		
-        int DataAccount = UIFixCalculate.Calcul_Qupdate_ItemAmount();
+        int DataAccount = ItemAmount();
 		UIFixPanel.Instance.UIfixSlotcheck.Clear();
         ChildNum = this.transform.childCount;
 
