@@ -325,7 +325,7 @@ public class HeroAttrData
                 }
                 else
                 {
-                    fTotalRate += (m_dodgeValue[i] - m_dodgeValue[i - 1]) * m_dodgeRate[i];
+                    fTotalRate += (nDodgeValue - m_dodgeValue[i - 1]) * m_dodgeRate[i];
                     return (int)fTotalRate;
                 }
             }
