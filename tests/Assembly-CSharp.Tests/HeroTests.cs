@@ -87,6 +87,27 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void BackpackFillsItsUnlockedSlotsAndCountsStacks()
+        {
+            Hero hero = MakeHero(1, 10);
+            HeroBackpack bag = hero.HeroBackpack;
+            Assert.Equal(16, bag.MaxCountOfBackpack); // 4 unlocked pages of 4
+            for (int i = 0; i < 16; i++)
+            {
+                InvGameItem potion = Item(100 + i, 2001);
+                potion.CountOfStack = 3;
+                Assert.True(bag.AddItem(potion, false));
+            }
+            Assert.True(bag.IsFull());
+            Assert.False(bag.AddItem(Item(200, 2001), false));
+            Assert.Equal(48, bag.GetItemAmount(2001));
+
+            Assert.Equal(105, bag.PickupItemByIndex(5).ItemUID);
+            Assert.Equal(1, bag.GridEmptyNum());
+            Assert.Null(bag.GetItemByUID(105));
+        }
+
+        [Fact]
         public void HitsWearArmourButNotInTheArena()
         {
             Hero hero = MakeHero(1, 10);
