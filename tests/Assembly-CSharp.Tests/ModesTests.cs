@@ -1,0 +1,228 @@
+using System.Collections;
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    // Game modes: story tables, ladder, survival, PVP, melee, world boss.
+    public class ModesTests : HostTest
+    {
+        public override void Dispose()
+        {
+            LadderManager.Instance.ClearData();
+            WorldBossMsgHandler.Instance.ClearData();
+            MeleeMsgHandler.Instance.Clear();
+            Hero.mInstance = null;
+            base.Dispose();
+        }
+
+        // the message box as its prefab wires it: yes/no buttons carry MessageBoxButton
+        internal static GameUIMessageBox PlaceMessageBox()
+        {
+            GameUIMessageBox box = Place<GameUIMessageBox>();
+            Host.FillSceneReferences(box.m_Yes.AddComponent<MessageBoxButton>());
+            Host.FillSceneReferences(box.m_No.AddComponent<MessageBoxButton>());
+            return box;
+        }
+
+        static void Connect()
+        {
+            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
+            Assert.True(RunUntil(() => Game.Instance.Connected));
+        }
+
+        [Fact]
+        public void LadderShowsTheServerRankingOnItsRows()
+        {
+            Connect();
+            Place<NetMsgHandler>();
+            GameUILadder ladder = Place<GameUILadder>();
+            LadderItem first = Place<LadderItem>();
+            LadderItem second = Place<LadderItem>();
+            second.nIndex = 1;
+            Host.Run(2);
+
+            ladder.SetShow(true);
+            Assert.True(RunUntil(() => LastSent(240) != null));
+            Dictionary<byte, object> ask = LastSent(240).Parameters;
+            Assert.Equal((byte)LADDER_STYLE.LADDER_LEVEL, ask[1]);
+            Assert.Equal(0, ask[2]);
+            Assert.Equal(5, ask[3]);
+
+            Hashtable rows = new Hashtable
+            {
+                { 1, new Hashtable { { (byte)0, "Bob" }, { (byte)1, 2 }, { (byte)2, 30 }, { (byte)4, 900 } } },
+                { 0, new Hashtable { { (byte)0, "Ann" }, { (byte)1, 1 }, { (byte)2, 40 }, { (byte)4, 1200 } } },
+            };
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = 240,
+                Parameters = new Dictionary<byte, object> { { 0, (byte)1 }, { 1, (byte)LADDER_STYLE.LADDER_LEVEL }, { 4, rows } }
+            });
+            Assert.True(RunUntil(() => first.m_lblName.text == "Ann"));
+            Assert.Equal("1", first.m_lblRank.text);
+            Assert.Equal("40", first.m_lblLevel.text);
+            Assert.Equal("1200", first.m_lblScore.text);
+            Assert.Equal("Bob", second.m_lblName.text);
+            Assert.Equal("2", second.m_lblRank.text);
+            Assert.Equal("1/10", ladder.m_lblPage.text);
+        }
+
+        [Fact]
+        public void StoryModeTableListsMapsAndStagesButKeepsSurvivalOffTheMapList()
+        {
+            StoryModeDatabase db = GameConfig.Instance.StorymodeDB;
+            db.Init();
+
+            Assert.Equal(new List<int> { 201 }, db.MapStoryConfigs);
+            Assert.Equal(6, db.GetStoryIDsByID(201).Count);
+            Assert.Equal(2, db.GetSceneList(201, 1).Count);
+            Assert.Single(db.GetPassList(10));
+            Assert.Equal("Forest Road II", db.GetStoryTitleByID(2002));
+            Assert.Equal(new[] { 2001 }, db.FindConfigByID(2002).preconditions);
+            Assert.Equal("Wolves roam the road.\nClear the way.", db.FindConfigByID(2001).storyDescription);
+            Assert.Equal(4, db.GetHardLevelByID(2031));
+            Assert.Equal(20, db.GetGameLevelByID(2031));
+            Assert.Equal(20, db.FindConfigByID(9001).vipGoldCost);
+        }
+
+        [Fact]
+        public void StorySectionTableGivesTheNextSectionOfARoute()
+        {
+            StorySectionDatabase db = GameConfig.Instance.StorySectionDB;
+
+            Assert.Equal("SC003_B", db.FindByID(1).gameScene);
+            Assert.Equal(2, db.FindByID(1).GetNextSectionID());
+            Assert.Contains(db.FindByID(2).GetNextSectionID(), new[] { 3, 4 });
+            Assert.Equal(0, db.FindByID(3).GetNextSectionID());
+            Assert.Null(db.FindByID(99));
+        }
+
+        [Fact]
+        public void SurvivalRewardTableGroupsRewardsByWaveInOrder()
+        {
+            SurvivalRewardDatabase db = GameConfig.Instance.SurvivalRewardDB;
+            db.Init();
+
+            Assert.Equal(2, db.SurvivalRewardConfigs[1].Count);
+            Assert.Equal(3001, db.SurvivalRewardConfigs[1][1].ItemBaseID);
+            Assert.Equal(20, db.SurvivalRewardConfigs[1][1].AmountMax);
+            Assert.Equal(1, db.GetNextWaveID(0));
+            Assert.Equal(2, db.GetNextWaveID(1));
+            Assert.Equal(999, db.GetNextWaveID(3));
+            Assert.Equal(0, db.GetNextWaveID(999));
+        }
+
+        [Fact]
+        public void WorldBossPanelAsksTheHoursThenJoinsOnYes()
+        {
+            Connect();
+            Place<NetMsgHandler>();
+            PlaceMessageBox();
+            UIWorldBoss panel = Place<UIWorldBoss>();
+            Host.Run(2);
+
+            panel.SetShow(true);
+            Assert.True(RunUntil(() => LastSent(141) != null));
+            Assert.Equal((byte)WorldBossOpCode.OpCode_RequestData, LastSent(141).Parameters[(byte)ParameterCode.OpCode]);
+            RunUntil(() => false, 5); // the stand-in's echo of the request
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = 141,
+                Parameters = new Dictionary<byte, object>
+                {
+                    { (byte)ParameterCode.OpCode, (byte)WorldBossOpCode.OpCode_RequestData }, { (byte)ParameterCode.DayTimes, 0 },
+                    { (byte)ParameterCode.BeginHour, 0 }, { (byte)ParameterCode.BeginMin, 0 },
+                    { (byte)ParameterCode.EndHour, 23 }, { (byte)ParameterCode.EndMin, 59 },
+                }
+            });
+            Assert.True(RunUntil(() => WorldBossMsgHandler.Instance.m_bReceiveData));
+
+            panel.OnStart();
+            Assert.Equal(GameConfig.GetString("TXT_WB_JOIN"), GameUIMessageBox.Instance.m_txtContent.text);
+            GameUIMessageBox.Instance.DoBtnYes();
+            Assert.True(RunUntil(() => (byte)LastSent(141).Parameters[(byte)ParameterCode.OpCode] == (byte)WorldBossOpCode.OpCode_TryJoin));
+            RunUntil(() => false, 5);
+
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = 141,
+                Parameters = new Dictionary<byte, object> { { (byte)ParameterCode.OpCode, (byte)WorldBossOpCode.OpCode_TryJoin }, { (byte)ParameterCode.TryJoinRet, 3 } }
+            });
+            Assert.True(RunUntil(() => GameUIMessageBox.Instance.m_txtContent.text == GameConfig.GetString("TXT_WB_NOTIMES")));
+            Assert.Equal(0, WorldBossMsgHandler.Instance.m_DayTimes);
+        }
+
+        [Fact]
+        public void WorldBossDamageEventRanksPlayersOnTheDamageList()
+        {
+            Connect();
+            Place<NetMsgHandler>();
+            DmgListPanal list = Place<DmgListPanal>();
+            list.m_LadderInfo = new[] { Place<DmgListItem>(), Place<DmgListItem>(), Place<DmgListItem>() };
+            Host.Run(2);
+            Assert.False(list.m_Root.activeSelf);
+            Hero.MyHero.GameMapId = 701;
+            Hero.MyHero.myRoleData = new RoleDataRaw { RoleID = 7, RoleName = "Me" };
+
+            Hashtable dmg = new Hashtable
+            {
+                { 0, new Hashtable { { (int)ParameterCode.DmgRoleID, 5 }, { (int)ParameterCode.Dmg, 300 }, { (int)ParameterCode.PlayerName, "Low" }, { (int)ParameterCode.PlayerType, 1 } } },
+                { 1, new Hashtable { { (int)ParameterCode.DmgRoleID, 6 }, { (int)ParameterCode.Dmg, 900 }, { (int)ParameterCode.PlayerName, "High" }, { (int)ParameterCode.PlayerType, 2 } } },
+            };
+            Peer.ServerEvent(new EventData
+            {
+                Code = (byte)WorldBossEventCode.EventCode_BroadDmg,
+                Parameters = new Dictionary<byte, object> { { (byte)ParameterCode.DmgList, dmg }, { (byte)ParameterCode.RoleOrder, new Hashtable { { 7, 4 } } } }
+            });
+            Assert.True(RunUntil(() => list.m_Root.activeSelf));
+            Assert.Equal("High", list.m_LadderInfo[0].m_Name.text);
+            Assert.Equal("900", list.m_LadderInfo[0].m_Damage.text);
+            Assert.Equal("2", list.m_LadderInfo[1].m_Ladder.text);
+            Assert.Equal("Low", list.m_LadderInfo[1].m_Name.text);
+            Assert.Equal("", list.m_LadderInfo[2].m_Name.text);
+            Assert.Equal("5", list.m_SelfInfo.m_Ladder.text);
+            Assert.Equal("Me", list.m_SelfInfo.m_Name.text);
+        }
+
+        [Fact]
+        public void MeleeLobbyAsksTheArenaStateAndShowsTheChampions()
+        {
+            Connect();
+            Place<NetMsgHandler>();
+            GameUIMelee melee = Place<GameUIMelee>();
+            melee.m_gRooms.gameObject.AddComponent<UIGrid>();
+            Object.DestroyImmediate(melee.m_gRooms.m_template);
+            melee.m_gRooms.m_template = Place<MeleeRoomsItem>().gameObject;
+            Host.Run(2);
+
+            melee.SetShow(true);
+            Assert.True(RunUntil(() => LastSent((byte)ActionCode.MeleeMassage) != null));
+            Assert.Equal((byte)MELEE_MSG_OPTYPE.EMMT_DETAIL_GET, LastSent((byte)ActionCode.MeleeMassage).Parameters[0]);
+            RunUntil(() => false, 5);
+
+            Hashtable numbers = new Hashtable
+            {
+                { 0, new Hashtable { { 0, 2 }, { 1, "Me" } } },
+                { 1, new Hashtable { { 0, 3 }, { 1, "Zed" } } },
+                { 2, new Hashtable { { 0, 0 }, { 1, "" } } },
+            };
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = (byte)ActionCode.MeleeMassage,
+                Parameters = new Dictionary<byte, object>
+                {
+                    { 0, (byte)MELEE_MSG_OPTYPE.EMMT_DETAIL_GET }, { (byte)MELEE_MSG_PRAMATERS.EMMPT_NEW_TAG_ROOMSTATE, (byte)2 },
+                    { (byte)MELEE_MSG_PRAMATERS.EMMPT_ROOM_NUMBERINFO, numbers },
+                }
+            });
+            Assert.True(RunUntil(() => melee.m_lblHistory40.text != ""));
+            Assert.Equal(string.Format(GameConfig.GetString("MELEE_HISTORY"), "Zed", 3), melee.m_lblHistory40.text);
+            Assert.Equal("", melee.m_lblHistory60.text);
+            Assert.Equal("Me " + GameConfig.GetString("MELEE_LEVEL1"), melee.m_lblHistorySelf.text);
+            Assert.Equal(GameConfig.GetString("MELEE_STATEAFTER"), melee.m_lblStateAndTime.text);
+        }
+    }
+}
