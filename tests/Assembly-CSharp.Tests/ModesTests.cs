@@ -224,5 +224,55 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("Me " + GameConfig.GetString("MELEE_LEVEL1"), melee.m_lblHistorySelf.text);
             Assert.Equal(GameConfig.GetString("MELEE_STATEAFTER"), melee.m_lblStateAndTime.text);
         }
+
+        static void SurvivalEvent(byte type, params object[] values)
+        {
+            Dictionary<byte, object> p = new Dictionary<byte, object> { { (byte)ParameterCode.Value1, type } };
+            for (int i = 0; i < values.Length; i += 2) p[(byte)(ParameterCode)values[i]] = values[i + 1];
+            Peer.ServerEvent(new EventData { Code = GameLogicConstant.EventSurvival, Parameters = p });
+        }
+
+        [Fact]
+        public void SurvivalServerEventsDriveTheHudCountdowns()
+        {
+            Connect();
+            Hero.MyHero.GameMapId = 301;
+            Place<NetMsgHandler>();
+            SurvivalController controller = Place<SurvivalController>();
+            HUDSurvival hud = Place<HUDSurvival>();
+            Host.Run(2);
+            Assert.NotNull(SurvivalController.Instance);
+
+            SurvivalEvent(GameLogicConstant.SURVIVAL_INIT, ParameterCode.Value3, 5f, ParameterCode.Value5, 77, ParameterCode.Value14, 4001);
+            Assert.True(RunUntil(() => Hero.MyHero.SurvivalSkItemBaseID == 4001));
+            Assert.True(hud.m_info.gameObject.activeSelf);
+            Assert.Equal(string.Format(GameConfig.GetString("SURV_START"), "5.0"), hud.m_info.text);
+            Host.Run(3); // a tenth of a second
+            Assert.Equal(string.Format(GameConfig.GetString("SURV_START"), "4.9"), hud.m_info.text);
+
+            SurvivalEvent(GameLogicConstant.SURVIVAL_NEXTWAVE, ParameterCode.Value3, 8f, ParameterCode.Value4, 10);
+            Assert.True(RunUntil(() => controller.CurWave == 10));
+            Assert.True(hud.m_curLevel.activeSelf);
+            Assert.Equal(string.Format(GameConfig.GetString("SURVIVAL_CURLEVEL"), 10), hud.m_lblCurLevel.text);
+            Assert.Equal(string.Format(GameConfig.GetString("SURV_NEXTWAVE_BOSS"), 10, "8.0"), hud.m_info.text);
+
+            SurvivalEvent(GameLogicConstant.SURVIVAL_GAMEPLAY);
+            Assert.True(RunUntil(() => !hud.m_info.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void SurvivalControllerRemovesItselfOutsideASurvivalMap()
+        {
+            Connect();
+            Hero.MyHero.GameMapId = 201;
+            Place<SurvivalController>();
+            Host.Run(2);
+            Assert.Null(SurvivalController.Instance);
+
+            HUDSurvival hud = Place<HUDSurvival>();
+            Host.Run(1);
+            Assert.False(hud.m_btnUI.activeSelf);
+            Assert.False(hud.m_curLevel.activeSelf);
+        }
     }
 }
