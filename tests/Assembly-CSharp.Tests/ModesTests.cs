@@ -249,6 +249,8 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(string.Format(GameConfig.GetString("SURV_START"), "5.0"), hud.m_info.text);
             Host.Run(3); // a tenth of a second
             Assert.Equal(string.Format(GameConfig.GetString("SURV_START"), "4.9"), hud.m_info.text);
+            Host.Run(150); // the start countdown runs out and hides the line
+            Assert.False(hud.m_info.gameObject.activeSelf);
 
             SurvivalEvent(GameLogicConstant.SURVIVAL_NEXTWAVE, ParameterCode.Value3, 8f, ParameterCode.Value4, 10);
             Assert.True(RunUntil(() => controller.CurWave == 10));
