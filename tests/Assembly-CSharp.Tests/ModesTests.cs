@@ -276,5 +276,48 @@ namespace AssemblyCSharp.Tests
             Assert.False(hud.m_btnUI.activeSelf);
             Assert.False(hud.m_curLevel.activeSelf);
         }
+
+        static Hashtable PvpRoom(int id, string name, int map, int password)
+        {
+            return new Hashtable { { (byte)4, id }, { (byte)5, name }, { (byte)6, map }, { (byte)7, password }, { (byte)8, 1 }, { (byte)9, 8 }, { (byte)50, 30 } };
+        }
+
+        [Fact]
+        public void PvpLobbyListsTheServerRoomsFourToAPage()
+        {
+            Connect();
+            Place<NetMsgHandler>();
+            GameUIPVPMain main = Place<GameUIPVPMain>();
+            main.m_uiLobby.m_RoomItem = new[] { Place<GameUIPVPRoomItem>(), Place<GameUIPVPRoomItem>(), Place<GameUIPVPRoomItem>(), Place<GameUIPVPRoomItem>() };
+            Host.Run(2);
+
+            main.SetShow(true);
+            main.SelectType(PlayerPVPType.PVPT_FREE);
+            Assert.False(main.m_PanalTypeSelect.activeSelf);
+            Assert.True(RunUntil(() => LastSent((byte)Operation.FREERACE) != null));
+            Assert.Equal((byte)FREERACE_CMD.EFREECMD_LIST, LastSent((byte)Operation.FREERACE).Parameters[0]);
+            RunUntil(() => false, 5);
+
+            Hashtable rooms = new Hashtable();
+            for (int i = 0; i < 5; i++) rooms.Add(i, PvpRoom(100 + i, "Room" + i, i == 0 ? 601 : 611, i == 0 ? 1 : 0));
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = (byte)Operation.FREERACE,
+                Parameters = new Dictionary<byte, object> { { 0, (byte)FREERACE_CMD.EFREECMD_LIST }, { 3, rooms } }
+            });
+            Assert.True(RunUntil(() => main.m_uiLobby.m_lbl_RoomPage.text == "1 / 2"));
+            GameUIPVPRoomItem[] items = main.m_uiLobby.m_RoomItem;
+            List<string> shown = new List<string>();
+            foreach (GameUIPVPRoomItem item in items) shown.Add(item.m_lblRoomName.text + "|" + item.m_lblRoomMap.text + "|" + item.m_lblPasswdIcon.activeSelf);
+            Assert.True(main.m_uiLobby.m_btn_RoomNext.activeSelf);
+
+            main.OnBtnRoomNext();
+            Assert.Equal("2 / 2", main.m_uiLobby.m_lbl_RoomPage.text);
+            shown.Add(items[0].m_lblRoomName.text + "|" + items[0].m_lblRoomMap.text + "|" + items[0].m_lblPasswdIcon.activeSelf);
+            Assert.Equal("", items[1].m_lblRoomName.text);
+            string format = GameConfig.GetString("UI_FORMAT_ROOMNAME");
+            Assert.Contains(string.Format(format, "Room0") + "|Arena of Dawn|True", shown);
+            for (int i = 1; i < 5; i++) Assert.Contains(string.Format(format, "Room" + i) + "|Sunken Court|False", shown);
+        }
     }
 }
