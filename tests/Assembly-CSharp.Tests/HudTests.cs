@@ -166,5 +166,40 @@ namespace AssemblyCSharp.Tests
             Hero.MyHero.AttackTargetName = string.Empty;
             Assert.False(target.panel.activeSelf);
         }
+
+        [Fact]
+        public void TipsTableGivesTheHintOfEachType()
+        {
+            TipsConfiger tips = GameConfig.Instance.TipsConfigerInstance;
+
+            TipsData skill = tips.GetDataByType(2);
+            Assert.Equal("You can learn a new skill: {0}.", skill.m_Content);
+            Assert.Equal(1, skill.m_StringNum);
+            Assert.Equal(1, skill.m_ProcessType);
+            Assert.Equal("UI_SKILL", skill.m_ProcessParam);
+            Assert.Equal(2, skill.m_Weight);
+            Assert.Null(tips.GetDataByType(99));
+        }
+
+        [Fact]
+        public void FlashFlagsKeepEachFeatureAndTheWholeMenuFlashing()
+        {
+            UIFlashFlag flags = UIFlashFlag.Instance;
+            flags.ClearAll();
+            try
+            {
+                flags.FlashChange(E_FLASH_TYPE.EFT_LOGIN, true);
+                flags.FlashChange(E_FLASH_TYPE.EFT_ONLINE, true);
+                Assert.True(flags.IsFlashing(E_FLASH_TYPE.EFT_LOGIN));
+                Assert.False(flags.IsFlashing(E_FLASH_TYPE.EFT_DAYACTIVE));
+                Assert.True(flags.IsFlashing(E_FLASH_TYPE.EFT_ALL));
+
+                flags.FlashChange(E_FLASH_TYPE.EFT_LOGIN, false);
+                Assert.True(flags.IsFlashing(E_FLASH_TYPE.EFT_ALL));
+                flags.FlashChange(E_FLASH_TYPE.EFT_ONLINE, false);
+                Assert.False(flags.IsFlashing(E_FLASH_TYPE.EFT_ALL));
+            }
+            finally { flags.ClearAll(); }
+        }
     }
 }
