@@ -9,6 +9,8 @@ namespace AssemblyCSharp.Tests
     {
         public override void Dispose()
         {
+            RadarObject.Instance.Clear();
+            Hero.MyHero.SceneMapId = 0;
             typeof(Hero).GetField("mHeroObj", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Hero.MyHero, null);
             base.Dispose();
         }
@@ -146,6 +148,34 @@ namespace AssemblyCSharp.Tests
             Assert.True(go.activeSelf);
             Host.Run(2);
             Assert.False(go.activeSelf);
+        }
+
+        [Fact]
+        public void BigMapButtonShowsTheBigRadarWithBigIconsAndTheMapName()
+        {
+            Hero.MyHero.SceneMapId = 201;
+            Place<GameUIMiniMap>();
+            GameUIMapRadar radarUi = Place<GameUIMapRadar>();
+            RadarMap radar = Place<RadarMap>();
+            radar.m_BigMap.AddComponent<Camera>();
+            RadarObject.Instance.Clear();
+            RadarObject.Instance.BigRadarMapIconSize = 50;
+            GameObject icon = new GameObject("monsterIcon");
+            RadarObject.Instance.AddRadarTransform(icon.transform);
+            Host.Run(1);
+            Assert.False(radarUi.m_bigMapUI.activeSelf);
+            Assert.True(radar.m_MiniMap.activeSelf);
+            Assert.Equal(new Vector3(30, 1, 30), icon.transform.localScale);
+
+            radarUi.SetBigMapShow(true);
+            Assert.True(radar.m_BigMap.activeSelf);
+            Assert.False(radar.m_MiniMap.activeSelf);
+            Assert.Equal(new Vector3(50, 1, 50), icon.transform.localScale);
+            Assert.Equal("Forest Road", radarUi.m_mapName.text);
+
+            Host.Run(61); // after 2 s the radar cameras are bound to the screen corners
+            Assert.Same(GameUIMapRadar.Instance.m_mapRadarTopLeftPos, radar.m_bigmapCamera.GetComponent<UIViewport>().topLeft);
+            Assert.True(radar.m_UiCamera.enabled);
         }
     }
 }
