@@ -1,0 +1,155 @@
+using System.Collections;
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    // What the guild and trade tests share: a connected Game with the network handler placed, the server's answers,
+    // the message box, and the grid rows a scene would hold.
+    public abstract class GuildTradeTest : HostTest
+    {
+        public override void Dispose()
+        {
+            typeof(GuildlMsgHandler).GetField("m_Instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+            Hero.mInstance = null;
+            base.Dispose();
+        }
+
+        protected static void Connect()
+        {
+            Place<NetMsgHandler>();
+            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
+            Assert.True(RunUntil(() => Game.Instance.Connected));
+        }
+
+        // The server's answer to op, run through NetMsgHandler until done() holds.
+        protected static void Answer(byte op, Dictionary<byte, object> parameters, Func done, short returnCode = 0)
+        {
+            Host.Run(2); // the stand-in's echoes of the requests come first
+            Peer.ServerRespond(new OperationResponse { OperationCode = op, ReturnCode = returnCode, Parameters = parameters });
+            Assert.True(RunUntil(() => done()));
+        }
+
+        public delegate bool Func();
+
+        protected static GameUIMessageBox MessageBox()
+        {
+            GameUIMessageBox box = Place<GameUIMessageBox>();
+            Host.Run(1);
+            return box;
+        }
+
+        // n rows of T as the scene's grid holds them, each with its selected-row style child.
+        protected static List<T> Rows<T>(List<Transform> grid, int n) where T : Component
+        {
+            List<T> rows = new List<T>();
+            for (int i = 0; i < n; i++)
+            {
+                GameObject row = Host.Place(typeof(T));
+                new GameObject("selectedRowStyle").transform.parent = row.transform;
+                grid.Add(row.transform);
+                rows.Add(row.GetComponent<T>());
+            }
+            return rows;
+        }
+
+        protected static Dictionary<byte, object> Guild(SubOperationCode sub, params object[] keyValues)
+        {
+            Dictionary<byte, object> p = new Dictionary<byte, object> { { (byte)ParameterCode.SubOperationCode, (byte)sub } };
+            for (int i = 0; i < keyValues.Length; i += 2) p[(byte)(ParameterCode)keyValues[i]] = keyValues[i + 1];
+            return p;
+        }
+
+        protected static Hashtable Table(params object[] keyValues)
+        {
+            Hashtable t = new Hashtable();
+            for (int i = 0; i < keyValues.Length; i += 2) t[(byte)(ParameterCode)keyValues[i]] = keyValues[i + 1];
+            return t;
+        }
+
+        protected static object Sent(SentOperation op, ParameterCode key)
+        {
+            return op.Parameters[(byte)key];
+        }
+
+        // The last operation op sent whose parameters match, once Game's network thread has sent it (null if none).
+        protected static SentOperation WaitSent(byte op, System.Predicate<Dictionary<byte, object>> match = null)
+        {
+            SentOperation found = null;
+            RunUntil(() =>
+            {
+                found = Peer == null ? null : System.Linq.Enumerable.LastOrDefault(Peer.SentOperations, o => o.OperationCode == op && (match == null || match(o.Parameters)));
+                return found != null;
+            }, 60);
+            return found;
+        }
+
+        protected static SentOperation SentGuild(SubOperationCode sub)
+        {
+            return WaitSent((byte)ClientOperationCode.Guild, p => p.ContainsKey((byte)ParameterCode.SubOperationCode) && (byte)p[(byte)ParameterCode.SubOperationCode] == (byte)sub);
+        }
+    }
+
+    // The guild hub: requests out as op 184 with a sub-operation, answers in through NetMsgHandler.
+    public class GuildHandlerTests : GuildTradeTest
+    {
+        [Fact]
+        public void ShowGuildWithoutAGuildOpensTheListAndRequestsItsFirstPage()
+        {
+            Connect();
+            FormGuild form = Place<FormGuild>();
+            Place<FormBaseInfo>();
+            Host.Run(1);
+
+            GuildlMsgHandler.Instance.ShowGuild();
+
+            Assert.True(form.formGuild.activeSelf);
+            SentOperation sent = SentGuild(SubOperationCode.Guild_Guild_List);
+            Assert.Equal(0, Sent(sent, ParameterCode.CurrentPage));
+        }
+
+        [Fact]
+        public void GuildListAnswerFillsTheRowsWithTheHolyNameFromTheTable()
+        {
+            Connect();
+            FormGuild form = Place<FormGuild>();
+            Place<FormBaseInfo>();
+            List<DataRowGuild> rows = Rows<DataRowGuild>(form.dataGridView, 2);
+            Host.Run(1);
+
+            Hashtable guild = Table(ParameterCode.GuildID, 12, ParameterCode.GuildName, "Dawn", ParameterCode.GuildGrade, 3,
+                ParameterCode.GuildMaxMember, 30, ParameterCode.GuildMemeberCount, 8, ParameterCode.GuildIntroduction, "Welcome",
+                ParameterCode.GuildLeaveMessage, "", ParameterCode.GuildPoints, 50, ParameterCode.GuildHolyID, 2,
+                ParameterCode.GuildHolyLevel, 1, ParameterCode.GuildHolyValue, 0);
+            Answer(184, Guild(SubOperationCode.Guild_Guild_List, ParameterCode.GuildList, new Hashtable { { 0, guild } },
+                ParameterCode.TotalPageCount, 3), () => rows[0].txtName.text == "Dawn");
+
+            Assert.Equal("3", rows[0].txtGrade.text);
+            Assert.Equal("8", rows[0].txtMemberCount.text);
+            Assert.Equal("Suzaku", rows[0].txtHoly.text);
+            Assert.Equal(12, rows[0].guildID);
+            Assert.Equal("", rows[1].txtName.text);
+            Assert.Equal("1/3", form.dataGridViewPaging.txtCurrentPage.text);
+        }
+
+        [Fact]
+        public void JoinAnswerMarksTheApplicationAndAFailureShowsItsMessage()
+        {
+            Connect();
+            GameUIMessageBox box = MessageBox();
+            FormGuild form = Place<FormGuild>();
+            Place<FormBaseInfo>();
+            Host.Run(1);
+
+            Answer(184, Guild(SubOperationCode.Guild_Join, ParameterCode.Result, (int)ErrorCode.SUCCESS),
+                () => Hero.MyHero.MyGuild.GuildApply == 2);
+            Assert.Equal(GameConfig.GetString("ID_Guild_Message_ApplySent"), box.m_txtOkBox.text);
+
+            Answer(184, Guild(SubOperationCode.Guild_Exit, ParameterCode.Result, (int)ErrorCode.Guild_Wait_List_ChairNoExit),
+                () => box.m_txtOkBox.text == GameConfig.GetString("ID_Guild_Message_ChairmanCannotExit"));
+            Assert.True(box.m_MsgOkBox.activeSelf);
+        }
+    }
+}
