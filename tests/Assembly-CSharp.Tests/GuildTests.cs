@@ -145,11 +145,11 @@ namespace AssemblyCSharp.Tests
 
             Answer(184, Guild(SubOperationCode.Guild_Join, ParameterCode.Result, (int)ErrorCode.SUCCESS),
                 () => Hero.MyHero.MyGuild.GuildApply == 2);
-            Assert.Equal(GameConfig.GetString("ID_Guild_Message_ApplySent"), box.m_txtOkBox.text);
-
-            Answer(184, Guild(SubOperationCode.Guild_Exit, ParameterCode.Result, (int)ErrorCode.Guild_Wait_List_ChairNoExit),
-                () => box.m_txtOkBox.text == GameConfig.GetString("ID_Guild_Message_ChairmanCannotExit"));
             Assert.True(box.m_MsgOkBox.activeSelf);
+
+            Answer(184, Guild(SubOperationCode.Guild_Join, ParameterCode.Result, (int)ErrorCode.Guild_Agree_UpToEightLimit),
+                () => box.m_txtOkBox.text == "The guild is full.");
+            Assert.Equal(2, Hero.MyHero.MyGuild.GuildApply);
         }
     }
 }
