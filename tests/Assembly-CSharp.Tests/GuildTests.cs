@@ -152,4 +152,136 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(2, Hero.MyHero.MyGuild.GuildApply);
         }
     }
+
+    // Guild creation from the main window: the name box, its checks and the name-check request.
+    public class GuildCreateTests : GuildTradeTest
+    {
+        [Fact]
+        public void CreateBoxShowsTheDiamondCostAndATooShortNameIsRefusedButStillChecked()
+        {
+            Connect();
+            GameUIMessageBox box = MessageBox();
+            GuildMain main = Place<GuildMain>();
+            Host.Run(1);
+            Assert.Equal(new Vector3(0, 0, 350), main.rootPanel.localPosition);
+
+            main.ShowCreateNewGuild(1, "");
+            Assert.True(box.m_inputBoxPanel.activeSelf);
+            box.m_inputBox.text = "ab";
+            box.DoInputBox(true);
+
+            Assert.True(box.m_MsgOkBox.activeSelf);
+            Assert.Equal("ab", GuildlMsgHandler.Instance.CurrentGuildName);
+            Assert.Equal("ab", Sent(SentGuild(SubOperationCode.Guild_Validate_Name), ParameterCode.GuildName));
+        }
+
+        [Fact]
+        public void ClientDbTakesTheCreateCostFromTheConfigAndPagesTheHolyTable()
+        {
+            GuildClientDB db = Place<GuildClientDB>();
+            Host.Run(1);
+
+            db.LoadConfig(new Dictionary<int, object> { { 0, "x" }, { -1, "800" } });
+            Assert.Equal(800, db.playerGuildManager.GetCreateGuildDiamond());
+
+            Assert.Equal(6, db.GetDataTable(1).Count);
+            Assert.Equal("Qinglong", db.GetDataTable(1)[1].Name);
+            Assert.Equal("Peacock", Assert.Single(db.GetDataTable(2).Values).Name);
+        }
+    }
+
+    // The guild tables and the rights a post gives.
+    public class GuildTableTests : GuildTradeTest
+    {
+        [Fact]
+        public void SkillTableGivesNamesRequirementsAndCost()
+        {
+            GuildSkillInfo agility = GuildSkillConfigDB.Instance.GetInfo(3);
+            Assert.Equal("Agility", agility.Name);
+            Assert.Equal(2, agility.NeedGuildLevel);
+            Assert.Equal(1, agility.PreSkill);
+            Assert.Equal(10000, agility.CurrencyValue);
+            Assert.Equal("Power", GuildSkillConfigDB.Instance.GetInfo(agility.PreSkill).Name);
+        }
+
+        [Fact]
+        public void HolyTableFindsALevelOfATypeAndListsTheFirstLevels()
+        {
+            GuildHolyInfo second = GuildHolyDetailConfigDB.Instance.GetInfo(1, 2);
+            Assert.Equal("Attack power of all members +2%", second.EffectText);
+            Assert.Equal(300, second.CurrencyValue);
+            Assert.Equal("Qinglong", GuildHolyDetailConfigDB.Instance.GetInfo(1, 0).Name); // level 0 reads as 1
+            Assert.Equal(7, GuildHolyDetailConfigDB.Instance.HolyConfigDict.Count); // one entry a type: its level 1
+            Assert.Equal(2, GuildHolyDetailConfigDB.Instance.HolyConfigDict[2].HolyType);
+        }
+
+        [Fact]
+        public void MapTableAndPurviewTableAreRead()
+        {
+            GuildMapSet lair = GameConfig.Instance.GuildMapConfigInstance.GetSetByMapID(702);
+            Assert.Equal(20, lair.m_MinLevel);
+            Assert.Equal(2, lair.m_Hard);
+            Assert.Same(lair, GameConfig.Instance.GuildMapConfigInstance.GetSetByIndex(1));
+            Assert.Null(GameConfig.Instance.GuildMapConfigInstance.GetSetByIndex(2));
+            Assert.Equal("Administrator", GameConfig.Instance.GuildPurview.GetPurviewDate(2).m_Name);
+        }
+
+        [Fact]
+        public void APostGivesTheRightsOfItsPurviewRow()
+        {
+            Hero.MyHero.RoleGuildInfo.SetNewPurview(2);
+            Assert.Equal(new List<int> { 1, 4, 6, 7, 8 }, Hero.MyHero.RoleGuildInfo.PlayerRolePurviewList);
+
+            Hero.MyHero.RoleGuildInfo.SetNewPurview(3);
+            Assert.Equal(new List<int> { 4, 8 }, Hero.MyHero.RoleGuildInfo.PlayerRolePurviewList);
+        }
+
+        [Fact]
+        public void AppointingAChairmanTakesAwayTheManagementTabAndRightGatedObjects()
+        {
+            Connect();
+            Hero.MyHero.RoleGuildInfo.SetNewPurview(1);
+            PurviewBO bo = Place<PurviewBO>();
+            GameObject kick = new GameObject("kick");
+            kick.SetActive(false); // as the scene holds it: its right set before it first wakes
+            kick.AddComponent<PurviewSafety>().purviewID = 2;
+            kick.SetActive(true);
+            Host.Run(1);
+            bo.CheckPurview();
+            Assert.True(bo.ViewManagementOperationsTab.activeSelf);
+            Assert.True(kick.activeSelf);
+
+            Answer(184, Guild(SubOperationCode.Guild_Update_Post, ParameterCode.Result, (int)ErrorCode.SUCCESS, ParameterCode.GuildMemberPost, 1),
+                () => !bo.ViewManagementOperationsTab.activeSelf);
+            Assert.Equal(-1, Sent(SentGuild(SubOperationCode.Guild_Member_List), ParameterCode.CurrentPage));
+            kick.GetComponent<PurviewSafety>().CheckPurview();
+            Assert.False(kick.activeSelf);
+        }
+    }
+
+    // The paging bar under the guild grids.
+    public class GuildPagingTests : GuildTradeTest
+    {
+        [Fact]
+        public void NextPageAsksTheGridForItAndStopsAtTheLast()
+        {
+            Connect();
+            FormGuild form = Place<FormGuild>();
+            Host.Run(1);
+            DataGridViewPaging paging = form.dataGridViewPaging;
+            paging.pagingDataGO = form.transform;
+            paging.maxPage = 2;
+            paging.ShowCurrentPage();
+            Assert.False(paging.btnPre.gameObject.activeSelf);
+
+            paging.SendMessage("NextPage_Click", paging.btnNext.gameObject);
+            Assert.Equal("2/2", paging.txtCurrentPage.text);
+            Assert.Equal(1, Sent(SentGuild(SubOperationCode.Guild_Guild_List), ParameterCode.CurrentPage));
+            Assert.False(paging.btnNext.gameObject.activeSelf);
+            Assert.True(paging.btnPre.gameObject.activeSelf);
+
+            paging.SendMessage("NextPage_Click", paging.btnNext.gameObject);
+            Assert.Equal("2/2", paging.txtCurrentPage.text);
+        }
+    }
 }
