@@ -37,6 +37,8 @@ namespace AssemblyCSharp.Tests
         protected static GameUIMessageBox MessageBox()
         {
             GameUIMessageBox box = Place<GameUIMessageBox>();
+            Host.FillSceneReferences(box.m_Yes.AddComponent<MessageBoxButton>()); // the prefab's yes/no buttons
+            Host.FillSceneReferences(box.m_No.AddComponent<MessageBoxButton>());
             Host.Run(1);
             return box;
         }
