@@ -286,4 +286,52 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("2/2", paging.txtCurrentPage.text);
         }
     }
+
+    // The guild shop's goods (op 151): a price above 1,000,000 is gold, else diamonds.
+    public class GuildShopTests : GuildTradeTest
+    {
+        public override void Dispose()
+        {
+            GuildShopManager.mInstance = null;
+            base.Dispose();
+        }
+
+        [Fact]
+        public void GuildShopListAnswerSplitsGoldAndDiamondPricesByCategory()
+        {
+            Connect();
+            List<MPETypes> events = new List<MPETypes>();
+            MultiplayManager.OnEventHandler record = a => events.Add(a.Type);
+            MultiplayManager.Instance.onMPEvent += record;
+            try
+            {
+                Hashtable goods = new Hashtable
+                {
+                    { 101, new Hashtable { { (byte)0, 1001 }, { (byte)1, 2 }, { (byte)2, 1 }, { (byte)3, 1 }, { (byte)4, 1000500 } } },
+                    { 102, new Hashtable { { (byte)0, 2001 }, { (byte)1, 1 }, { (byte)2, 0 }, { (byte)3, 5 }, { (byte)4, 30 } } },
+                };
+                Answer(151, new Dictionary<byte, object> { { 1, (byte)1 }, { 3, goods } }, () => events.Contains(MPETypes.REQUEST_GUILDSHOPITEM_OK));
+
+                GuildShopManager shop = GuildShopManager.Instance;
+                Assert.Equal(2, shop.GetCountBySort(1));
+                InvGameItem sword = System.Linq.Enumerable.First(new[] { shop.GetItemByIndex(1, 0), shop.GetItemByIndex(1, 1) }, i => i.ShopGoodID == 101);
+                Assert.Equal(500, sword.ShopGPrice);
+                Assert.Equal(0, sword.ShopVIPPrice);
+                Assert.Equal(2, sword.ItemGuildLevel);
+                InvGameItem potion = System.Linq.Enumerable.First(new[] { shop.GetItemByIndex(1, 0), shop.GetItemByIndex(1, 1) }, i => i.ShopGoodID == 102);
+                Assert.Equal(30, potion.ShopVIPPrice);
+                Assert.Equal(0, potion.ShopGPrice);
+
+                events.Clear();
+                shop.RequestListBySort(1); // already held: no new request
+                Host.Run(3);
+                Assert.Contains(MPETypes.REQUEST_GUILDSHOPITEM_OK, events);
+                Assert.Null(LastSent(151));
+
+                Answer(151, new Dictionary<byte, object> { { 1, (byte)2 } }, () => events.Contains(MPETypes.SHOPBUY_ITEM_FAIL), 0);
+                Answer(151, new Dictionary<byte, object> { { 1, (byte)2 } }, () => events.Contains(MPETypes.SHOPBUY_ITEM_OK), 1);
+            }
+            finally { MultiplayManager.Instance.onMPEvent -= record; }
+        }
+    }
 }
