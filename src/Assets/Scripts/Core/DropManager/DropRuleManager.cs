@@ -137,7 +137,7 @@ public class DropRuleManager
                     {
                         if (nSelect > ListPPT.Count)
                             nSelect = ListPPT.Count;
-                        int idx = UnityEngine.Random.Range(0, ListPPT.Count - 1);
+                        int idx = UnityEngine.Random.Range(0, ListPPT.Count);
                         if (ListPPT[idx] != null)
                         {
                             int value = UnityEngine.Random.Range(ListPPT[idx][1], ListPPT[idx][2]);
