@@ -14,24 +14,26 @@ namespace AssemblyCSharp.Tests
             void BeforeLoadNewScene() { told = true; }
         }
 
-        string bundle;
+        readonly System.Collections.Generic.List<string> bundles = new System.Collections.Generic.List<string>();
 
         public override void Dispose()
         {
-            if (bundle != null) File.Delete(bundle);
+            foreach (string bundle in bundles) File.Delete(bundle);
             GameSceneManager.ms_isAddScene = false;
             GameSceneManager.m_CurrentWWW = GameSceneManager.m_preWWW = null;
             ObjectPool.poolHandle.ClearAllObject();
             LocalizationManager.curLanguageIndex = 0;
+            Hero.MyHero.GameMapId = 0;
             base.Dispose();
         }
 
         // a bundle file under the PC resource root, as the updater leaves it
         void WriteBundle(string relativePath)
         {
-            bundle = Path.Combine(Application.dataPath, "RaltezoResource", "PC", relativePath);
+            string bundle = Path.Combine(Application.dataPath, "RaltezoResource", "PC", relativePath);
             Directory.CreateDirectory(Path.GetDirectoryName(bundle));
             File.WriteAllBytes(bundle, new byte[] { 1 });
+            bundles.Add(bundle);
         }
 
         [Fact]
@@ -189,6 +191,46 @@ namespace AssemblyCSharp.Tests
             {
                 MultiplayManager.Instance.onMPEvent -= listen;
             }
+        }
+
+        [Fact]
+        public void GameSceneBootstrapInstantiatesTheHudNpcsAndPrepoolsLabels()
+        {
+            GameLogicController logic = Place<GameLogicController>();
+            Hero.MyHero.GameMapId = 401;
+            WriteBundle("NPCPOS/NPC_401.assetBundle");
+
+            Place<LoadGameScene>();
+            Assert.True(RunUntil(() => LoadGameScene.ms_loadStatus, 20));
+
+            Assert.NotNull(GameObject.Find("RealCommon(Clone)"));
+            Assert.NotNull(GameObject.Find("UIRootHUD(Clone)")); // not the public zone
+            Assert.NotNull(GameObject.Find("NPC_401(Clone)"));
+            GameObject label = ObjectPool.poolHandle.CreateObject(logic.TextStylePre, Vector3.zero, Quaternion.identity);
+            Assert.NotSame(logic.TextStylePre, label);
+            Assert.Equal("TextStylePre", label.name); // one of the ten made ahead
+        }
+
+        [Fact]
+        public void AssetHolderLoadsBundlesAndFreesThemOnSceneChange()
+        {
+            Host.RegisterScene("landingroom");
+            WriteBundle("NPC/NPC7.assetBundle");
+            AssetHolder holder = Place<AssetHolder>();
+            holder.PrepareNPCAsset(7);
+            Host.Run(3);
+
+            Assert.True(holder.HasNPCPre(7));
+            Assert.Equal("NPC7", holder.GetNPCPre(7).name);
+            Assert.Null(holder.GetDropObject(1)); // DP101 is not on this machine
+            Assert.False(AssetHolder.IsLoadFinish()); // held four seconds
+            Host.Run(30 * 4);
+            Assert.True(AssetHolder.IsLoadFinish());
+
+            GameObject pooled = ObjectPool.poolHandle.CreateObject(new GameObject("Spark"), Vector3.zero, Quaternion.identity);
+            GameSceneManager.LoadScene("landingroom", false);
+            Host.Run(1);
+            Assert.True(pooled == null); // the pool was emptied before the change
         }
     }
 }
