@@ -1,0 +1,111 @@
+using System.Collections;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    // The locker room of the login scene: role slots, the face strip and the role dummies.
+    public class StartLockerTests : HostTest
+    {
+        public override void Dispose()
+        {
+            RoleLoginDataHandle.Instance.ClearData();
+            base.Dispose();
+        }
+
+        // The login scene with the locker room's prefabs wired: the role-slot template (a dummy),
+        // the face strip with its face-button template, and the asset holder; one role on the account.
+        static CharacterFacegrids PlaceLockerRoom()
+        {
+            Host.RegisterScene("Ayala", typeof(NetMsgHandler), typeof(GameUIUpdater), typeof(GameUILogin),
+                typeof(GameUIServerSelector), typeof(GameUICharacter), typeof(GameUIMessageBox), typeof(GameLoginRoot));
+            Application.LoadLevel("Ayala");
+            Host.Run(5);
+            GameUIMessageBox box = GameUIMessageBox.Instance;
+            Host.FillSceneReferences(box.m_Yes.AddComponent<MessageBoxButton>());
+            Host.FillSceneReferences(box.m_No.AddComponent<MessageBoxButton>());
+            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
+            Assert.True(RunUntil(() => Game.Instance.Connected));
+            Place<AssetHolder>();
+
+            GameObject dummy = new GameObject("RoleDummy");
+            Host.FillSceneReferences(dummy.AddComponent<LockerRoleDummy>());
+            Object.DestroyImmediate(GameUICharacter.Instance.m_charGrid.m_template); // the grid holds only role slots
+            GameUICharacter.Instance.m_charGrid.m_template = dummy;
+
+            GameObject strip = new GameObject("Faces");
+            strip.AddComponent<UITable>();
+            CharacterFacegrids faces = strip.AddComponent<CharacterFacegrids>();
+            faces.temp_face = new GameObject("FaceButton");
+            Host.FillSceneReferences(faces.temp_face.AddComponent<temp_face_btn>());
+            faces.panel_face = new GameObject("FacePanel");
+            faces.panel_face.AddComponent<UIPanel>();
+
+            RoleLoginDataHandle.Instance.SetLoginData(new Hashtable
+            {
+                { 0, new Hashtable
+                    {
+                        { (byte)ROLE_INFO.ROLEID, 55 }, { (byte)ROLE_INFO.ROLENAME, "Ann" }, { (byte)ROLE_INFO.ROLETYPE, 2 },
+                        { (byte)ROLE_INFO.ROLESEX, 1 }, { (byte)ROLE_INFO.ROLELEVEL, 7 }
+                    } }
+            });
+            return faces;
+        }
+
+        static LockerRoleDummy Slot(int index)
+        {
+            return GameUICharacter.Instance.m_charGrid.transform.Find(index.ToString()).GetComponent<LockerRoleDummy>();
+        }
+
+        [Fact]
+        public void RoleSlotsShowTheRoleAnEmptyAndALockedSlotWithTheirFaces()
+        {
+            CharacterFacegrids faces = PlaceLockerRoom();
+
+            GameUICharacter.Instance.SetShow(true); // a role on the account: the select panel
+            Assert.True(GameUICharacter.Instance.m_panelSelectRole.activeSelf);
+
+            Assert.Equal("Ann", Slot(0).m_lblName.text);
+            Assert.Equal("Lv.7", Slot(0).m_lblLevel.text);
+            Assert.Equal(Vector3.zero, Slot(0).transform.localPosition); // the saved role is shown
+            Assert.Equal(2000f, Slot(1).transform.localPosition.y);
+            Assert.Equal(GameConfig.GetString("DUMMY_EMPTY"), Slot(1).m_lblName.text);
+            Assert.Equal(GameConfig.GetString("DUMMY_UNLOCK"), Slot(2).m_lblName.text);
+            Assert.True(Slot(2).m_locked.enabled);
+
+            Assert.Equal(3, faces.faceCount);
+            Assert.Equal(1, faces.characterNum);
+            temp_face_btn first = faces.facess[0].GetComponent<temp_face_btn>();
+            Assert.Equal("Mage_Girl_1", first.face.spriteName);
+            Assert.True(first.check.enabled);
+            Assert.False(faces.facess[1].GetComponent<temp_face_btn>().m_imgLock.enabled);
+            Assert.True(faces.facess[2].GetComponent<temp_face_btn>().m_imgLock.enabled);
+            Assert.Equal("0", GameUICharacter.Instance.m_VIPGOLD.text);
+        }
+
+        [Fact]
+        public void RoleDummiesDeleteAfterTwoConfirmationsAndOpenCreationWhenEmpty()
+        {
+            PlaceLockerRoom();
+            GameUICharacter.Instance.SetShow(true);
+            Host.Run(30 * 4 + 1); // the asset holder's four seconds
+
+            Slot(2).OnClick(); // locked: nothing
+            Assert.Equal(GameUICharacter.E_UISTATUS.E_STATUS_SELECT, GameUICharacter.Instance.mCurStatus);
+
+            Slot(0).HandleOnDelete();
+            Assert.Equal("Delete the role Ann?", GameUIMessageBox.Instance.m_txtContent.text);
+            GameUIMessageBox.Instance.DoBtnYes();
+            Assert.StartsWith(GameConfig.GetString("LBL_FINALCOMFIRM"), GameUIMessageBox.Instance.m_txtContent.text);
+            Assert.Null(LastSent(228));
+            GameUIMessageBox.Instance.DoBtnYes();
+            Assert.True(RunUntil(() => LastSent(228) != null));
+            Assert.Equal(55, LastSent(228).Parameters[0]);
+            Assert.Equal(0, RoleLoginDataHandle.Instance.LoginDataCount);
+
+            Slot(1).OnClick(); // an empty, unlocked slot
+            Assert.Equal(GameUICharacter.E_UISTATUS.E_STATUS_CREATE, GameUICharacter.Instance.mCurStatus);
+            Assert.True(GameUICharacter.Instance.m_panelCreateRole.activeSelf);
+        }
+    }
+}
