@@ -107,5 +107,33 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(GameUICharacter.E_UISTATUS.E_STATUS_CREATE, GameUICharacter.Instance.mCurStatus);
             Assert.True(GameUICharacter.Instance.m_panelCreateRole.activeSelf);
         }
+
+        [Fact]
+        public void LockerModelPlaysItsShowPoseThenStandsAndStopsWhenPutAway()
+        {
+            GameObject model = new GameObject("RO1033");
+            model.SetActive(false);
+            Animation animation = model.AddComponent<Animation>();
+            LockerAnimation locker = Host.FillSceneReferences(model.AddComponent<LockerAnimation>());
+            locker.m_ShowPose = new AnimationClip { name = "show" };
+            locker.m_Stand = new AnimationClip { name = "stand" };
+
+            model.SetActive(true);
+            Host.Run(1);
+            Assert.Equal("show", animation.playing);
+            Assert.Equal(WrapMode.Once, animation["show"].wrapMode);
+            Assert.Equal(WrapMode.Loop, animation["stand"].wrapMode);
+            Assert.True(animation["show"].layer > animation["stand"].layer);
+            Assert.True(locker.m_particleSystem.isPlaying);
+
+            locker.PlayAnimationDisable(); // another role chosen
+            Assert.False(animation.isPlaying);
+            Assert.False(locker.m_particleSystem.isPlaying);
+
+            locker.PlayAnimationAgain();
+            Assert.Equal("show", animation.playing);
+            model.SetActive(false);
+            Assert.False(locker.m_particleSystem.isPlaying);
+        }
     }
 }
