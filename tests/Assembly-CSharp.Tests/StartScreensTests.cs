@@ -71,11 +71,13 @@ namespace AssemblyCSharp.Tests
             });
         }
 
-        // The server item grid's template, as the prefab wires it: a slot with its labels and sprites.
+        // The server item grid as the prefab wires it: a UIGrid, and a template slot with its labels and sprites.
         static void WireServerSlotTemplate()
         {
-            GameObject template = GameUIServerSelector.Instance.m_serverItemGrid.m_template;
-            Host.FillSceneReferences(template.AddComponent<UIServerItemSlot>());
+            ServerItemGrid grid = GameUIServerSelector.Instance.m_serverItemGrid;
+            Host.FillSceneReferences(grid.m_template.AddComponent<UIServerItemSlot>());
+            grid.gameObject.AddComponent<UIGrid>();
+            grid.SendMessage("Awake"); // the grid finds its UIGrid on waking
         }
 
         // the message box with its yes/no buttons, as its prefab has them
