@@ -1,4 +1,7 @@
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +13,7 @@ namespace AssemblyCSharp.Tests
         public override void Dispose()
         {
             RoleLoginDataHandle.Instance.ClearData();
+            Hero.MyHero.LastLoginMapID = Hero.MyHero.LoginPublicMapID = 0;
             base.Dispose();
         }
 
@@ -134,6 +138,52 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("show", animation.playing);
             model.SetActive(false);
             Assert.False(locker.m_particleSystem.isPlaying);
+        }
+
+        [Fact]
+        public void CreateRoleAnswersShowTheReasonOrTheNewRole()
+        {
+            PlaceLockerRoom();
+            GameUICharacter.Instance.SetShow(true);
+
+            Peer.ServerRespond(new OperationResponse { OperationCode = 246, ReturnCode = 3 });
+            Assert.True(RunUntil(() => GameUIMessageBox.Instance.m_txtOkBox.text == GameConfig.GetString("CREATEROLE_NAMEEXISTED")));
+            Peer.ServerRespond(new OperationResponse { OperationCode = 246, ReturnCode = 4 });
+            Assert.True(RunUntil(() => GameUIMessageBox.Instance.m_txtOkBox.text == GameConfig.GetString("CREATEROLE_ILLEGAL")));
+
+            GameUICharacter.Instance.mRoleName.text = "Bob";
+            GameUICharacter.Instance.OnBtnCreateRole();
+            Assert.True(RunUntil(() => LastSent(246) != null));
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = 246, ReturnCode = 1,
+                Parameters = new Dictionary<byte, object> { { 0, 56 }, { 8, new Hashtable() } }
+            });
+            Assert.True(RunUntil(() => RoleLoginDataHandle.Instance.LoginDataCount == 2));
+            Host.Run(2);
+            Assert.Equal("Bob", Slot(1).m_lblName.text);
+            Assert.Equal(Vector3.zero, Slot(1).transform.localPosition); // the new role is the one shown
+            Assert.Equal(2000f, Slot(0).transform.localPosition.y);
+        }
+
+        [Fact]
+        public void EnteringTheGameGoesToTheLastMapOrFirstToTheTown()
+        {
+            PlaceLockerRoom();
+
+            Hero.MyHero.LastLoginMapID = 201;
+            Hero.MyHero.LoginPublicMapID = 102;
+            MultiplayManager.Instance.AddNewEvent(MPETypes.LOAD_ROLE_INFO);
+            MultiplayManager.Instance.UpdateEvent();
+            Assert.Equal(102, Hero.MyHero.LastLoginMapID); // next time: back to the public map
+            Assert.Equal(0, Hero.MyHero.LoginPublicMapID);
+
+            Hero.MyHero.LastLoginMapID = 0; // a role that never played
+            MultiplayManager.Instance.AddNewEvent(MPETypes.LOAD_ROLE_INFO);
+            MultiplayManager.Instance.UpdateEvent();
+
+            Assert.True(RunUntil(() => Peer.SentOperations.Count(o => o.OperationCode == 179) == 2));
+            Assert.Equal(new object[] { 201, 101 }, Peer.SentOperations.Where(o => o.OperationCode == 179).Select(o => o.Parameters[1]).ToArray());
         }
     }
 }
