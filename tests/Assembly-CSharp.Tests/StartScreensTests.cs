@@ -20,6 +20,7 @@ namespace AssemblyCSharp.Tests
             Game.Instance.yyy_uid = 0;
             Game.Instance.yyy_clientver = 0;
             Game.Instance.isKorea = false;
+            Game.Instance.gs_unityVer = 1;
             ServerManager.mInstance = null;
             base.Dispose();
         }
@@ -213,6 +214,35 @@ namespace AssemblyCSharp.Tests
             Peer.ServerRespond(new OperationResponse { OperationCode = 159, Parameters = new Dictionary<byte, object> { { 2, 37 } } });
             Assert.True(RunUntil(() => GameLoginRoot.Instance.m_loadLabel.text == "Players waiting in the queue: 37"));
             Assert.True(GameLoginRoot.Instance.m_loadPanel.activeSelf);
+
+            Peer.ServerRespond(new OperationResponse { OperationCode = 164, Parameters = new Dictionary<byte, object> { { 1, 125 }, { 2, 9 } } });
+            Assert.True(RunUntil(() => GameLoginRoot.Instance.m_loadLabel.text == "Server is full. Position in queue: 9  Waiting time: 2m5s"));
+        }
+
+        [Fact]
+        public void GameServerNewerThanTheClientAsksForTheUpdateAndQuits()
+        {
+            PlaceLoginScene();
+            GameUILogin.Instance.mTxtAcount.text = "hero01";
+            GameUILogin.Instance.mTxtPassword.text = "secret";
+            Click(LoginButton(LoginButtonLogin.BUTTON_TYPE.ACCOUNTLOGIN));
+            Assert.True(RunUntil(() => events.Contains(MPETypes.CONNECTSERVER_OK)));
+            GameLoginRoot.Instance.EnterGameServer("127.0.0.1:4530", "S1", 1);
+            Assert.True(RunUntil(() => LastSent(218) != null));
+
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = 218,
+                Parameters = new Dictionary<byte, object> { { 0, 0 }, { 1, 0 }, { 2, 9 } } // unity version 9 > 8
+            });
+            string expected = GameConfig.GetString("GAME_VERSION_INVALID");
+            Assert.True(RunUntil(() => GameUIMessageBox.Instance.m_txtOkBox.text == expected));
+            Assert.NotEqual("UNKNOWN", expected);
+            Host.Run(3);
+            Assert.Null(LastSent(248)); // no login with an old client
+
+            GameUIMessageBox.Instance.DoBtnOk();
+            Assert.True(Host.QuitRequested);
         }
 
         [Fact]
