@@ -99,6 +99,9 @@ public class NetMsgHandler : MonoBehaviour
 			while (evData != null)
 			{
 				MultiplayManager.Instance.BoardcastSyncEvent(evData);
+				WorldBossMsgHandler.Instance.ProcessEventData(evData);
+				MeleeMsgHandler.Instance.ProcessEventData(evData);
+				PVPMsgHandler.Instance.ProcessEventData(evData);
 				if (ntick++ >= 50)
 				{
 					break;

@@ -1,0 +1,218 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    // The Photon client, the dispatcher and the answers it hands to the hero, the bag and the room.
+    public class NetworkTests : HostTest
+    {
+        readonly List<MPEventArgs> events = new List<MPEventArgs>();
+
+        void Record(MPEventArgs args) { events.Add(args); }
+
+        public NetworkTests()
+        {
+            MultiplayManager.Instance.onMPEvent += Record;
+        }
+
+        public override void Dispose()
+        {
+            MultiplayManager.Instance.onMPEvent -= Record;
+            Hero.mInstance = null;
+            NetMsgHandler.Instance = null;
+            base.Dispose();
+        }
+
+        bool Raised(MPETypes type) { return events.Exists(e => e.Type == type); }
+
+        // The config tables, as GameConfigLoader loads them.
+        internal static void LoadTables()
+        {
+            GameConfig.CreateInstance();
+            GameConfig.Instance.Init();
+        }
+
+        // A hero with role data, as after the role login.
+        internal static Hero NewHero()
+        {
+            Hero.mInstance = null;
+            Hero.MyHero.myRoleData = new RoleDataRaw();
+            return Hero.MyHero;
+        }
+
+        // A connected game with the dispatcher placed.
+        internal static void Connect()
+        {
+            Place<NetMsgHandler>();
+            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
+            Assert.True(RunUntil(() => Game.Instance.Connected));
+        }
+
+        // The server's answer for op, frames run until done() holds.
+        internal static void Answer(byte op, short returnCode, Dictionary<byte, object> parameters, Func<bool> done)
+        {
+            Peer.ServerRespond(new OperationResponse { OperationCode = op, ReturnCode = returnCode, Parameters = parameters ?? new Dictionary<byte, object>() });
+            Assert.True(RunUntil(done, 100));
+        }
+
+        internal static void Event(byte code, Dictionary<byte, object> parameters, Func<bool> done)
+        {
+            Peer.ServerEvent(new EventData { Code = code, Parameters = parameters });
+            Assert.True(RunUntil(done, 100));
+        }
+
+        [Fact]
+        public void ConnectReportsOkAndATaskRequestGoesOutAsOp223()
+        {
+            Connect();
+            Assert.True(RunUntil(() => Raised(MPETypes.CONNECTSERVER_OK)));
+
+            Assert.True(Game.Instance.RequestTask(TASK_OP_CODE.TASK_DAILY_QUICK_FINISH, 120001));
+            Assert.True(RunUntil(() => LastSent(223) != null));
+            Dictionary<byte, object> sent = LastSent(223).Parameters;
+            Assert.Equal((byte)TASK_OP_CODE.TASK_DAILY_QUICK_FINISH, sent[1]);
+            Assert.Equal(120001, sent[3]);
+        }
+
+        [Fact]
+        public void PausingTheAppTellsTheServer()
+        {
+            Connect();
+            NetMsgHandler.Instance.SendMessage("OnApplicationPause", true);
+            Assert.True(RunUntil(() => LastSent(242) != null));
+            Assert.Equal((byte)1, LastSent(242).Parameters[244]);
+            Assert.True(NetMsgHandler.Instance.IsOnPause);
+        }
+
+        [Fact]
+        public void QueueAnswerStoresTheWaitAndRaisesQueueUp()
+        {
+            Connect();
+            Answer(164, 0, new Dictionary<byte, object> { { 1, 90 }, { 2, 12 } }, () => Raised(MPETypes.SERVER_QUEUE_UP));
+
+            Assert.Equal(90, ServerManager.Instance.QueueLeftTime);
+            Assert.Equal(12, ServerManager.Instance.QueueMemberCount);
+        }
+
+        [Fact]
+        public void LevelAnswerLevelsTheHeroUpAndFillsHpAndMp()
+        {
+            LoadTables();
+            Connect();
+            NewHero().HP = 1;
+            Answer(169, 5, null, () => Hero.MyHero.Level == 5);
+
+            Assert.Equal(5, Hero.MyHero.Level);
+            Assert.Equal(Hero.MyHero.MaxHP, Hero.MyHero.HP);
+            Assert.Equal(Hero.MyHero.MaxMP, Hero.MyHero.MP);
+        }
+
+        // An item as the server sends it. The bag index (key 3) and ITEM_OP_PARAM.PARAM_ITEM_COUNTOFSTACK (3) share
+        // a key, so the stack count is also the index.
+        static Hashtable NetItem(int uid, int baseId, int countAndIndex, int position)
+        {
+            return new Hashtable
+            {
+                { (byte)ITEM_OP_PARAM.PARAM_ITEM_UID, uid }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BASEUID, baseId },
+                { (byte)3, countAndIndex }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BINDFLAG, 0 }, { (byte)2, position },
+            };
+        }
+
+        [Fact]
+        public void ItemListAnswerFillsTheBag()
+        {
+            LoadTables();
+            NewHero();
+            Connect();
+            Hashtable items = new Hashtable { { 1, NetItem(501, 2001, 3, 2) } };
+            Answer(180, 0, new Dictionary<byte, object> { { 0, (byte)1 }, { 15, items } }, () => Raised(MPETypes.LOAD_ROLE_ITEM));
+
+            InvGameItem potion = Hero.MyHero.HeroBackpack.GetItemByIndex(0); // the bag is sorted after loading
+            Assert.NotNull(potion);
+            Assert.Equal(501, potion.ItemUID);
+            Assert.Equal(3, Hero.MyHero.HeroBackpack.GetItemAmount(2001));
+        }
+
+        [Fact]
+        public void NewTaskAnswerAddsTheTaskAtTheGivenPhase()
+        {
+            LoadTables();
+            Connect();
+            Answer(223, 0, new Dictionary<byte, object> { { 1, (byte)2 }, { 3, 110111 }, { 4, 2 } }, () => Raised(MPETypes.TASK_NEW));
+
+            Assert.True(Hero.MyHero.m_TaskList.ContainsKey(110111));
+            Assert.Equal(2, Hero.MyHero.m_TaskList[110111].nCurrentPhase);
+        }
+
+        [Fact]
+        public void AuctionSellAnswerPassesTheResultOn()
+        {
+            Connect();
+            Answer(211, 3, null, () => Raised(MPETypes.AUCTION_SELL));
+
+            MPEventArgs sell = events.Find(e => e.Type == MPETypes.AUCTION_SELL);
+            Assert.NotNull(sell);
+            Assert.Equal(3, sell.UID);
+        }
+
+        [Fact]
+        public void ShopBuyAnswerRaisesBuyOkWithItemCountAndPrice()
+        {
+            Connect();
+            Answer(229, 1, new Dictionary<byte, object> { { 1, 2001 }, { 7, 5 }, { 10, 50 } }, () => Raised(MPETypes.SHOPBUY_ITEM_OK));
+
+            MPEventArgs buy = events.Find(e => e.Type == MPETypes.SHOPBUY_ITEM_OK);
+            Assert.NotNull(buy);
+            Assert.Equal(new object[] { 2001, 5, 50 }, buy.Params.ToArray());
+        }
+
+        [Fact]
+        public void ServerNoticeEventReplacesTheHeroNotices()
+        {
+            Connect();
+            Hero.MyHero.ServerNotification.Add("old");
+            Event(165, new Dictionary<byte, object> { { 245, new Hashtable { { 1, "Maintenance at noon" } } } },
+                () => !Hero.MyHero.ServerNotification.Contains("old"));
+
+            Assert.Equal(new[] { "Maintenance at noon" }, Hero.MyHero.ServerNotification.ToArray());
+        }
+
+        [Fact]
+        public void AwardedItemGoesIntoTheBag()
+        {
+            LoadTables();
+            NewHero();
+            MultiplayManager.Instance.AddNewEvent(new MPEventArgs { Type = MPETypes.AWARD_ITEM, Params = { NetItem(601, 2002, 2, 2) } });
+            MultiplayManager.Instance.UpdateEvent();
+
+            Assert.Equal(2, Hero.MyHero.HeroBackpack.GetItemAmount(2002));
+        }
+
+        [Fact]
+        public void PlayerJoiningTheRoomIsListedAndAnnounced()
+        {
+            MultiplayManager.Instance.AddPlayer(new Player(77));
+            MultiplayManager.Instance.UpdateEvent();
+
+            Assert.Contains(MultiplayManager.Instance.MembersInRoom, p => p.PlayerID == 77);
+            MPEventArgs join = events.Find(e => e.Type == MPETypes.PLAYER_JOIN);
+            Assert.Equal(77, join.UID);
+            MultiplayManager.Instance.LeavePlayer(77);
+        }
+
+        [Fact]
+        public void PvpRoomSettingEventReachesTheOpenRoom()
+        {
+            Connect();
+            GameUIPVPInRoom room = Place<GameUIPVPInRoom>();
+            Host.Run(1);
+            room.m_Root.SetActive(true); // shown as the room window is
+            Event(192, new Dictionary<byte, object> { { 1, (byte)E_ROOMSET_TYPE.ERT_USEDRUG }, { 0, (byte)0 } },
+                () => room.m_SPUseDrug.spriteName == "checkbox_selected");
+        }
+    }
+}
