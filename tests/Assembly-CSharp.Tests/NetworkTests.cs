@@ -24,6 +24,7 @@ namespace AssemblyCSharp.Tests
             MultiplayManager.Instance.onMPEvent -= Record;
             Hero.mInstance = null;
             NetMsgHandler.Instance = null;
+            RoomObjectController.Instance.Clear();
             base.Dispose();
         }
 
@@ -213,6 +214,76 @@ namespace AssemblyCSharp.Tests
             room.m_Root.SetActive(true); // shown as the room window is
             Event(192, new Dictionary<byte, object> { { 1, (byte)E_ROOMSET_TYPE.ERT_USEDRUG }, { 0, (byte)0 } },
                 () => room.m_SPUseDrug.spriteName == "checkbox_selected");
+        }
+        [Fact]
+        public void FriendListAnswerSortsFriendsByOnlineState()
+        {
+            Connect();
+            Hashtable friend = new Hashtable
+            {
+                { (byte)IFLDDATA.FRIEND_ONLINE, 1 }, { (byte)IFLDDATA.FRIEND_CLASS, 2 }, { (byte)IFLDDATA.ROLE_ID, 4711 },
+                { (byte)IFLDDATA.NAME, "Brakk" }, { (byte)IFLDDATA.LEVEL, 12 },
+            };
+            Answer(165, 0, new Dictionary<byte, object> { { 0, (byte)0 }, { 9, 1 }, { 5, new Hashtable { { 1, friend } } } },
+                () => Hero.MyHero.m_bFinishLoadFriendData);
+
+            Assert.Equal(1, Hero.MyHero.GetOnlineFriendCount());
+            Assert.Equal("Brakk", Hero.MyHero.GetFriendByRoleId(4711).m_Name);
+            Assert.True(Hero.MyHero.IsFriend("Brakk"));
+        }
+
+        [Fact]
+        public void AnswersAreHandledInTheOrderTheyCame()
+        {
+            Connect();
+            Answer(164, 0, new Dictionary<byte, object> { { 1, 90 }, { 2, 12 } }, () => true);
+            Answer(164, 0, new Dictionary<byte, object> { { 1, 30 }, { 2, 4 } }, () => events.FindAll(e => e.Type == MPETypes.SERVER_QUEUE_UP).Count == 2);
+
+            Assert.Equal(30, ServerManager.Instance.QueueLeftTime);
+            Assert.Equal(4, ServerManager.Instance.QueueMemberCount);
+        }
+
+        [Fact]
+        public void RoomObjectRemoveAnswerHidesTheMonster()
+        {
+            Connect();
+            RoomObjectController.Instance.Add(300, 5, true);
+            RoomObject wolf = RoomObjectController.Instance.GetRoomObject(300);
+            wolf.ObjectType = (byte)ROOMOBJ_TYPE.OBJ_TYPE_MONSTER;
+            wolf.m_gameObject = new GameObject("Wolf");
+            Answer(177, 0, new Dictionary<byte, object> { { 244, (byte)ROOM_C_S_SUBOPEAR_TYPE.ERCS_OBJECT_REMOVE }, { 11, 300 } },
+                () => RoomObjectController.Instance.GetRoomObject(300) == null);
+
+            Assert.False(wolf.m_gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void NewObjectBesideTheHeroIsAskedForItsDetail()
+        {
+            LoadTables();
+            Connect();
+            NewHero().SceneMapId = 101;
+            Hero.MyHero.m_SceneMapRegion = 5;
+            RoomObjectController.Instance.ObjectNew(400, 5);
+
+            Assert.True(RunUntil(() => LastSent(177) != null));
+            Assert.Equal((byte)ROOM_C_S_SUBOPEAR_TYPE.ERCS_OBJECTDETAIL, LastSent(177).Parameters[244]);
+            Assert.Equal(400, LastSent(177).Parameters[2]);
+            Assert.NotNull(RoomObjectController.Instance.GetRoomObject(400));
+        }
+
+        [Fact]
+        public void MasterPlayerLoginDataWearsTheHeroDress()
+        {
+            RoleDataRaw role = NewHero().myRoleData;
+            role.Level = 7;
+            Player me = new Player(1) { IsMasterPlayer = true, PlayerName = "Ayla", myRoleData = role };
+
+            RoleLoginData login = me.GenerateLoginData();
+            Assert.Equal("Ayla", login.Name);
+            Assert.Equal(7, login.Level);
+            Assert.Equal(Hero.MyHero.DressingModels, login.ModelIDs);
+            Assert.NotSame(Hero.MyHero.DressingModels, login.ModelIDs);
         }
     }
 }
