@@ -285,5 +285,58 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(Hero.MyHero.DressingModels, login.ModelIDs);
             Assert.NotSame(Hero.MyHero.DressingModels, login.ModelIDs);
         }
+        [Fact]
+        public void ConnectingToAnAddressOffThisMachineReportsANetworkError()
+        {
+            Place<NetMsgHandler>();
+            Game.Instance.StartNewConnect("203.0.113.10:4530", "LoginServer");
+
+            Assert.True(RunUntil(() => Raised(MPETypes.NETWORKERROR)));
+            Assert.False(Game.Instance.Connected);
+        }
+
+        [Fact]
+        public void TaskListAnswerSplitsDoneAndOpenTasksAndOffersTheNextOnes()
+        {
+            LoadTables();
+            NewHero();
+            Connect();
+            Hashtable tasks = new Hashtable
+            {
+                { 110101, new Hashtable { { (byte)5, 1 } } },
+                { 110111, new Hashtable { { (byte)4, 2 }, { (byte)5, 0 } } },
+            };
+            Answer(223, 0, new Dictionary<byte, object> { { 1, (byte)1 }, { 2, tasks } }, () => Raised(MPETypes.LOAD_ROLE_TASK));
+
+            Assert.Equal(new[] { 110101 }, Hero.MyHero.m_CompleteTask.ToArray());
+            Assert.Equal(2, Hero.MyHero.m_TaskList[110111].nCurrentPhase);
+            Assert.Contains(130001, Hero.MyHero.m_FutureTask); // also follows 110101
+            Assert.DoesNotContain(110111, Hero.MyHero.m_FutureTask); // already accepted
+            Assert.DoesNotContain(110101, Hero.MyHero.m_FutureTask); // done
+            Assert.True(Hero.MyHero.m_bFinishLoadTaskData);
+        }
+
+        [Fact]
+        public void TaskCompleteAnswerEndsATaskButKeepsADailyOneAsDone()
+        {
+            LoadTables();
+            NewHero();
+            Connect();
+            Hero.MyHero.InitTask(110111, TaskManager.GetTaskData(110111));
+            RoleTaskData daily = TaskManager.GetTaskData(120001);
+            daily.nTaskStatus = 2;
+            Hero.MyHero.InitTask(120001, daily);
+
+            Answer(223, 0, new Dictionary<byte, object> { { 1, (byte)3 }, { 3, 110111 }, { 5, 1 } }, () => Raised(MPETypes.TASK_COMPLETE));
+            Assert.False(Hero.MyHero.m_TaskList.ContainsKey(110111));
+            Assert.Contains(110111, Hero.MyHero.m_CompleteTask);
+            Assert.Contains(110120, Hero.MyHero.m_FutureTask);
+
+            events.Clear();
+            Answer(223, 0, new Dictionary<byte, object> { { 1, (byte)3 }, { 3, 120001 }, { 5, 1 } }, () => Raised(MPETypes.TASK_COMPLETE));
+            Assert.Equal(3, Hero.MyHero.m_TaskList[120001].nTaskStatus);
+            Assert.Equal(5, Hero.MyHero.m_TaskList[120001].nCurrentPhase);
+            Assert.DoesNotContain(120001, Hero.MyHero.m_CompleteTask);
+        }
     }
 }
