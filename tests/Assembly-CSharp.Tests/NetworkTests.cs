@@ -25,6 +25,7 @@ namespace AssemblyCSharp.Tests
             Hero.mInstance = null;
             NetMsgHandler.Instance = null;
             RoomObjectController.Instance.Clear();
+            KiteDatas.Instance.m_ProAtk = 0;
             base.Dispose();
         }
 
@@ -337,6 +338,36 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(3, Hero.MyHero.m_TaskList[120001].nTaskStatus);
             Assert.Equal(5, Hero.MyHero.m_TaskList[120001].nCurrentPhase);
             Assert.DoesNotContain(120001, Hero.MyHero.m_CompleteTask);
+        }
+        [Fact]
+        public void AttributeAnswerGoesToTheHeroTheGuildBonusOrTheSprite()
+        {
+            LoadTables();
+            NewHero();
+            Connect();
+            Answer(170, 10, new Dictionary<byte, object> { { 245, 40 } }, () => Hero.MyHero.HeroSTR == 40);
+            Answer(170, 10, new Dictionary<byte, object> { { 245, 7 }, { 246, (short)6 } }, () => Hero.MyHero.GuildAdd_HeroSTR == 7);
+            Answer(170, 8, new Dictionary<byte, object> { { 245, 55 }, { 246, (short)7 } }, () => KiteDatas.Instance.m_ProAtk == 55);
+            Answer(170, 16, new Dictionary<byte, object> { { 245, 6.5f } }, () => Hero.MyHero.MoveSpeed == 6.5f);
+
+            Assert.Equal(40, Hero.MyHero.HeroSTR); // the bonuses leave the base value alone
+        }
+        [Fact]
+        public void TeamEventsAddAndDropMembers()
+        {
+            Connect();
+            NewHero().SetTeam(new Team());
+            Hashtable brakk = new Hashtable { { (byte)3, 88 }, { (byte)4, "Brakk" }, { (byte)5, 9 }, { (byte)11, 3 }, { (byte)12, 2 } };
+            Event(158, new Dictionary<byte, object> { { 1, (byte)E_TeamOp.TEAM_MEMBER_JOIN }, { 7, new Hashtable { { 1, brakk } } } },
+                () => Raised(MPETypes.TEAM_OP_EVENT));
+
+            Team team = Hero.MyHero.GetHeroTeam();
+            Assert.True(team.IsInTeam("Brakk"));
+            Assert.Equal(3, team.GetMemberByIndex(0).guildID);
+            Assert.Equal(9, team.GetMemberByIndex(0).level);
+
+            Event(158, new Dictionary<byte, object> { { 1, (byte)E_TeamOp.TEAM_MEMBER_LEAVE }, { 3, 88 } }, () => team.GetMemberCount() == 0);
+            Assert.Same(team, Hero.MyHero.GetHeroTeam());
         }
     }
 }
