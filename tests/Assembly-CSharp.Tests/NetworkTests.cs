@@ -26,6 +26,7 @@ namespace AssemblyCSharp.Tests
             NetMsgHandler.Instance = null;
             RoomObjectController.Instance.Clear();
             KiteDatas.Instance.m_ProAtk = 0;
+            KiteDatas.m_KiteShow = false;
             base.Dispose();
         }
 
@@ -368,6 +369,14 @@ namespace AssemblyCSharp.Tests
 
             Event(158, new Dictionary<byte, object> { { 1, (byte)E_TeamOp.TEAM_MEMBER_LEAVE }, { 3, 88 } }, () => team.GetMemberCount() == 0);
             Assert.Same(team, Hero.MyHero.GetHeroTeam());
+        }
+        [Fact]
+        public void SpriteEventSetsTheHeroSpriteShown()
+        {
+            Connect();
+            NewHero().myRoleData.RoleID = 12;
+            KiteDatas.m_KiteShow = false;
+            Event(199, new Dictionary<byte, object> { { 36, 12 }, { 4, 3 }, { 19, (byte)1 } }, () => KiteDatas.m_KiteShow);
         }
     }
 }

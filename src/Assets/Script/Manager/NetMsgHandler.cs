@@ -102,6 +102,8 @@ public class NetMsgHandler : MonoBehaviour
 				WorldBossMsgHandler.Instance.ProcessEventData(evData);
 				MeleeMsgHandler.Instance.ProcessEventData(evData);
 				PVPMsgHandler.Instance.ProcessEventData(evData);
+				SpriteMsgHandler.Instance.ProcessEventData(evData);
+				FormatChat.Instance.ProcessEventData(evData);
 				if (ntick++ >= 50)
 				{
 					break;
