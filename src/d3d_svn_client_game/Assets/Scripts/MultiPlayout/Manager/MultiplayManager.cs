@@ -486,19 +486,6 @@ public class MultiplayManager
                 GameUIMessageBox.Instance.QuickTeamPartnerNum = Count;
                 GameUIMessageBox.Instance.LeaderID = PlayerID;
                 break;
-            case (byte)WorldBossEventCode.EventCode_BroadDmg:
-                WorldBossMsgHandler.Instance.ProcessEventData(eventData);
-                break;
-            case (byte)E_EV_TYPE.EV_MELEE:
-                MeleeMsgHandler.Instance.ProcessEventData(eventData);
-                break;
-            case 142:
-            case 187:
-            case 188:
-            case 192:
-            case 193:
-                PVPMsgHandler.Instance.ProcessEventData(eventData);
-                break;
             default:
                 break;
         }
