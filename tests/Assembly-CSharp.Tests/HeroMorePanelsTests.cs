@@ -22,6 +22,7 @@ namespace AssemblyCSharp.Tests
             UISkillLearnSlot.SelectedItem = null;
             UISkillDragSlot.ms_dragSlots.Clear();
             UIItemSlot.s_cursorItem.CleanItem();
+            ActionManager.Instance.CleanCD();
             base.Dispose();
         }
 

@@ -1,0 +1,302 @@
+using System.Collections;
+using System.Linq;
+using ExitGames.Client.Photon;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    // The hero's skill bar, quick-use slot, soul skills and the kite pet's skills.
+    public class HeroMoreSkillsTests : HostTest
+    {
+        public HeroMoreSkillsTests()
+        {
+            HeroTablesTests.LoadConfig();
+            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
+            Assert.True(RunUntil(() => Game.Instance.Connected));
+        }
+
+        public override void Dispose()
+        {
+            Hero.mInstance = null;
+            ActionManager.Instance.CleanCD();
+            SpriteSkillCaster.Instance.ClearData();
+            KiteDatas.KiteSkills.Clear();
+            KiteDatas.m_KiteNowSkill = 0;
+            KiteDatas.m_KiteLV = 0;
+            base.Dispose();
+        }
+
+        // the local player's object as the scene holds it, handed to the hero
+        static PlayerController Player(Hero hero)
+        {
+            GameObject player = new GameObject("Player");
+            RoleData role = player.AddComponent<RoleData>();
+            role.IsMaster = true;
+            role.RoleID = hero.myRoleData.RoleID;
+            PlayerController pc = player.AddComponent<PlayerController>();
+            pc.m_Motor = player.AddComponent<CharacterMovementMotor>();
+            hero.SetPlayerController(pc);
+            return pc;
+        }
+
+        static Hero SoulHero(int talentId, int skillSoul)
+        {
+            Hero hero = HeroTests.MakeHero(1, 30);
+            hero.LearnSkillByServer(100101);
+            hero.LearnSkillByServer(talentId);
+            hero.SoulMaxPoint = 1000;
+            hero.SoulPoint = 500;
+            hero.SkillSoulDic[talentId] = skillSoul;
+            return hero;
+        }
+
+        [Fact]
+        public void SkillBarSlotShowsItsSkillDisablesItOnShortMpAndCountsTheCooldown()
+        {
+            Hero hero = HeroTests.MakeHero(1, 10);
+            hero.LearnSkillByServer(100101);
+            hero.SizeOfSkillSlot = 2;
+            hero.heroShortCut.SetShortCutValue(true, 0, 100101);
+            hero.MaxMP = 100;
+            hero.MP = 100;
+            Player(hero);
+            UIPlayerSkillSlot slot = Place<UIPlayerSkillSlot>();
+            UIPlayerSkillSlot locked = Place<UIPlayerSkillSlot>();
+            locked.SkillIndex = 3;
+            Host.Run(1);
+
+            Assert.True(slot.m_icon.enabled);
+            Assert.Equal("skillc_slash", slot.m_icon.spriteName);
+            Assert.False(slot.disableField.enabled);
+            Assert.True(locked.m_lock.enabled);
+            Assert.False(locked.m_icon.enabled);
+
+            hero.MP = 5; // Slash costs 10
+            Assert.True(slot.disableField.enabled);
+            hero.SkillNewCD(1001); // 2 s
+            Host.Run(5);
+            Assert.True(slot.txtCDMS.enabled);
+            Assert.Equal("1s", slot.txtCDMS.text);
+            Assert.InRange(slot.sliderCD.sliderValue, 0.9f, 1f);
+        }
+
+        [Fact]
+        public void QuickUseSlotUsesThePotionCountsItsCooldownAndForgetsItWhenGone()
+        {
+            Hero hero = HeroTests.MakeHero(1, 10);
+            hero.heroObj = new GameObject("Hero");
+            InvGameItem potions = HeroTests.Item(91, 2001);
+            potions.CountOfStack = 120;
+            hero.HeroBackpack.AddItem(potions, false);
+            hero.heroShortCut.SetShortCutValue(false, 0, 2001);
+            UISkillSlot slot = Place<UISkillSlot>();
+            Host.Run(1);
+            Assert.Equal("99", slot.label.text);
+            Assert.True(slot.background.enabled);
+
+            slot.SendMessage("OnClick");
+            SentOperation sent = HeroTests.Sent(180);
+            Assert.Equal((byte)ITEM_OP_CODE.USE_ITEM, sent.Parameters[0]);
+            Assert.Equal(91, sent.Parameters[1]);
+            Host.Run(5);
+            Assert.Equal("4s", slot.txtCDMS.text); // potions cool down 5 s
+
+            hero.HeroBackpack.PickupBackpackItemByUID(91);
+            Host.Run(1);
+            Assert.Equal(0, hero.heroShortCut.GetShortCutValue(false, 0));
+            Assert.False(slot.background.enabled);
+        }
+
+        [Fact]
+        public void SoulSkillPanelShowsTheChosenSkillsSoulAndInfusesAHundred()
+        {
+            Hero hero = SoulHero(100201, 400);
+            GameUIMessageBox box = HeroMorePanelsTests.MessageBox();
+            SoulSkillSlot slot = Place<SoulSkillSlot>();
+            GameUISoulSkill panel = Place<GameUISoulSkill>();
+            panel.m_rootUI.SetActive(false);
+            Host.Run(1);
+
+            panel.SetShow(true);
+            Assert.Equal("500/1000", panel.m_txtCurRoleSoul.text);
+            Assert.Equal("Soul Slash", slot.m_skillName.text);
+            slot.SendMessage("OnClick");
+            Assert.True(slot.m_backgroundSelected.enabled);
+            Assert.True(panel.m_rightSkillLevelUp.activeSelf);
+            Assert.Equal("1/2", panel.m_txtSkillLevel.text);
+            Assert.Equal("Damage +5%", panel.m_txtSkillCurEffect.text);
+            Assert.Equal("Damage +10%", panel.m_txtSkillNextEffect.text);
+            Assert.Equal("400/1000", panel.m_txtCurSkillSoul.text);
+            Assert.Equal(0.4f, panel.m_sliderCurSkillSoul.sliderValue, 3);
+
+            panel.ButtonStartSkill();
+            SentOperation sent = HeroTests.Sent(231);
+            Assert.Equal((byte)SKILL_OP_CODE.SKILL_SOUL_ADD, sent.Parameters[1]);
+            Assert.Equal(100201, sent.Parameters[2]);
+            Assert.Equal(100, sent.Parameters[6]);
+
+            hero.SkillSoulDic[100201] = 1000; // full, but the soul book is not in the bag
+            MultiplayManager.Instance.AddNewEvent(MPETypes.ROLE_SKILL_ADDSOUL);
+            MultiplayManager.Instance.UpdateEvent();
+            Assert.Equal("1000/1000", panel.m_txtCurSkillSoul.text);
+            panel.ButtonStartSkill();
+            Assert.True(box.m_MsgOkBox.activeSelf);
+            Assert.Equal(GameConfig.GetString("SOUL_LEARN_NOBOOK"), box.m_txtOkBox.text);
+        }
+
+        [Fact]
+        public void HoldingTheLearnButtonInfusesSoulByTheLogOfTheTicksUntilReleased()
+        {
+            Hero hero = SoulHero(100201, 0);
+            SoulSkillSlot slot = Place<SoulSkillSlot>();
+            GameUISoulSkill panel = Place<GameUISoulSkill>();
+            panel.m_rootUI.SetActive(false);
+            SoulSkillLearnButton button = Place<SoulSkillLearnButton>();
+            Host.Run(1);
+            panel.SetShow(true);
+            slot.SendMessage("OnClick");
+
+            button.SendMessage("OnPress", true);
+            Assert.True(panel.m_learnSoulEffect.activeSelf);
+            Host.Run(44); // ticks at 1.2, 1.3 and 1.4 s: ln 2 + ln 3 + ln 4, a hundred each
+            Assert.Equal("316/1000", panel.m_txtCurSkillSoul.text);
+            Assert.Equal("184/1000", panel.m_txtCurRoleSoul.text);
+            button.SendMessage("OnPress", false);
+            Assert.False(panel.m_learnSoulEffect.activeSelf);
+            SentOperation sent = HeroTests.Sent(231);
+            Assert.Equal(100201, sent.Parameters[2]);
+            Assert.Equal(316, sent.Parameters[6]);
+        }
+
+        [Fact]
+        public void BaohunPanelShowsTheBurstSkillAndLearnsItsNextLevelWhenFull()
+        {
+            Hero hero = SoulHero(100301, 500);
+            GameUIBaohunSkill panel = Place<GameUIBaohunSkill>();
+            panel.m_rootUI.SetActive(false);
+            Host.Run(1);
+
+            panel.SetShow(true);
+            Assert.Equal("1/2", panel.m_txtSkillLevel.text);
+            Assert.Equal("Soul burst damage +5%", panel.m_txtCurEffect.text);
+            Assert.Equal("500/500", panel.m_txtCurSkillSoul.text);
+            Assert.Equal("500/1000", panel.m_txtCurRoleSoul.text);
+            panel.ButtonStartSkill();
+            SentOperation sent = HeroTests.Sent(231);
+            Assert.Equal((byte)SKILL_OP_CODE.SOUL_LEARN, sent.Parameters[1]);
+            Assert.Equal(100301, sent.Parameters[2]);
+
+            hero.LearnSkillByServer(100302);
+            MultiplayManager.Instance.AddNewEvent(MPETypes.ROLE_SOUL_SKILL_LEARN, 100302);
+            MultiplayManager.Instance.UpdateEvent();
+            Assert.Equal("2/2", panel.m_txtSkillLevel.text);
+            Assert.Equal(string.Empty, panel.m_txtCurSkillSoul.text);
+            Assert.Equal(1f, panel.m_sliderSkillSoul.sliderValue);
+        }
+
+        [Fact]
+        public void KiteSkillIsAskedForThenHitsTheEnemiesAroundAndWaitsOutItsCooldown()
+        {
+            Hero hero = HeroTests.MakeHero(1, 10);
+            hero.myRoleData.RoleID = 7;
+            PlayerController pc = Player(hero);
+            pc.gameObject.AddComponent<Health>().m_Group = eHealthGroup.EPG_PLAYER;
+            foreach (int id in new[] { 42, 43 })
+            {
+                GameObject monster = new GameObject("Monster" + id);
+                monster.AddComponent<RoleData>().RoleID = id;
+                monster.AddComponent<Health>().m_Group = eHealthGroup.EPG_MONSTER;
+                monster.transform.position = new Vector3(id == 42 ? 100 : 1000, 0, 0);
+            }
+            Host.Run(1);
+
+            SpriteSkillCaster caster = SpriteSkillCaster.Instance;
+            Assert.False(caster.RequestCastSkill(4242)); // no such skill
+            Assert.True(caster.RequestCastSkill(1002));
+            SentOperation sent = HeroTests.Sent(177);
+            Assert.Equal((byte)22, sent.Parameters[244]);
+            Assert.Equal(1002, sent.Parameters[8]);
+
+            caster.HeroCastSkill(1002); // the server's go: a 250 circle
+            Hashtable hit = (Hashtable)HeroTests.Sent(177).Parameters[245];
+            Assert.Equal(7, hit[(byte)1]);
+            Assert.Equal(1002, hit[(byte)2]);
+            Hashtable targets = (Hashtable)hit[(byte)3];
+            Assert.True(targets.ContainsKey(42));
+            Assert.False(targets.ContainsKey(43));
+            Assert.True(caster.IsInCD(1002));
+            Assert.InRange(caster.GetSkillLeftCD(1002), 4.5f, 5f);
+            Assert.False(caster.RequestCastSkill(1002));
+        }
+
+        [Fact]
+        public void KiteSkillListShowsEachSkillsLevelAndMarksTheEquippedOne()
+        {
+            HeroTests.MakeHero(1, 10);
+            KiteDatas.KiteSkills[9001] = new SpriteSetSkill { m_ID = 9001, m_slot = 1, m_nLevel = 2, m_nMaxLevel = 5 };
+            KiteDatas.KiteSkills[9002] = new SpriteSetSkill { m_ID = 9002, m_slot = 2, m_nLevel = 0, m_nMaxLevel = 5 };
+            KiteDatas.m_KiteNowSkill = 9001;
+            Place<KiteSysControl>();
+            Place<KiteSkillUpgradeSys>();
+            GameObject template = HeroMorePanelsTests.Part<KiteSkillupgradeSlot>("KiteSkill", null).gameObject;
+            GameObject gridObject = new GameObject("Grid");
+            gridObject.SetActive(false);
+            KiteskillGrid_list grid = gridObject.AddComponent<KiteskillGrid_list>();
+            grid.m_template = template;
+            gridObject.AddComponent<UITable>();
+            gridObject.SetActive(true);
+            Host.Run(1);
+
+            grid.RefreshGrid();
+            Assert.Equal(2, grid.transform.childCount);
+            KiteSkillupgradeSlot first = grid.transform.GetChild(0).GetComponent<KiteSkillupgradeSlot>();
+            KiteSkillupgradeSlot second = grid.transform.GetChild(1).GetComponent<KiteSkillupgradeSlot>();
+            Assert.Equal("2/5", first.m_Num.text);
+            Assert.Equal(Color.white, first.m_Icon.color);
+            Assert.True(first.m_Equip.enabled);
+            Assert.Equal("0/5", second.m_Num.text);
+            Assert.Equal(Color.grey, second.m_Icon.color);
+            Assert.False(second.m_Equip.enabled);
+            Assert.Equal(9001, KiteSkillUpgradeSys.Instance.m_UID);
+        }
+
+        [Fact]
+        public void KiteSkillDetailShowsItsLockAndUpgradesAfterTheEffect()
+        {
+            HeroTests.MakeHero(1, 10);
+            KiteDatas.KiteSkills[9001] = new SpriteSetSkill { m_ID = 9001, m_nLevel = 1, m_nMaxLevel = 5, m_nExp = 40, m_nUnLockLV = 3 };
+            KiteDatas.m_KiteLV = 1;
+            GameUIMessageBox box = HeroMorePanelsTests.MessageBox();
+            Place<KiteSysControl>();
+            Place<UIBombSoulPanel>();
+            KiteSkillUpgradeSys sys = Place<KiteSkillUpgradeSys>();
+            Assert.Equal((byte)1, HeroTests.Sent(145).Parameters[0]); // the pet's details on opening
+            KiteSkillDetailIcon detail = Place<KiteSkillDetailIcon>();
+            KiteSkillupgradeSlot slot = Place<KiteSkillupgradeSlot>();
+            slot.m_UID = 9001;
+            Host.Run(1);
+
+            slot.SendMessage("OnClick");
+            Assert.True(sys.m_Detail.activeSelf);
+            Assert.False(sys.m_Normal.activeSelf);
+            Assert.Equal("Kite Strike", detail.m_ItemName.text);
+            string[] lines = detail.m_Explain.text.Split('\n');
+            Assert.Equal("Soul cost: " + GameConfig.Instance.SkillDB.GetSkillByID(9001).m_CostValue, lines[0]);
+            Assert.Equal("Upgrade: 40 exp", lines[3]);
+            Assert.True(sys.m_Locklabel.enabled); // unlocked at kite level 3
+            Assert.False(sys.m_Btns1.enabled);
+
+            sys.UpgradeSkill();
+            box.m_Yes.SendMessage("OnClick");
+            Assert.True(sys.m_learnSoulEffect.activeSelf);
+            Assert.True(UIBombSoulPanel.Instance.NoHIT.activeSelf);
+            Host.Run(60);
+            Assert.DoesNotContain(Peer.SentOperations, o => o.OperationCode == 145 && (byte)o.Parameters[0] == 12);
+            Assert.True(RunUntil(() => (byte)LastSent(145).Parameters[0] == 12, 30)); // after 2.2 s
+            SentOperation sent = LastSent(145);
+            Assert.Equal(9001, sent.Parameters[20]);
+            Assert.False(UIBombSoulPanel.Instance.NoHIT.activeSelf);
+        }
+    }
+}
