@@ -24,6 +24,10 @@ namespace AssemblyCSharp.Tests
             KiteDatas.KiteSkills.Clear();
             KiteDatas.m_KiteNowSkill = 0;
             KiteDatas.m_KiteLV = 0;
+            KiteDatas.KITEDATA_list.Clear();
+            KiteDatas.m_nMaxLevel = KiteDatas.m_KiteBless = KiteDatas.m_nItemID = 0;
+            KiteDatas.m_KiteShow = false;
+            KiteDatas.Instance.m_ProAtk = 0;
             base.Dispose();
         }
 
@@ -297,6 +301,55 @@ namespace AssemblyCSharp.Tests
             SentOperation sent = LastSent(145);
             Assert.Equal(9001, sent.Parameters[20]);
             Assert.False(UIBombSoulPanel.Instance.NoHIT.activeSelf);
+        }
+
+        [Fact]
+        public void KitePanelShowsTheStatsWithTheNextLevelsGainsAndTheBlessBar()
+        {
+            HeroTests.MakeHero(1, 10);
+            KiteDatas.KITEDATA_list.Add(new SpriteSetData { m_Atk = 100, m_Def = 50, m_HP = 500, m_MP = 100, m_Crit = 2, m_Dodge = 3, m_nNextMaxExp = 300, m_nNeedCount = 2, m_nNeedMoney = 1000 });
+            KiteDatas.KITEDATA_list.Add(new SpriteSetData { m_Atk = 110, m_Def = 55, m_HP = 550, m_MP = 110, m_Crit = 3, m_Dodge = 4 });
+            KiteDatas.m_nMaxLevel = 10;
+            KiteDatas.m_KiteBless = 150;
+            KiteDatas.m_nItemID = 2002;
+            KiteDatas.m_KiteShow = true;
+            KiteDatas.Instance.m_ProAtk = 100;
+            Place<AssetHolder>();
+            KiteSysControl control = Place<KiteSysControl>();
+            GameUIKite panel = Place<GameUIKite>();
+            Host.Run(1);
+            Assert.False(panel.UIRoot.activeSelf);
+
+            panel.SetShow(true);
+            Assert.True(control.Btn_upgrade.activeSelf);
+            Assert.False(control.Btn_upgrade_confirm.activeSelf);
+            control.SetKiteLV(1);
+            Assert.Equal(string.Format(GameConfig.GetString("EQUIP_PROPERTY_ATK_VALUE"), 100), control.lbl_kite_explain1.text.Split('\n')[0]);
+            Assert.Equal(150f, control.m_Bar.transform.localScale.x); // half of 300 px
+            Assert.Equal(-75f, control.m_Bar.transform.localPosition.x);
+            Assert.Equal("2Enhance Stone   " + string.Format(GameConfig.GetString("AU_GOLD"), 1000), control.lbl_upgradeNeed.text);
+            Assert.False(control.lbl_relaxing.enabled); // the pet is out
+
+            control.KITE_UPGRADE = true; // the upgrade view shows what the next level adds
+            control.SetKiteLV(1);
+            Assert.EndsWith(" [00ff00]+10[-]", control.lbl_kite_explain1.text.Split('\n')[0]);
+            Assert.EndsWith(" [00ff00]+1%[-]", control.lbl_kite_explain2.text.Split('\n')[1]);
+        }
+
+        [Fact]
+        public void PetFollowsItsTargetFasterWhenFarAndPutsItselfAwayWhenTheTargetIsGone()
+        {
+            GameObject target = new GameObject("Player");
+            target.transform.position = new Vector3(10, 0, 0);
+            KiteFlyFollow pet = Place<KiteFlyFollow>();
+            pet.m_TargetFollow = pet.m_PlayerHead = target.transform;
+            Host.Run(30);
+            Assert.InRange(pet.transform.position.x, 0.5f, 9.5f);
+            Assert.True(pet.followSpeed > 1f); // 10 away is beyond its distance of 5
+
+            Object.DestroyImmediate(target);
+            Host.Run(1);
+            Assert.False(pet.gameObject.activeSelf);
         }
     }
 }
