@@ -78,6 +78,33 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void WarehouseGridShowsTheLoadedItemsOfThePage()
+        {
+            Hero hero = HeroTests.MakeHero(1, 10);
+            GameUIWarehouse panel = Place<GameUIWarehouse>();
+            GameObject gridObject = new GameObject("Grid");
+            gridObject.SetActive(false);
+            UIItemWarehouse grid = gridObject.AddComponent<UIItemWarehouse>();
+            grid.template = Part<UIWarehouseSlot>("Slot", null).gameObject;
+            gridObject.SetActive(true);
+            Host.Run(1);
+            UIWarehouseSlot[] slots = grid.GetComponentsInChildren<UIWarehouseSlot>();
+            Assert.Equal(24, slots.Length); // 6 rows of 4
+            Assert.Equal(new Vector3(74, -202, 0), slots[4].transform.localPosition);
+
+            panel.SetShow(true);
+            InvGameItem potions = HeroTests.Item(95, 2001);
+            potions.CountOfStack = 5;
+            hero.mHeroWarehouse.AddItem(potions); // as NetMsgHandler loads the warehouse answer
+            MultiplayManager.Instance.AddNewEvent(MPETypes.LOAD_WAREHOUSE);
+            MultiplayManager.Instance.UpdateEvent();
+            Assert.True(slots[0].icon.enabled);
+            Assert.Equal("Item_Potion_01", slots[0].icon.spriteName);
+            Assert.Equal("5", slots[0].label.text);
+            Assert.False(slots[1].icon.enabled);
+        }
+
+        [Fact]
         public void CharacterPanelShowsTheStatsAndUsesTheChosenItem()
         {
             Hero hero = HeroTests.MakeHero(1, 10);

@@ -54,6 +54,18 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void TaskMissingFromTheTableIsNeitherAskedForNorTakenUp()
+        {
+            Hero hero = HeroTests.MakeHero(1, 10);
+            Assert.False(hero.NewTask(999999));
+            hero.TaskNewByServer(999999, 0);
+            Assert.False(hero.DelTaskByServer(999999));
+            Assert.Equal(0, hero.nTaskCount);
+            Host.Run(3);
+            Assert.DoesNotContain(Peer.SentOperations, o => o.OperationCode == 223);
+        }
+
+        [Fact]
         public void AuctionSearchResultsAreKeptByTypeAndFoundByAuctionId()
         {
             Hero hero = HeroTests.MakeHero(1, 10);

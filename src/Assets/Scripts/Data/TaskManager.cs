@@ -209,6 +209,11 @@ public class TaskManager : CsvLoader
             rtData.TaskData = std;
             rtData.nCurrentPhase = 0;
         }
+        else
+        {
+            rtData.TaskData = new StaticTaskData();
+            rtData.TaskData.nTaskID = -1;
+        }
 
         return rtData;
     }
