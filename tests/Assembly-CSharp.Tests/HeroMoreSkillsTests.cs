@@ -28,6 +28,11 @@ namespace AssemblyCSharp.Tests
             KiteDatas.m_nMaxLevel = KiteDatas.m_KiteBless = KiteDatas.m_nItemID = 0;
             KiteDatas.m_KiteShow = false;
             KiteDatas.Instance.m_ProAtk = 0;
+            KiteSysControl.mInstance = null; // these panels keep their instance past their scene
+            KiteskillGrid_list.mInstance = null;
+            KiteSkillDetailIcon.mInstance = null;
+            UIBombSoulPanel.mInstance = null;
+            GameUIKite.mInstance = null;
             base.Dispose();
         }
 
