@@ -75,7 +75,10 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                     if (type.IsInstanceOfType(c) && (!(c is Behaviour) || ((Behaviour)c).enabled)) found.Add(c);
             }
-            return found.ToArray();
+            if (!typeof(Object).IsAssignableFrom(type)) return found.ToArray();
+            Object[] typed = (Object[])Array.CreateInstance(type, found.Count); // as Unity: castable to T[]
+            found.CopyTo(typed);
+            return typed;
         }
 
         // ---- Instantiate: a copy of the object, its children and its components ----

@@ -492,6 +492,10 @@ public class MultiplayManager
             case (byte)E_EV_TYPE.EV_MELEE:
                 MeleeMsgHandler.Instance.ProcessEventData(eventData);
                 break;
+            case (byte)E_EV_TYPE.EV_SCENE_TRIGGER:
+                if (NetTriggerManager.Instance != null)
+                    NetTriggerManager.Instance.ActiveTrigger((int)((Hashtable)eventData[(byte)ParameterCode.Act])[(byte)E_Act_Trigger.ID]);
+                break;
             case 142:
             case 187:
             case 188:

@@ -1,0 +1,378 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using ExitGames.Client.Photon;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    // The player's body in a map: its controller, motor and animation player, driven by input and animation events,
+    // and mirrored to the room through op 177 and op 253.
+    public class WorldMorePlayerTests : HostTest
+    {
+        internal const int Stand = 0, Run = 1, Attack = 10, Skill = 11, Die = 20;
+
+        public override void Dispose()
+        {
+            Game.Instance.IsNetGame = false;
+            PlayerInput.ms_active = true;
+            Hero.MyHero.MP = 0;
+            Hero.MyHero.ClearSkillCD();
+            Hero.MyHero.SetPlayerController(null);
+            Hero.MyHero.myRoleData = null;
+            base.Dispose();
+        }
+
+        static AnimationSet Clip(int state, bool loop, float length = 1f, string end = "", params AniKeyStr[] keys)
+        {
+            return new AnimationSet
+            {
+                AniClip = new AnimationClip { name = "ani" + state, length = length },
+                nState = state, bLoop = loop, methodWhenEnd = end, m_KeyFrame = keys,
+            };
+        }
+
+        // A player as its prefab wires it: controller, motor, animation player, health and buffs on one body.
+        internal static PlayerController Player(int roleId, bool master = true)
+        {
+            if (AssetHolder.Instance == null) Place<AssetHolder>();
+            GameObject body = new GameObject("Player") { tag = "Player", layer = 8 };
+            body.SetActive(false);
+            body.AddComponent<CharacterController>();
+            RoleData role = body.AddComponent<RoleData>();
+            if (master) role.DataRaw = Hero.MyHero.myRoleData = new RoleDataRaw(); // the logged-in role's data
+            role.IsMaster = master;
+            role.RoleID = roleId;
+            CharacterMovementMotor motor = body.AddComponent<CharacterMovementMotor>();
+            PlayerAnimation ani = Host.FillSceneReferences(body.AddComponent<PlayerAnimation>());
+            body.AddComponent<Health>();
+            PlayerController pc = body.AddComponent<PlayerController>();
+            pc.m_Motor = motor;
+            pc.m_PlayerAni = ani;
+            pc.m_buffCtrl = body.AddComponent<BuffController>();
+            pc.m_nStandAniId = Stand;
+            pc.m_nRunAniId = Run;
+            pc.m_nDieAniId = Die;
+            pc.m_Attacks = new[] { new SkillInfo { m_nSkId = 1001, m_Ani0Id = Attack } };
+            pc.m_Skills = new[] { new SkillInfo { m_nSkId = 1002, m_Ani0Id = Skill } };
+            pc.m_UnActiveAtStart = new GameObject[0];
+            pc.m_HitEffect = new KeyParticleInfo[0];
+            ani.scriptWithMethodWhenEnd = pc;
+            ani.AniSets = new[]
+            {
+                Clip(Stand, true), Clip(Run, true), Clip(Die, false),
+                Clip(Attack, false, 0.5f, "AttackAniEnd", new AniKeyStr { m_fKeyTime = 0.2f, m_MethodToDo = "DoAttackDmg" }),
+                Clip(Skill, false, 0.5f, "EndOfCmd", new AniKeyStr { m_fKeyTime = 0.2f, m_MethodToDo = "DoAttackDmg" }),
+            };
+            body.SetActive(true);
+            if (master) Hero.MyHero.SetPlayerController(pc);
+            return pc;
+        }
+
+        internal static Health Monster(int roleId, Vector3 pos, int hp = 1000)
+        {
+            GameObject body = new GameObject("Monster") { layer = 9 };
+            body.transform.position = pos;
+            body.AddComponent<RoleData>().RoleID = roleId;
+            Health health = body.AddComponent<Health>();
+            health.MaxHP = hp;
+            return health;
+        }
+
+        void Connect()
+        {
+            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
+            Assert.True(RunUntil(() => Game.Instance.Connected));
+            Game.Instance.IsNetGame = true;
+        }
+
+        List<SentOperation> Sent(byte op, byte evType)
+        {
+            return Peer.SentOperations.Where(o => o.OperationCode == op && System.Convert.ToByte(o.Parameters[244]) == evType).ToList();
+        }
+
+        [Fact]
+        public void AttackHitsTheMonsterInFrontAndTellsTheRoomThenTheSkillDoesTooAndEnds()
+        {
+            Connect();
+            Place<AssetHolder>();
+            PlayerController player = Player(7);
+            Health ahead = Monster(501, new Vector3(0, 0, 2)), behind = Monster(502, new Vector3(0, 0, -2));
+            Hero.MyHero.MP = 100;
+            Host.Run(2);
+
+            player.MouseDown();
+            Assert.Equal(Attack, player.m_PlayerAni.m_newState);
+            Assert.True(RunUntil(() => Sent(177, 10).Count > 0, 30)); // the hit list, at the attack's key frame
+            Hashtable attack = (Hashtable)Sent(177, 7).Single().Parameters[4];
+            Assert.Equal(1001, attack[(byte)8]);
+            Hashtable hit = (Hashtable)Sent(177, 10).Single().Parameters[245];
+            Assert.Equal(7, hit[(byte)1]);
+            Assert.Equal(new object[] { 501 }, ((Hashtable)hit[(byte)3]).Keys.Cast<object>());
+            Assert.Same(player.gameObject, ahead.m_Attacker);
+            Assert.Null(behind.m_Attacker);
+            Assert.True(RunUntil(() => Sent(253, (byte)E_EV_TYPE.EV_PLAYER_NORMALHIT).Count > 0, 30)); // at its end
+            Host.Run(2);
+            Assert.Equal(Stand, player.m_PlayerAni.GetAniState());
+
+            player.CmdSkillsByIdx(0);
+            Assert.Equal(Skill, player.m_PlayerAni.m_newState);
+            Assert.True(RunUntil(() => Sent(177, 23).Count > 0, 40));
+            Hashtable skill = (Hashtable)Sent(177, 8).Single().Parameters[4];
+            Assert.Equal(1002, skill[(byte)8]);
+            Assert.Equal(2, Sent(177, 10).Count);
+            Assert.True(Hero.MyHero.GetLeftCDTimeBySkillID(1002) > 0);
+            player.CmdSkillsByIdx(0); // cooling down
+            Assert.Single(Sent(177, 8));
+        }
+        [Fact]
+        public void StickInputRunsThePlayerAndTellsTheRoomAndLettingGoStopsHimAfterTenFrames()
+        {
+            Connect();
+            PlayerController player = Player(7);
+            Host.Run(2);
+
+            player.SetMoveDirByInput(new Vector3(1, 0, 1));
+            Vector3 dir = new Vector3(1, 0, 1).normalized;
+            Assert.Equal(dir, player.m_Motor.movementDirection);
+            Assert.Equal(dir, player.m_Motor.facingDirection);
+            Assert.Equal(Run, player.m_PlayerAni.m_newState);
+            Assert.True(RunUntil(() => Sent(253, (byte)E_EV_TYPE.EV_PLAYER_DIRINPUT).Count > 0, 10));
+            SentOperation pressed = Sent(253, (byte)E_EV_TYPE.EV_PLAYER_DIRINPUT).Single();
+            Assert.Equal(7, pressed.Parameters[254]);
+            Assert.Equal(true, ((Hashtable)pressed.Parameters[245])[(byte)76]);
+
+            for (int i = 0; i < 10; i++) player.SetMoveDirByInput(Vector3.zero); // a short lift keeps him running
+            Assert.Equal(dir, player.m_Motor.movementDirection);
+            player.SetMoveDirByInput(Vector3.zero);
+            Assert.Equal(Vector3.zero, player.m_Motor.movementDirection);
+            Assert.Equal(Stand, player.m_PlayerAni.m_newState);
+            Assert.True(RunUntil(() => Sent(253, (byte)E_EV_TYPE.EV_PLAYER_DIRINPUT).Any(o => false.Equals(((Hashtable)o.Parameters[245])[(byte)76])), 10));
+        }
+
+        [Fact]
+        public void WayButtonWalksTheHeroToItsPointUntilTheStickTakesOver()
+        {
+            Connect();
+            PlayerController player = Player(7);
+            Host.Run(2);
+            bool finished = false;
+            player.onFinishFind += () => finished = true;
+
+            GameObject button = new GameObject("WayButton");
+            button.AddComponent<WayButton>();
+            button.SendMessage("OnClick");
+            Host.Run(1);
+
+            NavMeshAgent agent = player.GetComponent<NavMeshAgent>();
+            Assert.Equal(new Vector3(40, 0, 20), agent.destination);
+            Assert.False(player.m_Motor.enabled);
+            Assert.True(player.IsOnFindWay);
+            Assert.True(RunUntil(() => Sent(253, (byte)E_EV_TYPE.EV_PLAYER_AUTOWAY).Count > 0, 10));
+            Hashtable way = (Hashtable)Sent(253, (byte)E_EV_TYPE.EV_PLAYER_AUTOWAY).Single().Parameters[245];
+            Assert.Equal(40f, way[(byte)107]);
+            Assert.Equal(20f, way[(byte)109]);
+
+            player.SetMoveDirByInput(Vector3.forward); // within the first second the stick is ignored
+            Assert.True(player.IsOnFindWay);
+            Host.Run(31);
+            player.SetMoveDirByInput(Vector3.forward);
+            player.SetMoveDirByInput(Vector3.forward);
+            Assert.False(player.IsOnFindWay);
+            Assert.True(finished);
+            Assert.False(agent.enabled);
+            Assert.True(player.m_Motor.enabled);
+            Assert.True(RunUntil(() => Sent(253, (byte)E_EV_TYPE.EV_PLAYER_AUTOWAYSTOP).Count > 0, 10));
+        }
+
+        [Fact]
+        public void DeathTakesControlAwayAndReviveGivesItBackAndTellsTheRoom()
+        {
+            Connect();
+            PlayerController player = Player(7);
+            Hero.MyHero.MaxHP = 500;
+            Hero.MyHero.HP = 0;
+            Host.Run(2);
+
+            player.DoDie();
+            Assert.False(PlayerInput.ms_active);
+            Assert.Equal(Die, player.m_PlayerAni.m_newState);
+            Assert.Equal(0, player.gameObject.layer);
+            Assert.False(player.GetComponent<CharacterController>().enabled);
+            player.MouseDown();
+            Assert.Equal(Die, player.m_PlayerAni.m_newState); // no attack while dead
+
+            player.DoRevive();
+            Assert.True(PlayerInput.ms_active);
+            Assert.Equal(8, player.gameObject.layer);
+            Assert.Equal(500f, Hero.MyHero.HP);
+            Assert.Equal(Stand, player.m_PlayerAni.m_newState);
+            Assert.True(RunUntil(() => Sent(253, (byte)E_EV_TYPE.EV_PLAYER_DOREVIVE).Count > 0, 10));
+            Assert.Equal(7, Sent(253, (byte)E_EV_TYPE.EV_PLAYER_DOREVIVE).Single().Parameters[254]);
+        }
+
+        [Fact]
+        public void FaintBlocksTheAttackUntilItWearsOffAndBuffsAreMirroredToTheRoom()
+        {
+            Connect();
+            PlayerController player = Player(7);
+            Health me = player.GetComponent<Health>();
+            Host.Run(2);
+
+            player.BeginFaint(0.5f);
+            Assert.False(PlayerInput.ms_active);
+            player.MouseDown();
+            Assert.NotEqual(Attack, player.m_PlayerAni.m_newState);
+            Host.Run(16);
+            Assert.True(PlayerInput.ms_active);
+            Assert.True(player.CanControl());
+
+            player.NetSendAddBuff(3, 5f, 20, 9);
+            Assert.True(RunUntil(() => Sent(253, (byte)E_EV_TYPE.EV_PLAYER_BUFF_ADD).Count > 0, 10));
+            Hashtable buff = (Hashtable)Sent(253, (byte)E_EV_TYPE.EV_PLAYER_BUFF_ADD).Single().Parameters[245];
+            Assert.Equal(new object[] { 7, 3, 5f, 20, 9 }, new[] { buff[(byte)99], buff[(byte)97], buff[(byte)98], buff[(byte)103], buff[(byte)118] });
+            player.NetSendRemoveBuff(3);
+            Assert.True(RunUntil(() => Sent(253, (byte)E_EV_TYPE.EV_PLAYER_BUFF_REMOVE).Count > 0, 10));
+            Assert.Same(me, player.m_MainHealth);
+        }
+
+        [Fact]
+        public void AnotherPlayersSkillAndRunArePlayedFromTheRoomsData()
+        {
+            PlayerController other = Player(8, master: false);
+            Host.Run(2);
+
+            other.NetDirInput(true);
+            Assert.Equal(Run, other.m_PlayerAni.m_newState);
+            Host.Run(1);
+            other.NetDirInput(false);
+            Assert.Equal(Stand, other.m_PlayerAni.m_newState);
+            Host.Run(1);
+
+            other.SkillInput(new Hashtable { { (byte)8, 1002 }, { (byte)9, new float[] { 1, 0, 2 } }, { (byte)21, 0 } });
+            Assert.Equal(Skill, other.m_PlayerAni.m_newState);
+            other.SkillInput(new Hashtable { { (byte)8, 4242 }, { (byte)9, new float[3] } }); // a skill he lacks: ignored
+            Assert.Equal(Skill, other.m_PlayerAni.m_newState);
+        }
+
+        [Fact]
+        public void InputToolsShowAfterTwoSecondsAndTheStickDrivesThePlayer()
+        {
+            Connect();
+            GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
+            cam.AddComponent<Camera>();
+            PlayerController player = Player(7);
+            GameObject inputObj = new GameObject("PlayerInput");
+            inputObj.SetActive(false);
+            PlayerInput input = inputObj.AddComponent<PlayerInput>();
+            input.m_PlayerCtrl = player;
+            inputObj.SetActive(true);
+            GameObject joyPrefab = new GameObject("Joystick");
+            joyPrefab.SetActive(false);
+            joyPrefab.AddComponent<GUITexture>();
+            Host.FillSceneReferences(joyPrefab.AddComponent<Joystick>());
+            GameObject padPrefab = new GameObject("Touchpad");
+            padPrefab.SetActive(false);
+            padPrefab.AddComponent<GUITexture>();
+            padPrefab.AddComponent<RightTouchpad>();
+
+            input.CreateInputObject(2, joyPrefab, padPrefab);
+            Joystick stick = (Joystick)typeof(PlayerInput).GetField("m_joystickLeft", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(input);
+            RightTouchpad pad = (RightTouchpad)typeof(PlayerInput).GetField("m_touchPad", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(input);
+            Host.Run(57);
+            Assert.False(stick.gameObject.activeSelf);
+            Host.Run(5);
+            Assert.True(stick.gameObject.activeSelf);
+            Assert.True(pad.gameObject.activeSelf);
+
+            stick.position = new Vector2(0, 1); // the thumb pushed up, read before the stick's own frame
+            Host.Run(1);
+            Assert.Equal(Vector3.forward, player.m_Motor.movementDirection);
+            Assert.True(RunUntil(() => Sent(253, (byte)E_EV_TYPE.EV_PLAYER_DIRINPUT).Count > 0, 10));
+
+            input.enabled = false;
+            Assert.False(stick.enabled);
+            Assert.False(pad.enabled);
+        }
+
+        [Fact]
+        public void TouchSkillButtonsCastTheLocalPlayersSkill()
+        {
+            Connect();
+            PlayerController player = Player(7);
+            Hero.MyHero.heroObj = player.gameObject;
+            Hero.MyHero.MP = 100;
+            LoginCode buttons = Place<LoginCode>();
+            Host.Run(2);
+
+            buttons.TouchSkill2(); // the second skill: he has only one
+            Assert.NotEqual(Skill, player.m_PlayerAni.m_newState);
+            buttons.TouchSkill();
+            Assert.Equal(Skill, player.m_PlayerAni.m_newState);
+            Assert.True(RunUntil(() => Sent(177, 8).Count > 0, 10));
+            buttons.TouchSkillUp(); // not a held skill: it goes on
+            Assert.Equal(Skill, player.m_PlayerAni.m_newState);
+        }
+
+        [Fact]
+        public void MotorTurnsAndSendsItsMoveAtMostEveryFifthOfASecondAndSnapsToAFarNetPosition()
+        {
+            Connect();
+            PlayerController player = Player(7);
+            CharacterMovementMotor motor = player.m_Motor;
+            Host.Run(2);
+
+            motor.SetMoveDir(Vector3.right);
+            motor.SetFaceDir(Vector3.right, true);
+            Host.Run(1);
+            Assert.Equal(Quaternion.LookRotation(Vector3.right), player.transform.rotation);
+            Assert.True(RunUntil(() => Sent(177, 3).Count > 0, 10));
+            float[] move = (float[])((Hashtable)Sent(177, 3).Single().Parameters[4])[(byte)46];
+            Assert.Equal(new float[] { 0, 0, 1, 0, 1, 0 }, move);
+
+            int before = Sent(177, 3).Count;
+            for (int i = 0; i < 30; i++) // a second of turning back and forth
+            {
+                motor.SetFaceDir(i % 2 == 0 ? Vector3.forward : Vector3.right);
+                Host.Run(1);
+            }
+            Assert.True(RunUntil(() => Sent(177, 3).Count >= before + 4, 30));
+            Assert.InRange(Sent(177, 3).Count - before, 4, 6);
+
+            CharacterMovementMotor remote = Player(8, master: false).m_Motor;
+            Host.Run(2);
+            remote.NetGetInfo(new float[] { 1, 2, 0, 1, 0, 1 });
+            Assert.Equal(Vector3.zero, remote.transform.position); // near: walked to, not snapped
+            Assert.Equal(Vector3.forward, remote.movementDirection);
+            remote.NetGetInfo(new float[] { 10, 2, 0, 1, 0, 0 });
+            Assert.Equal(new Vector3(10, 0, 2), remote.transform.position);
+        }
+
+        [Fact]
+        public void AnimationPlayerCrossFadesTheStateAndCallsItsKeyFrameAndEndOnTheOwner()
+        {
+            PlayerController player = Player(8, master: false);
+            PlayerAnimation ani = player.m_PlayerAni;
+            Host.Run(2);
+            Assert.Equal("ani0", ani.m_animation.playing);
+
+            ani.SetAniState(Attack, false, false, 2f);
+            Host.Run(1);
+            Assert.Equal(Attack, ani.GetAniState());
+            Assert.Equal("ani10", ani.m_animation.playing);
+            Assert.Equal(WrapMode.ClampForever, ani.m_animation["ani10"].wrapMode);
+            Assert.Equal(2f, ani.m_animation["ani10"].speed);
+            Assert.Equal(0.5f, ani.GetCurentAniTimeLength());
+            Host.Run(8); // at double speed the half-second clip ends after a quarter second: AttackAniEnd stands him up
+            Host.Run(1);
+            Assert.Equal(Stand, ani.GetAniState());
+
+            ani.Stop();
+            ani.SetAniState(Run);
+            Assert.Equal(Run, ani.m_newState);
+            Assert.Null(ani.m_animation.playing);
+        }
+    }
+}
