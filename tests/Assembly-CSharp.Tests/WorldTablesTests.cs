@@ -124,7 +124,8 @@ namespace AssemblyCSharp.Tests
             // the iron sword (quality 1, random affixes): one or two of those for weapons of its level
             InvGameItem sword = InvGameItem.createNewItem(1001, 5);
             Assert.InRange(sword.m_EquipProperty.Count, 1, 2);
-            Assert.InRange(sword.m_EquipProperty[3], 5, 9);
+            Assert.All(sword.m_EquipProperty.Keys, k => Assert.Contains(k, new[] { 3, 5 }));
+            if (sword.m_EquipProperty.ContainsKey(3)) Assert.InRange(sword.m_EquipProperty[3], 5, 9);
             if (sword.m_EquipProperty.ContainsKey(5)) Assert.InRange(sword.m_EquipProperty[5], 5, 14); // ×level
 
             // fixed affixes by item id, and affixes drawn from a given list

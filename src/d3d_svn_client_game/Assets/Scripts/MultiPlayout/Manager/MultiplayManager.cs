@@ -486,6 +486,10 @@ public class MultiplayManager
                 GameUIMessageBox.Instance.QuickTeamPartnerNum = Count;
                 GameUIMessageBox.Instance.LeaderID = PlayerID;
                 break;
+            case (byte)E_EV_TYPE.EV_SCENE_TRIGGER:
+                if (NetTriggerManager.Instance != null)
+                    NetTriggerManager.Instance.ActiveTrigger((int)((Hashtable)eventData[(byte)ParameterCode.Act])[(byte)E_Act_Trigger.ID]);
+                break;
             default:
                 break;
         }
