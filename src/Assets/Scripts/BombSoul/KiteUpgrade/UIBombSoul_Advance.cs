@@ -17,7 +17,7 @@ public class UIBombSoul_Advance : MonoBehaviour {
 	public UIEquipProperty  m_AllDataTwo;
 	public GameObject       m_AddToButton;
 	public List<UISprite>   UIAdvanceSlotcheck = new List<UISprite>();
-	private GameObject      m_AdvanceEffect;
+	public GameObject       m_AdvanceEffect;
 	
 	void Awake () {
         m_Instance = this;
@@ -110,6 +110,14 @@ public class UIBombSoul_Advance : MonoBehaviour {
 				Invoke("EnEffectDelay",2.2f);
 			}
 		}	
+	}
+	public void EnEffectDelay()
+	{
+		if (m_kItem != null)
+		{
+			Game.Instance.RequestEquipAdvance(m_kItem.ItemUID);
+		}
+		UIBombSoulPanel.Instance.NoHIT.SetActive(false);
 	}
 	
 }

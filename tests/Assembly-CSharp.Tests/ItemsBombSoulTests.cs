@@ -1,0 +1,213 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace AssemblyCSharp.Tests
+{
+    // The bomb-soul panel's equipment pages: advance, enchant and soul injection, up to the request each sends.
+    public class ItemsBombSoulTests : HostTest
+    {
+        public ItemsBombSoulTests()
+        {
+            ItemsKit.MakeHero();
+            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
+            Assert.True(RunUntil(() => Game.Instance.Connected));
+        }
+
+        public override void Dispose()
+        {
+            ItemsKit.Reset();
+            base.Dispose();
+        }
+
+        // the request the 2.2 s effect delay sends on op 180
+        static Dictionary<byte, object> ForgeRequestAfterEffect(ITEM_OP_CODE code)
+        {
+            Host.Run(60);
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)code, 40));
+            return LastSent(180).Parameters;
+        }
+
+        [Fact]
+        public void AdvanceListsTheAdvanceableItemAndSendsTheAdvanceRequest()
+        {
+            InvGameItem sword = ItemsKit.Give(1001);
+            ItemsKit.Give(1003);
+            UIBombSoulPanel panel = Place<UIBombSoulPanel>();
+            UIBombSoul_Advance advance = Place<UIBombSoul_Advance>();
+            ItemsKit.UsePrefab(ref advance.m_EquipGrids.m_template, ItemsKit.Prefab<UpgradeItemSlot>());
+            advance.m_EquipGrids.gameObject.AddComponent<UITable>();
+            Place<GameUIEquipment>();
+            ItemsKit.Wire(advance.m_AllDataOne);
+            ItemsKit.Wire(advance.m_AllDataTwo);
+
+            advance.RefreshData();
+            Assert.Equal(1, advance.m_EquipGrids.transform.childCount); // only the sword has an advanced form
+            advance.m_EquipGrids.transform.GetChild(0).gameObject.SendMessage("OnClick");
+
+            Assert.Same(sword, advance.m_kItem);
+            Assert.Equal(300, advance.m_AdvanceCost); // limit level 1 x quality-1 modulus 2 x 150
+            Assert.True(advance.m_AddToButton.activeSelf);
+
+            advance.RequestEquipAdvance();
+            Assert.True(panel.NoHIT.activeSelf);
+            Dictionary<byte, object> request = ForgeRequestAfterEffect(ITEM_OP_CODE.EQUIP_ADVANCE);
+            Assert.Equal(sword.ItemUID, request[1]);
+            Assert.False(panel.NoHIT.activeSelf);
+        }
+
+        [Fact]
+        public void EnchantConfirmedSendsTheEnchantRequestAndShortSoulShowsTheBox()
+        {
+            InvGameItem sword = ItemsKit.Give(1001);
+            ItemsKit.PlaceMessageBox();
+            UIBombSoulPanel panel = Place<UIBombSoulPanel>();
+            ItemsKit.PlaceEnchantTable();
+            UIBombSoul_Enchanting enchant = Place<UIBombSoul_Enchanting>();
+            Host.Run(1);
+            GameObject button = new GameObject("Enchant");
+            button.AddComponent<Btn_enchanting>();
+
+            enchant.SetDate(sword);
+            Assert.Equal(sword.ItemUID, enchant.m_EnchantItemUID);
+            Assert.Equal(sword.GetEnchantCost(), enchant.m_EnchantCost);
+            Assert.True(enchant.m_EnchantCost > 0);
+            Assert.True(EnchantTable.Instance.transform.GetChild(0).gameObject.activeSelf); // weapon rows
+
+            Hero.MyHero.SoulPoint = enchant.m_EnchantCost - 1;
+            button.SendMessage("OnClick");
+            Assert.True(GameUIMessageBox.Instance.m_MsgOkBox.activeSelf);
+
+            Hero.MyHero.SoulPoint = enchant.m_EnchantCost;
+            button.SendMessage("OnClick");
+            GameUIMessageBox.Instance.DoBtnYes();
+            Assert.True(enchant.m_EnchantEffect.activeSelf);
+            Assert.True(panel.NoHIT.activeSelf);
+            Assert.Equal(sword.ItemUID, ForgeRequestAfterEffect(ITEM_OP_CODE.EQUIP_ENCHANT)[1]);
+        }
+
+        [Fact]
+        public void InjectSoulShowsTheCostAndSendsTheChosenProperty()
+        {
+            InvGameItem sword = ItemsKit.Give(1001);
+            sword.m_EquipProperty = new Dictionary<int, int> { { 1, 50 }, { 2, 30 } };
+            ItemsKit.PlaceMessageBox();
+            UIBombSoulPanel panel = Place<UIBombSoulPanel>();
+            InjectionGrids rows = Place<InjectionGrids>();
+            ItemsKit.UsePrefab(ref rows.m_template, ItemsKit.Prefab<injectSlot>());
+            InjectSoulPanel inject = Place<InjectSoulPanel>();
+            ItemsKit.UsePrefab(ref inject.m_SoulGrids.m_SoulStar, ItemsKit.Prefab<UISprite>());
+            inject.m_SoulGrids.gameObject.AddComponent<UIGrid>();
+            rows.gameObject.AddComponent<UIGrid>();
+            Host.Run(1);
+
+            inject.SetData(sword);
+            Assert.Equal(2, rows.transform.childCount);
+            Assert.Equal(10, inject.m_SoulGrids.transform.childCount);
+            Assert.Equal("Star_empty", inject.m_SoulGrids.transform.GetChild(0).GetComponent<UISprite>().spriteName);
+            int cost = inject.GetSoulCostAmount(sword);
+            Assert.Equal(20, cost); // limit level 1 x weapon 2 x 10
+
+            inject.EquipInjectSoul(0); // no property chosen
+            Assert.True(GameUIMessageBox.Instance.m_MsgOkBox.activeSelf);
+            Assert.False(inject.m_learnSoulEffect.activeSelf);
+
+            Hero.MyHero.SoulPoint = cost;
+            rows.transform.GetChild(1).gameObject.SendMessage("OnClick");
+            inject.EquipInjectSoul(inject.m_propertyID);
+            Assert.True(panel.NoHIT.activeSelf);
+            Dictionary<byte, object> request = ForgeRequestAfterEffect(ITEM_OP_CODE.SOUL_INFUSE);
+            Assert.Equal(sword.ItemUID, request[1]);
+            Assert.Equal(2, request[33]);
+        }
+    }
+
+    // Shared setup of the items tests: the hero, bag items and prefabs as the editor wires them.
+    static class ItemsKit
+    {
+        internal static Hero MakeHero()
+        {
+            Hero.mInstance = null;
+            RoleDataRaw raw = new RoleDataRaw();
+            raw.RoleType = 1;
+            raw.Level = 10;
+            raw.Gold = 100000;
+            raw.IsMaster = true;
+            Hero.MyHero.myRoleData = raw;
+            Hero.MyHero.InitRoleData();
+            return Hero.MyHero;
+        }
+
+        internal static void Reset()
+        {
+            Hero.mInstance = null;
+            ItemListTemp.Instance.ClearData();
+        }
+
+        // a new item of that base id put in the first free bag slot
+        internal static InvGameItem Give(int baseId, int count = 1)
+        {
+            InvGameItem item = InvGameItem.createNewItem(baseId, 1);
+            item.CountOfStack = count;
+            Assert.True(Hero.MyHero.HeroBackpack.AddItem(item, false));
+            return item;
+        }
+
+        internal static InvGameItem Wear(int baseId, int slot)
+        {
+            InvGameItem item = InvGameItem.createNewItem(baseId, 1);
+            Hero.MyHero.myRoleData.Equipments[slot] = item;
+            return item;
+        }
+
+        // A prefab as the editor keeps one: an asset outside the scene, its part's references filled.
+        internal static GameObject Prefab<T>() where T : Component
+        {
+            T part = Resources.Load<T>("ItemsTests/" + typeof(T).Name + Guid.NewGuid());
+            Host.FillSceneReferences(part);
+            return part.gameObject;
+        }
+
+        // a template field pointing at a prefab instead of the blank child the host placed
+        internal static void UsePrefab(ref GameObject template, GameObject prefab)
+        {
+            Object.DestroyImmediate(template);
+            template = prefab;
+        }
+
+        // the message box with its yes/no buttons as the scene has them
+        internal static GameUIMessageBox PlaceMessageBox()
+        {
+            GameUIMessageBox box = Host.Place(typeof(GameUIMessageBox)).GetComponent<GameUIMessageBox>();
+            box.m_Yes.AddComponent<MessageBoxButton>();
+            box.m_No.AddComponent<MessageBoxButton>();
+            Host.Run(1);
+            return box;
+        }
+
+        // The detail pane's grid objects carry their grid scripts in the scene.
+        internal static UIEquipProperty Wire(UIEquipProperty pane)
+        {
+            foreach (GameObject grid in new[] { pane.AddGrids, pane.IdentifyGrids, pane.EnchantGrids, pane.AllEquipGrids })
+                grid.AddComponent<UIequipSquareGrid>();
+            pane.SoulStarGrids.AddComponent<UIEquipPropertySoulGrid>().m_SoulStar = Prefab<UISprite>();
+            pane.SoulStarGrids.AddComponent<UIGrid>();
+            pane.AddstoneGrids.AddComponent<UIInsetStoneGrids>().template = Prefab<UIEquipPropertyAddStone>();
+            pane.AddstoneGrids.AddComponent<UIGrid>();
+            pane.Grids.AddComponent<UIDetailDisableTween>();
+            pane.Grids.AddComponent<UITable>();
+            return pane;
+        }
+
+        // EnchantTable makes its 11 rows from its template in Awake, so it is instantiated from a prefab that has one.
+        internal static EnchantTable PlaceEnchantTable()
+        {
+            EnchantTable table = Resources.Load<EnchantTable>("ItemsTests/EnchantTable" + Guid.NewGuid());
+            table.m_template = Prefab<EnchantTableData>();
+            table.gameObject.AddComponent<UITable>();
+            return (EnchantTable)Object.Instantiate(table);
+        }
+    }
+}
