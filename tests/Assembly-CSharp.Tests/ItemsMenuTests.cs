@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace AssemblyCSharp.Tests
+{
+    // The item tip with its action buttons, the actions they take, and selling or dropping by drag and drop.
+    public class ItemsMenuTests : HostTest
+    {
+        readonly GameUIEquipProperty tip;
+
+        public ItemsMenuTests()
+        {
+            ItemsKit.MakeHero();
+            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
+            Assert.True(RunUntil(() => Game.Instance.Connected));
+            ItemsKit.PlaceMessageBox();
+            Place<GameUIEquipment>();
+            Place<GameUIItemAward>();
+            Place<UIEquipProPanelKeyControl>();
+            for (int i = 0; i < 8; i++) PlaceButton(i);
+            tip = Place<GameUIEquipProperty>();
+            foreach (GameObject pane in new[] { tip.AllData_one, tip.AllData_two })
+                ItemsKit.Wire(Host.FillSceneReferences(pane.AddComponent<UIEquipProperty>()));
+            foreach (GameObject tween in new[] { tip.Tween1, tip.Tween2 })
+            {
+                tween.AddComponent<UIDetailDisableTween>();
+                tween.AddComponent<UITable>();
+            }
+            Host.Run(1);
+        }
+
+        public override void Dispose()
+        {
+            GameUIEquipProperty.deliItem = null;
+            UIUnEquip.UnEquiped = 0;
+            UIItemSlot.s_cursorItem.CleanItem();
+            ItemsKit.Reset();
+            base.Dispose();
+        }
+
+        // the tip's button of that index, as the scene holds it (its index set before Awake registers it)
+        static void PlaceButton(int index)
+        {
+            UIUnEquip button = Resources.Load<UIUnEquip>("ItemsTests/UIUnEquip" + Guid.NewGuid());
+            button.nIndex = index;
+            Host.FillSceneReferences(button);
+            Object.Instantiate(button.gameObject);
+        }
+
+        static List<UIUnEquip.EquipBtnType> ShownButtons()
+        {
+            return Enumerable.Range(0, UIUnEquip.ms_unEquip.Count).Select(i => UIUnEquip.ms_unEquip[i])
+                .Where(b => b.gameObject.activeSelf).Select(b => b.equipbtntype).ToList();
+        }
+
+        static void Click(UIUnEquip.EquipBtnType type)
+        {
+            UIUnEquip.ms_unEquip.Values.First(b => b.gameObject.activeSelf && b.equipbtntype == type).gameObject.SendMessage("OnClick");
+        }
+
+        [Fact]
+        public void TipOfAStackedPotionInADungeonOffersItsActions()
+        {
+            InvGameItem potions = ItemsKit.Give(2001, 5);
+
+            tip.showitem(potions, true, false, GameUIEquipProperty.E_WHERE.E_NONE);
+
+            Assert.Equal(new[]
+            {
+                UIUnEquip.EquipBtnType.None, UIUnEquip.EquipBtnType.Drop, UIUnEquip.EquipBtnType.Quick2, UIUnEquip.EquipBtnType.Quick1,
+                UIUnEquip.EquipBtnType.UseItem, UIUnEquip.EquipBtnType.ItemSplit, UIUnEquip.EquipBtnType.ItemMerge,
+            }, ShownButtons());
+            Assert.Same(potions, GameUIEquipProperty.deliItem);
+            Assert.Equal(GameUIEquipProperty.SHOWITEMTYPE.onetip, tip.show);
+            Assert.True(tip.AllData_one.activeSelf);
+            Assert.False(tip.AllData_two.activeSelf);
+        }
+
+        [Fact]
+        public void TipOfASwordBesideTheWornOneShowsBothToChange()
+        {
+            InvGameItem worn = ItemsKit.Wear(1001, 0);
+            InvGameItem sword = ItemsKit.Give(1001);
+
+            tip.showitem(sword, true, true, GameUIEquipProperty.E_WHERE.E_NONE);
+
+            Assert.Equal(new[] { UIUnEquip.EquipBtnType.None, UIUnEquip.EquipBtnType.Drop, UIUnEquip.EquipBtnType.Equip, UIUnEquip.EquipBtnType.SendToChat },
+                ShownButtons());
+            Assert.Equal(GameUIEquipProperty.SHOWITEMTYPE.twotip, tip.show);
+            Assert.Equal(new Vector3(160f, 0, -170f), tip.AllData_one.transform.localPosition);
+            Assert.Equal(new Vector3(-220f, 0, -170f), tip.AllData_two.transform.localPosition);
+            worn.CurDurability = 50;
+            tip.showitem(sword, true, true, GameUIEquipProperty.E_WHERE.E_NONE);
+            Assert.EndsWith("5/10", tip.AllData_two.GetComponent<UIEquipProperty>().BaseCurDurability.text); // the worn sword's
+
+            tip.showitem(null);
+            Assert.False(tip.AllData_one.activeSelf);
+            Assert.False(tip.ReturnScreen.activeSelf);
+        }
+
+        [Fact]
+        public void SplitButtonAsksHowManyAndSendsTheSplit()
+        {
+            InvGameItem potions = ItemsKit.Give(2001, 5);
+            tip.showitem(potions);
+
+            Click(UIUnEquip.EquipBtnType.ItemSplit);
+            Assert.True(GameUIMessageBox.Instance.m_inputBoxPanel.activeSelf);
+            Assert.False(tip.AllData_one.activeSelf); // the tip closes behind the box
+            GameUIMessageBox.Instance.m_inputBox.text = "2";
+            GameUIMessageBox.Instance.DoInputBox(true);
+
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.ITEM_SPLIT));
+            Assert.Equal(potions.ItemUID, LastSent(180).Parameters[1]);
+            Assert.Equal(2, LastSent(180).Parameters[5]);
+        }
+
+        [Fact]
+        public void BoundItemsAreNotDroppedAndSocketedOnesNotSold()
+        {
+            InvGameItem sword = ItemsKit.Give(1001);
+            sword.BindFlag = 1;
+            tip.showitem(sword);
+            Click(UIUnEquip.EquipBtnType.Drop);
+            Assert.True(GameUIMessageBox.Instance.m_MsgOkBox.activeSelf);
+
+            GameUIMessageBox.Instance.m_MsgOkBox.SetActive(false);
+            sword.m_HoleData[0] = 2002;
+            tip.showitem(sword);
+            UIUnEquip.ms_unEquip[1].SetFunction("Sell", UIUnEquip.EquipBtnType.Sale); // the town's button in that place
+            Click(UIUnEquip.EquipBtnType.Sale);
+            Assert.True(GameUIMessageBox.Instance.m_MsgOkBox.activeSelf);
+            Host.Run(5);
+            Assert.Null(LastSent(177));
+            Assert.DoesNotContain(Peer.SentOperations, o => o.OperationCode == 180 && (byte)o.Parameters[0] == (byte)ITEM_OP_CODE.SELL_ITEM);
+        }
+
+        [Fact]
+        public void DroppingAStackOnTheSellSlotSellsTheTypedCountAtMost()
+        {
+            InvGameItem potions = ItemsKit.Give(2001, 5);
+            GameObject sellSlot = new GameObject("SellSlot");
+            sellSlot.AddComponent<UIDropItemSlot>().bSellItem = true;
+            UIItemSlot.s_cursorItem.SetItem(potions);
+
+            sellSlot.SendMessage("OnDrop", (GameObject)null);
+            Assert.Equal("5", GameUIMessageBox.Instance.m_inputBox.text);
+            GameUIMessageBox.Instance.m_inputBox.text = "9";
+            GameUIMessageBox.Instance.DoInputBox(true);
+            Assert.True(GameUIMessageBox.Instance.m_MsgBoxPanel.activeSelf);
+            GameUIMessageBox.Instance.DoBtnYes();
+
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.SELL_ITEM));
+            Assert.Equal(potions.ItemUID, LastSent(180).Parameters[1]);
+            Assert.Equal(5, LastSent(180).Parameters[5]);
+        }
+
+        [Fact]
+        public void DroppingOnTheGroundSlotThrowsTheItemAway()
+        {
+            InvGameItem sword = ItemsKit.Give(1001);
+            GameObject ground = new GameObject("Ground");
+            ground.AddComponent<UIDropItemSlot>();
+            UIItemSlot.s_cursorItem.SetItem(sword);
+
+            ground.SendMessage("OnDrop", (GameObject)null);
+
+            Assert.True(RunUntil(() => LastSent(177) != null));
+            Assert.Equal(sword.ItemUID, ((System.Collections.Hashtable)LastSent(177).Parameters[11])[(byte)1]);
+            Assert.False(UIItemSlot.s_cursorItem.IsExist);
+        }
+    }
+}
