@@ -59,6 +59,44 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void BombSoulButtonsShowOnePageAndTheCoinsFollowTheHero()
+        {
+            ItemsKit.Give(1001);
+            Place<GameUISoulSkill>();
+            Place<GameUIBaohunSkill>();
+            UIBombSoulPanel panel = Place<UIBombSoulPanel>();
+            UIBombSoul_Advance advance = Place<UIBombSoul_Advance>();
+            ItemsKit.UsePrefab(ref advance.m_EquipGrids.m_template, ItemsKit.Prefab<UpgradeItemSlot>());
+            advance.m_EquipGrids.gameObject.AddComponent<UITable>();
+            Host.Run(1);
+            Assert.False(panel.UIRoot.activeSelf);
+
+            panel.SetShow(true);
+            Assert.True(panel.UIRoot.activeSelf);
+            Assert.True(panel.m_KiteSkillPanel.activeSelf);
+
+            GameObject upgrade = new GameObject("Upgrade");
+            upgrade.AddComponent<Btn_BombSoul>().Btn_Type = Btn_BombSoul.Btn_Bomb.Upgrade;
+            upgrade.SendMessage("OnClick");
+            Assert.True(panel.m_UpgradePanel.activeSelf);
+            Assert.False(panel.m_KiteSkillPanel.activeSelf);
+            Assert.False(panel.m_EnchantingPanel.activeSelf);
+            Assert.Equal(1, advance.m_EquipGrids.transform.childCount);
+            Assert.True(advance.m_Normal.activeSelf);
+            Assert.False(advance.m_AddToButton.activeSelf);
+
+            Hero.MyHero.Gold = 1234;
+            Hero.MyHero.VipGold = 56;
+            Assert.Equal("1234", panel.m_Gold.text);
+            Assert.Equal("56", panel.m_VipGold.text);
+
+            GameObject quit = new GameObject("Quit");
+            quit.AddComponent<Btn_BombSoul>().Btn_Type = Btn_BombSoul.Btn_Bomb.QuitPanel;
+            quit.SendMessage("OnClick");
+            Assert.False(panel.UIRoot.activeSelf);
+        }
+
+        [Fact]
         public void EnchantConfirmedSendsTheEnchantRequestAndShortSoulShowsTheBox()
         {
             InvGameItem sword = ItemsKit.Give(1001);

@@ -103,6 +103,26 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void AwardSlotTipOffersToTakeTheAwardIntoTheBag()
+        {
+            InvGameItem sword = InvGameItem.createNewItem(1001, 1);
+            Hero.MyHero.AddAwardItem(sword);
+            GameUIItemAward.Instance.SetShow(true);
+            UIAwardItemSlot slot = Host.FillSceneReferences(GameUIItemAward.Instance.AwardSlot1.AddComponent<UIAwardItemSlot>());
+            slot.UpdateItem();
+            Assert.True(slot.icon.enabled);
+
+            slot.OnTooltip(true);
+            Assert.Equal(3, UIUnEquip.UnEquiped);
+            Assert.Equal(new[] { UIUnEquip.EquipBtnType.None, UIUnEquip.EquipBtnType.GetAward }, ShownButtons());
+
+            Click(UIUnEquip.EquipBtnType.GetAward);
+            Assert.Null(Hero.MyHero.GetAwardItemByIndex(0));
+            Assert.False(slot.icon.enabled);
+            Assert.False(tip.AllData_one.activeSelf);
+        }
+
+        [Fact]
         public void SplitButtonAsksHowManyAndSendsTheSplit()
         {
             InvGameItem potions = ItemsKit.Give(2001, 5);
