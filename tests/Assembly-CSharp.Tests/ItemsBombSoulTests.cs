@@ -178,10 +178,22 @@ namespace AssemblyCSharp.Tests
             return Hero.MyHero;
         }
 
+        static readonly List<ItemBase> stocked = new List<ItemBase>();
+
         internal static void Reset()
         {
             Hero.mInstance = null;
             ItemListTemp.Instance.ClearData();
+            foreach (ItemBase item in stocked) GameConfig.Instance.ItemDatabase.AllItems.Remove(item);
+            stocked.Clear();
+        }
+
+        // A row the item table lacks (the forge's fixed stones, an ore), for this test only.
+        internal static void Stock(int uid, int type, string name)
+        {
+            ItemBase item = new ItemBase { uid = uid, type = type, name = name, quality = 2, maxOfStack = 99, limitlevel = 1 };
+            GameConfig.Instance.ItemDatabase.AllItems.Add(item);
+            stocked.Add(item);
         }
 
         // a new item of that base id put in the first free bag slot
@@ -196,6 +208,7 @@ namespace AssemblyCSharp.Tests
         internal static InvGameItem Wear(int baseId, int slot)
         {
             InvGameItem item = InvGameItem.createNewItem(baseId, 1);
+            item.m_Postion = InvGameItem.E_ITEM_POSITION.E_EQUIPMENT; // as the item load places it
             Hero.MyHero.myRoleData.Equipments[slot] = item;
             return item;
         }

@@ -1,0 +1,118 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    // The gem workshop's hole punching: the candidate grid, the success and price tip, and the confirm request.
+    public class ItemsGemTests : HostTest
+    {
+        readonly UIInsetStonePanel workshop;
+        readonly HitHoleTipShow holeTip;
+
+        public ItemsGemTests()
+        {
+            ItemsKit.MakeHero();
+            ItemsKit.Stock(440001, 106, "Sturdy Punch Stone");
+            ItemsKit.Stock(480003, 106, "Blacksmith's Help");
+            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
+            Assert.True(RunUntil(() => Game.Instance.Connected));
+            ItemsKit.PlaceMessageBox();
+            workshop = Place<UIInsetStonePanel>();
+            foreach (GameObject button in new[] { workshop.Btn_InsetStone, workshop.Btn_Hithole, workshop.Btn_stoneCombine, workshop.Btn_stonePickup, workshop.Btn_DiamondUpgrade })
+                Host.FillSceneReferences(button.AddComponent<Btn_InsetStoneTip>());
+            HitHoleGrid grid = workshop.ItemList_hithole.AddComponent<HitHoleGrid>();
+            grid.m_template = ItemsKit.Prefab<InsetStoneSlot>();
+            workshop.ItemList_hithole.AddComponent<UITable>();
+            holeTip = Place<HitHoleTipShow>();
+            Host.Run(1);
+        }
+
+        public override void Dispose()
+        {
+            ItemsKit.Reset();
+            base.Dispose();
+        }
+
+        [Fact]
+        public void HoleGridListsTheEquipmentWithAHoleLeftToPunch()
+        {
+            InvGameItem sword = ItemsKit.Give(1001);
+            InvGameItem full = ItemsKit.Give(1003);
+            full.m_HoleData = new[] { 1, 1, 1, 2002 };
+            InvGameItem helm = ItemsKit.Wear(1004, 1);
+            ItemsKit.Give(2001);
+
+            workshop.InsetStoneStatus(UIInsetStonePanel.InsetStone_Status.hitHole);
+
+            Assert.Equal(2, workshop.BtnType);
+            Assert.True(workshop.HitHole_panel.activeSelf);
+            Assert.False(workshop.InsetStone_panel.activeSelf);
+            Transform grid = workshop.ItemList_hithole.transform;
+            Assert.Equal(2, grid.childCount);
+            Assert.Equal(sword.ItemUID, grid.GetChild(0).GetComponent<InsetStoneSlot>().slot);
+            Assert.Equal(string.Empty, grid.GetChild(0).GetComponent<InsetStoneSlot>().label.text);
+            Assert.Equal(helm.ItemUID, grid.GetChild(1).GetComponent<InsetStoneSlot>().slot);
+            Assert.Equal("E", grid.GetChild(1).GetComponent<InsetStoneSlot>().label.text);
+            Assert.Equal(2, workshop.UIinsetstoneSlotcheck.Count);
+            Assert.False(workshop.UIinsetstoneSlotcheck[0].enabled);
+        }
+
+        [Fact]
+        public void HoleTipCountsTheStonesAndTheHelpMakesThePunchFree()
+        {
+            InvGameItem sword = ItemsKit.Give(1001);
+            sword.ItemInternalLevel = 10;
+            ItemsKit.Give(440001);
+            ItemsKit.Give(480003);
+            workshop.kItem_equip = sword;
+
+            holeTip.SetIcon1();
+            holeTip.SetIcon2();
+            holeTip.SetData();
+            Assert.Equal("1/1", holeTip.ItemNum1.text);
+            Assert.True(holeTip.m_Check1.enabled);
+            Assert.EndsWith("100%", holeTip.addsuccess.text);
+            Assert.True(holeTip.CheckUseIcon1);
+            Assert.Equal("0", holeTip.price.text); // the blacksmith's help pays
+            Assert.True(holeTip.coins.enabled);
+
+            holeTip.gameObject.SendMessage("Icon2"); // the help unticked
+            Assert.Equal(((500 + 60 * 10 * 2) * 2).ToString(), holeTip.price.text);
+            Assert.False(holeTip.CheckUseIcon2);
+            Assert.True(holeTip.enoughtprice);
+            Hero.MyHero.myRoleData.Gold = 100;
+            holeTip.SetData();
+            Assert.False(holeTip.enoughtprice);
+        }
+
+        [Fact]
+        public void ConfirmingThePunchSendsTheStonesUsedOrAsksForGold()
+        {
+            InvGameItem sword = ItemsKit.Give(1001);
+            ItemsKit.Give(440001);
+            workshop.kItem_equip = sword;
+            holeTip.SetData();
+            GameObject confirm = new GameObject("Confirm");
+            confirm.AddComponent<Btn_InsetStoneFinalTips>().Btn_type = Btn_InsetStoneFinalTips.TipType.HitHoleComfirm;
+
+            confirm.SendMessage("OnClick");
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == 18));
+            Dictionary<byte, object> request = LastSent(180).Parameters;
+            Assert.Equal(sword.ItemUID, request[1]);
+            Assert.Equal(440001, request[20]);
+            Assert.Equal(0, request[21]);
+            Assert.False(workshop.HitHoleTip.activeSelf);
+            Assert.True(workshop.HitHole_panel.activeSelf);
+
+            int sent = Peer.SentOperations.Count;
+            workshop.kItem_equip = sword;
+            Hero.MyHero.myRoleData.Gold = 0;
+            holeTip.SetData();
+            confirm.SendMessage("OnClick");
+            Assert.True(GameUIMessageBox.Instance.m_notEnoughMoneyBox.activeSelf);
+            Host.Run(5);
+            Assert.Equal(sent, Peer.SentOperations.Count);
+        }
+    }
+}
