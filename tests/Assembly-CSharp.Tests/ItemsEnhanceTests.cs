@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    // The enhance panel: the candidate list, the chosen item's rates and cost, and the enhance request.
+    public class ItemsEnhanceTests : HostTest
+    {
+        readonly UIEnhancePanel panel;
+        readonly UIEnhanceLeftShowPanel left;
+
+        public ItemsEnhanceTests()
+        {
+            ItemsKit.MakeHero();
+            ItemsKit.Stock(440001, 106, "Enhance Metal");
+            ItemsKit.Stock(470001, 106, "Protect Stone");
+            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
+            Assert.True(RunUntil(() => Game.Instance.Connected));
+            ItemsKit.PlaceMessageBox();
+            Place<GameUIEquipment>();
+            Place<StonePercentTip_Detail>();
+            left = Place<UIEnhanceLeftShowPanel>();
+            left.Grids.AddComponent<UIDetailDisableTween>();
+            left.Grids.AddComponent<UITable>();
+            ItemsKit.Wire(Host.FillSceneReferences(left.Data_NorDetail.AddComponent<UIEquipProperty>()));
+            Host.FillSceneReferences(left.Data_EnhDetail.AddComponent<Data_Enhance_Detail>());
+            panel = Place<UIEnhancePanel>();
+            ItemsKit.UsePrefab(ref panel.ItemList_enhance.m_template, ItemsKit.Prefab<UIEnhanceSlot>());
+            panel.ItemList_enhance.gameObject.AddComponent<UITable>();
+            Host.Run(1);
+        }
+
+        public override void Dispose()
+        {
+            ItemsKit.Reset();
+            base.Dispose();
+        }
+
+        [Fact]
+        public void ChosenItemShowsItsRatesAndTheConfirmSendsTheEnhance()
+        {
+            InvGameItem sword = ItemsKit.Give(1001);
+            sword.ItemInternalLevel = 10;
+            sword.EnhancedLevel = 2;
+            ItemsKit.Give(440001);
+            ItemsKit.Give(1003).EnhancedLevel = 12; // at the top already
+            Assert.False(panel.RootUI.activeSelf);
+
+            panel.SetShow(true);
+            Assert.True(panel.Enhance_panel.activeSelf);
+            Assert.Equal(1, panel.ItemList_enhance.transform.childCount);
+            Assert.Equal("1/1", panel.MetalStoneNum.text);
+            Assert.Equal("[ff0000]0/1", panel.ProtectStoneNum.text);
+            Assert.True(panel.MetalCB.enabled);
+            Assert.False(panel.ProtectCB.enabled);
+
+            panel.ItemList_enhance.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            Assert.Same(sword, panel.kItem);
+            panel.ButtonAddToIcon();
+            Assert.True(panel.SlotItem1.enabled);
+            Assert.EndsWith("[0ac80a]80%", panel.BaseSuccessRate.text);  // to +3
+            Assert.EndsWith("[0ac80a]80%", panel.FinalSuccessRate.text);
+            Assert.EndsWith("[ff0000]10%", panel.DownRate.text);
+
+            panel.MetalCB.isChecked = true;
+            panel.gameObject.SendMessage("OnStone");
+            Assert.EndsWith("[0ac80a]100%", panel.FinalSuccessRate.text);
+            Assert.EndsWith("+100%", panel.AddStone.text);
+
+            StonePercentTip_Detail.Instance.SetData();
+            panel.ButtonEnhance();
+            GameUIMessageBox.Instance.DoBtnYes();
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.EQUIP_ENHANCE));
+            Dictionary<byte, object> request = LastSent(180).Parameters;
+            Assert.Equal(sword.ItemUID, request[1]);
+            Assert.Equal(440001, request[20]);
+            Assert.Null(panel.kItem); // the list is refreshed
+        }
+
+        [Fact]
+        public void QuitButtonClosesThePanelAndDropsTheChoice()
+        {
+            InvGameItem sword = ItemsKit.Give(1001);
+            panel.SetShow(true);
+            panel.SelectSlot(sword);
+            GameObject quit = new GameObject("Quit");
+            quit.AddComponent<Btn_EnhancePanel>().Btn_EnhanceType = Btn_EnhancePanel.Btn_Enhance.Quit;
+
+            quit.SendMessage("OnClick");
+
+            Assert.False(panel.RootUI.activeSelf);
+            Assert.Null(panel.kItem);
+            Assert.False(panel.MetalCB.isChecked);
+        }
+    }
+}
