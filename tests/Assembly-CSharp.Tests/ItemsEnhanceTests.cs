@@ -93,5 +93,45 @@ namespace AssemblyCSharp.Tests
             Assert.Null(panel.kItem);
             Assert.False(panel.MetalCB.isChecked);
         }
+
+        static void PressIdentify(Btn_IdentifyTip.Btn_Identify_Tip type)
+        {
+            GameObject button = new GameObject(type.ToString());
+            button.AddComponent<Btn_IdentifyTip>().Btn_identifytip = type;
+            button.SendMessage("OnClick");
+        }
+
+        [Fact]
+        public void IdentifyAgainShowsThePriceAndIdentifyPaysWithGoldOrTheStone()
+        {
+            ItemsKit.Stock(480001, 106, "Identify Stone");
+            IdentifyStoneTip stoneTip = Place<IdentifyStoneTip>();
+            Host.Run(1);
+            InvGameItem helm = ItemsKit.Give(1004);
+            helm.ItemInternalLevel = 10;
+            helm.IsIdentify = 1;
+            panel.kItem = helm;
+
+            PressIdentify(Btn_IdentifyTip.Btn_Identify_Tip.again);
+            Assert.True(panel.IdentifyStoneTip.activeSelf);
+            Assert.False(panel.IdentifyTip.activeSelf);
+            Assert.Equal("[ff0000]0/1", stoneTip.Num.text);
+            Assert.Contains("3200", stoneTip.Price.text); // identified yellow helm: 2000 + 30 x 10 x 1 x 4 gold
+
+            PressIdentify(Btn_IdentifyTip.Btn_Identify_Tip.identify);
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == 14));
+            Assert.Equal(helm.ItemUID, LastSent(180).Parameters[1]);
+            Assert.Equal(0, LastSent(180).Parameters[20]);
+            Assert.False(panel.IdentifyStoneTip.activeSelf);
+
+            InvGameItem stone = ItemsKit.Give(480001);
+            stoneTip.gameObject.SendMessage("OnActivate");
+            Assert.True(stoneTip.isfree);
+            Assert.EndsWith("0[-]", stoneTip.Price.text);
+            int sent = Peer.SentOperations.Count;
+            PressIdentify(Btn_IdentifyTip.Btn_Identify_Tip.identify);
+            Assert.True(RunUntil(() => Peer.SentOperations.Count > sent && LastSent(180).Parameters.ContainsKey(20) && (int)LastSent(180).Parameters[20] != 0));
+            Assert.Equal(stone.ItemUID, LastSent(180).Parameters[20]);
+        }
     }
 }
