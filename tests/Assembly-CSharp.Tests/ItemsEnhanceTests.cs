@@ -133,5 +133,49 @@ namespace AssemblyCSharp.Tests
             Assert.True(RunUntil(() => Peer.SentOperations.Count > sent && LastSent(180).Parameters.ContainsKey(20) && (int)LastSent(180).Parameters[20] != 0));
             Assert.Equal(stone.ItemUID, LastSent(180).Parameters[20]);
         }
+
+        [Fact]
+        public void GodBlessListsAdvancedItemsAndBlessesOnceTheMaterialsAreThere()
+        {
+            ItemsKit.UsePrefab(ref panel.ItemList_godbless.m_template, ItemsKit.Prefab<UIEnhanceSlot>());
+            foreach (GodblessEffectGrid effects in new[] { panel.m_girdEffect, panel.m_girdSuccessEffect })
+                for (int i = 0; i < 6; i++) // the effect rows the panel holds
+                {
+                    GameObject row = new GameObject("row" + i);
+                    row.transform.parent = effects.transform;
+                    effects.m_slots.Add(Host.FillSceneReferences(row.AddComponent<GodblessEffectItem>()));
+                }
+            ItemsKit.Wire(panel.m_godblessLeftPanel.AllData);
+            InvGameItem staff = ItemsKit.Give(1002); // the sword's advanced form
+            staff.m_EquipProperty = new Dictionary<int, int> { { 1, 5 } };
+            ItemsKit.Give(1001);
+            GameObject godBless = new GameObject("GodBless");
+            godBless.AddComponent<Btn_EnhancePanel>().Btn_EnhanceType = Btn_EnhancePanel.Btn_Enhance.GodBless;
+
+            godBless.SendMessage("OnClick");
+            Assert.True(panel.GodBless_panel.activeSelf);
+            Assert.Equal(1, panel.ItemList_godbless.transform.childCount);
+            Assert.True(panel.m_godblessLeftPanel.Explain.activeSelf);
+
+            panel.ItemList_godbless.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            Assert.Same(staff, panel.kItem);
+            Assert.False(panel.m_godblessLeftPanel.Explain.activeSelf);
+            panel.ButtonAddToIconGodbless();
+            Assert.Equal("Enhance Stone", panel.BlessMaterial1Name.text);
+            Assert.Equal("0/1", panel.BlessMaterial1Num.text);
+            Assert.Equal("0/1", panel.BlessMaterial2Num.text);
+            Assert.Equal(2, panel.m_girdEffect.m_slots.FindAll(r => r.lblEffect.enabled).Count); // property 1 and the weapon bonus
+            Assert.Contains(staff.GodblessPrice.ToString(), panel.lblGodblessPrice.text);
+
+            panel.ButtonGodbless(); // no materials: nothing happens
+            Assert.False(GameUIMessageBox.Instance.m_MsgBoxPanel.activeSelf);
+
+            ItemsKit.Give(2002);
+            ItemsKit.Give(2001);
+            panel.ButtonGodbless();
+            GameUIMessageBox.Instance.DoBtnYes();
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.EQUIP_GODBLESS));
+            Assert.Equal(staff.ItemUID, LastSent(180).Parameters[1]);
+        }
     }
 }
