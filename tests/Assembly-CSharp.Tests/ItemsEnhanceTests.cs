@@ -177,5 +177,21 @@ namespace AssemblyCSharp.Tests
             Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.EQUIP_GODBLESS));
             Assert.Equal(staff.ItemUID, LastSent(180).Parameters[1]);
         }
+
+        [Fact]
+        public void WashAgainRerollsTheChosenItemAndShowsTheStoneTip()
+        {
+            InvGameItem helm = ItemsKit.Give(1004);
+            panel.kItem = helm;
+            GameObject again = new GameObject("Again");
+            again.AddComponent<Btn_WashTip>().Btn_Washtip = Btn_WashTip.Btn_Wash_Tip.again;
+
+            again.SendMessage("OnClick");
+
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == 14));
+            Assert.Equal(helm.ItemUID, LastSent(180).Parameters[1]);
+            Assert.True(panel.WashStoneTip.activeSelf);
+            Assert.False(panel.WashTip.activeSelf);
+        }
     }
 }

@@ -1,0 +1,91 @@
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    // The blacksmith's repair page: the damaged items, and repairing one or everything worn.
+    public class ItemsBlacksmithTests : HostTest
+    {
+        public ItemsBlacksmithTests()
+        {
+            ItemsKit.MakeHero();
+            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
+            Assert.True(RunUntil(() => Game.Instance.Connected));
+        }
+
+        public override void Dispose()
+        {
+            ItemsKit.Reset();
+            base.Dispose();
+        }
+
+        static void Click(GameObject button)
+        {
+            button.SendMessage("OnClick");
+            GameUIMessageBox.Instance.DoBtnYes();
+        }
+
+        [Fact]
+        public void RepairPageListsTheDamagedAndRepairsAllOrTheChosenOne()
+        {
+            InvGameItem worn = ItemsKit.Wear(1001, 0);
+            worn.ItemInternalLevel = 10;
+            worn.CurDurability = 50;
+            InvGameItem bagged = ItemsKit.Give(1003);
+            bagged.CurDurability = 10;
+            ItemsKit.Give(1004);
+            ItemsKit.PlaceMessageBox();
+            Place<GameUIEquipment>();
+            UIFixLeftShowPanel left = Place<UIFixLeftShowPanel>();
+            ItemsKit.Wire(Host.FillSceneReferences(left.Data_NorDetail.AddComponent<UIEquipProperty>()));
+            UIFixPanel smith = Place<UIFixPanel>();
+            Host.FillSceneReferences(smith.Btn_Fix_one.AddComponent<Btn_FixTip>()).Type = Btn_FixTip.Btn_Fix_Tip.fixone;
+            Host.FillSceneReferences(smith.Btn_Fix_all.AddComponent<Btn_FixTip>()).Type = Btn_FixTip.Btn_Fix_Tip.fixall;
+            foreach (GameObject button in new[] { smith.Btn_Dispart, smith.Btn_Combine, smith.Btn_Qupdate, smith.Btn_Lupdate })
+                Host.FillSceneReferences(button.AddComponent<Btn_FixTip>());
+            smith.ItemList_fix.AddComponent<UIFixGrid>().m_template = ItemsKit.Prefab<UIFixSlot>();
+            smith.ItemList_fix.AddComponent<UITable>();
+            Host.Run(1);
+
+            smith.SetShow(true);
+            Assert.True(smith.Fix_panel.activeSelf);
+            Assert.Equal(100000.ToString(), smith.lbl_Coins.text);
+            Transform grid = smith.ItemList_fix.transform;
+            Assert.Equal(2, grid.childCount); // the full helm is not listed
+            Assert.Equal(bagged.ItemUID, grid.GetChild(0).GetComponent<UIFixSlot>().slot);
+            Assert.Equal("E", grid.GetChild(1).GetComponent<UIFixSlot>().label.text);
+
+            Click(smith.Btn_Fix_all);
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.REPAIR_EQUIP));
+            Assert.Equal(0, LastSent(180).Parameters[1]);
+
+            grid.GetChild(1).gameObject.SendMessage("OnClick");
+            Assert.Same(worn, smith.kItem);
+            Assert.True(left.LeftShow_Fix.activeSelf);
+            int sent = Peer.SentOperations.Count;
+            Click(smith.Btn_Fix_one);
+            Assert.True(RunUntil(() => Peer.SentOperations.Count > sent && (int)LastSent(180).Parameters[1] == worn.ItemUID));
+        }
+
+        [Fact]
+        public void FixButtonsStayOffWhenNothingWornNeedsRepair()
+        {
+            ItemsKit.Give(1003).CurDurability = 10;
+            ItemsKit.PlaceMessageBox();
+            UIFixPanel smith = Place<UIFixPanel>();
+            foreach (GameObject button in new[] { smith.Btn_Fix_one, smith.Btn_Fix_all, smith.Btn_Dispart, smith.Btn_Combine, smith.Btn_Qupdate, smith.Btn_Lupdate })
+                Host.FillSceneReferences(button.AddComponent<Btn_FixTip>());
+            smith.Btn_Fix_all.GetComponent<Btn_FixTip>().Type = Btn_FixTip.Btn_Fix_Tip.fixall;
+            smith.ItemList_fix.AddComponent<UIFixGrid>().m_template = ItemsKit.Prefab<UIFixSlot>();
+            smith.ItemList_fix.AddComponent<UITable>();
+            Host.Run(1);
+
+            smith.SetShow(true);
+            smith.Btn_Fix_all.SendMessage("OnClick");
+
+            Assert.False(GameUIMessageBox.Instance.m_MsgBoxPanel.activeSelf);
+            Host.Run(5);
+            Assert.DoesNotContain(Peer.SentOperations, o => o.OperationCode == 180);
+        }
+    }
+}
