@@ -87,5 +87,35 @@ namespace AssemblyCSharp.Tests
             Host.Run(5);
             Assert.DoesNotContain(Peer.SentOperations, o => o.OperationCode == 180);
         }
+
+        [Fact]
+        public void ChipCombinePreviewShowsTheChipsAndPriceStillMissing()
+        {
+            ItemsKit.Stock(430001, 102, "Armour Chip");
+            ItemsKit.Stock(430002, 114, "Wing Chip");
+            InvGameItem chips = ItemsKit.Give(430001, 4);
+            UICombineShowPanel preview = Place<UICombineShowPanel>();
+            Host.Run(1);
+
+            preview.setdata(chips);
+            Assert.Equal("[ed1c24]4/10", preview.itemNum.text); // quality 2 needs 10
+            Assert.Contains("[f6ff00]18000G[-]", preview.Details.text); // 2000 + 2000 x (level 1 + 1) x 4
+            Assert.Contains("[f6ff00]10-19", preview.Details.text);
+
+            ItemsKit.Give(430001, 6);
+            Hero.MyHero.myRoleData.Gold = 17999;
+            preview.setdata(chips);
+            Assert.Equal("10/10", preview.itemNum.text);
+            Assert.Contains("[ed1c24]18000\n", preview.Details.text);
+            Assert.StartsWith("[ed1c24]", preview.dissatisfy.text);
+            Assert.False(UIFixCalculate.CheckCombineBtn(chips));
+
+            InvGameItem wingChips = ItemsKit.Give(430002, 10);
+            Hero.MyHero.VipGold = 200;
+            preview.setdata(wingChips);
+            Assert.Contains("[f6ff00]200" + GameConfig.GetString("LBL_DIAMOND"), preview.Details.text);
+            Assert.Equal(string.Empty, preview.dissatisfy.text);
+            Assert.True(UIFixCalculate.CheckCombineBtn(wingChips));
+        }
     }
 }
