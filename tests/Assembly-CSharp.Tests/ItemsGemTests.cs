@@ -114,5 +114,28 @@ namespace AssemblyCSharp.Tests
             Host.Run(5);
             Assert.Equal(sent, Peer.SentOperations.Count);
         }
+
+        [Fact]
+        public void GemCombinePaneCountsTheGemsAndPricesTheCombine()
+        {
+            UIStoneCombineLeftshow pane = Place<UIStoneCombineLeftshow>();
+            Host.Run(1);
+            InvGameItem gems = ItemsKit.Give(2002, 2);
+            workshop.kItem_equip = gems;
+
+            pane.setdata(gems);
+            Assert.Equal("[ed1c24]2/3", pane.itemNum.text);
+            Assert.Equal("[f6ff00]1000", pane.lbl_price.text); // StoneCombine: 1000 coins
+            Assert.True(pane.coins.enabled);
+            Assert.True(pane.enoughtprice);
+            Assert.StartsWith("[ed1c24]", pane.lbl_dissatisfy.text);
+
+            gems.CountOfStack = 3;
+            Hero.MyHero.myRoleData.Gold = 999;
+            pane.setdata(gems);
+            Assert.Equal("3/3", pane.itemNum.text);
+            Assert.Equal("[ed1c24]1000", pane.lbl_price.text);
+            Assert.False(pane.enoughtprice);
+        }
     }
 }
