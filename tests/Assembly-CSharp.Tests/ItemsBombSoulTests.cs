@@ -186,6 +186,18 @@ namespace AssemblyCSharp.Tests
             ItemListTemp.Instance.ClearData();
             foreach (ItemBase item in stocked) GameConfig.Instance.ItemDatabase.AllItems.Remove(item);
             stocked.Clear();
+            foreach (string key in said) GameConfig.Instance.StringsDB.AllStringSet.Remove(key);
+            said.Clear();
+        }
+
+        static readonly List<string> said = new List<string>();
+
+        // A text the shared strings table lacks, for this test only.
+        internal static void Say(string key, string text)
+        {
+            if (GameConfig.Instance.StringsDB.AllStringSet.ContainsKey(key)) return;
+            GameConfig.Instance.StringsDB.AllStringSet[key] = text;
+            said.Add(key);
         }
 
         // A row the item table lacks (the forge's fixed stones, an ore), for this test only.

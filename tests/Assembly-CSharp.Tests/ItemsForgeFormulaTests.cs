@@ -9,28 +9,16 @@ namespace AssemblyCSharp.Tests
     // The item model and the forge's price and success formulas, read as the forge panels read them.
     public class ItemsForgeFormulaTests : HostTest
     {
-        static readonly List<string> addedStrings = new List<string>();
-
         public ItemsForgeFormulaTests()
         {
             ItemsKit.MakeHero();
-            for (int i = 0; i <= 10; i++) Say("LBL_FULLSUCCESS" + i, "rate" + i);
+            for (int i = 0; i <= 10; i++) ItemsKit.Say("LBL_FULLSUCCESS" + i, "rate" + i);
         }
 
         public override void Dispose()
         {
-            foreach (string key in addedStrings) GameConfig.Instance.StringsDB.AllStringSet.Remove(key);
-            addedStrings.Clear();
             ItemsKit.Reset();
             base.Dispose();
-        }
-
-        // a text the shared strings table lacks, for this test only
-        static void Say(string key, string text)
-        {
-            if (GameConfig.Instance.StringsDB.AllStringSet.ContainsKey(key)) return;
-            GameConfig.Instance.StringsDB.AllStringSet[key] = text;
-            addedStrings.Add(key);
         }
 
         static InvGameItem Leveled(InvGameItem item, int internalLevel)
@@ -181,6 +169,23 @@ namespace AssemblyCSharp.Tests
 
             Assert.True(InsetStoneCalCulate.GetPickUpPrice(sword, out price));
             Assert.Equal(2000 + 50 * 10 * 2 * 2, price);
+        }
+
+        [Fact]
+        public void VipRaisesTheHoleSuccessAndTheRuneMakesItCertain()
+        {
+            InvGameItem sword = ItemsKit.Give(1001);
+            sword.m_HoleData = new[] { 1, 1, 1, 0 };
+            Assert.Equal("rate3", InsetStoneCalCulate.GetBaseSuccess(sword)); // the fourth hole: 30 %
+            Hero.MyHero.VipLevel = 7; // VipConfig: hole rate +10 %
+            Assert.Equal("rate4", InsetStoneCalCulate.GetBaseSuccess(sword));
+
+            ItemsKit.Stock(440001, 106, "Sturdy Punch Stone");
+            Place<HitHoleTipShow>();
+            Host.Run(1);
+            Assert.Equal("rate4", InsetStoneCalCulate.GetFinalSuccess(sword)); // no rune in the bag
+            ItemsKit.Give(440001);
+            Assert.Equal("rate10", InsetStoneCalCulate.GetFinalSuccess(sword));
         }
     }
 }

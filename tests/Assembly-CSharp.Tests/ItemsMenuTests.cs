@@ -38,6 +38,7 @@ namespace AssemblyCSharp.Tests
             GameUIEquipProperty.deliItem = null;
             UIUnEquip.UnEquiped = 0;
             UIItemSlot.s_cursorItem.CleanItem();
+            ActionManager.Instance.CleanCD();
             ItemsKit.Reset();
             base.Dispose();
         }
@@ -192,6 +193,57 @@ namespace AssemblyCSharp.Tests
             Assert.True(RunUntil(() => LastSent(177) != null));
             Assert.Equal(sword.ItemUID, ((System.Collections.Hashtable)LastSent(177).Parameters[11])[(byte)1]);
             Assert.False(UIItemSlot.s_cursorItem.IsExist);
+        }
+
+        [Fact]
+        public void QuickButtonsPutThePotionInTheShortcutBar()
+        {
+            InvGameItem potions = ItemsKit.Give(2001, 5);
+            tip.showitem(potions);
+            Click(UIUnEquip.EquipBtnType.Quick2);
+            tip.showitem(potions);
+            Click(UIUnEquip.EquipBtnType.Quick1);
+
+            Assert.Equal(2001, Hero.MyHero.heroShortCut.GetShortCutValue(false, 0));
+            Assert.Equal(2001, Hero.MyHero.heroShortCut.GetShortCutValue(false, 1));
+        }
+
+        [Fact]
+        public void UseButtonDrinksThePotionOnceUntilItsCooldownEnds()
+        {
+            Hero.MyHero.heroObj = new GameObject("Hero");
+            ActionManager.Instance.CleanCD();
+            InvGameItem potions = ItemsKit.Give(2001, 5);
+
+            tip.showitem(potions);
+            Click(UIUnEquip.EquipBtnType.UseItem);
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.USE_ITEM));
+            Assert.Equal(potions.ItemUID, LastSent(180).Parameters[1]);
+
+            tip.showitem(potions);
+            Click(UIUnEquip.EquipBtnType.UseItem); // still cooling down
+            Host.Run(5);
+            Assert.Single(Peer.SentOperations, o => o.OperationCode == 180 && (byte)o.Parameters[0] == (byte)ITEM_OP_CODE.USE_ITEM);
+            ActionManager.Instance.CleanCD();
+        }
+
+        [Fact]
+        public void DroppingASingleItemOnTheSellSlotQuotesThePriceWithTheVipBonus()
+        {
+            ItemsKit.Say("CONFIRM_SELL_ITEM", "Sell {0} for {1}?");
+            InvGameItem sword = ItemsKit.Give(1001);
+            sword.ItemInternalLevel = 10;
+            Hero.MyHero.VipLevel = 1; // VipConfig: sell price +5 %
+            GameObject sellSlot = new GameObject("SellSlot");
+            sellSlot.AddComponent<UIDropItemSlot>().bSellItem = true;
+            UIItemSlot.s_cursorItem.SetItem(sword);
+
+            sellSlot.SendMessage("OnDrop", (GameObject)null);
+            Assert.Equal("Sell Iron Sword for 252?", GameUIMessageBox.Instance.m_txtContent.text); // 240 + 5 %
+            GameUIMessageBox.Instance.DoBtnYes();
+
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.SELL_ITEM));
+            Assert.Equal(1, LastSent(180).Parameters[5]);
         }
     }
 }

@@ -145,5 +145,20 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(0, ActionManager.Instance.GetCDLeftMSByActID(1));
             Assert.False(ActionManager.Instance.PlayAction(new ActionBase { ActionType = 14 }));
         }
+
+        [Fact]
+        public void VipShortensThePotionCooldown()
+        {
+            Hero.MyHero.heroObj = new GameObject("Hero");
+            Hero.MyHero.VipLevel = 3; // VipConfig: potion cooldown -10 %
+            ActionManager.Instance.CleanCD();
+
+            Assert.True(ActionManager.Instance.PlayAction(2));
+
+            Assert.Equal(4500, ActionManager.Instance.GetCDLeftMSByActID(1));
+            Host.Run(140); // 4.67 s
+            ActionManager.Instance.UpdateCD();
+            Assert.True(ActionManager.Instance.IsCDFinishedByActID(1));
+        }
     }
 }
