@@ -245,5 +245,30 @@ namespace AssemblyCSharp.Tests
             Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.SELL_ITEM));
             Assert.Equal(1, LastSent(180).Parameters[5]);
         }
+
+        [Fact]
+        public void WarehouseOpenTipStoresTheTypedCountButNotMoreThanTheStack()
+        {
+            GameUIWarehouse warehouse = Place<GameUIWarehouse>();
+            Host.Run(1);
+            warehouse.m_uiRoot.SetActive(true);
+            InvGameItem potions = ItemsKit.Give(2001, 5);
+
+            tip.showitem(potions);
+            Assert.Equal(new[] { UIUnEquip.EquipBtnType.None, UIUnEquip.EquipBtnType.PutIntoWarehouse }, ShownButtons());
+            Click(UIUnEquip.EquipBtnType.PutIntoWarehouse);
+            GameUIMessageBox.Instance.m_inputBox.text = "9";
+            GameUIMessageBox.Instance.DoInputBox(true);
+            Host.Run(5);
+            Assert.DoesNotContain(Peer.SentOperations, o => o.OperationCode == 180);
+
+            tip.showitem(potions);
+            Click(UIUnEquip.EquipBtnType.PutIntoWarehouse);
+            GameUIMessageBox.Instance.m_inputBox.text = "3";
+            GameUIMessageBox.Instance.DoInputBox(true);
+            Assert.True(RunUntil(() => LastSent(180) != null));
+            Assert.Equal((byte)ITEM_OP_CODE.MOVETO_WAREHOUSE, LastSent(180).Parameters[0]);
+            Assert.Equal(3, LastSent(180).Parameters[5]);
+        }
     }
 }
