@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -159,6 +160,94 @@ namespace AssemblyCSharp.Tests
             Dictionary<byte, object> request = ForgeRequestAfterEffect(ITEM_OP_CODE.SOUL_INFUSE);
             Assert.Equal(sword.ItemUID, request[1]);
             Assert.Equal(2, request[33]);
+        }
+
+        static void Answer(byte subCode, short returnCode, Dictionary<byte, object> parameters)
+        {
+            parameters[0] = subCode;
+            Peer.ServerRespond(new OperationResponse { OperationCode = 180, ReturnCode = returnCode, Parameters = parameters });
+        }
+
+        [Fact]
+        public void EnchantAnswerShowsTheNewEnchantOrTheFailure()
+        {
+            InvGameItem sword = ItemsKit.Give(1001);
+            Place<NetMsgHandler>();
+            ItemsKit.PlaceMessageBox();
+            Place<UIBombSoulPanel>();
+            ItemsKit.PlaceEnchantTable();
+            UIBombSoul_Enchanting enchant = Place<UIBombSoul_Enchanting>();
+            Host.Run(1);
+
+            Answer(36, 1, new Dictionary<byte, object> { { 1, sword.ItemUID }, { 35, (int)EQUIP_PROPERTY.EQUIP_PROPERTY_DIZZY } });
+            Assert.True(RunUntil(() => sword.m_EnchantID != 0));
+            Assert.Equal((int)EQUIP_PROPERTY.EQUIP_PROPERTY_DIZZY, sword.m_EnchantID);
+            Assert.Equal(ItemTipPanel.kBlue + GameConfig.GetString("EQUIP_PROPERTY_DIZZY"), enchant.m_ItemNowEnchanting.text);
+            Assert.True(GameUIMessageBox.Instance.m_MsgOkBox.activeSelf);
+
+            GameUIMessageBox.Instance.m_MsgOkBox.SetActive(false);
+            Answer(36, 0, new Dictionary<byte, object>());
+            Assert.True(RunUntil(() => GameUIMessageBox.Instance.m_MsgOkBox.activeSelf));
+            Assert.Equal(GameConfig.GetString("LBL_ENCHANTFAIL"), GameUIMessageBox.Instance.m_txtOkBox.text);
+        }
+
+        [Fact]
+        public void AdvanceAnswerRefreshesTheAdvancePage()
+        {
+            InvGameItem sword = ItemsKit.Give(1001);
+            Place<NetMsgHandler>();
+            ItemsKit.PlaceMessageBox();
+            Place<GameUIEquipment>();
+            UIBombSoul_Advance advance = Place<UIBombSoul_Advance>();
+            ItemsKit.UsePrefab(ref advance.m_EquipGrids.m_template, ItemsKit.Prefab<UpgradeItemSlot>());
+            advance.m_EquipGrids.gameObject.AddComponent<UITable>();
+            ItemsKit.Wire(advance.m_AllDataOne);
+            ItemsKit.Wire(advance.m_AllDataTwo);
+            Host.Run(1);
+            advance.SetData(sword);
+            Assert.True(advance.m_Detail.activeSelf);
+            Hero.MyHero.HeroBackpack.PickupBackpackItemByUID(sword.ItemUID); // the server took the sword
+            Hero.MyHero.HeroBackpack.AddItem(InvGameItem.createNewItem(1002, 1), false); // and gave its advanced form
+
+            Answer(37, 1, new Dictionary<byte, object>());
+
+            Assert.True(RunUntil(() => !advance.m_Detail.activeSelf));
+            Assert.True(advance.m_Normal.activeSelf);
+            Assert.False(advance.m_AddToButton.activeSelf);
+            Assert.Equal(0, advance.m_EquipGrids.transform.childCount); // the staff has no further form
+            Assert.Equal(GameConfig.GetString("ADVANCE_SUCCESS"), GameUIMessageBox.Instance.m_txtOkBox.text);
+        }
+
+        [Fact]
+        public void SoulInfuseAnswerLoadsTheSoulsIntoStarsAndRows()
+        {
+            string strength = ((EQUIP_PROPERTY)1).ToString();
+            ItemsKit.Say(strength, "Power {0}");
+            InvGameItem sword = ItemsKit.Give(1001);
+            sword.m_EquipProperty = new Dictionary<int, int> { { 1, 50 }, { 2, 30 } };
+            Place<NetMsgHandler>();
+            ItemsKit.PlaceMessageBox();
+            Place<UIBombSoulPanel>();
+            InjectionGrids rows = Place<InjectionGrids>();
+            ItemsKit.UsePrefab(ref rows.m_template, ItemsKit.Prefab<injectSlot>());
+            rows.gameObject.AddComponent<UIGrid>();
+            InjectSoulPanel inject = Place<InjectSoulPanel>();
+            ItemsKit.UsePrefab(ref inject.m_SoulGrids.m_SoulStar, ItemsKit.Prefab<UISprite>());
+            inject.m_SoulGrids.gameObject.AddComponent<UIGrid>();
+            Host.Run(1);
+
+            Answer(34, 1, new Dictionary<byte, object> { { 1, sword.ItemUID }, { 34, "1;1;0" } }); // soul row 1 twice, one failure
+
+            Assert.True(RunUntil(() => sword.m_ESoulTimes == 2));
+            Assert.Equal(1, sword.m_ESoulFail);
+            int perSoul = (int)(Hero.WaterRuleShowDigital(5) * 2f); // EquipSoulProperty row 1: value 5, weapon x2
+            Assert.Equal(2 * perSoul, sword.SoulData[1]);
+            Transform stars = inject.m_SoulGrids.transform;
+            Assert.Equal("Star_success", stars.GetChild(1).GetComponent<UISprite>().spriteName);
+            Assert.Equal("Star_empty", stars.GetChild(2).GetComponent<UISprite>().spriteName);
+            Assert.Equal("Star_loser", stars.GetChild(9).GetComponent<UISprite>().spriteName);
+            Assert.EndsWith(ItemTipPanel.kSoulGreen + " +" + 2 * perSoul, rows.transform.GetChild(0).GetComponent<injectSlot>().m_Label.text);
+            Assert.Equal(GameConfig.GetString("LBL_SOULINFUSESUCCESS"), GameUIMessageBox.Instance.m_txtOkBox.text);
         }
     }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
 
@@ -192,6 +193,29 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(helm.ItemUID, LastSent(180).Parameters[1]);
             Assert.True(panel.WashStoneTip.activeSelf);
             Assert.False(panel.WashTip.activeSelf);
+        }
+
+        [Fact]
+        public void GodBlessAnswerRaisesTheLevelAndShowsTheSuccessPanel()
+        {
+            Place<NetMsgHandler>();
+            ItemsKit.Wire(panel.m_godblessLeftPanel.AllData);
+            ItemsKit.UsePrefab(ref panel.ItemList_godbless.m_template, ItemsKit.Prefab<UIEnhanceSlot>());
+            InvGameItem staff = ItemsKit.Give(1002);
+            staff.m_GodBlessLevel = 3;
+            Host.Run(1);
+            panel.m_godblessSuccessPanel.SetActive(false);
+
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = 180, ReturnCode = 1,
+                Parameters = new Dictionary<byte, object> { { 0, (byte)ITEM_OP_CODE.EQUIP_GODBLESS }, { 1, staff.ItemUID } }
+            });
+
+            Assert.True(RunUntil(() => panel.m_godblessSuccessPanel.activeSelf));
+            Assert.Equal(4, staff.m_GodBlessLevel);
+            Assert.True(panel.GodBless_panel.activeSelf);
+            Assert.Equal(0, panel.ItemList_godbless.transform.childCount); // fully blessed: off the list
         }
     }
 }
