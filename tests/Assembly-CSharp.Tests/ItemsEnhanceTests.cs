@@ -217,5 +217,53 @@ namespace AssemblyCSharp.Tests
             Assert.True(panel.GodBless_panel.activeSelf);
             Assert.Equal(0, panel.ItemList_godbless.transform.childCount); // fully blessed: off the list
         }
+
+        static void Answer(ITEM_OP_CODE code, short returnCode, Dictionary<byte, object> parameters)
+        {
+            parameters[0] = (byte)code;
+            Peer.ServerRespond(new OperationResponse { OperationCode = 180, ReturnCode = returnCode, Parameters = parameters });
+        }
+
+        [Fact]
+        public void EnhanceAnswerSetsTheNewLevelOrReportsTheFailure()
+        {
+            Place<NetMsgHandler>();
+            InvGameItem sword = ItemsKit.Give(1001);
+            panel.SetShow(true);
+            panel.SelectSlot(sword);
+
+            Answer(ITEM_OP_CODE.EQUIP_ENHANCE, 1, new Dictionary<byte, object> { { 1, sword.ItemUID }, { 10, 3 } });
+            Assert.True(RunUntil(() => sword.EnhancedLevel == 3));
+            Assert.StartsWith(GameConfig.GetString("MSGENHANCEOK"), GameUIMessageBox.Instance.m_txtOkBox.text);
+            Host.Run(2);
+            Assert.Null(panel.kItem); // the page is refreshed
+
+            GameUIMessageBox.Instance.m_MsgOkBox.SetActive(false);
+            Answer(ITEM_OP_CODE.EQUIP_ENHANCE, 2, new Dictionary<byte, object> { { 1, sword.ItemUID }, { 10, 9 } });
+            Assert.True(RunUntil(() => GameUIMessageBox.Instance.m_MsgOkBox.activeSelf));
+            Assert.Equal(GameConfig.GetString("MSGENHANCEFAIL"), GameUIMessageBox.Instance.m_txtOkBox.text);
+            Assert.Equal(3, sword.EnhancedLevel);
+        }
+
+        [Fact]
+        public void IdentifyAnswerMarksTheItemAndRerollAnswerReplacesItsHiddenProperties()
+        {
+            ItemsKit.Say(((EQUIP_PROPERTY)1).ToString(), "Power {0}");
+            Place<NetMsgHandler>();
+            Host.FillSceneReferences(panel.IdentifyTip.AddComponent<IdentifyTip>());
+            InvGameItem helm = ItemsKit.Give(1004);
+            helm.m_HideEquipProperty = new Dictionary<int, int> { { 1, 5 } };
+            panel.IdentifyTip.SetActive(false);
+            Dictionary<int, int> rolled = new Dictionary<int, int> { { 1, 5 } };
+
+            Answer(ITEM_OP_CODE.EQUIP_IDENTIFY, 1, new Dictionary<byte, object> { { 1, helm.ItemUID }, { 12, rolled }, { 32, new Dictionary<int, int>() } });
+            Assert.True(RunUntil(() => helm.IsIdentify == 1));
+            Assert.True(panel.IdentifyTip.activeSelf);
+            Assert.Contains("Power 1  (10", panel.IdentifyTip.GetComponent<IdentifyTip>().Identify_detail.text); // below 10: shown as 1, ten stars
+
+            Dictionary<int, int> rerolled = new Dictionary<int, int> { { 1, 3 }, { 2, 4 } };
+            Answer(ITEM_OP_CODE.EQUIP_IDENTIFY, 1, new Dictionary<byte, object> { { 1, helm.ItemUID }, { 12, rerolled }, { 32, new Dictionary<int, int>() } });
+            Assert.True(RunUntil(() => helm.m_HideEquipProperty == rerolled));
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
 
@@ -136,6 +137,26 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("3/3", pane.itemNum.text);
             Assert.Equal("[ed1c24]1000", pane.lbl_price.text);
             Assert.False(pane.enoughtprice);
+        }
+
+        [Fact]
+        public void PunchAnswerOpensTheHoleAndTheFullItemLeavesTheGrid()
+        {
+            Place<NetMsgHandler>();
+            InvGameItem sword = ItemsKit.Give(1001);
+            sword.m_HoleData = new[] { 1, 1, 1, 0 };
+            workshop.InsetStoneStatus(UIInsetStonePanel.InsetStone_Status.hitHole);
+            Assert.Equal(1, workshop.ItemList_hithole.transform.childCount);
+
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = 180, ReturnCode = 1,
+                Parameters = new Dictionary<byte, object> { { 0, (byte)18 }, { 1, sword.ItemUID }, { 30, 3 } }
+            });
+
+            Assert.True(RunUntil(() => sword.m_HoleData[3] == 1));
+            Assert.Equal(GameConfig.GetString("LBL_HITHOLESUCCESS"), GameUIMessageBox.Instance.m_txtOkBox.text);
+            Assert.Equal(0, workshop.ItemList_hithole.transform.childCount);
         }
     }
 }
