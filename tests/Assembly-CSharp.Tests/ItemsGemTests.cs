@@ -158,5 +158,40 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(GameConfig.GetString("LBL_HITHOLESUCCESS"), GameUIMessageBox.Instance.m_txtOkBox.text);
             Assert.Equal(0, workshop.ItemList_hithole.transform.childCount);
         }
+
+        [Fact]
+        public void PickingAnItemAndPressingPunchOpensTheTipThenConfirmSends()
+        {
+            InvGameItem sword = ItemsKit.Give(1001);
+            Place<GameUIEquipment>();
+            UIHitHoleLeftShowPanel left = Place<UIHitHoleLeftShowPanel>();
+            ItemsKit.Wire(Host.FillSceneReferences(left.Data_NorDetail.AddComponent<UIEquipProperty>()));
+            workshop.Panel_2.AddComponent<UIPanel>();
+            workshop.Btn_Hithole.GetComponent<Btn_InsetStoneTip>().BtnType = Btn_InsetStoneTip.Btn_InsetStone_type.hitHole;
+            Host.Run(1);
+            workshop.InsetStoneStatus(UIInsetStonePanel.InsetStone_Status.hitHole);
+
+            workshop.ItemList_hithole.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            Assert.Same(sword, workshop.kItem_equip);
+            Assert.True(left.LeftShow_HitHole_normal.activeSelf);
+            workshop.Btn_Hithole.SendMessage("OnClick"); // still disabled: nothing put in the hole
+            Assert.False(workshop.HitHoleTip.activeSelf);
+
+            GameObject addToIcon = new GameObject("AddToIcon");
+            addToIcon.AddComponent<Btn_insetAddToIcon>().type = Btn_insetAddToIcon.AddBtnType.HitHole;
+            addToIcon.SendMessage("OnClick");
+            Assert.True(left.HoleItem.enabled);
+            workshop.Btn_Hithole.SendMessage("OnClick");
+            Assert.True(workshop.HitHoleTip.activeSelf);
+            Assert.Equal("[ff0000]0/1", holeTip.ItemNum1.text);
+            Assert.True(holeTip.enoughtprice);
+
+            GameObject confirm = new GameObject("Confirm");
+            confirm.AddComponent<Btn_InsetStoneFinalTips>().Btn_type = Btn_InsetStoneFinalTips.TipType.HitHoleComfirm;
+            confirm.SendMessage("OnClick");
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == 18));
+            Assert.Equal(sword.ItemUID, LastSent(180).Parameters[1]);
+            Assert.Equal(0, LastSent(180).Parameters[20]); // no punch stone
+        }
     }
 }
