@@ -160,5 +160,23 @@ namespace AssemblyCSharp.Tests
             ActionManager.Instance.UpdateCD();
             Assert.True(ActionManager.Instance.IsCDFinishedByActID(1));
         }
+
+        [Fact]
+        public void BagSortPutsWeaponsThenArmourThenOtherItemsByType()
+        {
+            ItemsKit.Stock(450001, (int)EItemType.EIT_ORE, "Iron Ore");
+            InvGameItem ore = ItemsKit.Give(450001);
+            InvGameItem potion = ItemsKit.Give(2001);
+            InvGameItem helm = ItemsKit.Give(1004);
+            InvGameItem sword = ItemsKit.Give(1001);
+
+            Hero.MyHero.SortBackpack();
+
+            HeroBackpack bag = Hero.MyHero.HeroBackpack;
+            Assert.Equal(new[] { sword, helm, potion, ore }, new[] { bag.GetItemByIndex(0), bag.GetItemByIndex(1), bag.GetItemByIndex(2), bag.GetItemByIndex(3) });
+            Assert.Equal((int)EItemSort.EIS_OTHER, ore.GetItemSort());
+            Assert.Equal((int)EItemType.EIT_AUCTION_OTHER, ore.GetAuctionItemType());
+            Assert.Equal((int)EItemType.EIT_DRUG, potion.GetAuctionItemType());
+        }
     }
 }
