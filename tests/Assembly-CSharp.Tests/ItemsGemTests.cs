@@ -193,5 +193,36 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(sword.ItemUID, LastSent(180).Parameters[1]);
             Assert.Equal(0, LastSent(180).Parameters[20]); // no punch stone
         }
+
+        [Fact]
+        public void PickupTipNamesTheGemsAndConfirmTakesTheChosenOneOut()
+        {
+            ItemsKit.Say("LBL_PICKUPSTONEMONEY", "Take it out for {0} gold?");
+            InvGameItem sword = ItemsKit.Give(1001);
+            sword.ItemInternalLevel = 10;
+            sword.m_HoleData = new[] { 1, 2002, 0, 0 };
+            PickUpTipControl pickTip = Place<PickUpTipControl>();
+            Host.Run(1);
+            workshop.kItem_equip = sword;
+            GameObject confirm = new GameObject("Confirm");
+            confirm.AddComponent<Btn_InsetStoneFinalTips>().Btn_type = Btn_InsetStoneFinalTips.TipType.PickupComfirm;
+
+            pickTip.stoneSet(sword);
+            Assert.False(pickTip.lbl_stone1.enabled); // an empty hole
+            Assert.EndsWith("Enhance Stone", pickTip.lbl_stone2.text);
+            Assert.Equal(1, pickTip.stoneNum);
+
+            confirm.SendMessage("OnClick"); // the first hole holds no gem
+            Assert.True(GameUIMessageBox.Instance.m_MsgOkBox.activeSelf);
+            Assert.False(GameUIMessageBox.Instance.m_MsgBoxPanel.activeSelf);
+
+            pickTip.stoneNum = 2;
+            confirm.SendMessage("OnClick");
+            Assert.Equal("Take it out for 4000 gold?", GameUIMessageBox.Instance.m_txtContent.text); // 2000 + 50 x 10 x 2 x 2
+            GameUIMessageBox.Instance.DoBtnYes();
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == 19));
+            Assert.Equal(sword.ItemUID, LastSent(180).Parameters[1]);
+            Assert.Equal(1, LastSent(180).Parameters[30]);
+        }
     }
 }
