@@ -224,5 +224,32 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(sword.ItemUID, LastSent(180).Parameters[1]);
             Assert.Equal(1, LastSent(180).Parameters[30]);
         }
+
+        [Fact]
+        public void InsetConfirmPutsTheGemInTheFirstEmptyHole()
+        {
+            InvGameItem sword = ItemsKit.Give(1001);
+            sword.m_HoleData = new[] { 2002, 1, 1, 0 };
+            InvGameItem gem = ItemsKit.Give(2002);
+            workshop.kItem_equip = sword;
+            workshop.kItem_isnotequip = gem;
+            workshop.Btn_InsetStone.GetComponent<Btn_InsetStoneTip>().BtnType = Btn_InsetStoneTip.Btn_InsetStone_type.insetStone;
+
+            workshop.Btn_InsetStone.SendMessage("OnClick");
+            GameUIMessageBox.Instance.DoBtnYes();
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == 17));
+            Dictionary<byte, object> request = LastSent(180).Parameters;
+            Assert.Equal(sword.ItemUID, request[1]);
+            Assert.Equal(2002, request[20]);
+            Assert.Equal(1, request[30]);
+
+            sword.m_HoleData = new[] { 2002, 2002, 2002, 0 }; // no punched hole left
+            int sent = Peer.SentOperations.Count;
+            workshop.Btn_InsetStone.SendMessage("OnClick");
+            GameUIMessageBox.Instance.DoBtnYes();
+            Assert.True(GameUIMessageBox.Instance.m_MsgOkBox.activeSelf);
+            Host.Run(5);
+            Assert.Equal(sent, Peer.SentOperations.Count);
+        }
     }
 }
