@@ -264,6 +264,7 @@ namespace AssemblyCSharp.Tests
             raw.IsMaster = true;
             Hero.MyHero.myRoleData = raw;
             Hero.MyHero.InitRoleData();
+            GameConfig.Instance.SuitMgr.Init(); // the suit names, as GameConfig.Init reads them (a failed bundle load empties them)
             return Hero.MyHero;
         }
 
@@ -275,18 +276,20 @@ namespace AssemblyCSharp.Tests
             ItemListTemp.Instance.ClearData();
             foreach (ItemBase item in stocked) GameConfig.Instance.ItemDatabase.AllItems.Remove(item);
             stocked.Clear();
-            foreach (string key in said) GameConfig.Instance.StringsDB.AllStringSet.Remove(key);
+            foreach (KeyValuePair<string, string> old in said)
+                if (old.Value == null) GameConfig.Instance.StringsDB.AllStringSet.Remove(old.Key);
+                else GameConfig.Instance.StringsDB.AllStringSet[old.Key] = old.Value;
             said.Clear();
         }
 
-        static readonly List<string> said = new List<string>();
+        static readonly Dictionary<string, string> said = new Dictionary<string, string>();
 
-        // A text the shared strings table lacks, for this test only.
+        // A text of the strings table set for this test only (its own text comes back after it).
         internal static void Say(string key, string text)
         {
-            if (GameConfig.Instance.StringsDB.AllStringSet.ContainsKey(key)) return;
+            string old;
+            if (!said.ContainsKey(key)) said[key] = GameConfig.Instance.StringsDB.AllStringSet.TryGetValue(key, out old) ? old : null;
             GameConfig.Instance.StringsDB.AllStringSet[key] = text;
-            said.Add(key);
         }
 
         // A row the item table lacks (the forge's fixed stones, an ore), for this test only.

@@ -36,7 +36,7 @@ namespace AssemblyCSharp.Tests
             Assert.Contains("[0ac80a] Leather Armour\n", pane.SuitDetail.text);
             Assert.Contains("[949494] Steel Helm\n", pane.SuitDetail.text);
             Assert.Contains(ItemTipPanel.kRed, pane.SuitDetail.text);  // the two-piece bonus is on
-            Assert.Contains("[949494]" + GameConfig.GetString("TIPITEMSUITCOUNT"), pane.SuitDetail.text); // the three-piece one not
+            Assert.Contains("[949494]" + string.Format(GameConfig.GetString("TIPITEMSUITCOUNT"), 3), pane.SuitDetail.text); // the three-piece one not
             UIInsetStoneGrids gems = pane.AddstoneGrids.GetComponent<UIInsetStoneGrids>();
             Assert.Equal(2, gems.stone_list.Count);    // the gem and the empty punched hole
             Assert.Equal("Enhance Stone", gems.stone_list[0].name);
