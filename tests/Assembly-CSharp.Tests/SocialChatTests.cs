@@ -24,14 +24,20 @@ namespace AssemblyCSharp.Tests
             Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
             Assert.True(RunUntil(() => Game.Instance.Connected));
             Place<NetMsgHandler>();
+            box = PlaceChatBoxOnly();
+        }
+
+        internal static GameUIHUDChatBox PlaceChatBoxOnly()
+        {
             Place<ChatSystemMain>();
-            box = Place<GameUIHUDChatBox>();
+            GameUIHUDChatBox box = Place<GameUIHUDChatBox>();
             box.m_controlChatCheckbox = Rows<UICheckbox>(box, 7);
             box.m_enabledCheckbox = Rows<UICheckbox>(box, 8);
             box.m_uiLabelSet = Rows<UILabel>(box, 8);
             box.m_chooseChannel = Rows<UILabel>(box, 8);
             foreach (UILabel l in box.m_chooseChannel) l.gameObject.AddComponent<Collider>();
             Host.Run(1);
+            return box;
         }
 
         internal static T[] Rows<T>(Component owner, int n) where T : Component

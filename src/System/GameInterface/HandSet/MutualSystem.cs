@@ -250,7 +250,7 @@ public class MutualSystem : IEvent
             case MutualParam.getShieldList:
                 m_shieldList.Clear();
                 Hashtable hashDataShield = (Hashtable)receiver[(byte)1];
-                for (int i = 0; i < hashDataShield.Count; )
+                for (byte i = 0; i < hashDataShield.Count; )
                 {
                     _mutual = new cFriendInfo();
 

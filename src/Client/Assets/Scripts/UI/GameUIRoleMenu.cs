@@ -92,7 +92,7 @@ public class GameUIRoleMenu : MonoBehaviour
 
         if (m_btnTeamInvite != null)
         {
-            m_btnTeamInvite.SetDisable(false);
+            m_btnTeamInvite.SetDisable(PublicZoneController.Instance == null);
 
             if (PublicZoneController.Instance != null)      //如果是公共场景
             {
