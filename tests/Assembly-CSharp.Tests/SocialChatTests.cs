@@ -59,6 +59,15 @@ namespace AssemblyCSharp.Tests
             return LastSent(op).Parameters;
         }
 
+        // The parameters of the request with this code that act sends.
+        internal static Dictionary<byte, object> SentBy(byte op, System.Action act)
+        {
+            int before = Peer.SentOperations.Count(o => o.OperationCode == op);
+            act();
+            Assert.True(RunUntil(() => Peer.SentOperations.Count(o => o.OperationCode == op) > before, 100));
+            return LastSent(op).Parameters;
+        }
+
         static void Click<T>(T button) where T : Component { button.gameObject.SendMessage("OnClick"); }
 
         static HUDTextButton Button(HUDTextButton.E_TYPE type)
