@@ -1,0 +1,171 @@
+using System.Collections;
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    // Award boxes and the lottery wheel (op 162), first recharge, lottery-score ranking (op 144),
+    // the daily activity list (op 143) and the activity list (op 152).
+    public class RewardsAwardTests : HostTest
+    {
+        public override void Dispose()
+        {
+            LotteryScoreMsgHandler h = LotteryScoreMsgHandler.Instance;
+            h.m_LadderDatas.Clear();
+            h.AllActions.Clear();
+            h.m_MyScore = h.m_MyLadder = h.m_CurPage = h.m_MaxPage = 0;
+            FirstConsumptionData.instance.PayNum = 521;
+            FirstConsumptionData.instance.GetRewardButtonStatus = 2;
+            FirstConsumptionData.instance.FristPayRewardItems.Clear();
+            ActivityData.instance.activityList.Clear();
+            ActivityData.instance.curActivityData = new ActivityListData();
+            base.Dispose();
+            Hero.mInstance = null;
+        }
+
+        static void Answer(byte op, Dictionary<byte, object> parameters)
+        {
+            Peer.ServerRespond(new OperationResponse { OperationCode = op, Parameters = parameters });
+        }
+
+        [Fact]
+        public void BoxPricesFromTheServerPriceTheChosenBoxAndItsDraw()
+        {
+            SocialFriendTests.Connect();
+            Answer(162, new Dictionary<byte, object> { { 8, "101,10;102,20;103,30" } });
+            Assert.True(RunUntil(() => AwardData.Instance.GetSilverCoin() == "20"));
+            GameUIAward award = Place<GameUIAward>();
+            Host.Run(1);
+            Assert.Equal("30", award.goldCoin.text);
+
+            ButtonAward silver = new GameObject("silver").AddComponent<ButtonAward>();
+            silver.show = ButtonAward.ButtonType.ChooseSilver;
+            silver.OnClick();
+            Assert.True(award.AwardScreen.activeSelf);
+            Assert.Contains("[00e0ff]20[-]", award.awardPrice.text);
+
+            Hero.MyHero.VipGold = 25;
+            ButtonAward start = new GameObject("start").AddComponent<ButtonAward>();
+            start.show = ButtonAward.ButtonType.AwardStart;
+            start.OnClick();
+            Assert.Equal("102", SocialChatTests.Sent(162)[102]);
+        }
+
+        [Fact]
+        public void DailyDrawWithoutAChanceShowsTheNoChanceBox()
+        {
+            SocialFriendTests.Connect();
+            GameUIAward award = Place<GameUIAward>();
+            Host.Run(1);
+            award.ButtonChooseBox(GameUIAward.BoxState.DailyReward);
+            award.ButtonStartAword();
+
+            Assert.Equal(GameConfig.GetString("AWARD_DAILY_NOCHANCE"), GameUIMessageBox.Instance.m_txtOkBox.text);
+            RunUntil(() => false, 10);
+            Assert.Null(LastSent(162));
+        }
+
+        [Fact]
+        public void FirstRechargeAnswerSetsThePriceAndTheClaimButton()
+        {
+            SocialFriendTests.Connect();
+            FirstConsumptionBox box = Place<FirstConsumptionBox>();
+            Answer(162, new Dictionary<byte, object> { { 10, "1;98,0" } });
+
+            Assert.True(RunUntil(() => FirstConsumptionData.instance.PayNum == 98));
+            Assert.True(Hero.MyHero.IsFirstReward);
+            Assert.True(box.OpenButton.activeSelf);
+            Assert.False(box.CloseButton.activeSelf);
+            Assert.Equal(GameConfig.GetString("DayRewardNo"), box.labelButton.text);
+            Assert.Equal("98" + GameConfig.GetString("FirstPayCurMoney"), box.labelNum.text);
+
+            FirstConsumptionData.instance.SendCmdReward(AWARD_OP_CODE.OP_CLIENT_REQUIRE_PREPAID_AWARD);
+            Assert.True(SocialChatTests.Sent(162).ContainsKey((byte)AWARD_OP_CODE.OP_CLIENT_REQUIRE_PREPAID_AWARD));
+        }
+
+        [Fact]
+        public void LotteryScorePageShowsTheLadderAndNextAsksForPageTwo()
+        {
+            SocialFriendTests.Connect();
+            UILotteryScore score = SocialFriendTests.Prepared<UILotteryScore>(s =>
+            {
+                s.m_LadderItems = SocialChatTests.Rows<UILotteryLadderItem>(s, 3);
+                foreach (UILotteryLadderItem row in s.m_LadderItems) Host.FillSceneReferences(row);
+            });
+            Dictionary<byte, object> asked = SocialChatTests.Sent(144);
+            Assert.Equal((byte)1, asked[0]);
+            Assert.Equal(0, asked[1]);
+
+            Hashtable ladder = new Hashtable
+            {
+                { 1, new Hashtable { { (byte)0, "Ann" }, { (byte)1, 2 }, { (byte)2, 40 }, { (byte)4, 900 } } },
+                { 0, new Hashtable { { (byte)0, "Bob" }, { (byte)1, 1 }, { (byte)2, 42 }, { (byte)4, 1000 } } },
+            };
+            RunUntil(() => false, 10);
+            Answer(144, new Dictionary<byte, object> { { 0, (byte)1 }, { 1, 0 }, { 2, 120 }, { 3, 4 }, { 4, ladder }, { 5, 3 } });
+            Assert.True(RunUntil(() => score.m_LadderItems[0].m_RoleName.text == "Bob"));
+
+            Assert.Equal("1", score.m_LadderItems[0].m_Ladder.text);
+            Assert.Equal("Ann", score.m_LadderItems[1].m_RoleName.text);
+            Assert.Equal("", score.m_LadderItems[2].m_RoleName.text);
+            Assert.Equal("1 / 3", score.m_ShowPage.text);
+            Assert.Equal(string.Format(GameConfig.GetString("TXT_LOTTERYSCORE_SELF"), 120, 5), score.m_MyScore.text);
+
+            UILotteryScoreBtn next = new GameObject("next").AddComponent<UILotteryScoreBtn>();
+            next.buttonType = UILotteryScoreBtn.eButtonType.Next;
+            Assert.Equal(1, SocialChatTests.SentBy(144, () => next.gameObject.SendMessage("OnClick"))[1]);
+        }
+
+        [Fact]
+        public void DailyActivityListIsKeptNewestIdFirst()
+        {
+            SocialFriendTests.Connect();
+            LotteryScoreMsgHandler.Instance.RequestActionList();
+            Assert.Equal((byte)1, SocialChatTests.Sent(143)[0]);
+
+            Hashtable rows = new Hashtable
+            {
+                { 0, new Hashtable { { (byte)1, 3 }, { (byte)2, "Boss" }, { (byte)3, "2014-02-01 10:00" }, { (byte)4, "2014-02-01 11:00" }, { (byte)5, "d" } } },
+                { 1, new Hashtable { { (byte)1, 7 }, { (byte)2, "Wild" }, { (byte)3, "2014-02-01 12:00" }, { (byte)4, "2014-02-01 13:00" }, { (byte)5, "d" } } },
+            };
+            RunUntil(() => false, 10);
+            Answer(143, new Dictionary<byte, object> { { 0, (byte)1 }, { 6, rows } });
+            Assert.True(RunUntil(() => LotteryScoreMsgHandler.Instance.AllActions.Count == 2));
+
+            Assert.Equal("Wild", LotteryScoreMsgHandler.Instance.AllActions[0].m_Name);
+            Assert.True(LotteryScoreMsgHandler.Instance.HasActionActiving(3));
+            Assert.False(LotteryScoreMsgHandler.Instance.HasActionActiving(4));
+        }
+
+        [Fact]
+        public void ActivityListAndBagContentAreReadFromTheServer()
+        {
+            SocialFriendTests.Connect();
+            ActivityData.instance.GueryActivityList();
+            Assert.Equal((byte)ActivityData.ACTIVITY_CODE.ACTIVITY_LIST, System.Convert.ToByte(SocialChatTests.Sent(152)[0]));
+            RunUntil(() => false, 10);
+
+            Dictionary<byte, object> one = new Dictionary<byte, object> { { 1, (byte)3 }, { 2, "Recharge" }, { 3, "2014-02-01 10:00:00" }, { 4, 90 } };
+            Answer(152, new Dictionary<byte, object> { { 0, (byte)1 }, { 7, new Dictionary<byte, object> { { 0, one } } } });
+            Assert.True(RunUntil(() => ActivityData.instance.activityList.ContainsKey(3)));
+            Assert.Equal(new System.DateTime(2014, 2, 1, 11, 30, 0), ActivityData.instance.activityList[3].overTime);
+
+            ActivityData.instance.setActivityData(3);
+            Hashtable bags = new Hashtable
+            {
+                { 2, new Hashtable { { 0, "0" }, { 1, "6001,1" } } },
+                { 1, new Hashtable { { 0, "100" }, { 1, "5001,2;5002,1" } } },
+            };
+            Answer(152, new Dictionary<byte, object> { { 0, (byte)2 }, { 6, bags } });
+            Assert.True(RunUntil(() => ActivityData.instance.curActivityData.BagContent.Count == 2));
+
+            ActivityBagContent first = ActivityData.instance.curActivityData.BagContent[0];
+            Assert.Equal("100 " + GameConfig.GetString("FirstPayCurMoney"), first.bagName);
+            Assert.Equal(2, first.goodsIDList.Count);
+            Assert.Equal(2, first.goodsIDList[0].num);
+            Assert.Equal(GameConfig.GetString("FirstPayMid") + " 1", ActivityData.instance.curActivityData.BagContent[1].bagName);
+        }
+    }
+}
