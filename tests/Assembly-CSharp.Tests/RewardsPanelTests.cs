@@ -13,6 +13,7 @@ namespace AssemblyCSharp.Tests
         {
             OffLineExp.SetInfo(OffLineExp.OFFLINE_EXPDATA.OP_CUMULATIVE_VALUE, 0);
             OffLineExp.SetInfo(OffLineExp.OFFLINE_EXPDATA.OP_GETEXP_VALUE1, 0);
+            EveryDayRewardData.instance.Clear();
             base.Dispose();
             Hero.mInstance = null;
         }
@@ -147,6 +148,50 @@ namespace AssemblyCSharp.Tests
 
             btn1.SendMessage("OnClick");
             Assert.Equal(OffLineExp.OFFLINE_EXPDATA.OP_COST_DIAMOND_VALUE1, SocialChatTests.Sent(149)[(byte)ParameterCode.Target]);
+        }
+    
+        [Fact]
+        public void WelfareHubOpensTheOfflineExpPageAndReturnsToItsMenu()
+        {
+            GameConfig.Instance.Init();
+            GameUIGetFuli hub = Place<GameUIGetFuli>();
+            Host.Run(1);
+            hub.SetShow(true);
+            Assert.True(hub.m_normalPanel.activeSelf);
+
+            UIGetFuli offline = new GameObject("offline").AddComponent<UIGetFuli>();
+            offline.type = UIGetFuli.ToBeAHero.offlineexp;
+            offline.gameObject.SendMessage("OnClick");
+            Assert.True(hub.m_DetailPanel.activeSelf);
+            Assert.True(hub.m_offlineexp.activeSelf);
+            Assert.False(hub.m_activeness.activeSelf);
+            Assert.False(hub.m_normalPanel.activeSelf);
+
+            UIGetFuli back = new GameObject("back").AddComponent<UIGetFuli>();
+            back.type = UIGetFuli.ToBeAHero.close_return;
+            back.gameObject.SendMessage("OnClick");
+            Assert.True(hub.m_normalPanel.activeSelf);
+            Assert.False(hub.m_DetailPanel.activeSelf);
+        }
+
+        [Fact]
+        public void SignInAnswerShowsEachDaysReward()
+        {
+            SocialFriendTests.Connect();
+            EveryDayRewardSlot monday = SocialFriendTests.Prepared<EveryDayRewardSlot>(s =>
+                Host.FillSceneReferences(s.Button.AddComponent<EveryDayRewardButton>()));
+            Host.Run(1);
+            Assert.Equal("[41b10a]" + GameConfig.GetString("Monday") + "[-]", monday.DayLabel.text);
+
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = 162,
+                Parameters = new Dictionary<byte, object> { { 4, "2,1" }, { 5, "2001,3;1003,1" } }
+            });
+            string name = GameConfig.Instance.ItemDatabase.FindItemByID(2001).name;
+            Assert.True(RunUntil(() => monday.label.text == name));
+            Assert.Equal("3", monday.CountLabel.text);
+            Assert.True(monday.CountLabel.enabled);
         }
     }
 }
