@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    // The Nian (New-Year) mode: its controller and HUD, driven by the op-178 status events.
+    public class RewardsNianTests : HostTest
+    {
+        public override void Dispose()
+        {
+            base.Dispose();
+            Hero.mInstance = null;
+        }
+
+        static void NianEvent(OP_NIAN_STATE state, float seconds)
+        {
+            EventData ev = new EventData { Code = (byte)CODE_SERVER_NOTIFY.OPERATION_NIAN_PLAYER_STATUS };
+            ev.Parameters[(byte)OP_NIAN_ARG.OP_NIAN_ARG_STATE] = (byte)state;
+            ev.Parameters[(byte)OP_NIAN_ARG.NIAN_ARG_CD_TO_START_SEC] = seconds;
+            ev.Parameters[(byte)OP_NIAN_ARG.NIAN_ARG_CD_TO_START_OBJ_ID] = 77;
+            Peer.ServerEvent(ev);
+        }
+
+        [Fact]
+        public void ControllerOfANetGameLeavesAMapThatIsNotNian()
+        {
+            SocialFriendTests.Connect();
+            Place<NianController>();
+            Assert.NotNull(NianController.Instance);
+            Host.Run(1);
+            Assert.Null(NianController.Instance);
+        }
+
+        [Fact]
+        public void StartCountdownEventCountsDownOnTheHud()
+        {
+            SocialFriendTests.Connect();
+            Game.Instance.IsNetGame = false; // as in the Nian scene's own test play, the map check is skipped
+            Place<NianController>();
+            HUDNian hud = Place<HUDNian>();
+            Host.Run(1);
+            Game.Instance.IsNetGame = true;
+            Assert.NotNull(NianController.Instance);
+            Assert.False(hud.m_info.gameObject.activeSelf);
+
+            NianEvent(OP_NIAN_STATE.WAIT_START, 3f);
+            string start = string.Format(GameConfig.GetString("SURV_START"), "3.0");
+            Assert.True(RunUntil(() => hud.m_info.text == start));
+            Assert.True(hud.m_info.gameObject.activeSelf);
+
+            Host.Run(31);
+            Assert.Equal(string.Format(GameConfig.GetString("SURV_START"), "2.0"), hud.m_info.text);
+            Host.Run(70);
+            Assert.False(hud.m_info.gameObject.activeSelf);
+
+            NianEvent(OP_NIAN_STATE.GAMEENDING, 5f);
+            string win = string.Format(GameConfig.GetString("NIAN_WIN"), "5.0");
+            Assert.True(RunUntil(() => hud.m_info.text == win));
+        }
+    }
+}
