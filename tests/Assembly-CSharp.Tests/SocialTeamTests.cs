@@ -66,5 +66,40 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(12, sent[3]);
             Assert.False(team.m_rootUI.activeSelf);
         }
+    
+        [Fact]
+        public void NewTeamFillsThePartyHudAndDismissHidesIt()
+        {
+            SocialFriendTests.Connect();
+            GameUITeamMembers hud = SocialFriendTests.Prepared<GameUITeamMembers>(h =>
+            {
+                h.m_slots = SocialChatTests.Rows<UITeamMemberSlot>(h, 4);
+                for (int i = 0; i < 4; i++)
+                {
+                    h.m_slots[i].m_nIndex = i;
+                    Host.FillSceneReferences(h.m_slots[i]);
+                }
+            });
+            Host.Run(1);
+            Assert.False(hud.m_rootUI.activeSelf);
+
+            System.Collections.Hashtable members = new System.Collections.Hashtable
+            {
+                { 0, new System.Collections.Hashtable { { (byte)3, 5 }, { (byte)4, "Leader" }, { (byte)5, 30 }, { (byte)12, 0 } } },
+                { 1, new System.Collections.Hashtable { { (byte)3, 9 }, { (byte)4, "Bob" }, { (byte)5, 20 }, { (byte)12, 0 } } },
+            };
+            Answer(0, new Dictionary<byte, object> { { 1, (byte)CODE_TEAM_TYPE.TEAM_NEW }, { 6, 5 }, { 7, members } });
+            Assert.True(RunUntil(() => hud.m_rootUI.activeSelf));
+
+            string[] names = { hud.m_slots[0].m_playerName.text, hud.m_slots[1].m_playerName.text };
+            Assert.Contains("Leader", names);
+            Assert.Contains("Bob", names);
+            Assert.False(hud.m_slots[2].m_playerName.enabled);
+            Assert.Equal(2, Hero.MyHero.GetHeroTeam().GetMemberCount());
+
+            Answer(0, new Dictionary<byte, object> { { 1, (byte)CODE_TEAM_TYPE.TEAM_DISMISS } });
+            Assert.True(RunUntil(() => !hud.m_rootUI.activeSelf));
+            Assert.Null(Hero.MyHero.GetHeroTeam());
+        }
     }
 }
