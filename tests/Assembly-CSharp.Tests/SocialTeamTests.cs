@@ -12,6 +12,8 @@ namespace AssemblyCSharp.Tests
 
         public override void Dispose()
         {
+            TeamSystemManager.Instance.DeleteAll();
+            TeamSystemManager.Instance.isInSystemTeam = false;
             base.Dispose();
             Hero.mInstance = null;
         }
@@ -100,6 +102,59 @@ namespace AssemblyCSharp.Tests
             Answer(0, new Dictionary<byte, object> { { 1, (byte)CODE_TEAM_TYPE.TEAM_DISMISS } });
             Assert.True(RunUntil(() => !hud.m_rootUI.activeSelf));
             Assert.Null(Hero.MyHero.GetHeroTeam());
+        }
+    
+        [Fact]
+        public void TeamFinderOpensOnTheListAndShowsTheTeamsTheServerSends()
+        {
+            SocialFriendTests.Connect();
+            Place<GameUITeamSystem_Creat>();
+            Place<GameUITeamSystem_Team>();
+            GameUITeamSystem_List list = SocialFriendTests.Prepared<GameUITeamSystem_List>(l =>
+            {
+                l.m_Team = new GameObject[3];
+                for (int i = 0; i < 3; i++)
+                {
+                    TeamSystemOne one = SocialFriendTests.Prepared<TeamSystemOne>(o =>
+                    {
+                        o.m_Head = SocialChatTests.Rows<UISprite>(o, 4);
+                        o.m_Lv = SocialChatTests.Rows<UILabel>(o, 4);
+                        o.m_Leader = SocialChatTests.Rows<UISprite>(o, 4);
+                    });
+                    l.m_Team[i] = one.gameObject;
+                }
+            });
+            GameUITeamSystem finder = Place<GameUITeamSystem>();
+            Host.Run(1);
+
+            finder.SetShow(true);
+            Assert.True(list.m_RootUI.activeSelf);
+            Host.Run(1);
+            Dictionary<byte, object> asked = SocialChatTests.Sent(155);
+            Assert.Equal(1, asked[101]);
+            Assert.Equal(false, ((Dictionary<byte, object>)asked[100])[6]);
+
+            Dictionary<byte, object> leader = new Dictionary<byte, object> { { 0, true }, { 1, 5 }, { 2, "Leader" }, { 3, 31 }, { 5, 2 } };
+            Dictionary<byte, object> team = new Dictionary<byte, object>
+            {
+                { 1, "Come along" }, { 2, "Hard" }, { 3, "Pass" }, { 4, "Cave" }, { 5, 88 },
+                { 0, new Dictionary<byte, object> { { 0, leader } } }
+            };
+            RunUntil(() => false, 10);
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = 155,
+                Parameters = new Dictionary<byte, object> { { 3, 1 }, { 2, 2 }, { 1, new Dictionary<byte, object> { { 0, team } } } }
+            });
+            TeamSystemOne first = list.m_Team[0].GetComponent<TeamSystemOne>();
+            Assert.True(RunUntil(() => first.m_Title.text == "Come along"));
+
+            Assert.True(first.m_RootUI.activeSelf);
+            Assert.Equal("88", first.m_RoomId.text);
+            Assert.Equal("31", first.m_Lv[0].text);
+            Assert.True(first.m_Leader[0].gameObject.activeSelf);
+            Assert.False(list.m_Team[1].GetComponent<TeamSystemOne>().m_RootUI.activeSelf);
+            Assert.Equal("1 / 2", list.m_Page.text);
         }
     }
 }
