@@ -167,5 +167,37 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(2, first.goodsIDList[0].num);
             Assert.Equal(GameConfig.GetString("FirstPayMid") + " 1", ActivityData.instance.curActivityData.BagContent[1].bagName);
         }
+    
+        [Fact]
+        public void GachaSilverPotShowsItsPricesAndDrawsOnlyWithEnoughDiamonds()
+        {
+            SocialFriendTests.Connect();
+            AwardData.Instance.SetData("101,10;102,20;103,30");
+            GameUIGaQia gacha = Place<GameUIGaQia>();
+            Host.Run(1);
+            gacha.SetShow(true);
+            Assert.True(gacha.BeginPanel.activeSelf);
+            Assert.Equal(CODE_LOTTERY_PARAM.UI_OPEN, SocialChatTests.Sent(148)[1]);
+
+            Hero.MyHero.SearchingTroughSilver = 40;
+            ButtonGaqia silver = new GameObject("silver").AddComponent<ButtonGaqia>();
+            silver.Btntype = ButtonGaqia.BtnGaqia.chooseSilver;
+            silver.gameObject.SendMessage("OnClick");
+            Assert.True(gacha.GaqiaPanel.activeSelf);
+            Assert.Equal(GameConfig.GetString("Gaqia_SILVERBOX"), gacha.GaqiaTitle.text);
+            Assert.Equal("30", gacha.searchingOne_price.text);
+            Assert.Equal("270", gacha.searchingTen_price.text);
+            Assert.Equal("40/100", gacha.searchPage.text);
+
+            Hero.MyHero.VipGold = 10;
+            gacha.SearchingOne();
+            Assert.Equal(GameConfig.GetString("NOT_ENOUGH_DIAMONDS"), GameUIMessageBox.Instance.m_txtOkBox.text);
+
+            Hero.MyHero.VipGold = 100;
+            Dictionary<byte, object> draw = SocialChatTests.SentBy(148, gacha.SearchingOne);
+            Assert.Equal((byte)2, draw[2]);
+            Assert.Equal((byte)1, draw[3]);
+            Assert.Equal(CODE_LOTTERY_PARAM.LOTTERY, draw[1]);
+        }
     }
 }
