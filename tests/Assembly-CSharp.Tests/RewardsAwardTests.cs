@@ -199,5 +199,25 @@ namespace AssemblyCSharp.Tests
             Assert.Equal((byte)1, draw[3]);
             Assert.Equal(CODE_LOTTERY_PARAM.LOTTERY, draw[1]);
         }
+    
+        [Fact]
+        public void ExchangeCodeOutsideEightDigitsIsRefusedAndAValidOneIsSent()
+        {
+            SocialFriendTests.Connect();
+            Place<UIActivityPanel>();
+            UIGoftPanel gifts = Place<UIGoftPanel>();
+            Host.Run(1);
+            UIActivityButton exchange = new GameObject("exchange").AddComponent<UIActivityButton>();
+            exchange.buttonType = UIActivityButton.UIActivityButtonType.Exchage;
+
+            gifts.input.text = "123456";
+            exchange.gameObject.SendMessage("OnClick");
+            Assert.Equal(GameConfig.GetString("LBL_ACTNUMINVALID"), GameUIMessageBox.Instance.m_txtOkBox.text);
+
+            gifts.input.text = "12345678";
+            exchange.gameObject.SendMessage("OnClick");
+            Assert.Equal(12345678, SocialChatTests.Sent(162)[108]);
+            Assert.Equal(12345678, UIActivityPanel.instance.ActiveNum);
+        }
     }
 }
