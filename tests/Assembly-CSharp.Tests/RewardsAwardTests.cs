@@ -219,5 +219,30 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(12345678, SocialChatTests.Sent(162)[108]);
             Assert.Equal(12345678, UIActivityPanel.instance.ActiveNum);
         }
+    
+        [Fact]
+        public void CumulativeRechargeListShowsARowPerActivityWithItsDates()
+        {
+            SocialFriendTests.Connect();
+            FormCumulativeRechargeList form = SocialFriendTests.Prepared<FormCumulativeRechargeList>(f =>
+            {
+                GameObject row = new GameObject("row");
+                row.SetActive(false);
+                Host.FillSceneReferences(row.AddComponent<FormCumulativeRechargeListRow>());
+                f.prefabItem = row.transform;
+            });
+            form.GetList();
+            Assert.Equal((byte)ActivityData.ACTIVITY_CODE.ACTIVITY_LIST, System.Convert.ToByte(SocialChatTests.Sent(152)[0]));
+            RunUntil(() => false, 10);
+
+            Dictionary<byte, object> one = new Dictionary<byte, object> { { 1, (byte)4 }, { 2, "Spend 100" }, { 3, "2014-02-01 10:00:00" }, { 4, 2880 } };
+            Answer(152, new Dictionary<byte, object> { { 0, (byte)1 }, { 7, new Dictionary<byte, object> { { 0, one } } } });
+            Assert.True(RunUntil(() => form.parentTrans.Find("item1") != null));
+
+            FormCumulativeRechargeListRow row1 = form.parentTrans.Find("item1").GetComponent<FormCumulativeRechargeListRow>();
+            Assert.Equal("Spend 100", row1.txtName.text);
+            Assert.Equal("2014-02-01 - 2014-02-03", row1.txtTime.text);
+            Assert.False(form.lblEmptyMsg.gameObject.activeSelf);
+        }
     }
 }
