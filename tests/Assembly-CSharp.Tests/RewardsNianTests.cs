@@ -59,5 +59,29 @@ namespace AssemblyCSharp.Tests
             string win = string.Format(GameConfig.GetString("NIAN_WIN"), "5.0");
             Assert.True(RunUntil(() => hud.m_info.text == win));
         }
+    
+        [Fact]
+        public void NianPanelOffersPaidTriesWhenNoneAreLeftAndKeepsLowLevelsOut()
+        {
+            SocialFriendTests.Connect();
+            UIYearPanelAction panel = Place<UIYearPanelAction>();
+            Host.Run(1);
+            panel.SetNianData(0, 50);
+            Assert.Equal(string.Format(GameConfig.GetString("TXT_LEFTTIMES"), 0), panel.m_Times.text);
+            Assert.True(panel.m_BuyButton.activeSelf);
+            Assert.False(panel.m_StartButton.activeSelf);
+
+            panel.OnBuyTimes();
+            Assert.Equal(string.Format(GameConfig.GetString("SURVIVAL_PAY_VIP_TIMES"), 50), GameUIMessageBox.Instance.m_txtContent.text);
+            Hero.MyHero.VipGold = 10;
+            GameUIMessageBox.Instance.DoBtnYes();
+            Assert.Equal(GameConfig.GetString("NOT_ENOUGH_DIAMONDS"), GameUIMessageBox.Instance.m_txtOkBox.text);
+
+            panel.SetNianData(2, 50);
+            Assert.True(panel.m_StartButton.activeSelf);
+            Assert.Equal(2, Hero.MyHero.NianDailyTimes);
+            panel.OnStart();
+            Assert.Equal(string.Format(GameConfig.GetString("SURVIVAL_LIMIT_LEVEL"), 20), GameUIMessageBox.Instance.m_txtOkBox.text);
+        }
     }
 }
