@@ -244,5 +244,28 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("2014-02-01 - 2014-02-03", row1.txtTime.text);
             Assert.False(form.lblEmptyMsg.gameObject.activeSelf);
         }
+    
+        [Fact]
+        public void MoonFestivalRowsShowMissingItemsRedAndGreyTheExchange()
+        {
+            SocialFriendTests.Connect();
+            Form_AwardsMoonFestival form = SocialFriendTests.Prepared<Form_AwardsMoonFestival>(f =>
+            {
+                GameObject row = new GameObject("row");
+                Host.FillSceneReferences(row.AddComponent<Form_AwardsMoonFestival_Row>());
+                f.rowPrefab = row;
+            });
+            Host.Run(1);
+            Assert.False(form.FormMain.gameObject.activeSelf);
+
+            form.Show_FormMain();
+            Form_AwardsMoonFestival_Row[] rows = form.parentTrans.GetComponentsInChildren<Form_AwardsMoonFestival_Row>();
+            Assert.Equal(2, rows.Length);
+            Form_AwardsMoonFestival_Row first = System.Array.Find(rows, r => r.ID == 1);
+            Assert.Equal("Small Potion*5", first.itemCount_1.text);
+            Assert.Equal(Color.red, first.itemCount_1.color);
+            Assert.Equal("0", first.packsItemCount_1.text);
+            Assert.False(first.btnCollider.enabled);
+        }
     }
 }
