@@ -1,0 +1,90 @@
+using System.Collections;
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    // The gift centre's task list and claim button, fed by the gift-task handler (op 137).
+    public class RewardsGiftTests : HostTest
+    {
+        GoftGrid grid;
+
+        public override void Dispose()
+        {
+            UIGiftNetMsg.Instance.ClearData();
+            base.Dispose();
+            Hero.mInstance = null;
+        }
+
+        // The gift centre with a task grid whose row prefab carries its claim button, and the level tab's task data.
+        void PlaceLevelTab()
+        {
+            SocialFriendTests.Connect();
+            GameConfig.Instance.giftStringConfig.Init();
+            Place<UIGoftPanel>();
+            grid = SocialFriendTests.Prepared<GoftGrid>(g =>
+            {
+                g.parent.gameObject.name = "rows";
+                GameObject row = new GameObject("task");
+                row.SetActive(false);
+                GiftItem item = Host.FillSceneReferences(row.AddComponent<GiftItem>());
+                Host.FillSceneReferences(item.m_GetReward_Button.gameObject.AddComponent<ButtonGiftEvent>()).giftItem = item;
+                g.prefab = row;
+            });
+            Host.Run(1);
+            Hashtable tasks = new Hashtable { { 102, new Hashtable { { (byte)0, 10 }, { (byte)1, (byte)0 }, { (byte)2, (byte)0 } } } };
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = 137,
+                Parameters = new Dictionary<byte, object> { { 0, (byte)E_ACTIVE_TASK_TYPE.ROLE_ACTIVE_TASK_DATA }, { 1, tasks } }
+            });
+            Assert.True(RunUntil(() => UIGiftNetMsg.Instance.findDataById(102) != null));
+            grid.RefreshItem(GiftStringConfig.m_Datas[3]);
+        }
+
+        GiftItem Row(int taskId)
+        {
+            foreach (Transform t in grid.parent.transform)
+            {
+                GiftItem item = t.GetComponent<GiftItem>();
+                if (item != null && item.activeTaskInfo.taskId == taskId) return item;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void LevelTabListsItsTasksAndOpensOnlyTheReachedOne()
+        {
+            PlaceLevelTab();
+            Assert.Equal(GiftStringConfig.m_Datas[3].content, grid.activeContent.text);
+
+            GiftItem reached = Row(102), notYet = Row(103);
+            Assert.Equal("Reach level 10", reached.left_label.text);
+            Assert.True(reached.m_GetReward_Button.box_collider.enabled);
+            Assert.Equal(GameConfig.GetString("GETREWARDBOXBUTTON"), reached.m_GetReward_Button.btn_label.text);
+            Assert.False(notYet.m_GetReward_Button.box_collider.enabled);
+            Assert.Equal(Color.grey, notYet.m_GetReward_Button.background.color);
+        }
+
+        [Fact]
+        public void ClaimButtonAsksForTheRewardAndTheAnswerClosesIt()
+        {
+            PlaceLevelTab();
+            GiftItem reached = Row(102);
+            Dictionary<byte, object> sent = SocialChatTests.SentBy(137, () => reached.m_GetReward_Button.gameObject.SendMessage("OnClick"));
+            Assert.Equal((byte)E_ACTIVE_TASK_TYPE.ROLE_ACTIVE_TASK_RECEIVE, System.Convert.ToByte(sent[0]));
+            Assert.Equal(102, sent[1]);
+
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = 137,
+                Parameters = new Dictionary<byte, object> { { 0, (byte)E_ACTIVE_TASK_TYPE.ROLE_ACTIVE_TASK_RECEIVE }, { 1, 102 } }
+            });
+            Assert.True(RunUntil(() => GameUIMessageBox.Instance.m_txtOkBox.text == GameConfig.GetString("SURVIVAL_TIP_REWARD")));
+            Assert.False(reached.m_GetReward_Button.box_collider.enabled);
+            Assert.True(UIGiftNetMsg.Instance.findDataById(102).isReceive);
+        }
+    }
+}
