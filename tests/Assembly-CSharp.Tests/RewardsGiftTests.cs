@@ -86,5 +86,43 @@ namespace AssemblyCSharp.Tests
             Assert.False(reached.m_GetReward_Button.box_collider.enabled);
             Assert.True(UIGiftNetMsg.Instance.findDataById(102).isReceive);
         }
+    
+        [Fact]
+        public void GiftCentreMakesATabPerOpenGiftAndTheTabsSwitchPages()
+        {
+            SocialFriendTests.Connect();
+            GameConfig.Instance.giftStringConfig.Init();
+            UIGoftPanel centre = SocialFriendTests.Prepared<UIGoftPanel>(c =>
+            {
+                c.goPanels = new GameObject[3];
+                for (int i = 0; i < 3; i++) c.goPanels[i] = new GameObject("page" + i);
+            });
+            Hashtable open = new Hashtable { { 1, new Hashtable() }, { 3, new Hashtable() } };
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = 137,
+                Parameters = new Dictionary<byte, object> { { 0, (byte)E_ACTIVE_TASK_TYPE.ROLE_ACTIVE_TASK_OPEN_LIST }, { 1, open } }
+            });
+            Assert.True(RunUntil(() => UIGiftNetMsg.Instance.GetExistByType(3)));
+
+            ButtonPanelManger tabs = SocialFriendTests.Prepared<ButtonPanelManger>(t =>
+            {
+                t.initShowType = 3;
+                GameObject tab = new GameObject("tab");
+                Host.FillSceneReferences(tab.AddComponent<ButtonGoft>());
+                t.buttonPrefab = tab;
+            });
+            Host.Run(1);
+
+            ButtonGoft[] buttons = tabs.buttonParent.GetComponentsInChildren<ButtonGoft>();
+            Assert.Equal(2, buttons.Length); // the weekend gift (14) is not open
+            Assert.True(centre.goPanels[1].activeSelf);
+            Assert.False(centre.goPanels[0].activeSelf);
+
+            ButtonGoft firstPay = System.Array.Find(buttons, b => b.label.text == "First Recharge");
+            firstPay.gameObject.SendMessage("OnClick");
+            Assert.True(centre.goPanels[0].activeSelf);
+            Assert.False(centre.goPanels[1].activeSelf);
+        }
     }
 }
