@@ -25,6 +25,32 @@ namespace AssemblyCSharp.Tests
             Host.Run(1);
         }
 
+
+        // The team finder with its list (three team rows), create and my-team panels.
+        static GameUITeamSystem PlaceFinder()
+        {
+            SocialFriendTests.Connect();
+            Place<GameUITeamSystem_Creat>();
+            Place<GameUITeamSystem_Team>();
+            SocialFriendTests.Prepared<GameUITeamSystem_List>(l =>
+            {
+                l.m_Team = new GameObject[3];
+                for (int i = 0; i < 3; i++)
+                {
+                    TeamSystemOne one = SocialFriendTests.Prepared<TeamSystemOne>(o =>
+                    {
+                        o.m_Head = SocialChatTests.Rows<UISprite>(o, 4);
+                        o.m_Lv = SocialChatTests.Rows<UILabel>(o, 4);
+                        o.m_Leader = SocialChatTests.Rows<UISprite>(o, 4);
+                    });
+                    l.m_Team[i] = one.gameObject;
+                }
+            });
+            GameUITeamSystem finder = Place<GameUITeamSystem>();
+            Host.Run(1);
+            return finder;
+        }
+
         static void Answer(short returnCode, Dictionary<byte, object> parameters)
         {
             RunUntil(() => false, 10); // the stand-in's echo of a request comes first
@@ -107,25 +133,8 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void TeamFinderOpensOnTheListAndShowsTheTeamsTheServerSends()
         {
-            SocialFriendTests.Connect();
-            Place<GameUITeamSystem_Creat>();
-            Place<GameUITeamSystem_Team>();
-            GameUITeamSystem_List list = SocialFriendTests.Prepared<GameUITeamSystem_List>(l =>
-            {
-                l.m_Team = new GameObject[3];
-                for (int i = 0; i < 3; i++)
-                {
-                    TeamSystemOne one = SocialFriendTests.Prepared<TeamSystemOne>(o =>
-                    {
-                        o.m_Head = SocialChatTests.Rows<UISprite>(o, 4);
-                        o.m_Lv = SocialChatTests.Rows<UILabel>(o, 4);
-                        o.m_Leader = SocialChatTests.Rows<UISprite>(o, 4);
-                    });
-                    l.m_Team[i] = one.gameObject;
-                }
-            });
-            GameUITeamSystem finder = Place<GameUITeamSystem>();
-            Host.Run(1);
+            GameUITeamSystem finder = PlaceFinder();
+            GameUITeamSystem_List list = GameUITeamSystem_List.Instance;
 
             finder.SetShow(true);
             Assert.True(list.m_RootUI.activeSelf);
@@ -155,6 +164,38 @@ namespace AssemblyCSharp.Tests
             Assert.True(first.m_Leader[0].gameObject.activeSelf);
             Assert.False(list.m_Team[1].GetComponent<TeamSystemOne>().m_RootUI.activeSelf);
             Assert.Equal("1 / 2", list.m_Page.text);
+        }
+    
+        [Fact]
+        public void CreatingATeamWithoutChoosingAStageShowsTheIncompleteBox()
+        {
+            PlaceFinder();
+            GameUITeamSystem_Creat create = GameUITeamSystem_Creat.Instance;
+            create.SetShow(true);
+            Assert.NotEqual("", create.m_TeamTitle.text);
+            Assert.Equal(5, create.m_DifficultyPopup.items.Count);
+            Assert.Equal(GameConfig.GetString("PleaseChoose"), create.m_DifficultyPopup.selection);
+
+            ButtonTeamSystem_Creat button = new GameObject("create").AddComponent<ButtonTeamSystem_Creat>();
+            button.style = ButtonTeamSystem_Creat.STYLE.Creat;
+            button.OnClick();
+            Assert.Equal(GameConfig.GetString("TeamSystemError1"), GameUIMessageBox.Instance.m_txtOkBox.text);
+            RunUntil(() => false, 10);
+            Assert.Null(LastSent(155));
+        }
+
+        [Fact]
+        public void CloseButtonShutsTheFinderAndItsListRefresh()
+        {
+            GameUITeamSystem finder = PlaceFinder();
+            finder.SetShow(true);
+            Assert.True(GameUITeamSystem_List.Instance.m_RootUI.activeSelf);
+
+            ButtonTeamSystem close = new GameObject("close").AddComponent<ButtonTeamSystem>();
+            close.OnClick();
+            Assert.False(finder.IsShow());
+            Assert.False(GameUITeamSystem_List.Instance.m_RootUI.activeSelf);
+            Assert.False(GameUITeamSystem_List.Instance.IsInvoking("AutoGetList"));
         }
     }
 }
