@@ -25,13 +25,22 @@ namespace AssemblyCSharp.Tests
             Host.Run(1);
         }
 
-
         // The team finder with its list (three team rows), create and my-team panels.
         static GameUITeamSystem PlaceFinder()
         {
             SocialFriendTests.Connect();
             Place<GameUITeamSystem_Creat>();
-            Place<GameUITeamSystem_Team>();
+            SocialFriendTests.Prepared<GameUITeamSystem_Team>(t =>
+            {
+                t.m_UserName = SocialChatTests.Rows<UILabel>(t, 4);
+                t.m_Face = SocialChatTests.Rows<UISprite>(t, 4);
+                t.m_Profession = SocialChatTests.Rows<UISprite>(t, 4);
+                t.m_GS = SocialChatTests.Rows<UILabel>(t, 4);
+                t.m_Lv = SocialChatTests.Rows<UILabel>(t, 4);
+                t.m_Button = SocialChatTests.Rows<UISlicedSprite>(t, 4);
+                t.m_ButtonText = SocialChatTests.Rows<UILabel>(t, 4);
+                t.m_Leader = SocialChatTests.Rows<UISprite>(t, 4);
+            });
             SocialFriendTests.Prepared<GameUITeamSystem_List>(l =>
             {
                 l.m_Team = new GameObject[3];
@@ -196,6 +205,34 @@ namespace AssemblyCSharp.Tests
             Assert.False(finder.IsShow());
             Assert.False(GameUITeamSystem_List.Instance.m_RootUI.activeSelf);
             Assert.False(GameUITeamSystem_List.Instance.IsInvoking("AutoGetList"));
+        }
+    
+        [Fact]
+        public void MyTeamShowsItsMembersAndGivesTheLeaderKickButtons()
+        {
+            GameUITeamSystem finder = PlaceFinder();
+            TeamSystemManager.Instance.isInSystemTeam = true;
+            finder.SetShow(true);
+            GameUITeamSystem_Team mine = GameUITeamSystem_Team.Instance;
+            Assert.True(mine.IsShow());
+            Assert.True(SocialChatTests.Sent(155).ContainsKey((byte)eReqSysTeam.My));
+
+            Dictionary<byte, object> me = new Dictionary<byte, object> { { 0, true }, { 1, 1 }, { 2, "Me" }, { 3, 30 }, { 4, 900 }, { 5, 1 } };
+            Dictionary<byte, object> bob = new Dictionary<byte, object> { { 0, false }, { 1, 2 }, { 2, "Bob" }, { 3, 25 }, { 4, 700 }, { 5, 2 } };
+            Dictionary<byte, object> team = new Dictionary<byte, object>
+            {
+                { 1, "Ours" }, { 2, "Hard" }, { 3, "Pass" }, { 4, "Cave" }, { 5, 88 },
+                { 0, new Dictionary<byte, object> { { 0, me }, { 1, bob } } }
+            };
+            RunUntil(() => false, 10);
+            Peer.ServerRespond(new OperationResponse { OperationCode = 155, Parameters = new Dictionary<byte, object> { { (byte)eSysTeam.My, team } } });
+            Assert.True(RunUntil(() => mine.m_Title.text == "Ours"));
+
+            Assert.Equal("Bob", mine.m_UserName[1].text);
+            Assert.Equal("LV: 25", mine.m_Lv[1].text);
+            Assert.True(mine.m_Dismiss.activeSelf);
+            Assert.Equal(GameConfig.GetString("TeamSystemButton1"), mine.m_ButtonText[0].text); // leave, for me
+            Assert.Equal(GameConfig.GetString("TeamSystemButton0"), mine.m_ButtonText[1].text); // kick, for Bob
         }
     }
 }
