@@ -221,5 +221,25 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("Ann", panel.m_sendName.text);
             Assert.False(panel.friendPanel.activeSelf);
         }
+    
+        [Fact]
+        public void AttachmentIconShowsTheItemAndItsStack()
+        {
+            GameConfig.Instance.Init();
+            IconToSend icon = Place<IconToSend>();
+            ItemBase potion = GameConfig.Instance.ItemDatabase.FindItemByID(2001);
+            InvGameItem item = new InvGameItem(77, potion);
+            item.CountOfStack = 3;
+            icon.setdate(item);
+
+            Assert.True(icon.icon.enabled);
+            Assert.Equal(potion.iconName, icon.icon.spriteName);
+            Assert.True(icon.backcolor.enabled);
+            Assert.Equal("3", icon.Num.text); // potions stack
+
+            item.CountOfStack = 1;
+            icon.setdate(item);
+            Assert.Equal("", icon.Num.text);
+        }
     }
 }
