@@ -213,5 +213,24 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(1, PlayerPrefs.GetInt("SAV_CONTROLCHAT_TEAM"));
             Assert.Equal(0, PlayerPrefs.GetInt("SAV_CONTROLCHAT_WORLD"));
         }
+    
+        [Fact]
+        public void WorldChannelNeedsTheVipRightUnlessGm()
+        {
+            PlaceChat();
+            int wait;
+            Assert.False(GameConfig.Instance.VipConfiger.GetVipPow(0, EVipPowType.EVPT_WORLDCHAT, out wait));
+            box.Select_1();
+            box.m_NormalInputText.text = "hello world";
+            box.SendText();
+            RunUntil(() => false, 10);
+            Assert.Null(LastSent(171));
+            Assert.Contains(GameConfig.GetString("ID_ChatSystem_World_Vip"), box.m_lblShowText.textLabel.text);
+
+            Hero.MyHero.nGMLevel = 1; // a GM speaks on the world channel without the VIP right
+            box.SendText();
+            Assert.Equal(1, Sent(171)[0]);
+            Assert.Equal("hello world", Sent(171)[1]);
+        }
     }
 }
