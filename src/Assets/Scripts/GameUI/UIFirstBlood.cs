@@ -40,7 +40,7 @@ public class UIFirstBlood : MonoBehaviour
 
     void OnEnable()
     {
-        showDetail(FirstBloodQueue.Instance.GetQueue(), 3f);
+        CheckShow();
     }
 
 
