@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +18,11 @@ namespace AssemblyCSharp.Tests
         {
             Hero.mInstance = null;
             Time.timeScale = 1f;
+            SoundManager.ms_volumeMusic = SoundManager.ms_volumeSound = 1f;
+            foreach (string field in new[] { "mListener", "ms_asUISound", "ms_asMusic" })
+                typeof(SoundManager).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            ButtonTitleSettings.screen = ButtonTitleSettings.TITLE_STYLE.GAMESETTING;
+            GameConfig.Instance.SetCurQuality(GameConfig.E_GRAPHIC_QUALITY.E_MID);
             base.Dispose();
         }
 
@@ -67,8 +73,10 @@ namespace AssemblyCSharp.Tests
 
             Host.Run(31);
             Assert.Equal(string.Format(GameConfig.GetString("TEAM_LEFTSEC"), 119), death.m_lbLeftTime.text);
-            Host.Run(120 * 30);
-            Assert.Equal(101, HeroTests.Sent(179).Parameters[1]); // back to the town
+            death.StartDeathCountDown(1); // the last second of the two minutes
+            Host.Run(61);
+            Assert.True(RunUntil(() => LastSent(179) != null, 10));
+            Assert.Equal(101, LastSent(179).Parameters[1]); // back to the town
         }
 
         [Fact]
@@ -135,6 +143,199 @@ namespace AssemblyCSharp.Tests
             hud.SetCurStatue(GameUIHUD.E_UISTATUS.E_MAINHUD);
             Assert.False(GameUIDeath.Instance.m_uiRoot.activeSelf);
             Assert.True(GameUIHUDChatBox.Instance.m_uiRoot.activeSelf);
+        }
+    
+        // a button of the settings panel, its fields set before it wakes
+        static T Button<T>(Action<T> set) where T : MonoBehaviour
+        {
+            GameObject go = new GameObject(typeof(T).Name);
+            go.SetActive(false);
+            T button = go.AddComponent<T>();
+            set(button);
+            Host.FillSceneReferences(button);
+            go.SetActive(true);
+            return button;
+        }
+
+        // the settings panel as its prefab holds it: 21 music and 21 sound bars, quality and frame-rate boxes; the sound manager
+        static GameUISettings PlaceSettings()
+        {
+            new GameObject("camera").AddComponent<AudioListener>();
+            Place<SoundManager>();
+            Place<FPSShowControl>();
+            GameUISettings settings = Place<GameUISettings>();
+            for (int i = 0; i <= 20; i++)
+            {
+                int index = i;
+                Button<ButtonUIGameSettings>(b => { b.style = ButtonUIGameSettings.PROGRESS_STYLE.MUSIC; b.index = index; });
+                Button<ButtonUIGameSettings>(b => { b.style = ButtonUIGameSettings.PROGRESS_STYLE.SOUND; b.index = index; });
+            }
+            settings.m_boxs = Parts<UICheckbox>(3);
+            settings.m_fpsboxs = Parts<UICheckbox>(3);
+            string[] quality = { "OnHigh", "OnMid", "OnLow" }, fps = { "OnFpsHigh", "OnFpsMid", "OnFpsLow" };
+            for (int i = 0; i < 3; i++)
+            {
+                settings.m_boxs[i].eventReceiver = settings.m_fpsboxs[i].eventReceiver = settings.gameObject;
+                settings.m_boxs[i].functionName = quality[i];
+                settings.m_fpsboxs[i].functionName = fps[i];
+            }
+            Host.Run(1);
+            return settings;
+        }
+
+        static int MusicBarsLit()
+        {
+            int lit = 0;
+            foreach (ButtonUIGameSettings bar in ButtonUIGameSettings.musicDict.Values) if (bar.imgBar.enabled) lit++;
+            return lit;
+        }
+
+        [Fact]
+        public void SettingsPanelShowsTheVolumesAndQualityAndSavesTheChanges()
+        {
+            PlayerPrefs.SetFloat("SAV_MUSIC", 0.5f);
+            GameUISettings settings = PlaceSettings();
+            Assert.False(settings.m_rootUI.activeSelf);
+
+            settings.SetShow(true);
+            Assert.True(settings.m_GameRoot.activeSelf);
+            Assert.False(settings.m_FunRoot.activeSelf);
+            Assert.Equal("chatchannel_s", settings.gameImgBg.spriteName);
+            Assert.Equal(11, MusicBarsLit()); // half of 21 bars
+            Assert.Equal("checkbox_selected", settings.autoShootImg.spriteName); // shooting and aiming on by default
+            Assert.Equal("checkbox_normal", settings.autoPickImg.spriteName);
+            Assert.True(settings.m_boxs[(int)GameConfig.E_GRAPHIC_QUALITY.E_MID].isChecked);
+
+            settings.m_boxs[0].isChecked = true;
+            Assert.Equal(GameConfig.E_GRAPHIC_QUALITY.E_HIGH, GameConfig.Instance.GetCurQuality());
+            settings.SilentGBM();
+            Assert.Equal(1, MusicBarsLit()); // the first bar stays
+            Assert.Equal(0f, PlayerPrefs.GetFloat("SAV_MUSIC"));
+
+            settings.Default(); // on the game tab: volumes back to 3/4
+            Assert.Equal(0.75f, SoundManager.ms_volumeMusic);
+            Assert.Equal(16, MusicBarsLit());
+            settings.Confirm();
+        }
+
+        [Fact]
+        public void SettingsButtonsSwitchTabsToggleFunctionsSetTheVolumeAndShowTheFrameRate()
+        {
+            GameUISettings settings = PlaceSettings();
+            settings.SetShow(true);
+
+            Button<ButtonTitleSettings>(b => b.style = ButtonTitleSettings.TITLE_STYLE.FUNSETTING).SendMessage("OnClick");
+            Assert.True(settings.m_FunRoot.activeSelf);
+            Assert.False(settings.m_GameRoot.activeSelf);
+            ButtonUIFunSettings pick = Button<ButtonUIFunSettings>(b => b.style = ButtonUIFunSettings.FUN_STYLE.AUTOPICK);
+            pick.SendMessage("OnClick");
+            Assert.Equal("checkbox_selected", settings.autoPickImg.spriteName);
+            Assert.Equal(1, PlayerPrefs.GetInt("SAV_AUTOPICK"));
+            pick.SendMessage("OnClick");
+            Assert.Equal(0, PlayerPrefs.GetInt("SAV_AUTOPICK"));
+
+            Button<ButtonUIFunSettings>(b => b.style = ButtonUIFunSettings.FUN_STYLE.AUTOFPS).SendMessage("OnClick");
+            Assert.True(FPSShowControl.Instance.UIRoot.activeSelf);
+            Host.Run(31);
+            Assert.Matches("^FPS: (29|30) fps$", FPSShowControl.Instance.lbl_ShowFps.text); // 30 frames a second
+            Assert.Equal(Color.yellow, FPSShowControl.Instance.lbl_ShowFps.color);
+
+            ButtonUIGameSettings.musicDict[6].SendMessage("OnClick");
+            Assert.Equal(0.3f, PlayerPrefs.GetFloat("SAV_MUSIC"), 3);
+            Assert.Equal(7, MusicBarsLit());
+        }
+    
+        [Fact]
+        public void SoundManagerPutsTwoSourcesOnTheListenerAtTheSavedVolumes()
+        {
+            PlayerPrefs.SetFloat("SAV_SOUND", 0.4f);
+            PlayerPrefs.SetFloat("SAV_MUSIC", 0.6f);
+            GameObject listener = new GameObject("camera");
+            listener.AddComponent<AudioListener>();
+            Place<SoundManager>();
+            Host.Run(1);
+
+            AudioSource[] sources = listener.GetComponents<AudioSource>();
+            Assert.Equal(2, sources.Length);
+            Assert.Equal(0.4f, sources[0].volume);
+            Assert.Equal(0.6f, sources[1].volume);
+            Assert.True(sources[1].loop); // the music
+
+            SoundManager.Instance.SetMusicVolume(0f);
+            Assert.False(sources[1].isPlaying);
+            SoundManager.Instance.SetMusicVolume(0.2f);
+            Assert.True(sources[1].isPlaying);
+            SoundManager.Instance.SetSoundVolume(0.9f);
+            Assert.Equal(0.9f, sources[0].volume);
+            Assert.Equal(0.9f, PlayerPrefs.GetFloat("SAV_SOUND"));
+        }
+    
+        // a run of Forest Road I (damage 2000, inflicted 500, 180 s, combo 20): half the damage, 300 taken, a 10-hit combo
+        static void PlayForestRoad(Hero hero)
+        {
+            GameConfig.Instance.StorymodeDB.Init();
+            hero.CurStoryID = 2001;
+            hero.SetLevelReset();
+            hero.SetLevelStart();
+            hero.IncAmountOfDamage(1000);
+            hero.IncAmountOfInflicted(300);
+            for (int i = 0; i < 10; i++) hero.IncComboCount();
+        }
+
+        [Fact]
+        public void ScoreScreenRatesEachPartAndTheMeanThenAsksForTheTicketOfThatRank()
+        {
+            Connect();
+            Hero hero = HeroTests.MakeHero(1, 10);
+            PlayForestRoad(hero);
+            hero.SetLevelFinish();
+            GameUITicket ticket = Place<GameUITicket>();
+            GameUIScore score = Place<GameUIScore>();
+            Host.Run(1);
+            Assert.False(score.m_uiRoot.activeSelf);
+            Assert.Equal(GameConfig.GetString("TOTALDAMAGE"), score.txtDamage.text);
+
+            score.SetShow(true);
+            Assert.Equal("B", score.lblDamageScore.text);   // 50
+            Assert.Equal("SSS", score.lblInflictedScore.text); // 100
+            Assert.Equal("SSS", score.lblTimeScore.text);
+            Assert.Equal("B", score.lblComboScore.text);    // 50
+            Assert.Equal("S", score.GetScoreString());       // mean 75
+            Assert.False(score.score1.enabled);
+            Assert.Equal("s", score.score2.spriteName);
+
+            Button<ScoreButton>(b => b.btnType = ScoreButton.ButtonType.CONFIREMSCORE).SendMessage("OnClick");
+            Assert.False(score.m_uiRoot.activeSelf);
+            Assert.True(ticket.m_uiRoot.activeSelf);
+            Assert.Equal(5, HeroTests.Sent(195).Parameters[1]); // rank S asks for ticket level 5
+        }
+
+        [Fact]
+        public void LevelEndCountsDownThenCheersAndShowsTheScore()
+        {
+            Hero hero = HeroTests.MakeHero(1, 10);
+            hero.GameMapId = 301; // survival: story maps end their own way
+            PlayForestRoad(hero);
+            PlayerController player = DeadPlayer();
+            player.m_bDieing = false;
+            hero.heroObj = player.gameObject;
+            GameUIHUD hud = PlaceHud();
+            GameUITextLog log = Place<GameUITextLog>();
+            GameEnd end = Place<GameEnd>();
+            Host.Run(1);
+
+            end.OnMsgGameEnd();
+            end.OnMsgGameEnd(); // once only
+            Host.Run(1);
+            Assert.Equal(string.Format(GameConfig.GetString("STORYGAME_END"), 15), log.m_mainLabel.text);
+            Host.Run(30);
+            Assert.Equal(string.Format(GameConfig.GetString("STORYGAME_END"), 14), log.m_mainLabel.text);
+            Host.Run(14 * 30);
+            Assert.False(log.m_mainLabel.enabled);
+            Assert.False(GameUIScore.Instance.m_uiRoot.activeSelf);
+            Host.Run(4 * 30);
+            Assert.True(GameUIScore.Instance.m_uiRoot.activeSelf);
+            Assert.Equal("S", GameUIScore.Instance.GetScoreString());
         }
     }
 }
