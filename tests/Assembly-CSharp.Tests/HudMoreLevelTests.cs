@@ -337,5 +337,19 @@ namespace AssemblyCSharp.Tests
             Assert.True(GameUIScore.Instance.m_uiRoot.activeSelf);
             Assert.Equal("S", GameUIScore.Instance.GetScoreString());
         }
+    
+        [Fact]
+        public void ReviveButtonTakesTheHudBackFromTheDeathPanel()
+        {
+            Hero hero = HeroTests.MakeHero(1, 10);
+            hero.GameMapId = 201;
+            GameUIHUD hud = PlaceHud();
+            hud.DoDeathPanel();
+            Assert.True(GameUIDeath.Instance.m_uiRoot.activeSelf);
+
+            Place<HUDDeathContinue>().SendMessage("OnClick");
+            Assert.False(GameUIDeath.Instance.m_uiRoot.activeSelf);
+            Assert.True(GameUIHUDChatBox.Instance.m_uiRoot.activeSelf);
+        }
     }
 }

@@ -15,6 +15,7 @@ namespace AssemblyCSharp.Tests
         public override void Dispose()
         {
             UnLock_Datas.Instance.ClearAllUnlocks();
+            GameReview.instance.lastDateTime = DateTime.MinValue;
             UITeachingData.instance.curTeachingStage = TeachingStage.TeachingStage_Max;
             Hero.mInstance = null;
             base.Dispose();
@@ -150,6 +151,33 @@ namespace AssemblyCSharp.Tests
             Assert.True(box.m_inputBoxPanel.activeSelf);
             Assert.Equal("ServerIP UDPLINK", box.m_txtInputBox.text);
             Assert.Equal("192.168.1.253:5055", box.m_inputBox.text);
+        }
+    
+        [Fact]
+        public void StoreReviewIsAskedEveryHalfHourUntilThePlayerAgrees()
+        {
+            Hero hero = HeroTests.MakeHero(1, 10);
+            hero.IsFiveStar = 1; // the server turned the prompt on
+            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            GameReview.instance.lastDateTime = DateTime.Now.AddMinutes(-31);
+            Place<GameUIMainMenu>();
+            Host.Run(2);
+
+            Assert.True(box.m_MsgBoxPanel.activeSelf);
+            Assert.Equal(GameConfig.GetString("GAME_REVIEW_CONTENT"), box.m_txtContent.text);
+            Assert.Equal(GameConfig.GetString("GAME_REVIEW_NOW_REVIEW"), box.m_Yes.GetComponent<MessageBoxButton>().label.text);
+            box.m_No.SendMessage("OnClick"); // later: asked again in 30 minutes
+            Host.Run(31);
+            Assert.False(box.m_MsgBoxPanel.activeSelf);
+
+            GameReview.instance.lastDateTime = DateTime.Now.AddMinutes(-30);
+            Host.Run(31);
+            box.m_Yes.SendMessage("OnClick");
+            Assert.True(GameReview.instance.isReview);
+            Assert.Equal(1, PlayerPrefs.GetInt("~isReview"));
+            GameReview.instance.lastDateTime = DateTime.Now.AddMinutes(-40);
+            Host.Run(31);
+            Assert.False(box.m_MsgBoxPanel.activeSelf); // never again
         }
     }
 }
