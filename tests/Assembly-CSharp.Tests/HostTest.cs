@@ -45,12 +45,10 @@ namespace AssemblyCSharp.Tests
             get { return (PhotonPeer)typeof(Game).GetField("peer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Game.Instance); }
         }
 
-        // Runs frames, giving Game's network thread time to pump, until done() or the frame count
-        // (and ten seconds, on a busy machine).
+        // Runs frames, giving Game's network thread time to pump, until done() or the frame count.
         protected static bool RunUntil(Func<bool> done, int frames = 300)
         {
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            for (int i = 0; (i < frames || clock.ElapsedMilliseconds < 10000) && !done(); i++)
+            for (int i = 0; i < frames && !done(); i++)
             {
                 Host.Frame();
                 Thread.Sleep(5);

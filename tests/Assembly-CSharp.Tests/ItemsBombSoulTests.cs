@@ -264,7 +264,6 @@ namespace AssemblyCSharp.Tests
             raw.IsMaster = true;
             Hero.MyHero.myRoleData = raw;
             Hero.MyHero.InitRoleData();
-            GameConfig.Instance.SuitMgr.Init(); // the suit names, as GameConfig.Init reads them (a failed bundle load empties them)
             return Hero.MyHero;
         }
 

@@ -24,6 +24,7 @@ public class SuitManager : CsvLoader
 			return;	
 		
 		m_SuitNames.Clear();
+		m_SuitData.Clear();
 		
 		foreach (CsvRow row in rows)
 		{

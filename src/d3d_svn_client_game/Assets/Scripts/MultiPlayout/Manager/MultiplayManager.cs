@@ -479,9 +479,6 @@ public class MultiplayManager
 
                 }
                 break;
-            case 191:
-                FormatChat.Instance.ProcessEventData(eventData);
-                break;
             case 190://组队报名
                 int PlayerID = (int)eventData[(byte)6];
                 int Count = (int)eventData[(byte)14];
