@@ -77,7 +77,7 @@ public class DataRowHoly : MonoBehaviour
         {
             txtName.gameObject.SetActive(false);
         }
-        GuildHolyInfo gInfo = GuildHolyDetailConfigDB.Instance.GetInfo(currentHolyType, currentHolyLevel);
+        GuildHolyInfo gInfo = GuildHolyDetailConfigDB.Instance.GetInfo(info.HolyType, currentHolyLevel);
         EffectText = gInfo.EffectText;
         if (txtEffectText != null)
         {

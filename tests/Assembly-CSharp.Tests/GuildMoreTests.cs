@@ -1,0 +1,366 @@
+using System.Collections;
+using ExitGames.Client.Photon;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    // The guild window of a member: its forms as the scene holds them, tabs, info, members and applications.
+    public abstract class GuildMoreTest : GuildTradeTest
+    {
+        protected FormBaseInfo window;
+
+        // The guild window with its forms and a connected Game.
+        protected void OpenWindow()
+        {
+            Connect();
+            MessageBox();
+            Place<GuildMain>();
+            Place<FormGuild>();
+            Place<FormGuildCreate>();
+            Place<FormHoly>();
+            Place<PurviewBO>();
+            Place<FormCommon>();
+            Place<GuildOnlineShop>();
+            Place<CtrlButton_GuildMember>();
+            Place<FormGuildBaseInfo_TabA>();
+            Place<FormBaseInfo_TabB>();
+            Place<FormBaseInfoTabCtrl>();
+            window = Place<FormBaseInfo>();
+            Host.Run(1);
+        }
+
+        // The request of that sub-operation already sent, without waiting.
+        protected static SentOperation SentGuildNow(SubOperationCode sub)
+        {
+            return System.Linq.Enumerable.LastOrDefault(Peer.SentOperations, o => o.OperationCode == (byte)ClientOperationCode.Guild
+                && o.Parameters.ContainsKey((byte)ParameterCode.SubOperationCode) && (byte)o.Parameters[(byte)ParameterCode.SubOperationCode] == (byte)sub);
+        }
+
+        protected static Hashtable Member(int roleId, string name, int post, int profession, int grade, int online, string lastLogin)
+        {
+            return Table(ParameterCode.PlayerRoleID, roleId, ParameterCode.GuildMemberName, name, ParameterCode.GuildMemberPost, post,
+                ParameterCode.GuildMemberProfession, profession, ParameterCode.GuildMemberGrade, grade, ParameterCode.GuildMemberContribution, 40,
+                ParameterCode.GuildMemberLastLogin, lastLogin, ParameterCode.GuildMemberPrestige, 1, ParameterCode.GuildMemberOnline, online);
+        }
+    }
+
+    public class GuildMoreWindowTests : GuildMoreTest
+    {
+        [Fact]
+        public void GuildInfoAnswerOpensTheWindowOnTheBaseInfoTab()
+        {
+            OpenWindow();
+            FormGuildBaseInfo_TabA tabA = FormGuildBaseInfo_TabA.Instance;
+            foreach (int id in new[] { Enum_UI_BaseInfo.Level, Enum_UI_BaseInfo.GuildPoints, Enum_UI_BaseInfo.MemberCount, Enum_UI_BaseInfo.Post, Enum_UI_BaseInfo.Reputation })
+            {
+                GameObject label = new GameObject("label" + id);
+                label.AddComponent<UILabel>();
+                label.AddComponent<GOInfo>().ID = id;
+                label.transform.parent = tabA.transform;
+            }
+
+            Hashtable member = Table(ParameterCode.GuildMemberPost, 2, ParameterCode.GuildMemberContribution, 70,
+                ParameterCode.GuildMemberNextContribution, 100, ParameterCode.GuildMemberPrestige, 1);
+            Hashtable guild = Table(ParameterCode.GuildID, 12, ParameterCode.GuildName, "Dawn", ParameterCode.GuildGrade, 3,
+                ParameterCode.GuildMaxMember, 30, ParameterCode.GuildMemeberCount, 8, ParameterCode.GuildIntroduction, "Welcome",
+                ParameterCode.GuildLeaveMessage, "Be kind", ParameterCode.GuildPoints, 50, ParameterCode.GuildPointLV, 200,
+                ParameterCode.GuildHolyID, 1, ParameterCode.GuildHolyLevel, 2, ParameterCode.GuildHolyValue, 0);
+            Answer(184, Guild(SubOperationCode.Guild_Get_Info, ParameterCode.GuildMemberInfo, member, ParameterCode.GuildInfo, guild),
+                () => window.mainForm.activeSelf);
+
+            Assert.True(window.tab_1.activeSelf);
+            Assert.False(window.tab_2.activeSelf);
+            Assert.Equal("Dawn", tabA.txtName.text);
+            Assert.Equal("3", tabA.txtGrade.text);
+            Assert.Equal("50/200", tabA.txtGuildPoints.text);
+            Assert.Equal("8/30", tabA.txtMemberCount.text);
+            Assert.Equal(GameConfig.GetString("ID_Guild_Post_Administrator"), tabA.txtPost.text);
+            Assert.Equal(GameConfig.GetString("ID_Guild_Prestige_2"), tabA.txtReputation.text);
+            Assert.Equal("Be kind", tabA.txtLeaveMessage.text);
+            Assert.Equal("Qinglong", tabA.holyName.text);
+            Assert.Equal("Attack power of all members +2%", tabA.holyEffect.text);
+            Assert.Equal(2, GuildMain.Instance.LoginPlayerPost);
+            Assert.Equal(new List<int> { 1, 4, 6, 7, 8 }, Hero.MyHero.RoleGuildInfo.PlayerRolePurviewList);
+        }
+        [Fact]
+        public void ATabClickMarksItsTabAndAsksItsData()
+        {
+            OpenWindow();
+            FormBaseInfoTabCtrl tabs = FormBaseInfoTabCtrl.Instance;
+            List<GameObject> bg = new List<GameObject>(), chosen = new List<GameObject>();
+            for (int i = 0; i < 6; i++)
+            {
+                bg.Add(new GameObject("bg" + i)); tabs.tabBgLst.Add(bg[i].transform);
+                chosen.Add(new GameObject("checked" + i)); tabs.tabCheckedBgLst.Add(chosen[i].transform);
+            }
+            GameObject skillTab = new GameObject("Tab_4");
+            skillTab.AddComponent<GameObjectInfo>().ID = FormBaseInfoTabCtrl.TabName_4;
+
+            tabs.SendMessage("Tab_Click", skillTab);
+
+            Assert.True(window.tab_4.activeSelf);
+            Assert.False(window.tab_1.activeSelf);
+            Assert.True(chosen[3].activeSelf && !bg[3].activeSelf);
+            Assert.True(!chosen[0].activeSelf && bg[0].activeSelf);
+            Assert.Equal(1, Sent(SentGuild(SubOperationCode.Guild_Skill_List), ParameterCode.CurrentPage));
+        }
+    }
+
+    // The member tab: the server's member list on the rows, choosing a member, kicking, appointing, the detail.
+    public class GuildMoreMemberTests : GuildMoreTest
+    {
+        List<DataRowGuildMember> rows;
+
+        void ShowMembers()
+        {
+            OpenWindow();
+            rows = Rows<DataRowGuildMember>(FormBaseInfo_TabB.Instance.dataGridView, 3);
+            foreach (DataRowGuildMember row in rows) row.selectedBG = row.transform.FindChild("selectedRowStyle"); // as the prefab wires it
+            Host.Run(1);
+            GuildMain.Instance.LoginPlayerPost = 2;
+            GuildMain.Instance.LoginPlayerRoleID = 5;
+            Hashtable members = new Hashtable { { 0, Member(5, "Me", 2, 1, 30, 1, "") }, { 1, Member(9, "Ann", 3, 2, 25, 0, "2015-03-04 10:20:00") } };
+            Answer(184, Guild(SubOperationCode.Guild_Member_List, ParameterCode.GuildMemberInfo, members, ParameterCode.TotalPageCount, 2),
+                () => rows[1].txtPlayerName.text != "");
+        }
+
+        DataRowGuildMember Row(string name)
+        {
+            return rows.Find(r => r.txtPlayerName.text == name);
+        }
+
+        [Fact]
+        public void MemberListAnswerFillsTheRowsOfflineInGreyWithTheLastLoginDay()
+        {
+            ShowMembers();
+            DataRowGuildMember me = Row("Me"), ann = Row("Ann");
+
+            Assert.Equal(GameConfig.GetString("ONLINE"), me.txtLastLogin.text);
+            Assert.NotEqual(Color.gray, me.txtPlayerName.color);
+            Assert.Equal("2015-03-04", ann.txtLastLogin.text);
+            Assert.Equal(Color.gray, ann.txtPlayerName.color);
+            Assert.Equal(GameConfig.GetString("ID_Guild_Post_General"), ann.txtPost.text);
+            Assert.Equal(GameConfig.GetString("ID_Guild_Prestige_2"), ann.txtReputation.text);
+            Assert.Equal("", rows[2].txtPlayerName.text);
+            Assert.Equal("1/2", FormBaseInfo_TabB.Instance.dataGridViewPaging.txtCurrentPage.text);
+        }
+
+        [Fact]
+        public void KickingALowerMemberAsksThenSendsItButNotOneself()
+        {
+            ShowMembers();
+            FormBaseInfo_TabB tab = FormBaseInfo_TabB.Instance;
+
+            tab.SendCmdGuildMemberKickedOut();
+            Assert.Equal(GameConfig.GetString("MSGBOX_SELECTROLE"), GameUIMessageBox.Instance.m_txtOkBox.text);
+
+            Row("Me").On_SelectedRow(null);
+            tab.SendCmdGuildMemberKickedOut();
+            Assert.Equal(GameConfig.GetString("ID_Guild_Message_KickedOut_4"), GameUIMessageBox.Instance.m_txtOkBox.text);
+
+            Row("Ann").On_SelectedRow(null);
+            Assert.False(Row("Me").selectedBG.gameObject.activeSelf);
+            tab.SendCmdGuildMemberKickedOut();
+            Assert.Equal(GameConfig.GetString("ID_Guild_Message_KickedOut_2"), GameUIMessageBox.Instance.m_txtContent.text);
+            GameUIMessageBox.Instance.DoBtnYes();
+            Assert.Equal(9, Sent(SentGuild(SubOperationCode.Guild_Kickout), ParameterCode.PlayerRoleID));
+        }
+
+        [Fact]
+        public void MemberDetailShowsTheChosenRowsNameAndClass()
+        {
+            ShowMembers();
+            FormGuildBaseInfo_TabB_Detail detail = Place<FormGuildBaseInfo_TabB_Detail>();
+            Host.Run(1);
+            Row("Ann").On_SelectedRow(null);
+
+            window.GuildMemberDetail_Click(new MessageEventInfo());
+
+            Assert.Equal("Ann", detail.txtRoleName.text);
+            Assert.Equal(FormCommonDatas.Instance.GetProfessionSpriteName(2), detail.iconProfession.spriteName);
+            Assert.Equal("LV " + Hero.MyHero.Level, detail.txtGrade.text); // the stats shown are the player's own
+        }
+
+        [Fact]
+        public void AppointingAPostPicksItFromTheListAndSendsIt()
+        {
+            ShowMembers();
+            FormUpdatePost form = Host.FillSceneReferences(window.formUpdatePost.AddComponent<FormUpdatePost>());
+            FormPostDict dict = window.formPostDict.AddComponent<FormPostDict>();
+            dict.receiveGO = form.transform;
+            window.formUpdatePost.SetActive(false);
+            Row("Ann").On_SelectedRow(null);
+
+            FormBaseInfo_TabB.Instance.SendCmdUpdatePost();
+            Assert.True(window.formUpdatePost.activeSelf);
+            Assert.Equal("Ann", form.txtPlayerName.text);
+            form.SendMessage("OnSelect_Click", form.gameObject);
+            Assert.True(window.formPostDict.activeSelf);
+            dict.SendMessage("SelectDictItem_Click", new GameObject(FormPostDict.Administrator));
+            Assert.False(window.formPostDict.activeSelf);
+            Assert.Equal(GameConfig.GetString("ID_Guild_Post_Administrator"), form.txtCurrentSelectPost.text);
+
+            form.SendMessage("OK_Click", form.gameObject);
+            SentOperation sent = SentGuild(SubOperationCode.Guild_Update_Post);
+            Assert.Equal(9, Sent(sent, ParameterCode.PlayerRoleID));
+            Assert.Equal(2, Sent(sent, ParameterCode.GuildMemberPost));
+            Assert.False(window.formUpdatePost.activeSelf);
+            Assert.Null(FormBaseInfo_TabB.Instance.currentRow);
+        }
+    }
+
+    // The management tab: the join applications, accepting one or all.
+    public class GuildMoreApplicationTests : GuildMoreTest
+    {
+        [Fact]
+        public void ManagementTabListsTheApplicantsAndAcceptsOneOrAll()
+        {
+            OpenWindow();
+            FormHandleApplication form = Host.FillSceneReferences(window.formHandleApplication.AddComponent<FormHandleApplication>());
+            List<DataRowWaitApply> rows = Rows<DataRowWaitApply>(form.dataGridView, 3);
+            Host.Run(1);
+            GameObject manage = new GameObject("Tab_6");
+            manage.AddComponent<GameObjectInfo>().ID = FormBaseInfoTabCtrl.TabName_6;
+
+            FormBaseInfoTabCtrl.Instance.SendMessage("Tab_Click", manage);
+            Assert.True(window.tab_6.activeSelf);
+            Assert.True(window.formHandleApplication.activeSelf);
+            Assert.Equal(0, Sent(SentGuild(SubOperationCode.Guild_Wait_List), ParameterCode.CurrentPage)); // pages count from 0 on the wire
+            Assert.False(form.m_BtnAcceptAll.activeSelf);
+
+            Hashtable applicants = new Hashtable
+            {
+                { 0, Table(ParameterCode.PlayerRoleID, 21, ParameterCode.GuildMemberName, "Kim", ParameterCode.GuildMemberProfession, 3, ParameterCode.GuildMemberGrade, 12) },
+                { 1, Table(ParameterCode.PlayerRoleID, 22, ParameterCode.GuildMemberName, "Lee", ParameterCode.GuildMemberProfession, 1, ParameterCode.GuildMemberGrade, 14) },
+            };
+            Answer(184, Guild(SubOperationCode.Guild_Wait_List, ParameterCode.TotalPageCount, 1, ParameterCode.GuildMemberInfo, applicants),
+                () => form.m_BtnAcceptAll.activeSelf);
+            Assert.False(rows[2].gameObject.activeSelf);
+            DataRowWaitApply lee = rows.Find(r => r.txtName.text == "Lee");
+            Assert.Equal("14", lee.txtGrade.text);
+            Assert.False(lee.btnApplyOK.activeSelf);
+
+            lee.On_SelectedRow(null);
+            Assert.True(lee.btnApplyOK.activeSelf);
+            window.SendCmdApplicationYes();
+            SentOperation yes = SentGuild(SubOperationCode.Guild_Application);
+            Assert.Equal(22, Sent(yes, ParameterCode.PlayerRoleID));
+            Assert.Equal(1, Sent(yes, ParameterCode.GuildApplication));
+
+            form.ApplicationAcceptAll();
+            Hashtable all = (Hashtable)Sent(SentGuild(SubOperationCode.Guild_Back_Wait_List_Cancel), ParameterCode.GuildMemberInfo);
+            Assert.True(all.ContainsKey(21) && all.ContainsKey(22) && all.Count == 2);
+        }
+    }
+    // The holy relic tab, choosing or changing the relic, contributing guild tokens (item 530001) to it.
+    public class GuildMoreHolyTests : GuildMoreTest
+    {
+        // The player's guild and what the relic's 3-D model needs: the asset holder and the role's data.
+        void OwnGuild(int holyId, int holyLevel, int holyValue)
+        {
+            Place<AssetHolder>();
+            if (Hero.MyHero.myRoleData == null) Hero.MyHero.myRoleData = new RoleDataRaw();
+            GuildInfo guild = GuildlMsgHandler.Instance.GuildInfo;
+            guild.HolyID = holyId;
+            guild.HolyLevel = holyLevel;
+            guild.HolyValue = holyValue;
+            guild.Grade = 3;
+        }
+
+        static void GuildTokens(int count)
+        {
+            ItemBase token = new ItemBase { uid = 530001 };
+            Hero.MyHero.myRoleData.BackpackItems.Add(new InvGameItem(1, token) { CountOfStack = count });
+        }
+
+        [Fact]
+        public void HolyTabShowsTheRelicTheNextLevelAndTheProgress()
+        {
+            OpenWindow();
+            FormBaseInfo_Tab_Holy tab = Place<FormBaseInfo_Tab_Holy>();
+            Host.Run(1);
+            OwnGuild(1, 1, 120);
+            Hero.MyHero.Gold = 900;
+            GameObject holyTab = new GameObject("Tab_3");
+            holyTab.AddComponent<GameObjectInfo>().ID = FormBaseInfoTabCtrl.TabName_3;
+
+            FormBaseInfoTabCtrl.Instance.SendMessage("Tab_Click", holyTab);
+
+            Assert.True(window.tab_3.activeSelf);
+            Assert.Equal("Qinglong", tab.Name.text);
+            Assert.Equal("1", tab.Grade.text);
+            Assert.Equal("Attack power of all members +2%", tab.NextLevelEffect.text);
+            Assert.Equal("120/300", tab.CurrentCompleted.text);
+            Assert.Equal("3", tab.CurrentGuildLevel.text);
+            Assert.Equal("900", tab.CurrentPlayerGold.text);
+        }
+
+        [Fact]
+        public void ContributionRefusesMoreTokensThanHeldAndSendsTheAmount()
+        {
+            OpenWindow();
+            FormBaseInfo_Tab_Holy tab = Place<FormBaseInfo_Tab_Holy>();
+            Form_HolyContribution form = Host.FillSceneReferences(window.form_holyContribution.AddComponent<Form_HolyContribution>());
+            Host.Run(1);
+            OwnGuild(1, 1, 120);
+            GuildTokens(5);
+            window.GuildHoly_Click();
+
+            tab.Contribution_Click();
+            Assert.True(window.form_holyContribution.activeSelf);
+            Assert.Equal("120/300", form.CurrentCompleted.text);
+            form.CurrencyValue.text = "0";
+            form.SendMessage("On_OK_Click", form.gameObject);
+            Assert.Equal(GameConfig.GetString("ID_Guild_Message_Skill_3"), GameUIMessageBox.Instance.m_txtOkBox.text);
+            form.CurrencyValue.text = "6";
+            form.SendMessage("On_OK_Click", form.gameObject);
+            Assert.Equal(GameConfig.GetString("ID_Guild_Message_Holy_3"), GameUIMessageBox.Instance.m_txtOkBox.text);
+            Assert.True(window.form_holyContribution.activeSelf);
+
+            form.CurrencyValue.text = "5";
+            form.SendMessage("On_OK_Click", form.gameObject);
+            Assert.Equal(5, Sent(SentGuild(SubOperationCode.Guild_Contribute_Holy), ParameterCode.GuildContributeValue));
+            Assert.False(window.form_holyContribution.activeSelf);
+        }
+
+        [Fact]
+        public void ChangingTheRelicLocksTheCurrentOneAndAsksDiamondsForAnother()
+        {
+            OpenWindow();
+            Place<GuildClientDB>();
+            FormBaseInfo_Tab_Holy tab = Place<FormBaseInfo_Tab_Holy>();
+            FormHoly holy = FormHoly.Instance;
+            holy.form.SetActive(false);
+            FormSelectHoly select = Host.FillSceneReferences(holy.form.AddComponent<FormSelectHoly>());
+            List<DataRowHoly> rows = Rows<DataRowHoly>(select.dataGridView, 6);
+            foreach (DataRowHoly row in rows) row.selectedBG = row.transform.FindChild("selectedRowStyle");
+            Host.Run(1);
+            OwnGuild(2, 1, 0);
+            Hero.MyHero.VipGold = 100;
+            window.GuildHoly_Click();
+
+            tab.UpdateHoly_Click();
+            Assert.True(holy.form.activeSelf);
+            DataRowHoly current = rows.Find(r => r.HolyType == 2), other = rows.Find(r => r.HolyType == 1);
+            Assert.True(current.currentHoly.activeSelf);
+            Assert.False(current.boxCollider.enabled);
+            Assert.Same(current, select.currentRow);
+            Assert.True(select.BtnSelectedUpdate.activeSelf);
+            Assert.Equal(GuildHolyDetailConfigDB.Instance.GetInfo(1, 1).EffectText, other.txtEffectText.text);
+
+            other.On_SelectedRow(other.gameObject);
+            Assert.Equal("Qinglong", select.currentName.text);
+            Assert.False(current.selectedBG.gameObject.activeSelf);
+            select.SendMessage("Holy_Update_Click", select.gameObject);
+            Assert.True(GameUIMessageBox.Instance.m_notEnoughMoneyBox.activeSelf);
+
+            Hero.MyHero.VipGold = 500;
+            select.SendMessage("Holy_Update_Click", select.gameObject);
+            Assert.Equal(string.Format(GameConfig.GetString("ID_Guild_Holy_Msg_1"), 500), GameUIMessageBox.Instance.m_txtContent.text);
+            GameUIMessageBox.Instance.DoBtnYes();
+            Assert.Equal(1, Sent(SentGuild(SubOperationCode.Guild_Change_Holy), ParameterCode.GuildHolyID));
+        }
+    }
+}
