@@ -76,8 +76,8 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("3", tabA.txtGrade.text);
             Assert.Equal("50/200", tabA.txtGuildPoints.text);
             Assert.Equal("8/30", tabA.txtMemberCount.text);
-            Assert.Equal(GameConfig.GetString("ID_Guild_Post_Administrator"), tabA.txtPost.text);
-            Assert.Equal(GameConfig.GetString("ID_Guild_Prestige_2"), tabA.txtReputation.text);
+            Assert.Equal("Administrator", tabA.txtPost.text);
+            Assert.Equal("Known", tabA.txtReputation.text);
             Assert.Equal("Be kind", tabA.txtLeaveMessage.text);
             Assert.Equal("Qinglong", tabA.holyName.text);
             Assert.Equal("Attack power of all members +2%", tabA.holyEffect.text);
@@ -361,6 +361,264 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(string.Format(GameConfig.GetString("ID_Guild_Holy_Msg_1"), 500), GameUIMessageBox.Instance.m_txtContent.text);
             GameUIMessageBox.Instance.DoBtnYes();
             Assert.Equal(1, Sent(SentGuild(SubOperationCode.Guild_Change_Holy), ParameterCode.GuildHolyID));
+        }
+    }
+    // The tech tab: the guild's skills two to a page, contributing gold, tokens or diamonds to one.
+    public class GuildMoreSkillTests : GuildMoreTest
+    {
+        FormGuildBaseInfo_Tab_Skill tab;
+        List<DataRowSkill> rows;
+
+        void ShowSkills()
+        {
+            OpenWindow();
+            Hero.MyHero.myRoleData = new RoleDataRaw();
+            Hero.MyHero.VipGold = 40;
+            CodeDB db = Place<CodeDB>();
+            tab = Place<FormGuildBaseInfo_Tab_Skill>();
+            db.baseInfoTabSkill = tab;
+            rows = Rows<DataRowSkill>(tab.dataGridView, 2);
+            foreach (DataRowSkill row in rows) row.selectedBG = row.transform.FindChild("selectedRowStyle");
+            Host.FillSceneReferences(window.form_SkillContribution.AddComponent<Form_SkillContribution>());
+            window.form_SkillContribution.SetActive(false);
+            Host.Run(1);
+            GuildlMsgHandler.Instance.GuildInfo.Grade = 2;
+            Hashtable skills = new Hashtable
+            {
+                { 0, Table(ParameterCode.GuildSkillID, 3, ParameterCode.GuildSkillProcess, 4000, ParameterCode.GuildSkillIsCompleted, 0, ParameterCode.GuildSkillLevelMax, 5) },
+                { 1, Table(ParameterCode.GuildSkillID, 4, ParameterCode.GuildSkillProcess, 0, ParameterCode.GuildSkillIsCompleted, 0) },
+            };
+            Answer(184, Guild(SubOperationCode.Guild_Skill_List, ParameterCode.TotalPageCount, 2, ParameterCode.GuildSkillList, skills),
+                () => rows[1].gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void SkillListAnswerFillsTwoRowsWithTableNamesCostsAndTheHud()
+        {
+            ShowSkills();
+            DataRowSkill agility = rows.Find(r => r.ID == 3);
+
+            Assert.Equal("Agility[" + GameConfig.GetString("LBL_MAX") + GameConfig.GetString("TIP_LEV") + "5]", agility.Name.text);
+            Assert.Equal("Power", agility.PreSkill.text);
+            Assert.Equal("2", agility.NeedGuildLevel.text);
+            Assert.Equal("4000/10000", agility.CurrentCompleted.text);
+            Assert.True(agility.skillGold.activeSelf && !agility.skillVipGold.activeSelf);
+            Assert.Equal("2", tab.txtGuildCurrentLevel.text);
+            Assert.Equal("40", tab.txtDiamond.text);
+            Assert.Equal("1/2", tab.dataGridViewPaging.txtCurrentPage.text);
+        }
+
+        [Fact]
+        public void ContributingToASkillChecksTheCurrencyThenSendsAndReloadsThePage()
+        {
+            ShowSkills();
+            Form_SkillContribution form = window.form_SkillContribution.GetComponent<Form_SkillContribution>();
+            DataRowSkill critical = rows.Find(r => r.ID == 4);
+
+            tab.Completed_Click();
+            Assert.False(window.form_SkillContribution.activeSelf);
+            critical.On_SelectedRow(critical.gameObject);
+            tab.Completed_Click();
+            Assert.True(window.form_SkillContribution.activeSelf);
+            Assert.Equal("0/50", form.CurrentCompleted.text);
+            Assert.Equal("tipVipGold", form.spriteCurrency.spriteName);
+
+            form.CurrencyValue.text = "45";
+            form.SendMessage("On_OK_Click", form.gameObject);
+            Assert.True(GameUIMessageBox.Instance.m_notEnoughMoneyBox.activeSelf);
+            form.CurrencyValue.text = "30";
+            form.SendMessage("On_OK_Click", form.gameObject);
+            SentOperation sent = SentGuild(SubOperationCode.Guild_Contribute_Skill);
+            Assert.Equal(4, Sent(sent, ParameterCode.GuildSkillID));
+            Assert.Equal(30, Sent(sent, ParameterCode.GuildContributeValue));
+            Assert.False(window.form_SkillContribution.activeSelf);
+
+            Answer(184, Guild(SubOperationCode.Guild_Contribute_Skill, ParameterCode.Result, (int)ErrorCode.SUCCESS, ParameterCode.GuildSkillID, 4,
+                ParameterCode.GuildSkillProcess, 30, ParameterCode.GuildPoints, 60, ParameterCode.GuildPointLV, 200, ParameterCode.GuildGrade, 2,
+                ParameterCode.GuildMemberContribution, 10, ParameterCode.GuildMemberNextContribution, 100, ParameterCode.GuildMemberPrestige, 1),
+                () => GuildlMsgHandler.Instance.GuildInfo.GuildPoints == 60);
+            Assert.Equal(30, GuildlMsgHandler.Instance.GuildSkillList.Find(k => k.SkillID == 4).CurrentCompleted);
+            Assert.Equal(1, Sent(SentGuild(SubOperationCode.Guild_Skill_List), ParameterCode.CurrentPage));
+        }
+    }
+
+    // The guild's event log: five events a page, newest first.
+    public class GuildMoreEventTests : GuildMoreTest
+    {
+        static Hashtable Event(string name, int eventId, int parameter, string time)
+        {
+            return Table(ParameterCode.GuildEventName, name, ParameterCode.GuildEventID, eventId, ParameterCode.GuildEventParameter, parameter,
+                ParameterCode.GuildEventTimeStampString, time);
+        }
+
+        [Fact]
+        public void EventListAnswerShowsTheNewestFirstWithThePostOfAnAppointment()
+        {
+            OpenWindow();
+            GameObject table = new GameObject("table");
+            table.transform.parent = window.form_event_list.transform;
+            Form_EventDataTable form = Host.FillSceneReferences(table.AddComponent<Form_EventDataTable>());
+            List<DataRowGuildEvent> rows = Rows<DataRowGuildEvent>(form.dataGridView, 5);
+            foreach (DataRowGuildEvent row in rows) new GameObject("rowLineBg").transform.parent = row.transform;
+            Host.Run(1);
+
+            window.Show_form_event_list();
+            Assert.True(window.form_event_list.activeSelf);
+            Assert.NotNull(SentGuild(SubOperationCode.Guild_Event_List));
+
+            Hashtable events = new Hashtable { { 7, Event("Ann", 1, 0, "2015-03-04 10:20:30") }, { 9, Event("Bob", 3, 2, "2015-03-05 08:00:15") } };
+            Answer(184, Guild(SubOperationCode.Guild_Event_List, ParameterCode.TotalPageCount, 3, ParameterCode.GuildEventList, events),
+                () => rows[1].gameObject.activeSelf);
+
+            Assert.Equal("Bob", rows[0].PlayerRoleID_Txt.text);
+            Assert.Equal("was appointed Administrator.", rows[0].EventID_Txt.text);
+            Assert.Equal("2015-03-05 08:00", rows[0].InsertTime.text);
+            Assert.Equal("Ann", rows[1].PlayerRoleID_Txt.text);
+            Assert.Equal(GameConfig.GetString("ID_Guild_EnumEvent_1"), rows[1].EventID_Txt.text);
+            Assert.False(rows[2].gameObject.activeSelf);
+            Assert.True(rows[0].transform.FindChild("rowLineBg").gameObject.activeSelf);
+            Assert.False(rows[1].transform.FindChild("rowLineBg").gameObject.activeSelf);
+            Assert.Equal("1/3", form.dataGridViewPaging.txtCurrentPage.text);
+        }
+    }
+    // The guild dungeon: its lobby of rooms (op 158) and its waiting room (op 177).
+    public class GuildMoreDungeonTests : GuildTradeTest
+    {
+        public override void Dispose()
+        {
+            MultiplayManager.Instance.MembersInRoom.Clear();
+            base.Dispose();
+        }
+
+        static Hashtable Room(int id, string leader, int map, int players)
+        {
+            return new Hashtable { { (byte)GuildRoomKey.EGRK_ID, id }, { (byte)GuildRoomKey.EGRK_LEADER_NAME, leader },
+                { (byte)GuildRoomKey.EGRK_MAP_ID, map }, { (byte)GuildRoomKey.EGRK_PLAYER_NUM, players } };
+        }
+
+        // The lobby with its room grid: a table of room slots made from the slot prefab.
+        static UIGuildCopy Lobby()
+        {
+            UIGuildCopy lobby = Place<UIGuildCopy>();
+            lobby.m_RoomGrid.gameObject.AddComponent<UITable>();
+            lobby.m_RoomGrid.m_template = Place<UIGuildRoomSlot>().gameObject;
+            Host.Run(1);
+            return lobby;
+        }
+
+        [Fact]
+        public void LobbyListsTheServerRoomsAndJoinsOnlyAChosenRoomOfTheRightLevel()
+        {
+            Connect();
+            GameUIMessageBox box = MessageBox();
+            UIGuildCopy lobby = Lobby();
+            Hero.MyHero.myRoleData = new RoleDataRaw { Level = 15 };
+
+            lobby.SetShow(true);
+            Assert.True(lobby.m_MainPanal.activeSelf);
+            Dictionary<byte, object> ask = WaitSent(158).Parameters;
+            Assert.Equal((byte)GUILDROOM_REQUEST.GUILDROOM_REQUEST_ROOM_LIST, ask[0]);
+
+            Hashtable rooms = new Hashtable { { 0, Room(31, "Ann", 701, 2) }, { 1, Room(32, "Bob", 702, 1) } };
+            Answer(158, new Dictionary<byte, object> { { 0, (byte)GUILDROOM_REQUEST.GUILDROOM_REQUEST_ROOM_LIST }, { 2, 8 }, { 4, rooms } },
+                () => lobby.m_RoomGrid.GetComponentsInChildren<UIGuildRoomSlot>().Length == 2);
+            UIGuildRoomSlot[] slots = lobby.m_RoomGrid.GetComponentsInChildren<UIGuildRoomSlot>();
+            UIGuildRoomSlot ann = System.Array.Find(slots, x => x.m_LeaderName.text == "Ann"), bob = System.Array.Find(slots, x => x.m_LeaderName.text == "Bob");
+            Assert.Equal("Guild Lair", ann.m_RoomName.text);
+            Assert.Equal("2/4", ann.m_Number.text);
+            Assert.Equal("10", ann.m_Level.text);
+            Assert.Equal(GameConfig.GetString("DIFFNAME2"), bob.m_RoomHard.text);
+            Assert.False(ann.m_Check.enabled);
+
+            lobby.OnBtnJoin();
+            Assert.Equal(GameConfig.GetString("MSG_SELECTROOM"), box.m_txtOkBox.text);
+            bob.SendMessage("OnClick");
+            Assert.True(bob.m_Check.enabled);
+            lobby.OnBtnJoin();
+            Assert.Equal(GameConfig.GetString("MSG_LEVELLSEE"), box.m_txtOkBox.text);
+            ann.SendMessage("OnClick");
+            Assert.False(bob.m_Check.enabled);
+            lobby.OnBtnJoin();
+            Assert.Equal(31, WaitSent(158, p => (byte)p[0] == (byte)GUILDROOM_REQUEST.GUILDROOM_REQUEST_JOIN_ROOM).Parameters[(byte)GuildRoomKey.EGRK_ID]);
+
+            Answer(158, new Dictionary<byte, object> { { 0, (byte)GUILDROOM_REQUEST.GUILDROOM_REQUEST_JOIN_ROOM }, { 7, (byte)JOIN_GUILDROOM_RLT.JGRR_FULL } },
+                () => box.m_txtOkBox.text == GameConfig.GetString("GUILDR_J_FULL"));
+        }
+
+        [Fact]
+        public void CreatePanelStepsThroughTheDungeonsAndRefusesOneAboveTheLevel()
+        {
+            Connect();
+            GameUIMessageBox box = MessageBox();
+            UIGuildCopy lobby = Lobby();
+            Hero.MyHero.myRoleData = new RoleDataRaw { Level = 15 };
+            lobby.SetShow(true);
+
+            lobby.OnBtnCreate();
+            Assert.True(lobby.m_CreatePanal.activeSelf);
+            Assert.False(lobby.m_MainPanal.activeSelf);
+            Assert.Equal(GameConfig.GetString("DIFFNAME1"), lobby.m_CopyHard.text);
+            Assert.Equal(Color.green, lobby.m_CopyLevel.color);
+            Assert.False(lobby.m_SelectL.m_background.enabled);
+            Assert.True(lobby.m_SelectR.m_background.enabled);
+
+            lobby.m_SelectR.type = GuildRoomBtn.Btns.selectR; // as the prefab sets it
+            lobby.m_SelectR.SendMessage("OnClick");
+            Assert.Equal("20", lobby.m_CopyLevel.text);
+            Assert.Equal(Color.red, lobby.m_CopyLevel.color);
+            Assert.Equal("lock_mini", lobby.m_CheckIcon.spriteName);
+            Assert.False(lobby.m_SelectR.m_background.enabled);
+            lobby.OnBtnDoCreate();
+            Assert.Equal(GameConfig.GetString("MSG_LEVELLSEE"), box.m_txtOkBox.text);
+
+            lobby.OnBtnCopyL();
+            lobby.OnBtnDoCreate();
+            Assert.Equal(701, WaitSent(158, p => (byte)p[0] == (byte)GUILDROOM_REQUEST.GUILDROOM_REQUEST_CREATE_ROOM).Parameters[(byte)GuildRoomKey.EGRK_MAP_ID]);
+            Answer(158, new Dictionary<byte, object> { { 0, (byte)GUILDROOM_REQUEST.GUILDROOM_REQUEST_CREATE_ROOM }, { 7, (byte)CREATE_GUILDROOM_RLT.CGRR_TIMESENOUGH } },
+                () => box.m_txtOkBox.text == GameConfig.GetString("GUILDR_C_NOTIMES"));
+        }
+
+        [Fact]
+        public void WaitingRoomListsTheMembersAndOnlyTheLeaderKicksOrStarts()
+        {
+            Connect();
+            GameUIMessageBox box = MessageBox();
+            Hero.MyHero.myRoleData = new RoleDataRaw { RoleID = 7, RoleName = "Me", Level = 20 };
+            Player me = new Player(7) { IsMasterPlayer = true, PlayerName = "Me" };
+            Player ann = new Player(8) { PlayerName = "Ann", EquipGS = 900 };
+            ann.myRoleData.Level = 18;
+            ann.RoleType = 2;
+            MultiplayManager.Instance.MembersInRoom.AddRange(new[] { me, ann });
+            UIGuildInWaiting room = Place<UIGuildInWaiting>();
+            room.m_PlayerGrid.gameObject.AddComponent<UITable>();
+            Object.DestroyImmediate(room.m_PlayerGrid.m_template); // the grid's children are its rows
+            room.m_PlayerGrid.m_template = Place<UIGuildWaitPlayerSlot>().gameObject;
+            Host.Run(1);
+
+            room.SetShow(true);
+            UIGuildWaitPlayerSlot[] slots = room.m_PlayerGrid.GetComponentsInChildren<UIGuildWaitPlayerSlot>();
+            Assert.Equal(2, slots.Length);
+            UIGuildWaitPlayerSlot annSlot = System.Array.Find(slots, x => x.m_PlayerName.text == "Ann");
+            Assert.Equal("GS: 900", annSlot.m_GS.text);
+            Assert.Equal("LV.18", annSlot.m_LV.text);
+            Assert.Equal("ladder-mage-icon", annSlot.m_PlayerFace.spriteName);
+
+            room.OnBtnStart();
+            Assert.Equal(GameConfig.GetString("MSGBOX_LEADERONLY"), box.m_txtOkBox.text);
+            me.IsLeader = 1;
+            room.OnBtnKick();
+            Assert.Equal(GameConfig.GetString("MSGBOX_SELECTROLE"), box.m_txtOkBox.text);
+            annSlot.SendMessage("OnClick");
+            room.OnBtnKick();
+            Assert.Equal(GameConfig.GetString("MSG_CONFIRMKICK"), box.m_txtContent.text);
+            box.DoBtnYes();
+            Dictionary<byte, object> kick = WaitSent(177).Parameters;
+            Assert.Equal((byte)20, kick[244]);
+            Assert.Equal(8, kick[2]);
+
+            room.OnBtnStart();
+            box.DoBtnYes();
+            Assert.NotNull(WaitSent(177, p => (byte)p[244] == 21));
         }
     }
 }
