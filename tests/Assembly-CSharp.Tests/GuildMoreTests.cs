@@ -31,13 +31,6 @@ namespace AssemblyCSharp.Tests
             Host.Run(1);
         }
 
-        // The request of that sub-operation already sent, without waiting.
-        protected static SentOperation SentGuildNow(SubOperationCode sub)
-        {
-            return System.Linq.Enumerable.LastOrDefault(Peer.SentOperations, o => o.OperationCode == (byte)ClientOperationCode.Guild
-                && o.Parameters.ContainsKey((byte)ParameterCode.SubOperationCode) && (byte)o.Parameters[(byte)ParameterCode.SubOperationCode] == (byte)sub);
-        }
-
         protected static Hashtable Member(int roleId, string name, int post, int profession, int grade, int online, string lastLogin)
         {
             return Table(ParameterCode.PlayerRoleID, roleId, ParameterCode.GuildMemberName, name, ParameterCode.GuildMemberPost, post,
