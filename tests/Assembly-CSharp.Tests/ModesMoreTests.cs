@@ -171,4 +171,156 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(1, LastSent((byte)Operation.FREERACE).Parameters[10]);
         }
     }
+    // Survival in the game: the skill slots and their cooldowns, the wave reward panel, from the server's survival events.
+    public class ModesMoreSurvivalTests : ModesMoreTest
+    {
+        static void SurvivalEvent(byte type, params object[] values)
+        {
+            Dictionary<byte, object> p = new Dictionary<byte, object> { { (byte)ParameterCode.Value1, type } };
+            for (int i = 0; i < values.Length; i += 2) p[(byte)(ParameterCode)values[i]] = values[i + 1];
+            Peer.ServerEvent(new EventData { Code = GameLogicConstant.EventSurvival, Parameters = p });
+        }
+
+        static void OnSurvivalMap()
+        {
+            Connect();
+            Hero.MyHero.myRoleData = new RoleDataRaw();
+            Hero.MyHero.GameMapId = 301;
+            Place<SurvivalController>();
+        }
+
+        [Fact]
+        public void SkillSlotShowsItsCostCoolsDownAndUsesTheSkillWithEnoughDiamonds()
+        {
+            OnSurvivalMap();
+            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            GameUISurvivalSkill panel = Place<GameUISurvivalSkill>();
+            SurvivalSkillSlot slot = Place<SurvivalSkillSlot>();
+            slot.nSkillIndex = 1;
+            panel.m_skillSlots = new[] { slot };
+            Host.Run(2);
+            Hero.MyHero.VipGold = 10;
+
+            SurvivalEvent(GameLogicConstant.SURVIVAL_SK, ParameterCode.Value7, 5, ParameterCode.Value8, 1, ParameterCode.Value9, 20,
+                ParameterCode.Value10, 30, ParameterCode.Value11, 50, ParameterCode.Value12, 2);
+            Assert.True(RunUntil(() => slot.m_lblSkExist.text == "10"));
+            Assert.Equal(string.Format(GameConfig.GetString("SURVIVAL_SKILL2_EFFECT"), 30), slot.m_btnSk.m_lblText.text);
+            string cost = string.Format(GameConfig.GetString("SURVIVAL_SKILL2_COST"), 20);
+            Assert.Equal(cost, slot.m_lblSkCost.text);
+
+            SurvivalEvent(GameLogicConstant.SURVIVAL_SK2CD, ParameterCode.Value13, 1);
+            Assert.True(RunUntil(() => slot.m_lblSkCost.text != cost));
+            Assert.Equal(cost + string.Format(GameConfig.GetString("SURVIVAL_SKILL_CD"), "1.0"), slot.m_lblSkCost.text);
+            Assert.Equal(slot.m_btnSk.disableColor, slot.m_btnSk.m_lblText.color);
+            slot.m_btnSk.OnClick(); // cooling down: nothing
+            Assert.False(box.m_notEnoughMoneyBox.activeSelf);
+            Assert.True(RunUntil(() => slot.m_lblSkCost.text == cost, 60)); // a second later
+
+            panel.SetShow(true);
+            slot.m_btnSk.OnClick();
+            Assert.True(box.m_notEnoughMoneyBox.activeSelf);
+            Assert.Null(LastSent(173));
+            Hero.MyHero.VipGold = 20;
+            slot.m_btnSk.OnClick();
+            Assert.Equal((byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_USESKILL2, WaitSentOp(173).Parameters[1]);
+            Assert.False(panel.m_rootUI.activeSelf);
+        }
+
+        [Fact]
+        public void RewardEventShowsThisAndTheNextWavesItemsAndFinishingTellsTheServer()
+        {
+            OnSurvivalMap();
+            Place<HUDSurvival>();
+            GameUISurvivalAward award = Place<GameUISurvivalAward>();
+            UISurvivalAwardSlot current = Place<UISurvivalAwardSlot>(), next = Place<UISurvivalAwardSlot>();
+            current.IsCurWave = true;
+            current.ItemSets = next.ItemSets = null; // award slots read the award panel, not an item set
+            award.m_slots = new[] { current, next };
+            Host.Run(2);
+
+            SurvivalEvent(GameLogicConstant.SURVIVAL_REWARD, ParameterCode.Value6, new Hashtable { { 2001, 3 } },
+                ParameterCode.Value15, new Hashtable { { 2002, 5 } }, ParameterCode.Value3, 10);
+            Assert.True(RunUntil(() => award.m_rootUI.activeSelf));
+            Assert.Equal("3", current.label.text);
+            Assert.Equal("Item_Potion_01", current.icon.spriteName);
+            Assert.Equal("5", next.label.text);
+            Assert.Equal("Item_Stone_01", next.icon.spriteName);
+
+            award.DoFinish();
+            Assert.False(award.m_rootUI.activeSelf);
+            Assert.Equal((byte)CODE_SURVIVAL_ROOM_TYPE.FINISH_REWARD, WaitSentOp(173).Parameters[1]);
+        }
+    }
+    // Entering survival from the main menu: the unlocked challenge, its cost and tries, and a look at its wave rewards.
+    public class ModesMoreSurvivalEntryTests : ModesMoreTest
+    {
+        static GameUISurvival Entry()
+        {
+            Connect();
+            GameConfig.Instance.StorymodeDB.Init(); // as GameConfigLoader loads every registered table
+            GameConfig.Instance.SurvivalRewardDB.Init();
+            Hero.MyHero.myRoleData = new RoleDataRaw();
+            Hero.MyHero.SurvivalFinishedWave = 1;
+            Hero.MyHero.CurCSP = 50;
+            GameUISurvival entry = Place<GameUISurvival>();
+            Host.Run(1);
+            return entry;
+        }
+
+        [Fact]
+        public void EntryShowsTheChallengeAndStartsItSoloWhenPaidAndTriesRemain()
+        {
+            GameUISurvival entry = Entry();
+            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            Hero.MyHero.SurvivalDailyTimes = 0;
+            Hero.MyHero.SurvivalVipTimes = 1;
+            Hero.MyHero.SurvivalVipPrice = 30;
+            Hero.MyHero.VipGold = 5;
+
+            entry.SetShow(true);
+            Assert.Equal("Tower Defence", entry.m_lblSelectedLevel.text);
+            Assert.Equal("10", entry.m_lblCSP.text);
+            Assert.Equal("20", entry.m_lblVipCost.text);
+            Assert.Equal(GameConfig.GetString("UIENTERMAP") + "(0)", entry.m_lblStartButton.text);
+            Assert.False(entry.m_btnNext.activeSelf);
+
+            entry.DoStart();
+            Assert.True(box.m_notEnoughMoneyBox.activeSelf);
+            Hero.MyHero.VipGold = 20;
+            entry.DoStart();
+            Assert.True(entry.m_panelVipPay.activeSelf); // no daily tries left: offer the paid ones
+            Assert.Equal(string.Format(GameConfig.GetString("SURVIVAL_PAY_VIP_TIMES"), 30), entry.m_lblVipPay.text);
+
+            Hero.MyHero.SurvivalDailyTimes = 1;
+            entry.DoStart();
+            Assert.Equal(GameConfig.GetString("LEVEL_START_SURVIVAL"), box.m_txtContent.text);
+            box.DoBtnYes();
+            Assert.Equal(201, WaitSentOp(179).Parameters[1]);
+        }
+
+        [Fact]
+        public void ViewRewardShowsThisWaveAndTheNextWavesBestAmounts()
+        {
+            GameUISurvival entry = Entry();
+            GameUISurvivalViewReward view = Place<GameUISurvivalViewReward>();
+            view.m_slots = new UISurvivalAwardSlot[5];
+            for (int i = 0; i < 5; i++)
+            {
+                view.m_slots[i] = Place<UISurvivalAwardSlot>();
+                view.m_slots[i].ItemSets = null;
+                view.m_slots[i].IsViewReward = true;
+                view.m_slots[i].indexOfAward = i;
+            }
+            Host.Run(1);
+            entry.SetShow(true);
+
+            entry.ViewReward();
+            Assert.True(view.m_rootUI.activeSelf);
+            List<string> shown = new List<string>();
+            foreach (UISurvivalAwardSlot slot in view.m_slots) shown.Add(slot.icon.enabled ? slot.icon.spriteName + " " + slot.label.text : "-");
+            Assert.Equal(new List<string> { "Item_Potion_01 2", "Item_Coin_01 20", "Item_Potion_01 3", "Item_Stone_01 ", "-" }, shown);
+            view.DoFinish();
+            Assert.False(view.m_rootUI.activeSelf);
+        }
+    }
 }
