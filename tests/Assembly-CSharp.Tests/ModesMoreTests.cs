@@ -323,4 +323,172 @@ namespace AssemblyCSharp.Tests
             Assert.False(view.m_rootUI.activeSelf);
         }
     }
+    // The story level selector: the map cards, a map's stages by difficulty, the stage detail and starting it.
+    public class ModesMoreLevelSelectorTests : ModesMoreTest
+    {
+        static T Before<T>(System.Action<T> set) where T : Component
+        {
+            GameObject go = new GameObject(typeof(T).Name);
+            go.SetActive(false);
+            T script = Host.FillSceneReferences(go.AddComponent<T>());
+            set(script);
+            go.SetActive(true);
+            return script;
+        }
+
+        [Fact]
+        public void MapCardOpensItsStagesAndStartingAStageWarnsOfNoRepairThenEnters()
+        {
+            Connect();
+            GameConfig.Instance.StorymodeDB.Init(); // as GameConfigLoader loads every registered table
+            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            Hero.MyHero.myRoleData = new RoleDataRaw();
+            Hero.MyHero.CurCSP = 20;
+            GameUILevelSelector selector = Place<GameUILevelSelector>();
+            selector.m_grid = Before<LevelInfoGrid>(g => g.gameObject.AddComponent<UIGrid>());
+            selector.m_grid.m_template = Place<UIMapLevelSlot>().gameObject;
+            selector.m_grid.m_template.SetActive(false);
+            selector.m_chkDiffs = Labels<UICheckbox>(4);
+            UILevelItemSlot[] stages = new UILevelItemSlot[4];
+            for (int i = 0; i < 4; i++) { int n = i; stages[i] = Before<UILevelItemSlot>(x => x.nIndex = n); }
+            Host.Run(1);
+
+            selector.SetShow(true);
+            Assert.True(selector.m_panelMap.activeSelf);
+            UIMapLevelSlot[] cards = selector.m_grid.GetComponentsInChildren<UIMapLevelSlot>();
+            Assert.Equal(3, cards.Length);
+            UIMapLevelSlot forest = System.Array.Find(cards, c => c.nIndex == 0), empty = System.Array.Find(cards, c => c.nIndex == 1);
+            Assert.Equal(GameConfig.GetMapName(201), forest.m_lblName.text);
+            Assert.False(forest.m_imgLock.enabled);
+            Assert.Equal("", empty.m_lblName.text);
+            Assert.Equal(string.Format(GameConfig.GetString("UI_CSP_SHOW"), 20, Hero.MyHero.MaxCSP), selector.m_lblCSP.text);
+
+            forest.m_btnStart.OnClick();
+            Assert.True(selector.m_panelStory.activeSelf);
+            Assert.False(selector.m_lblDif2.enabled); // the hard stage waits for Forest Road II
+            Assert.True(selector.m_imgDif2.gameObject.activeSelf);
+            Assert.Equal("Forest Road I", stages[0].m_lblTitle.text);
+            Assert.Equal("", stages[1].m_lblTitle.text);
+            Assert.Equal("Forest Road I", selector.m_storyTitle.text);
+            Assert.Equal(string.Format(GameConfig.GetString("UI_STORY_NEEDCSP"), 5), selector.m_needCsp.text);
+
+            selector.StartStory();
+            Assert.Equal(GameConfig.GetString("LEVEL_START_STORY"), box.m_txtContent.text);
+            box.DoBtnYes();
+            Assert.Equal(GameConfig.GetString("LEVEL_NOT_START_STORY"), box.m_txtContent.text); // no equipment to wear out, no repair item
+            Assert.Null(LastSent(179));
+            box.DoBtnYes();
+            Assert.Equal(201, WaitSentOp(179).Parameters[1]);
+            Assert.Equal(2001, Hero.MyHero.CurStoryID);
+        }
+        [Fact]
+        public void MapCardShrinksAwayFromTheCentreAndAnEmptyCardCannotStart()
+        {
+            Place<GameUILevelSelector>(); // the card reads its map from the selector
+            UIMapLevelSlot card = Place<UIMapLevelSlot>();
+            GameObject grid = new GameObject("grid");
+            card.transform.parent = grid.transform;
+            Host.Run(1);
+
+            card.Refresh(); // no map at its index
+            Assert.Equal(card.m_btnStart.disableColor, card.m_btnStart.m_lblText.color);
+            Assert.False(card.m_mapIcon.enabled);
+
+            card.SendMessage("DragMove", new Vector3(160, 0, 0));
+            Assert.Equal(0.9f, card.transform.localScale.x, 3);
+            card.SendMessage("DragMove", new Vector3(-640, 0, 0));
+            Assert.Equal(0.8f, card.transform.localScale.x, 3);
+            card.SendMessage("DragMove", Vector3.zero);
+            Assert.Equal(1f, card.transform.localScale.x, 3);
+        }
+    }
+    // A stage's rewards (op 224) and a gift's contents in the reward preview.
+    public class ModesMoreStageRewardTests : ModesMoreTest
+    {
+        [Fact]
+        public void KnownStageRewardsStayShownAndAGiftListsItsItemsWithCounts()
+        {
+            Connect();
+            Hero.MyHero.myRoleData = new RoleDataRaw();
+            GameUILevelReward reward = Place<GameUILevelReward>();
+            GameObject grid = new GameObject("grid");
+            grid.SetActive(false);
+            grid.AddComponent<UIGrid>();
+            reward.m_grid = grid.AddComponent<LevelRewardGrid>();
+            grid.SetActive(true);
+            reward.m_grid.m_template = Place<LevelRewardSlot>().gameObject;
+            reward.m_grid.m_template.SetActive(false);
+            Host.Run(1);
+            Peer.ServerRespond(new OperationResponse { OperationCode = 224, Parameters = new Dictionary<byte, object> { { 1, 2001 }, { 2, new Hashtable { { 1001, 1 } } } } });
+            Assert.True(RunUntil(() => Hero.MyHero.GetStoryReward(2001) != null)); // asked before, on another visit
+
+            reward.ShowByStory(2001);
+            Host.Run(3);
+            Assert.Null(LastSent(224));
+            LevelRewardSlot[] slots = grid.GetComponentsInChildren<LevelRewardSlot>();
+            Assert.Equal(3, slots.Length);
+            LevelRewardSlot first = System.Array.Find(slots, x => x.nIndex == 0);
+            Assert.Equal("Iron Sword", first.m_lblItemTitle.text);
+            Assert.True(first.m_imgQuality.enabled);
+            Assert.Equal("", System.Array.Find(slots, x => x.nIndex == 1).m_lblItemTitle.text);
+
+            reward.SetShow(false);
+            reward.SetShowGift(true, new List<ItemInfo> { new ItemInfo { id = 2001, num = 5 } });
+            Assert.Equal("Small Potion x 5", first.m_lblItemTitle.text);
+        }
+    }
+    // The stage-end box flip: box kinds shown then hidden, a free first box, the next one priced, the prize.
+    public class ModesMoreTicketTests : ModesMoreTest
+    {
+        [Fact]
+        public void BoxesShowTheirKindsHideThenAFreeFlipRevealsThePrizeAndPricesTheNext()
+        {
+            Connect();
+            GameConfig.Instance.StorymodeDB.Init(); // as GameConfigLoader loads every registered table
+            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            Hero.MyHero.myRoleData = new RoleDataRaw { Gold = 300 };
+            Hero.MyHero.CurStoryID = 2001;
+            Place<AssetHolder>();
+            GameUIScore score = Place<GameUIScore>();
+            GameUITicket ticket = Place<GameUITicket>();
+            ticket.ticketBox = new TicketBoxButton[5];
+            for (int i = 0; i < 5; i++) { ticket.ticketBox[i] = Place<TicketBoxButton>(); ticket.ticketBox[i].btnPosition = i; }
+            Host.Run(1);
+
+            score.ConfrimScore();
+            Assert.True(ticket.m_uiRoot.activeSelf);
+            Assert.Equal("300", ticket.lblGoldNum.text);
+            Assert.Equal(0, WaitSentOp(195).Parameters[2]);
+            Host.Run(3);
+            Peer.ServerRespond(new OperationResponse { OperationCode = 195, Parameters = new Dictionary<byte, object> { { 2, 0 }, { 3, 0 }, { 4, 12345 }, { 5, 0 } } });
+            Assert.True(RunUntil(() => ticket.ticketBox[0].bakground.spriteName == "GoldBox")); // units digit: box 0 holds kind 5
+            Assert.Equal("WoodBox", ticket.ticketBox[4].bakground.spriteName);
+            Assert.Equal("SilverBox", ticket.GetBoxIconName(1));
+
+            ticket.ticketBox[2].OnClick(); // not yet clickable
+            Host.Run(3);
+            Assert.Null(System.Linq.Enumerable.FirstOrDefault(Peer.SentOperations, o => o.OperationCode == 195 && o.Parameters.ContainsKey(1) && (int)o.Parameters[1] == 5));
+            Assert.True(RunUntil(() => ticket.ticketBox[4].bakground.spriteName == "XBox", 400)); // after 4 s all are hidden
+            Host.Run(30);
+            ticket.ticketBox[2].OnClick();
+            SentOperation flip = null;
+            Assert.True(RunUntil(() => (flip = System.Linq.Enumerable.FirstOrDefault(Peer.SentOperations, o => o.OperationCode == 195 && o.Parameters.ContainsKey(1) && (int)o.Parameters[1] == 5)) != null, 60));
+            Assert.Equal(1, flip.Parameters[2]); // level of Forest Road I, first flip free
+
+            Host.Run(3);
+            Hashtable prize = new Hashtable { { (byte)ITEM_OP_PARAM.PARAM_ITEM_UID, 901 }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BASEUID, 2001 },
+                { (byte)ITEM_OP_PARAM.PARAM_ITEM_COUNTOFSTACK, 3 }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BINDFLAG, 0 } };
+            Peer.ServerRespond(new OperationResponse { OperationCode = 195, Parameters = new Dictionary<byte, object> { { 2, 1000500 }, { 3, 3 }, { 4, prize }, { 5, 3 } } });
+            Assert.True(RunUntil(() => ticket.m_ItemBox.activeSelf, 400));
+            Assert.Equal("Small Potion", ticket.lblItemName.text);
+            Assert.Equal("* 3", ticket.lblItemNum.text);
+            Assert.Equal("CopperBox", ticket.ticketBox[2].bakground.spriteName);
+
+            ticket.GetItem();
+            Assert.NotNull(WaitSentOp(194));
+            Assert.False(ticket.m_ItemBox.activeSelf);
+            ticket.ticketBox[0].OnClick(); // the next box costs 500 gold: more than held
+            Assert.True(box.m_notEnoughMoneyBox.activeSelf);
+        }
+    }
 }

@@ -17,7 +17,10 @@ public class LevelRewardSlot : MonoBehaviour {
     {
         Clean();
         Refresh();        
-        RefreshGift();
+        if (m_item == null)
+        {
+            RefreshGift();
+        }
     }
 
     public void Clean()

@@ -408,7 +408,7 @@ public class NetMsgHandler : MonoBehaviour
 					Hashtable ht2 = (Hashtable)operationResponse.Parameters[4];
 					if (ht2 != null)
 					{
-						val3 = (int)ht2[(byte)1];
+						val3 = (int)ht2[(byte)ITEM_OP_PARAM.PARAM_ITEM_UID];
 						InvGameItem invGameItem = new InvGameItem();
 						invGameItem.m_Postion = InvGameItem.E_ITEM_POSITION.E_TEMPPACKET;
 						if (invGameItem.LoadFromNetItem(ht2))
