@@ -222,8 +222,8 @@ namespace AssemblyCSharp.Tests
             Assert.Null(LastSent(173));
             Hero.MyHero.VipGold = 20;
             slot.m_btnSk.OnClick();
-            Assert.Equal((byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_USESKILL2, WaitSentOp(173).Parameters[1]);
             Assert.False(panel.m_rootUI.activeSelf);
+            Assert.Equal((byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_USESKILL2, WaitSentOp(173).Parameters[1]);
         }
 
         [Fact]
@@ -378,8 +378,8 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(GameConfig.GetString("LEVEL_NOT_START_STORY"), box.m_txtContent.text); // no equipment to wear out, no repair item
             Assert.Null(LastSent(179));
             box.DoBtnYes();
-            Assert.Equal(201, WaitSentOp(179).Parameters[1]);
             Assert.Equal(2001, Hero.MyHero.CurStoryID);
+            Assert.Equal(201, WaitSentOp(179).Parameters[1]);
         }
         [Fact]
         public void MapCardShrinksAwayFromTheCentreAndAnEmptyCardCannotStart()
@@ -485,8 +485,8 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("CopperBox", ticket.ticketBox[2].bakground.spriteName);
 
             ticket.GetItem();
-            Assert.NotNull(WaitSentOp(194));
             Assert.False(ticket.m_ItemBox.activeSelf);
+            Assert.NotNull(WaitSentOp(194));
             ticket.ticketBox[0].OnClick(); // the next box costs 500 gold: more than held
             Assert.True(box.m_notEnoughMoneyBox.activeSelf);
         }

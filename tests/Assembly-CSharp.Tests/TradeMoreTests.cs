@@ -79,8 +79,8 @@ namespace AssemblyCSharp.Tests
             auction.BuyFix();
             Assert.Equal(GameConfig.GetString("AU_CONFIRM_FIXPRICE"), box.m_txtContent.text);
             box.DoBtnYes();
+            Assert.True(box.m_waitingBoxPanel.activeSelf); // until the server answers
             Assert.Equal(7000000000L, WaitSent(209).Parameters[(byte)AuctionCode.FIELD_AUCTION_SERIAL_NUMBER]);
-            Assert.True(box.m_waitingBoxPanel.activeSelf);
         }
     }
     // The buttons of the auction and guild windows: one script, its type set in the prefab.
