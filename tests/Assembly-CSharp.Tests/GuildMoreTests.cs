@@ -78,6 +78,35 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(new List<int> { 1, 4, 6, 7, 8 }, Hero.MyHero.RoleGuildInfo.PlayerRolePurviewList);
         }
         [Fact]
+        public void NoticeButtonsOpenTheTextBoxAndSendTheTypedTextAsItsKind()
+        {
+            OpenWindow();
+            FormGuildBaseInfo_TabF notices = Place<FormGuildBaseInfo_TabF>();
+            TextBoxMultiline textBox = Host.FillSceneReferences(window.formTextBoxMultiline.AddComponent<TextBoxMultiline>());
+            textBox.receiveGO = notices.transform;
+            window.formTextBoxMultiline.SetActive(false);
+            Host.Run(1);
+
+            notices.UpdateLeaveMessage_Click();
+            Assert.True(window.formTextBoxMultiline.activeSelf);
+            textBox.txt.text = "Raid at nine";
+            textBox.SendMessage("OK_Click", textBox.gameObject);
+            Assert.False(window.formTextBoxMultiline.activeSelf);
+            Assert.Equal("Raid at nine", Sent(SentGuild(SubOperationCode.Guild_Leave_Message), ParameterCode.GuildLeaveMessage));
+
+            notices.UpdateIntroduction_Click();
+            Assert.Equal("", textBox.txt.text);
+            textBox.SendMessage("OK_Click", textBox.gameObject); // nothing typed: closed, nothing sent
+            Assert.False(window.formTextBoxMultiline.activeSelf);
+            Host.Run(3);
+            Assert.DoesNotContain(Peer.SentOperations, o => o.Parameters.ContainsKey((byte)ParameterCode.GuildIntroduction));
+            notices.UpdateIntroduction_Click();
+            textBox.txt.text = "Friendly guild";
+            textBox.SendMessage("OK_Click", textBox.gameObject);
+            Assert.Equal("Friendly guild", Sent(SentGuild(SubOperationCode.Guild_Introduction), ParameterCode.GuildIntroduction));
+        }
+
+        [Fact]
         public void ATabClickMarksItsTabAndAsksItsData()
         {
             OpenWindow();
@@ -247,6 +276,25 @@ namespace AssemblyCSharp.Tests
             Assert.True(all.ContainsKey(21) && all.ContainsKey(22) && all.Count == 2);
         }
     }
+    // The server's answers to handling applications: a yes re-reads the list, a refusal shows why.
+    public class GuildMoreApplicationAnswerTests : GuildMoreTest
+    {
+        [Fact]
+        public void AcceptedApplicationReReadsTheListAndAFullGuildRefusesAcceptAll()
+        {
+            OpenWindow();
+            Host.FillSceneReferences(window.formHandleApplication.AddComponent<FormHandleApplication>());
+            Host.Run(1);
+
+            Answer(184, Guild(SubOperationCode.Guild_Application, ParameterCode.Result, 1), () => SentGuild(SubOperationCode.Guild_Wait_List) != null);
+            Assert.Equal(0, Sent(SentGuild(SubOperationCode.Guild_Wait_List), ParameterCode.CurrentPage));
+
+            Answer(184, Guild(SubOperationCode.Guild_Back_Wait_List_Cancel, ParameterCode.Result, (int)ErrorCode.Guild_Agree_UpToEightLimit),
+                () => GameUIMessageBox.Instance.m_MsgOkBox.activeSelf);
+            Assert.Equal("The guild is full.", GameUIMessageBox.Instance.m_txtOkBox.text);
+        }
+    }
+
     // The holy relic tab, choosing or changing the relic, contributing guild tokens (item 530001) to it.
     public class GuildMoreHolyTests : GuildMoreTest
     {
