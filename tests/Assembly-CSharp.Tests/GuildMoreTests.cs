@@ -1,0 +1,665 @@
+using System.Collections;
+using ExitGames.Client.Photon;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    // The guild window of a member: its forms as the scene holds them, tabs, info, members and applications.
+    public abstract class GuildMoreTest : GuildTradeTest
+    {
+        protected FormBaseInfo window;
+
+        // The guild window with its forms and a connected Game.
+        protected void OpenWindow()
+        {
+            Connect();
+            MessageBox();
+            Place<GuildMain>();
+            Place<FormGuild>();
+            Place<FormGuildCreate>();
+            Place<FormHoly>();
+            Place<PurviewBO>();
+            Place<FormCommon>();
+            Place<GuildOnlineShop>();
+            Place<CtrlButton_GuildMember>();
+            Place<FormGuildBaseInfo_TabA>();
+            Place<FormBaseInfo_TabB>();
+            Place<FormBaseInfoTabCtrl>();
+            window = Place<FormBaseInfo>();
+            Host.Run(1);
+        }
+
+        protected static Hashtable Member(int roleId, string name, int post, int profession, int grade, int online, string lastLogin)
+        {
+            return Table(ParameterCode.PlayerRoleID, roleId, ParameterCode.GuildMemberName, name, ParameterCode.GuildMemberPost, post,
+                ParameterCode.GuildMemberProfession, profession, ParameterCode.GuildMemberGrade, grade, ParameterCode.GuildMemberContribution, 40,
+                ParameterCode.GuildMemberLastLogin, lastLogin, ParameterCode.GuildMemberPrestige, 1, ParameterCode.GuildMemberOnline, online);
+        }
+    }
+
+    public class GuildMoreWindowTests : GuildMoreTest
+    {
+        [Fact]
+        public void GuildInfoAnswerOpensTheWindowOnTheBaseInfoTab()
+        {
+            OpenWindow();
+            FormGuildBaseInfo_TabA tabA = FormGuildBaseInfo_TabA.Instance;
+            foreach (int id in new[] { Enum_UI_BaseInfo.Level, Enum_UI_BaseInfo.GuildPoints, Enum_UI_BaseInfo.MemberCount, Enum_UI_BaseInfo.Post, Enum_UI_BaseInfo.Reputation })
+            {
+                GameObject label = new GameObject("label" + id);
+                label.AddComponent<UILabel>();
+                label.AddComponent<GOInfo>().ID = id;
+                label.transform.parent = tabA.transform;
+            }
+
+            Hashtable member = Table(ParameterCode.GuildMemberPost, 2, ParameterCode.GuildMemberContribution, 70,
+                ParameterCode.GuildMemberNextContribution, 100, ParameterCode.GuildMemberPrestige, 1);
+            Hashtable guild = Table(ParameterCode.GuildID, 12, ParameterCode.GuildName, "Dawn", ParameterCode.GuildGrade, 3,
+                ParameterCode.GuildMaxMember, 30, ParameterCode.GuildMemeberCount, 8, ParameterCode.GuildIntroduction, "Welcome",
+                ParameterCode.GuildLeaveMessage, "Be kind", ParameterCode.GuildPoints, 50, ParameterCode.GuildPointLV, 200,
+                ParameterCode.GuildHolyID, 1, ParameterCode.GuildHolyLevel, 2, ParameterCode.GuildHolyValue, 0);
+            Answer(184, Guild(SubOperationCode.Guild_Get_Info, ParameterCode.GuildMemberInfo, member, ParameterCode.GuildInfo, guild),
+                () => window.mainForm.activeSelf);
+
+            Assert.True(window.tab_1.activeSelf);
+            Assert.False(window.tab_2.activeSelf);
+            Assert.Equal("Dawn", tabA.txtName.text);
+            Assert.Equal("3", tabA.txtGrade.text);
+            Assert.Equal("50/200", tabA.txtGuildPoints.text);
+            Assert.Equal("8/30", tabA.txtMemberCount.text);
+            Assert.Equal("Administrator", tabA.txtPost.text);
+            Assert.Equal("Known", tabA.txtReputation.text);
+            Assert.Equal("Be kind", tabA.txtLeaveMessage.text);
+            Assert.Equal("Qinglong", tabA.holyName.text);
+            Assert.Equal("Attack power of all members +2%", tabA.holyEffect.text);
+            Assert.Equal(2, GuildMain.Instance.LoginPlayerPost);
+            Assert.Equal(new List<int> { 1, 4, 6, 7, 8 }, Hero.MyHero.RoleGuildInfo.PlayerRolePurviewList);
+        }
+        [Fact]
+        public void NoticeButtonsOpenTheTextBoxAndSendTheTypedTextAsItsKind()
+        {
+            OpenWindow();
+            FormGuildBaseInfo_TabF notices = Place<FormGuildBaseInfo_TabF>();
+            TextBoxMultiline textBox = Host.FillSceneReferences(window.formTextBoxMultiline.AddComponent<TextBoxMultiline>());
+            textBox.receiveGO = notices.transform;
+            window.formTextBoxMultiline.SetActive(false);
+            Host.Run(1);
+
+            notices.UpdateLeaveMessage_Click();
+            Assert.True(window.formTextBoxMultiline.activeSelf);
+            textBox.txt.text = "Raid at nine";
+            textBox.SendMessage("OK_Click", textBox.gameObject);
+            Assert.False(window.formTextBoxMultiline.activeSelf);
+            Assert.Equal("Raid at nine", Sent(SentGuild(SubOperationCode.Guild_Leave_Message), ParameterCode.GuildLeaveMessage));
+
+            notices.UpdateIntroduction_Click();
+            Assert.Equal("", textBox.txt.text);
+            textBox.SendMessage("OK_Click", textBox.gameObject); // nothing typed: closed, nothing sent
+            Assert.False(window.formTextBoxMultiline.activeSelf);
+            Host.Run(3);
+            Assert.DoesNotContain(Peer.SentOperations, o => o.Parameters.ContainsKey((byte)ParameterCode.GuildIntroduction));
+            notices.UpdateIntroduction_Click();
+            textBox.txt.text = "Friendly guild";
+            textBox.SendMessage("OK_Click", textBox.gameObject);
+            Assert.Equal("Friendly guild", Sent(SentGuild(SubOperationCode.Guild_Introduction), ParameterCode.GuildIntroduction));
+        }
+
+        [Fact]
+        public void ATabClickMarksItsTabAndAsksItsData()
+        {
+            OpenWindow();
+            FormBaseInfoTabCtrl tabs = FormBaseInfoTabCtrl.Instance;
+            List<GameObject> bg = new List<GameObject>(), chosen = new List<GameObject>();
+            for (int i = 0; i < 6; i++)
+            {
+                bg.Add(new GameObject("bg" + i)); tabs.tabBgLst.Add(bg[i].transform);
+                chosen.Add(new GameObject("checked" + i)); tabs.tabCheckedBgLst.Add(chosen[i].transform);
+            }
+            GameObject skillTab = new GameObject("Tab_4");
+            skillTab.AddComponent<GameObjectInfo>().ID = FormBaseInfoTabCtrl.TabName_4;
+
+            tabs.SendMessage("Tab_Click", skillTab);
+
+            Assert.True(window.tab_4.activeSelf);
+            Assert.False(window.tab_1.activeSelf);
+            Assert.True(chosen[3].activeSelf && !bg[3].activeSelf);
+            Assert.True(!chosen[0].activeSelf && bg[0].activeSelf);
+            Assert.Equal(1, Sent(SentGuild(SubOperationCode.Guild_Skill_List), ParameterCode.CurrentPage));
+        }
+    }
+
+    // The member tab: the server's member list on the rows, choosing a member, kicking, appointing, the detail.
+    public class GuildMoreMemberTests : GuildMoreTest
+    {
+        List<DataRowGuildMember> rows;
+
+        void ShowMembers()
+        {
+            OpenWindow();
+            rows = Rows<DataRowGuildMember>(FormBaseInfo_TabB.Instance.dataGridView, 3);
+            foreach (DataRowGuildMember row in rows) row.selectedBG = row.transform.FindChild("selectedRowStyle"); // as the prefab wires it
+            Host.Run(1);
+            GuildMain.Instance.LoginPlayerPost = 2;
+            GuildMain.Instance.LoginPlayerRoleID = 5;
+            Hashtable members = new Hashtable { { 0, Member(5, "Me", 2, 1, 30, 1, "") }, { 1, Member(9, "Ann", 3, 2, 25, 0, "2015-03-04 10:20:00") } };
+            Answer(184, Guild(SubOperationCode.Guild_Member_List, ParameterCode.GuildMemberInfo, members, ParameterCode.TotalPageCount, 2),
+                () => rows[1].txtPlayerName.text != "");
+        }
+
+        DataRowGuildMember Row(string name)
+        {
+            return rows.Find(r => r.txtPlayerName.text == name);
+        }
+
+        [Fact]
+        public void MemberListAnswerFillsTheRowsOfflineInGreyWithTheLastLoginDay()
+        {
+            ShowMembers();
+            DataRowGuildMember me = Row("Me"), ann = Row("Ann");
+
+            Assert.Equal(GameConfig.GetString("ONLINE"), me.txtLastLogin.text);
+            Assert.NotEqual(Color.gray, me.txtPlayerName.color);
+            Assert.Equal("2015-03-04", ann.txtLastLogin.text);
+            Assert.Equal(Color.gray, ann.txtPlayerName.color);
+            Assert.Equal(GameConfig.GetString("ID_Guild_Post_General"), ann.txtPost.text);
+            Assert.Equal(GameConfig.GetString("ID_Guild_Prestige_2"), ann.txtReputation.text);
+            Assert.Equal("", rows[2].txtPlayerName.text);
+            Assert.Equal("1/2", FormBaseInfo_TabB.Instance.dataGridViewPaging.txtCurrentPage.text);
+        }
+
+        [Fact]
+        public void KickingALowerMemberAsksThenSendsItButNotOneself()
+        {
+            ShowMembers();
+            FormBaseInfo_TabB tab = FormBaseInfo_TabB.Instance;
+
+            tab.SendCmdGuildMemberKickedOut();
+            Assert.Equal(GameConfig.GetString("MSGBOX_SELECTROLE"), GameUIMessageBox.Instance.m_txtOkBox.text);
+
+            Row("Me").On_SelectedRow(null);
+            tab.SendCmdGuildMemberKickedOut();
+            Assert.Equal(GameConfig.GetString("ID_Guild_Message_KickedOut_4"), GameUIMessageBox.Instance.m_txtOkBox.text);
+
+            Row("Ann").On_SelectedRow(null);
+            Assert.False(Row("Me").selectedBG.gameObject.activeSelf);
+            tab.SendCmdGuildMemberKickedOut();
+            Assert.Equal(GameConfig.GetString("ID_Guild_Message_KickedOut_2"), GameUIMessageBox.Instance.m_txtContent.text);
+            GameUIMessageBox.Instance.DoBtnYes();
+            Assert.Equal(9, Sent(SentGuild(SubOperationCode.Guild_Kickout), ParameterCode.PlayerRoleID));
+        }
+
+        [Fact]
+        public void MemberDetailShowsTheChosenRowsNameAndClass()
+        {
+            ShowMembers();
+            FormGuildBaseInfo_TabB_Detail detail = Place<FormGuildBaseInfo_TabB_Detail>();
+            Host.Run(1);
+            Row("Ann").On_SelectedRow(null);
+
+            window.GuildMemberDetail_Click(new MessageEventInfo());
+
+            Assert.Equal("Ann", detail.txtRoleName.text);
+            Assert.Equal(FormCommonDatas.Instance.GetProfessionSpriteName(2), detail.iconProfession.spriteName);
+            Assert.Equal("LV " + Hero.MyHero.Level, detail.txtGrade.text); // the stats shown are the player's own
+        }
+
+        [Fact]
+        public void AppointingAPostPicksItFromTheListAndSendsIt()
+        {
+            ShowMembers();
+            FormUpdatePost form = Host.FillSceneReferences(window.formUpdatePost.AddComponent<FormUpdatePost>());
+            FormPostDict dict = window.formPostDict.AddComponent<FormPostDict>();
+            dict.receiveGO = form.transform;
+            window.formUpdatePost.SetActive(false);
+            Row("Ann").On_SelectedRow(null);
+
+            FormBaseInfo_TabB.Instance.SendCmdUpdatePost();
+            Assert.True(window.formUpdatePost.activeSelf);
+            Assert.Equal("Ann", form.txtPlayerName.text);
+            form.SendMessage("OnSelect_Click", form.gameObject);
+            Assert.True(window.formPostDict.activeSelf);
+            dict.SendMessage("SelectDictItem_Click", new GameObject(FormPostDict.Administrator));
+            Assert.False(window.formPostDict.activeSelf);
+            Assert.Equal(GameConfig.GetString("ID_Guild_Post_Administrator"), form.txtCurrentSelectPost.text);
+
+            form.SendMessage("OK_Click", form.gameObject);
+            SentOperation sent = SentGuild(SubOperationCode.Guild_Update_Post);
+            Assert.Equal(9, Sent(sent, ParameterCode.PlayerRoleID));
+            Assert.Equal(2, Sent(sent, ParameterCode.GuildMemberPost));
+            Assert.False(window.formUpdatePost.activeSelf);
+            Assert.Null(FormBaseInfo_TabB.Instance.currentRow);
+        }
+    }
+
+    // The management tab: the join applications, accepting one or all.
+    public class GuildMoreApplicationTests : GuildMoreTest
+    {
+        [Fact]
+        public void ManagementTabListsTheApplicantsAndAcceptsOneOrAll()
+        {
+            OpenWindow();
+            FormHandleApplication form = Host.FillSceneReferences(window.formHandleApplication.AddComponent<FormHandleApplication>());
+            List<DataRowWaitApply> rows = Rows<DataRowWaitApply>(form.dataGridView, 3);
+            Host.Run(1);
+            GameObject manage = new GameObject("Tab_6");
+            manage.AddComponent<GameObjectInfo>().ID = FormBaseInfoTabCtrl.TabName_6;
+
+            FormBaseInfoTabCtrl.Instance.SendMessage("Tab_Click", manage);
+            Assert.True(window.tab_6.activeSelf);
+            Assert.True(window.formHandleApplication.activeSelf);
+            Assert.Equal(0, Sent(SentGuild(SubOperationCode.Guild_Wait_List), ParameterCode.CurrentPage)); // pages count from 0 on the wire
+            Assert.False(form.m_BtnAcceptAll.activeSelf);
+
+            Hashtable applicants = new Hashtable
+            {
+                { 0, Table(ParameterCode.PlayerRoleID, 21, ParameterCode.GuildMemberName, "Kim", ParameterCode.GuildMemberProfession, 3, ParameterCode.GuildMemberGrade, 12) },
+                { 1, Table(ParameterCode.PlayerRoleID, 22, ParameterCode.GuildMemberName, "Lee", ParameterCode.GuildMemberProfession, 1, ParameterCode.GuildMemberGrade, 14) },
+            };
+            Answer(184, Guild(SubOperationCode.Guild_Wait_List, ParameterCode.TotalPageCount, 1, ParameterCode.GuildMemberInfo, applicants),
+                () => form.m_BtnAcceptAll.activeSelf);
+            Assert.False(rows[2].gameObject.activeSelf);
+            DataRowWaitApply lee = rows.Find(r => r.txtName.text == "Lee");
+            Assert.Equal("14", lee.txtGrade.text);
+            Assert.False(lee.btnApplyOK.activeSelf);
+
+            lee.On_SelectedRow(null);
+            Assert.True(lee.btnApplyOK.activeSelf);
+            window.SendCmdApplicationYes();
+            SentOperation yes = SentGuild(SubOperationCode.Guild_Application);
+            Assert.Equal(22, Sent(yes, ParameterCode.PlayerRoleID));
+            Assert.Equal(1, Sent(yes, ParameterCode.GuildApplication));
+
+            form.ApplicationAcceptAll();
+            Hashtable all = (Hashtable)Sent(SentGuild(SubOperationCode.Guild_Back_Wait_List_Cancel), ParameterCode.GuildMemberInfo);
+            Assert.True(all.ContainsKey(21) && all.ContainsKey(22) && all.Count == 2);
+        }
+    }
+    // The server's answers to handling applications: a yes re-reads the list, a refusal shows why.
+    public class GuildMoreApplicationAnswerTests : GuildMoreTest
+    {
+        [Fact]
+        public void AcceptedApplicationReReadsTheListAndAFullGuildRefusesAcceptAll()
+        {
+            OpenWindow();
+            Host.FillSceneReferences(window.formHandleApplication.AddComponent<FormHandleApplication>());
+            Host.Run(1);
+
+            Answer(184, Guild(SubOperationCode.Guild_Application, ParameterCode.Result, 1), () => SentGuild(SubOperationCode.Guild_Wait_List) != null);
+            Assert.Equal(0, Sent(SentGuild(SubOperationCode.Guild_Wait_List), ParameterCode.CurrentPage));
+
+            Answer(184, Guild(SubOperationCode.Guild_Back_Wait_List_Cancel, ParameterCode.Result, (int)ErrorCode.Guild_Agree_UpToEightLimit),
+                () => GameUIMessageBox.Instance.m_MsgOkBox.activeSelf);
+            Assert.Equal("The guild is full.", GameUIMessageBox.Instance.m_txtOkBox.text);
+        }
+    }
+
+    // The holy relic tab, choosing or changing the relic, contributing guild tokens (item 530001) to it.
+    public class GuildMoreHolyTests : GuildMoreTest
+    {
+        // The player's guild and what the relic's 3-D model needs: the asset holder and the role's data.
+        void OwnGuild(int holyId, int holyLevel, int holyValue)
+        {
+            Place<AssetHolder>();
+            if (Hero.MyHero.myRoleData == null) Hero.MyHero.myRoleData = new RoleDataRaw();
+            GuildInfo guild = GuildlMsgHandler.Instance.GuildInfo;
+            guild.HolyID = holyId;
+            guild.HolyLevel = holyLevel;
+            guild.HolyValue = holyValue;
+            guild.Grade = 3;
+        }
+
+        static void GuildTokens(int count)
+        {
+            ItemBase token = new ItemBase { uid = 530001 };
+            Hero.MyHero.myRoleData.BackpackItems.Add(new InvGameItem(1, token) { CountOfStack = count });
+        }
+
+        [Fact]
+        public void HolyTabShowsTheRelicTheNextLevelAndTheProgress()
+        {
+            OpenWindow();
+            FormBaseInfo_Tab_Holy tab = Place<FormBaseInfo_Tab_Holy>();
+            Host.Run(1);
+            OwnGuild(1, 1, 120);
+            Hero.MyHero.Gold = 900;
+            GameObject holyTab = new GameObject("Tab_3");
+            holyTab.AddComponent<GameObjectInfo>().ID = FormBaseInfoTabCtrl.TabName_3;
+
+            FormBaseInfoTabCtrl.Instance.SendMessage("Tab_Click", holyTab);
+
+            Assert.True(window.tab_3.activeSelf);
+            Assert.Equal("Qinglong", tab.Name.text);
+            Assert.Equal("1", tab.Grade.text);
+            Assert.Equal("Attack power of all members +2%", tab.NextLevelEffect.text);
+            Assert.Equal("120/300", tab.CurrentCompleted.text);
+            Assert.Equal("3", tab.CurrentGuildLevel.text);
+            Assert.Equal("900", tab.CurrentPlayerGold.text);
+        }
+
+        [Fact]
+        public void ContributionRefusesMoreTokensThanHeldAndSendsTheAmount()
+        {
+            OpenWindow();
+            FormBaseInfo_Tab_Holy tab = Place<FormBaseInfo_Tab_Holy>();
+            Form_HolyContribution form = Host.FillSceneReferences(window.form_holyContribution.AddComponent<Form_HolyContribution>());
+            Host.Run(1);
+            OwnGuild(1, 1, 120);
+            GuildTokens(5);
+            window.GuildHoly_Click();
+
+            tab.Contribution_Click();
+            Assert.True(window.form_holyContribution.activeSelf);
+            Assert.Equal("120/300", form.CurrentCompleted.text);
+            form.CurrencyValue.text = "0";
+            form.SendMessage("On_OK_Click", form.gameObject);
+            Assert.Equal(GameConfig.GetString("ID_Guild_Message_Skill_3"), GameUIMessageBox.Instance.m_txtOkBox.text);
+            form.CurrencyValue.text = "6";
+            form.SendMessage("On_OK_Click", form.gameObject);
+            Assert.Equal(GameConfig.GetString("ID_Guild_Message_Holy_3"), GameUIMessageBox.Instance.m_txtOkBox.text);
+            Assert.True(window.form_holyContribution.activeSelf);
+
+            form.CurrencyValue.text = "5";
+            form.SendMessage("On_OK_Click", form.gameObject);
+            Assert.Equal(5, Sent(SentGuild(SubOperationCode.Guild_Contribute_Holy), ParameterCode.GuildContributeValue));
+            Assert.False(window.form_holyContribution.activeSelf);
+        }
+
+        [Fact]
+        public void ChangingTheRelicLocksTheCurrentOneAndAsksDiamondsForAnother()
+        {
+            OpenWindow();
+            Place<GuildClientDB>();
+            FormBaseInfo_Tab_Holy tab = Place<FormBaseInfo_Tab_Holy>();
+            FormHoly holy = FormHoly.Instance;
+            holy.form.SetActive(false);
+            FormSelectHoly select = Host.FillSceneReferences(holy.form.AddComponent<FormSelectHoly>());
+            List<DataRowHoly> rows = Rows<DataRowHoly>(select.dataGridView, 6);
+            foreach (DataRowHoly row in rows) row.selectedBG = row.transform.FindChild("selectedRowStyle");
+            Host.Run(1);
+            OwnGuild(2, 1, 0);
+            Hero.MyHero.VipGold = 100;
+            window.GuildHoly_Click();
+
+            tab.UpdateHoly_Click();
+            Assert.True(holy.form.activeSelf);
+            DataRowHoly current = rows.Find(r => r.HolyType == 2), other = rows.Find(r => r.HolyType == 1);
+            Assert.True(current.currentHoly.activeSelf);
+            Assert.False(current.boxCollider.enabled);
+            Assert.Same(current, select.currentRow);
+            Assert.True(select.BtnSelectedUpdate.activeSelf);
+            Assert.Equal(GuildHolyDetailConfigDB.Instance.GetInfo(1, 1).EffectText, other.txtEffectText.text);
+
+            other.On_SelectedRow(other.gameObject);
+            Assert.Equal("Qinglong", select.currentName.text);
+            Assert.False(current.selectedBG.gameObject.activeSelf);
+            select.SendMessage("Holy_Update_Click", select.gameObject);
+            Assert.True(GameUIMessageBox.Instance.m_notEnoughMoneyBox.activeSelf);
+
+            Hero.MyHero.VipGold = 500;
+            select.SendMessage("Holy_Update_Click", select.gameObject);
+            Assert.Equal(string.Format(GameConfig.GetString("ID_Guild_Holy_Msg_1"), 500), GameUIMessageBox.Instance.m_txtContent.text);
+            GameUIMessageBox.Instance.DoBtnYes();
+            Assert.Equal(1, Sent(SentGuild(SubOperationCode.Guild_Change_Holy), ParameterCode.GuildHolyID));
+        }
+    }
+    // The tech tab: the guild's skills two to a page, contributing gold, tokens or diamonds to one.
+    public class GuildMoreSkillTests : GuildMoreTest
+    {
+        FormGuildBaseInfo_Tab_Skill tab;
+        List<DataRowSkill> rows;
+
+        void ShowSkills()
+        {
+            OpenWindow();
+            Hero.MyHero.myRoleData = new RoleDataRaw();
+            Hero.MyHero.VipGold = 40;
+            CodeDB db = Place<CodeDB>();
+            tab = Place<FormGuildBaseInfo_Tab_Skill>();
+            db.baseInfoTabSkill = tab;
+            rows = Rows<DataRowSkill>(tab.dataGridView, 2);
+            foreach (DataRowSkill row in rows) row.selectedBG = row.transform.FindChild("selectedRowStyle");
+            Host.FillSceneReferences(window.form_SkillContribution.AddComponent<Form_SkillContribution>());
+            window.form_SkillContribution.SetActive(false);
+            Host.Run(1);
+            GuildlMsgHandler.Instance.GuildInfo.Grade = 2;
+            Hashtable skills = new Hashtable
+            {
+                { 0, Table(ParameterCode.GuildSkillID, 3, ParameterCode.GuildSkillProcess, 4000, ParameterCode.GuildSkillIsCompleted, 0, ParameterCode.GuildSkillLevelMax, 5) },
+                { 1, Table(ParameterCode.GuildSkillID, 4, ParameterCode.GuildSkillProcess, 0, ParameterCode.GuildSkillIsCompleted, 0) },
+            };
+            Answer(184, Guild(SubOperationCode.Guild_Skill_List, ParameterCode.TotalPageCount, 2, ParameterCode.GuildSkillList, skills),
+                () => rows[1].gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void SkillListAnswerFillsTwoRowsWithTableNamesCostsAndTheHud()
+        {
+            ShowSkills();
+            DataRowSkill agility = rows.Find(r => r.ID == 3);
+
+            Assert.Equal("Agility[" + GameConfig.GetString("LBL_MAX") + GameConfig.GetString("TIP_LEV") + "5]", agility.Name.text);
+            Assert.Equal("Power", agility.PreSkill.text);
+            Assert.Equal("2", agility.NeedGuildLevel.text);
+            Assert.Equal("4000/10000", agility.CurrentCompleted.text);
+            Assert.True(agility.skillGold.activeSelf && !agility.skillVipGold.activeSelf);
+            Assert.Equal("2", tab.txtGuildCurrentLevel.text);
+            Assert.Equal("40", tab.txtDiamond.text);
+            Assert.Equal("1/2", tab.dataGridViewPaging.txtCurrentPage.text);
+        }
+
+        [Fact]
+        public void ContributingToASkillChecksTheCurrencyThenSendsAndReloadsThePage()
+        {
+            ShowSkills();
+            Form_SkillContribution form = window.form_SkillContribution.GetComponent<Form_SkillContribution>();
+            DataRowSkill critical = rows.Find(r => r.ID == 4);
+
+            tab.Completed_Click();
+            Assert.False(window.form_SkillContribution.activeSelf);
+            critical.On_SelectedRow(critical.gameObject);
+            tab.Completed_Click();
+            Assert.True(window.form_SkillContribution.activeSelf);
+            Assert.Equal("0/50", form.CurrentCompleted.text);
+            Assert.Equal("tipVipGold", form.spriteCurrency.spriteName);
+
+            form.CurrencyValue.text = "45";
+            form.SendMessage("On_OK_Click", form.gameObject);
+            Assert.True(GameUIMessageBox.Instance.m_notEnoughMoneyBox.activeSelf);
+            form.CurrencyValue.text = "30";
+            form.SendMessage("On_OK_Click", form.gameObject);
+            SentOperation sent = SentGuild(SubOperationCode.Guild_Contribute_Skill);
+            Assert.Equal(4, Sent(sent, ParameterCode.GuildSkillID));
+            Assert.Equal(30, Sent(sent, ParameterCode.GuildContributeValue));
+            Assert.False(window.form_SkillContribution.activeSelf);
+
+            Answer(184, Guild(SubOperationCode.Guild_Contribute_Skill, ParameterCode.Result, (int)ErrorCode.SUCCESS, ParameterCode.GuildSkillID, 4,
+                ParameterCode.GuildSkillProcess, 30, ParameterCode.GuildPoints, 60, ParameterCode.GuildPointLV, 200, ParameterCode.GuildGrade, 2,
+                ParameterCode.GuildMemberContribution, 10, ParameterCode.GuildMemberNextContribution, 100, ParameterCode.GuildMemberPrestige, 1),
+                () => GuildlMsgHandler.Instance.GuildInfo.GuildPoints == 60);
+            Assert.Equal(30, GuildlMsgHandler.Instance.GuildSkillList.Find(k => k.SkillID == 4).CurrentCompleted);
+            Assert.Equal(1, Sent(SentGuild(SubOperationCode.Guild_Skill_List), ParameterCode.CurrentPage));
+        }
+    }
+
+    // The guild's event log: five events a page, newest first.
+    public class GuildMoreEventTests : GuildMoreTest
+    {
+        static Hashtable Event(string name, int eventId, int parameter, string time)
+        {
+            return Table(ParameterCode.GuildEventName, name, ParameterCode.GuildEventID, eventId, ParameterCode.GuildEventParameter, parameter,
+                ParameterCode.GuildEventTimeStampString, time);
+        }
+
+        [Fact]
+        public void EventListAnswerShowsTheNewestFirstWithThePostOfAnAppointment()
+        {
+            OpenWindow();
+            GameObject table = new GameObject("table");
+            table.transform.parent = window.form_event_list.transform;
+            Form_EventDataTable form = Host.FillSceneReferences(table.AddComponent<Form_EventDataTable>());
+            List<DataRowGuildEvent> rows = Rows<DataRowGuildEvent>(form.dataGridView, 5);
+            foreach (DataRowGuildEvent row in rows) new GameObject("rowLineBg").transform.parent = row.transform;
+            Host.Run(1);
+
+            window.Show_form_event_list();
+            Assert.True(window.form_event_list.activeSelf);
+            Assert.NotNull(SentGuild(SubOperationCode.Guild_Event_List));
+
+            Hashtable events = new Hashtable { { 7, Event("Ann", 1, 0, "2015-03-04 10:20:30") }, { 9, Event("Bob", 3, 2, "2015-03-05 08:00:15") } };
+            Answer(184, Guild(SubOperationCode.Guild_Event_List, ParameterCode.TotalPageCount, 3, ParameterCode.GuildEventList, events),
+                () => rows[1].gameObject.activeSelf);
+
+            Assert.Equal("Bob", rows[0].PlayerRoleID_Txt.text);
+            Assert.Equal("was appointed Administrator.", rows[0].EventID_Txt.text);
+            Assert.Equal("2015-03-05 08:00", rows[0].InsertTime.text);
+            Assert.Equal("Ann", rows[1].PlayerRoleID_Txt.text);
+            Assert.Equal(GameConfig.GetString("ID_Guild_EnumEvent_1"), rows[1].EventID_Txt.text);
+            Assert.False(rows[2].gameObject.activeSelf);
+            Assert.True(rows[0].transform.FindChild("rowLineBg").gameObject.activeSelf);
+            Assert.False(rows[1].transform.FindChild("rowLineBg").gameObject.activeSelf);
+            Assert.Equal("1/3", form.dataGridViewPaging.txtCurrentPage.text);
+        }
+    }
+    // The guild dungeon: its lobby of rooms (op 158) and its waiting room (op 177).
+    public class GuildMoreDungeonTests : GuildTradeTest
+    {
+        public override void Dispose()
+        {
+            MultiplayManager.Instance.MembersInRoom.Clear();
+            base.Dispose();
+        }
+
+        static Hashtable Room(int id, string leader, int map, int players)
+        {
+            return new Hashtable { { (byte)GuildRoomKey.EGRK_ID, id }, { (byte)GuildRoomKey.EGRK_LEADER_NAME, leader },
+                { (byte)GuildRoomKey.EGRK_MAP_ID, map }, { (byte)GuildRoomKey.EGRK_PLAYER_NUM, players } };
+        }
+
+        // The lobby with its room grid: a table of room slots made from the slot prefab.
+        static UIGuildCopy Lobby()
+        {
+            UIGuildCopy lobby = Place<UIGuildCopy>();
+            lobby.m_RoomGrid.gameObject.AddComponent<UITable>();
+            lobby.m_RoomGrid.m_template = Place<UIGuildRoomSlot>().gameObject;
+            Host.Run(1);
+            return lobby;
+        }
+
+        [Fact]
+        public void LobbyListsTheServerRoomsAndJoinsOnlyAChosenRoomOfTheRightLevel()
+        {
+            Connect();
+            GameUIMessageBox box = MessageBox();
+            UIGuildCopy lobby = Lobby();
+            Hero.MyHero.myRoleData = new RoleDataRaw { Level = 15 };
+
+            lobby.SetShow(true);
+            Assert.True(lobby.m_MainPanal.activeSelf);
+            Dictionary<byte, object> ask = WaitSent(158).Parameters;
+            Assert.Equal((byte)GUILDROOM_REQUEST.GUILDROOM_REQUEST_ROOM_LIST, ask[0]);
+
+            Hashtable rooms = new Hashtable { { 0, Room(31, "Ann", 701, 2) }, { 1, Room(32, "Bob", 702, 1) } };
+            Answer(158, new Dictionary<byte, object> { { 0, (byte)GUILDROOM_REQUEST.GUILDROOM_REQUEST_ROOM_LIST }, { 2, 8 }, { 4, rooms } },
+                () => lobby.m_RoomGrid.GetComponentsInChildren<UIGuildRoomSlot>().Length == 2);
+            UIGuildRoomSlot[] slots = lobby.m_RoomGrid.GetComponentsInChildren<UIGuildRoomSlot>();
+            UIGuildRoomSlot ann = System.Array.Find(slots, x => x.m_LeaderName.text == "Ann"), bob = System.Array.Find(slots, x => x.m_LeaderName.text == "Bob");
+            Assert.Equal("Guild Lair", ann.m_RoomName.text);
+            Assert.Equal("2/4", ann.m_Number.text);
+            Assert.Equal("10", ann.m_Level.text);
+            Assert.Equal(GameConfig.GetString("DIFFNAME2"), bob.m_RoomHard.text);
+            Assert.False(ann.m_Check.enabled);
+
+            lobby.OnBtnJoin();
+            Assert.Equal(GameConfig.GetString("MSG_SELECTROOM"), box.m_txtOkBox.text);
+            bob.SendMessage("OnClick");
+            Assert.True(bob.m_Check.enabled);
+            lobby.OnBtnJoin();
+            Assert.Equal(GameConfig.GetString("MSG_LEVELLSEE"), box.m_txtOkBox.text);
+            ann.SendMessage("OnClick");
+            Assert.False(bob.m_Check.enabled);
+            lobby.OnBtnJoin();
+            Assert.Equal(31, WaitSent(158, p => (byte)p[0] == (byte)GUILDROOM_REQUEST.GUILDROOM_REQUEST_JOIN_ROOM).Parameters[(byte)GuildRoomKey.EGRK_ID]);
+
+            Answer(158, new Dictionary<byte, object> { { 0, (byte)GUILDROOM_REQUEST.GUILDROOM_REQUEST_JOIN_ROOM }, { 7, (byte)JOIN_GUILDROOM_RLT.JGRR_FULL } },
+                () => box.m_txtOkBox.text == GameConfig.GetString("GUILDR_J_FULL"));
+        }
+
+        [Fact]
+        public void CreatePanelStepsThroughTheDungeonsAndRefusesOneAboveTheLevel()
+        {
+            Connect();
+            GameUIMessageBox box = MessageBox();
+            UIGuildCopy lobby = Lobby();
+            Hero.MyHero.myRoleData = new RoleDataRaw { Level = 15 };
+            lobby.SetShow(true);
+
+            lobby.OnBtnCreate();
+            Assert.True(lobby.m_CreatePanal.activeSelf);
+            Assert.False(lobby.m_MainPanal.activeSelf);
+            Assert.Equal(GameConfig.GetString("DIFFNAME1"), lobby.m_CopyHard.text);
+            Assert.Equal(Color.green, lobby.m_CopyLevel.color);
+            Assert.False(lobby.m_SelectL.m_background.enabled);
+            Assert.True(lobby.m_SelectR.m_background.enabled);
+
+            lobby.m_SelectR.type = GuildRoomBtn.Btns.selectR; // as the prefab sets it
+            lobby.m_SelectR.SendMessage("OnClick");
+            Assert.Equal("20", lobby.m_CopyLevel.text);
+            Assert.Equal(Color.red, lobby.m_CopyLevel.color);
+            Assert.Equal("lock_mini", lobby.m_CheckIcon.spriteName);
+            Assert.False(lobby.m_SelectR.m_background.enabled);
+            lobby.OnBtnDoCreate();
+            Assert.Equal(GameConfig.GetString("MSG_LEVELLSEE"), box.m_txtOkBox.text);
+
+            lobby.OnBtnCopyL();
+            lobby.OnBtnDoCreate();
+            Assert.Equal(701, WaitSent(158, p => (byte)p[0] == (byte)GUILDROOM_REQUEST.GUILDROOM_REQUEST_CREATE_ROOM).Parameters[(byte)GuildRoomKey.EGRK_MAP_ID]);
+            Answer(158, new Dictionary<byte, object> { { 0, (byte)GUILDROOM_REQUEST.GUILDROOM_REQUEST_CREATE_ROOM }, { 7, (byte)CREATE_GUILDROOM_RLT.CGRR_TIMESENOUGH } },
+                () => box.m_txtOkBox.text == GameConfig.GetString("GUILDR_C_NOTIMES"));
+        }
+
+        [Fact]
+        public void WaitingRoomListsTheMembersAndOnlyTheLeaderKicksOrStarts()
+        {
+            Connect();
+            GameUIMessageBox box = MessageBox();
+            Hero.MyHero.myRoleData = new RoleDataRaw { RoleID = 7, RoleName = "Me", Level = 20 };
+            Player me = new Player(7) { IsMasterPlayer = true, PlayerName = "Me" };
+            Player ann = new Player(8) { PlayerName = "Ann", EquipGS = 900 };
+            ann.myRoleData.Level = 18;
+            ann.RoleType = 2;
+            MultiplayManager.Instance.MembersInRoom.AddRange(new[] { me, ann });
+            UIGuildInWaiting room = Place<UIGuildInWaiting>();
+            room.m_PlayerGrid.gameObject.AddComponent<UITable>();
+            Object.DestroyImmediate(room.m_PlayerGrid.m_template); // the grid's children are its rows
+            room.m_PlayerGrid.m_template = Place<UIGuildWaitPlayerSlot>().gameObject;
+            Host.Run(1);
+
+            room.SetShow(true);
+            UIGuildWaitPlayerSlot[] slots = room.m_PlayerGrid.GetComponentsInChildren<UIGuildWaitPlayerSlot>();
+            Assert.Equal(2, slots.Length);
+            UIGuildWaitPlayerSlot annSlot = System.Array.Find(slots, x => x.m_PlayerName.text == "Ann");
+            Assert.Equal("GS: 900", annSlot.m_GS.text);
+            Assert.Equal("LV.18", annSlot.m_LV.text);
+            Assert.Equal("ladder-mage-icon", annSlot.m_PlayerFace.spriteName);
+
+            room.OnBtnStart();
+            Assert.Equal(GameConfig.GetString("MSGBOX_LEADERONLY"), box.m_txtOkBox.text);
+            me.IsLeader = 1;
+            room.OnBtnKick();
+            Assert.Equal(GameConfig.GetString("MSGBOX_SELECTROLE"), box.m_txtOkBox.text);
+            annSlot.SendMessage("OnClick");
+            room.OnBtnKick();
+            Assert.Equal(GameConfig.GetString("MSG_CONFIRMKICK"), box.m_txtContent.text);
+            box.DoBtnYes();
+            Dictionary<byte, object> kick = WaitSent(177).Parameters;
+            Assert.Equal((byte)20, kick[244]);
+            Assert.Equal(8, kick[2]);
+
+            room.OnBtnStart();
+            box.DoBtnYes();
+            Assert.NotNull(WaitSent(177, p => (byte)p[244] == 21));
+        }
+    }
+}
