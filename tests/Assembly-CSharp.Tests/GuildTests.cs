@@ -20,8 +20,7 @@ namespace AssemblyCSharp.Tests
         protected static void Connect()
         {
             Place<NetMsgHandler>();
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            HostTest.Connect();
         }
 
         // The server's answer to op, run through NetMsgHandler until done() holds.

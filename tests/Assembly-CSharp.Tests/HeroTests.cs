@@ -13,8 +13,7 @@ namespace AssemblyCSharp.Tests
         public HeroTests()
         {
             HeroTablesTests.LoadConfig();
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            Connect();
         }
 
         public override void Dispose()

@@ -39,6 +39,13 @@ namespace AssemblyCSharp.Tests
             return Host.Place(typeof(T)).GetComponent<T>();
         }
 
+        // Game connected to the Photon stand-in on this machine.
+        protected static void Connect()
+        {
+            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
+            Assert.True(RunUntil(() => Game.Instance.Connected));
+        }
+
         // The stand-in peer that Game talks to (null before its first connect).
         protected static PhotonPeer Peer
         {

@@ -26,11 +26,6 @@ namespace AssemblyCSharp.Tests
             base.Dispose();
         }
 
-        static void Connect()
-        {
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
-        }
 
         // the local player's controller, lying dead
         static PlayerController DeadPlayer()

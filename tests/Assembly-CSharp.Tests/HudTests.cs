@@ -13,11 +13,6 @@ namespace AssemblyCSharp.Tests
             base.Dispose();
         }
 
-        static void Connect()
-        {
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
-        }
 
         static GameUIMessageBox PlaceMessageBox()
         {

@@ -16,8 +16,7 @@ namespace AssemblyCSharp.Tests
             ItemsKit.MakeHero();
             ItemsKit.Stock(440001, 106, "Enhance Metal");
             ItemsKit.Stock(470001, 106, "Protect Stone");
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            Connect();
             ItemsKit.PlaceMessageBox();
             Place<GameUIEquipment>();
             Place<StonePercentTip_Detail>();

@@ -30,8 +30,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void ItemAsksForItsDetailsAndTheAnswerFillsThemIn()
         {
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            Connect();
             Place<NetMsgHandler>();
             InvGameItem sword = ItemsKit.Give(1001);
 

@@ -16,8 +16,7 @@ namespace AssemblyCSharp.Tests
             ItemsKit.MakeHero();
             ItemsKit.Stock(440001, 106, "Sturdy Punch Stone");
             ItemsKit.Stock(480003, 106, "Blacksmith's Help");
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            Connect();
             ItemsKit.PlaceMessageBox();
             workshop = Place<UIInsetStonePanel>();
             foreach (GameObject button in new[] { workshop.Btn_InsetStone, workshop.Btn_Hithole, workshop.Btn_stoneCombine, workshop.Btn_stonePickup, workshop.Btn_DiamondUpgrade })

@@ -15,8 +15,7 @@ namespace AssemblyCSharp.Tests
         public ItemsMenuTests()
         {
             ItemsKit.MakeHero();
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            Connect();
             ItemsKit.PlaceMessageBox();
             Place<GameUIEquipment>();
             Place<GameUIItemAward>();

@@ -11,8 +11,7 @@ namespace AssemblyCSharp.Tests
         {
             ItemsKit.MakeHero();
             ItemsKit.Stock(450001, 103, "Iron Ore");
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            Connect();
         }
 
         public override void Dispose()

@@ -19,8 +19,7 @@ namespace AssemblyCSharp.Tests
         protected static void Connect()
         {
             Place<NetMsgHandler>();
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            HostTest.Connect();
         }
 
         protected static SentOperation WaitSentOp(byte op)

@@ -27,11 +27,6 @@ namespace AssemblyCSharp.Tests
             return box;
         }
 
-        static void Connect()
-        {
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
-        }
 
         [Fact]
         public void LadderShowsTheServerRankingOnItsRows()

@@ -51,8 +51,7 @@ namespace AssemblyCSharp.Tests
         internal static void Connect()
         {
             Place<NetMsgHandler>();
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            HostTest.Connect();
         }
 
         // The server's answer for op, frames run until done() holds.

@@ -21,8 +21,7 @@ namespace AssemblyCSharp.Tests
         void PlaceChat()
         {
             GameConfig.Instance.Init();
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            Connect();
             Place<NetMsgHandler>();
             box = PlaceChatBoxOnly();
         }

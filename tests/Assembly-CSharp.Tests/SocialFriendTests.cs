@@ -37,8 +37,7 @@ namespace AssemblyCSharp.Tests
             GameConfig.Instance.Init();
             Hero.MyHero.myRoleData = new RoleDataRaw();
             Hero.MyHero.myRoleData.RoleName = "Me";
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            HostTest.Connect();
             Place<NetMsgHandler>();
             PlaceMessageBox();
         }

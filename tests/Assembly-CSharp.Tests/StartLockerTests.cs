@@ -28,8 +28,7 @@ namespace AssemblyCSharp.Tests
             GameUIMessageBox box = GameUIMessageBox.Instance;
             Host.FillSceneReferences(box.m_Yes.AddComponent<MessageBoxButton>());
             Host.FillSceneReferences(box.m_No.AddComponent<MessageBoxButton>());
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            Connect();
             Place<AssetHolder>();
 
             GameObject dummy = new GameObject("RoleDummy");

@@ -36,8 +36,7 @@ namespace AssemblyCSharp.Tests
 
         static void ConnectGameServer()
         {
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            Connect();
         }
 
         static void Click(MonoBehaviour button)

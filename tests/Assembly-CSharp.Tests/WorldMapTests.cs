@@ -56,8 +56,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void NetKeyTellsTheRoomAndTheRoomsTriggerOpensTheKeyElsewhere()
         {
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            Connect();
             Game.Instance.IsNetGame = true;
             Stopper stopper = Place<Stopper>();
             stopper.m_KeyList = new[] { 1 };

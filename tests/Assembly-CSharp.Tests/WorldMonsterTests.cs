@@ -57,8 +57,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void GoldLandsThenIsPickedUpWhenTheLocalPlayerWalksOverIt()
         {
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            Connect();
             Place<AssetHolder>();
             GameObject gold = new GameObject("gold");
             gold.SetActive(false);

@@ -26,8 +26,7 @@ namespace AssemblyCSharp.Tests
 
         void Connect()
         {
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            HostTest.Connect();
             Game.Instance.IsNetGame = true;
         }
 

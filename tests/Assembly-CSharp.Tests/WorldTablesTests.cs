@@ -67,8 +67,7 @@ namespace AssemblyCSharp.Tests
         public void WildRoomDoorAsksToEnterTheRoomOfTheHerosLevel()
         {
             Config();
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
+            Connect();
             GameObject door = new GameObject("WildDoor");
             door.AddComponent<WildRoomDoor>();
             GameObject player = new GameObject("Player") { tag = "Player" };
