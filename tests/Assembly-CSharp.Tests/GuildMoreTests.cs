@@ -15,7 +15,7 @@ namespace AssemblyCSharp.Tests
         protected void OpenWindow()
         {
             Connect();
-            MessageBox();
+            PlaceMessageBox();
             Place<GuildMain>();
             Place<FormGuild>();
             Place<FormGuildCreate>();
@@ -551,7 +551,7 @@ namespace AssemblyCSharp.Tests
         public void LobbyListsTheServerRoomsAndJoinsOnlyAChosenRoomOfTheRightLevel()
         {
             Connect();
-            GameUIMessageBox box = MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             UIGuildCopy lobby = Lobby();
             Hero.MyHero.myRoleData = new RoleDataRaw { Level = 15 };
 
@@ -590,7 +590,7 @@ namespace AssemblyCSharp.Tests
         public void CreatePanelStepsThroughTheDungeonsAndRefusesOneAboveTheLevel()
         {
             Connect();
-            GameUIMessageBox box = MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             UIGuildCopy lobby = Lobby();
             Hero.MyHero.myRoleData = new RoleDataRaw { Level = 15 };
             lobby.SetShow(true);
@@ -623,7 +623,7 @@ namespace AssemblyCSharp.Tests
         public void WaitingRoomListsTheMembersAndOnlyTheLeaderKicksOrStarts()
         {
             Connect();
-            GameUIMessageBox box = MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Hero.MyHero.myRoleData = new RoleDataRaw { RoleID = 7, RoleName = "Me", Level = 20 };
             Player me = new Player(7) { IsMasterPlayer = true, PlayerName = "Me" };
             Player ann = new Player(8) { PlayerName = "Ann", EquipGS = 900 };

@@ -33,15 +33,6 @@ namespace AssemblyCSharp.Tests
 
         public delegate bool Func();
 
-        protected static GameUIMessageBox MessageBox()
-        {
-            GameUIMessageBox box = Place<GameUIMessageBox>();
-            Host.FillSceneReferences(box.m_Yes.AddComponent<MessageBoxButton>()); // the prefab's yes/no buttons
-            Host.FillSceneReferences(box.m_No.AddComponent<MessageBoxButton>());
-            Host.Run(1);
-            return box;
-        }
-
         // n rows of T as the scene's grid holds them, each with its selected-row style child.
         protected static List<T> Rows<T>(List<Transform> grid, int n) where T : Component
         {
@@ -139,7 +130,7 @@ namespace AssemblyCSharp.Tests
         public void JoinAnswerMarksTheApplicationAndAFailureShowsItsMessage()
         {
             Connect();
-            GameUIMessageBox box = MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             FormGuild form = Place<FormGuild>();
             Place<FormBaseInfo>();
             Host.Run(1);
@@ -161,7 +152,7 @@ namespace AssemblyCSharp.Tests
         public void CreateBoxShowsTheDiamondCostAndATooShortNameIsRefusedButStillChecked()
         {
             Connect();
-            GameUIMessageBox box = MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             GuildMain main = Place<GuildMain>();
             Host.Run(1);
             Assert.Equal(new Vector3(0, 0, 350), main.rootPanel.localPosition);

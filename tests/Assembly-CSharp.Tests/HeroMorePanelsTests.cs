@@ -25,19 +25,6 @@ namespace AssemblyCSharp.Tests
             base.Dispose();
         }
 
-        // the message box with its Yes/No buttons as its prefab holds them
-        internal static GameUIMessageBox MessageBox()
-        {
-            GameUIMessageBox box = Place<GameUIMessageBox>();
-            foreach (GameObject go in new[] { box.m_Yes, box.m_No })
-            {
-                MessageBoxButton button = go.AddComponent<MessageBoxButton>();
-                button.btnType = go == box.m_Yes ? MessageBoxButton.MSGBOXBUTTONTYPE.BUTTONYES : MessageBoxButton.MSGBOXBUTTONTYPE.BUTTONNO;
-                button.label = go.AddComponent<UILabel>();
-            }
-            return box;
-        }
-
         // a part of a prefab: its references filled, then enabled
         internal static T Part<T>(string name, Transform parent) where T : Component
         {
@@ -169,7 +156,7 @@ namespace AssemblyCSharp.Tests
         public void SkillPanelListsTheClassSkillsAndAsksToLearnTheSelectedOne()
         {
             Hero hero = HeroTests.MakeHero(1, 10);
-            GameUIMessageBox box = MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             UISkillLearnSlot slot = Place<UISkillLearnSlot>(); // slot 0
             GameUISkill panel = Place<GameUISkill>();
             panel.m_learnButton.mType = SkillButton.BUTTON_TYPE.TRYBUY;
@@ -198,7 +185,7 @@ namespace AssemblyCSharp.Tests
             Assert.True(hero.LearnSkillByServer(100101));
             hero.SizeOfSkillSlot = 3;
             hero.VipGold = 1500;
-            GameUIMessageBox box = MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             UISkillDragSlot[] slots = new UISkillDragSlot[4];
             for (int i = 0; i < 4; i++)
             {
@@ -233,7 +220,7 @@ namespace AssemblyCSharp.Tests
         {
             Hero hero = HeroTests.MakeHero(1, 10);
             hero.VipGold = 100;
-            GameUIMessageBox box = MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             GameUITalent panel = Place<GameUITalent>();
             GameObject warrior = new GameObject("Warrior");
             warrior.transform.parent = panel.transform;

@@ -120,7 +120,7 @@ namespace AssemblyCSharp.Tests
         public void SoulSkillPanelShowsTheChosenSkillsSoulAndInfusesAHundred()
         {
             Hero hero = SoulHero(100201, 400);
-            GameUIMessageBox box = HeroMorePanelsTests.MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             SoulSkillSlot slot = Place<SoulSkillSlot>();
             GameUISoulSkill panel = Place<GameUISoulSkill>();
             panel.m_rootUI.SetActive(false);
@@ -275,7 +275,7 @@ namespace AssemblyCSharp.Tests
             HeroTests.MakeHero(1, 10);
             KiteDatas.KiteSkills[9001] = new SpriteSetSkill { m_ID = 9001, m_nLevel = 1, m_nMaxLevel = 5, m_nExp = 40, m_nUnLockLV = 3 };
             KiteDatas.m_KiteLV = 1;
-            GameUIMessageBox box = HeroMorePanelsTests.MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Place<KiteSysControl>();
             Place<UIBombSoulPanel>();
             KiteSkillUpgradeSys sys = Place<KiteSkillUpgradeSys>();

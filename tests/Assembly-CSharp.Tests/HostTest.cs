@@ -46,6 +46,16 @@ namespace AssemblyCSharp.Tests
             Assert.True(RunUntil(() => Game.Instance.Connected));
         }
 
+        // The message box with its yes/no buttons as its prefab holds them, past its Start.
+        protected static GameUIMessageBox PlaceMessageBox()
+        {
+            GameUIMessageBox box = Place<GameUIMessageBox>();
+            Host.FillSceneReferences(box.m_Yes.AddComponent<MessageBoxButton>()).btnType = MessageBoxButton.MSGBOXBUTTONTYPE.BUTTONYES;
+            Host.FillSceneReferences(box.m_No.AddComponent<MessageBoxButton>()).btnType = MessageBoxButton.MSGBOXBUTTONTYPE.BUTTONNO;
+            Host.Run(1);
+            return box;
+        }
+
         // The stand-in peer that Game talks to (null before its first connect).
         protected static PhotonPeer Peer
         {

@@ -130,7 +130,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void UnfinishedFeatureButtonSaysItIsNotAvailable()
         {
-            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Host.Run(1);
             Place<BTN_WASH_DANGZHU>().SendMessage("OnClick");
             Assert.True(box.m_MsgOkBox.activeSelf);

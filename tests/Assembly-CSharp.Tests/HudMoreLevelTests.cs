@@ -48,7 +48,7 @@ namespace AssemblyCSharp.Tests
             hero.LastLoginMapID = 101;
             hero.VipGold = 500;
             DeadPlayer();
-            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             GameUIDeath death = Place<GameUIDeath>();
             Host.Run(1);
             Assert.False(death.m_uiRoot.activeSelf);
@@ -115,7 +115,7 @@ namespace AssemblyCSharp.Tests
             chat.m_chooseChannel = Parts<UILabel>(8);
             foreach (UILabel channel in chat.m_chooseChannel) channel.gameObject.AddComponent<BoxCollider>();
             chat.m_controlChatCheckbox = Parts<UICheckbox>(7);
-            ModesTests.PlaceMessageBox();
+            PlaceMessageBox();
             GameUIHUD hud = Place<GameUIHUD>();
             Host.Run(1);
             return hud;

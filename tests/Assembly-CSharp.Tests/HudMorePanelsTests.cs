@@ -104,7 +104,7 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             HeroTests.MakeHero(1, 10);
-            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             GameUILevelSelector selector = Place<GameUILevelSelector>();
             selector.m_tryStartStoryID = 2001;
             Host.Run(1);
@@ -128,7 +128,7 @@ namespace AssemblyCSharp.Tests
         public void DebugMenuGivesTalentPointsAndGoldAndItsCodeOpensTheUdpServerInput()
         {
             Hero hero = HeroTests.MakeHero(1, 10);
-            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Host.Run(1);
             int points = hero.RemainTalentPoint;
             Script<DebugMenuButton>(b => b.mType = DebugMenuButton.E_TYPE.GIVEMETALENTPOINT).SendMessage("OnClick");
@@ -153,7 +153,7 @@ namespace AssemblyCSharp.Tests
         {
             Hero hero = HeroTests.MakeHero(1, 10);
             hero.IsFiveStar = 1; // the server turned the prompt on
-            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             GameReview.instance.lastDateTime = DateTime.Now.AddMinutes(-31);
             Place<GameUIMainMenu>();
             Host.Run(2);

@@ -69,7 +69,7 @@ namespace AssemblyCSharp.Tests
         public void BossStartSlowsTheGameUnderANoticeForHalfASecond()
         {
             HeroTests.MakeHero(1, 10);
-            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Place<HUDBoss>();
             Host.Run(1);
 

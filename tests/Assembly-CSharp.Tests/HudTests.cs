@@ -13,14 +13,6 @@ namespace AssemblyCSharp.Tests
             base.Dispose();
         }
 
-
-        static GameUIMessageBox PlaceMessageBox()
-        {
-            GameUIMessageBox box = ModesTests.PlaceMessageBox();
-            Host.Run(1);
-            return box;
-        }
-
         static GameObject Button(MessageBoxButton.MSGBOXBUTTONTYPE type)
         {
             GameObject go = new GameObject("button");

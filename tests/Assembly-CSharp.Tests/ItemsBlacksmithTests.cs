@@ -33,7 +33,7 @@ namespace AssemblyCSharp.Tests
             InvGameItem bagged = ItemsKit.Give(1003);
             bagged.CurDurability = 10;
             ItemsKit.Give(1004);
-            ItemsKit.PlaceMessageBox();
+            PlaceMessageBox();
             Place<GameUIEquipment>();
             UIFixLeftShowPanel left = Place<UIFixLeftShowPanel>();
             ItemsKit.Wire(Host.FillSceneReferences(left.Data_NorDetail.AddComponent<UIEquipProperty>()));
@@ -70,7 +70,7 @@ namespace AssemblyCSharp.Tests
         public void FixButtonsStayOffWhenNothingWornNeedsRepair()
         {
             ItemsKit.Give(1003).CurDurability = 10;
-            ItemsKit.PlaceMessageBox();
+            PlaceMessageBox();
             UIFixPanel smith = Place<UIFixPanel>();
             foreach (GameObject button in new[] { smith.Btn_Fix_one, smith.Btn_Fix_all, smith.Btn_Dispart, smith.Btn_Combine, smith.Btn_Qupdate, smith.Btn_Lupdate })
                 Host.FillSceneReferences(button.AddComponent<Btn_FixTip>());

@@ -100,7 +100,7 @@ namespace AssemblyCSharp.Tests
         public void EnchantConfirmedSendsTheEnchantRequestAndShortSoulShowsTheBox()
         {
             InvGameItem sword = ItemsKit.Give(1001);
-            ItemsKit.PlaceMessageBox();
+            PlaceMessageBox();
             UIBombSoulPanel panel = Place<UIBombSoulPanel>();
             ItemsKit.PlaceEnchantTable();
             UIBombSoul_Enchanting enchant = Place<UIBombSoul_Enchanting>();
@@ -131,7 +131,7 @@ namespace AssemblyCSharp.Tests
         {
             InvGameItem sword = ItemsKit.Give(1001);
             sword.m_EquipProperty = new Dictionary<int, int> { { 1, 50 }, { 2, 30 } };
-            ItemsKit.PlaceMessageBox();
+            PlaceMessageBox();
             UIBombSoulPanel panel = Place<UIBombSoulPanel>();
             InjectionGrids rows = Place<InjectionGrids>();
             ItemsKit.UsePrefab(ref rows.m_template, ItemsKit.Prefab<injectSlot>());
@@ -172,7 +172,7 @@ namespace AssemblyCSharp.Tests
         {
             InvGameItem sword = ItemsKit.Give(1001);
             Place<NetMsgHandler>();
-            ItemsKit.PlaceMessageBox();
+            PlaceMessageBox();
             Place<UIBombSoulPanel>();
             ItemsKit.PlaceEnchantTable();
             UIBombSoul_Enchanting enchant = Place<UIBombSoul_Enchanting>();
@@ -195,7 +195,7 @@ namespace AssemblyCSharp.Tests
         {
             InvGameItem sword = ItemsKit.Give(1001);
             Place<NetMsgHandler>();
-            ItemsKit.PlaceMessageBox();
+            PlaceMessageBox();
             Place<GameUIEquipment>();
             UIBombSoul_Advance advance = Place<UIBombSoul_Advance>();
             ItemsKit.UsePrefab(ref advance.m_EquipGrids.m_template, ItemsKit.Prefab<UpgradeItemSlot>());
@@ -225,7 +225,7 @@ namespace AssemblyCSharp.Tests
             InvGameItem sword = ItemsKit.Give(1001);
             sword.m_EquipProperty = new Dictionary<int, int> { { 1, 50 }, { 2, 30 } };
             Place<NetMsgHandler>();
-            ItemsKit.PlaceMessageBox();
+            PlaceMessageBox();
             Place<UIBombSoulPanel>();
             InjectionGrids rows = Place<InjectionGrids>();
             ItemsKit.UsePrefab(ref rows.m_template, ItemsKit.Prefab<injectSlot>());
@@ -328,16 +328,6 @@ namespace AssemblyCSharp.Tests
         {
             Object.DestroyImmediate(template);
             template = prefab;
-        }
-
-        // the message box with its yes/no buttons as the scene has them
-        internal static GameUIMessageBox PlaceMessageBox()
-        {
-            GameUIMessageBox box = Host.Place(typeof(GameUIMessageBox)).GetComponent<GameUIMessageBox>();
-            box.m_Yes.AddComponent<MessageBoxButton>();
-            box.m_No.AddComponent<MessageBoxButton>();
-            Host.Run(1);
-            return box;
         }
 
         // The detail pane's grid objects carry their grid scripts in the scene.

@@ -91,7 +91,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void RepairSlotRepairsTheSelectedItemForGoldHere()
         {
-            ItemsKit.PlaceMessageBox();
+            PlaceMessageBox();
             InvGameItem armour = ItemsKit.Give(1003);
             armour.ItemLevel = 10;
             armour.CurDurability = 25;

@@ -17,7 +17,7 @@ namespace AssemblyCSharp.Tests
             ItemsKit.Stock(440001, 106, "Enhance Metal");
             ItemsKit.Stock(470001, 106, "Protect Stone");
             Connect();
-            ItemsKit.PlaceMessageBox();
+            PlaceMessageBox();
             Place<GameUIEquipment>();
             Place<StonePercentTip_Detail>();
             left = Place<UIEnhanceLeftShowPanel>();

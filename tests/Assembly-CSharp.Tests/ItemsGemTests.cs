@@ -17,7 +17,7 @@ namespace AssemblyCSharp.Tests
             ItemsKit.Stock(440001, 106, "Sturdy Punch Stone");
             ItemsKit.Stock(480003, 106, "Blacksmith's Help");
             Connect();
-            ItemsKit.PlaceMessageBox();
+            PlaceMessageBox();
             workshop = Place<UIInsetStonePanel>();
             foreach (GameObject button in new[] { workshop.Btn_InsetStone, workshop.Btn_Hithole, workshop.Btn_stoneCombine, workshop.Btn_stonePickup, workshop.Btn_DiamondUpgrade })
                 Host.FillSceneReferences(button.AddComponent<Btn_InsetStoneTip>());

@@ -16,7 +16,7 @@ namespace AssemblyCSharp.Tests
         {
             ItemsKit.MakeHero();
             Connect();
-            ItemsKit.PlaceMessageBox();
+            PlaceMessageBox();
             Place<GameUIEquipment>();
             Place<GameUIItemAward>();
             Place<UIEquipProPanelKeyControl>();

@@ -32,7 +32,7 @@ namespace AssemblyCSharp.Tests
         {
             ItemsKit.Give(450001, 5);
             ItemsKit.Give(2001);
-            ItemsKit.PlaceMessageBox();
+            PlaceMessageBox();
             Place<GameUIEquipment>();
             UIOreToGemPanel panel = Place<UIOreToGemPanel>();
             ItemsKit.UsePrefab(ref panel.m_ShowGrid.m_template, ItemsKit.Prefab<OreToGemSlot>());

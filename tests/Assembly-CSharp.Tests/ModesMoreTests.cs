@@ -124,7 +124,7 @@ namespace AssemblyCSharp.Tests
         public void RoomInfoFillsTheSeatsAndTheLeaderCanKickCloseOpenButNotStartUnready()
         {
             Connect();
-            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Hero.MyHero.myRoleData = new RoleDataRaw { RoleID = 7, RoleName = "Me", Level = 30 };
             Hero.MyHero.HeroLeader = 1;
             Player me = new Player(7) { IsMasterPlayer = true, PlayerName = "Me", IsLeader = 1 };
@@ -192,7 +192,7 @@ namespace AssemblyCSharp.Tests
         public void SkillSlotShowsItsCostCoolsDownAndUsesTheSkillWithEnoughDiamonds()
         {
             OnSurvivalMap();
-            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             GameUISurvivalSkill panel = Place<GameUISurvivalSkill>();
             SurvivalSkillSlot slot = Place<SurvivalSkillSlot>();
             slot.nSkillIndex = 1;
@@ -270,7 +270,7 @@ namespace AssemblyCSharp.Tests
         public void EntryShowsTheChallengeAndStartsItSoloWhenPaidAndTriesRemain()
         {
             GameUISurvival entry = Entry();
-            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Hero.MyHero.SurvivalDailyTimes = 0;
             Hero.MyHero.SurvivalVipTimes = 1;
             Hero.MyHero.SurvivalVipPrice = 30;
@@ -340,7 +340,7 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             GameConfig.Instance.StorymodeDB.Init(); // as GameConfigLoader loads every registered table
-            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Hero.MyHero.myRoleData = new RoleDataRaw();
             Hero.MyHero.CurCSP = 20;
             GameUILevelSelector selector = Place<GameUILevelSelector>();
@@ -444,7 +444,7 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             GameConfig.Instance.StorymodeDB.Init(); // as GameConfigLoader loads every registered table
-            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Hero.MyHero.myRoleData = new RoleDataRaw { Gold = 300 };
             Hero.MyHero.CurStoryID = 2001;
             Place<AssetHolder>();

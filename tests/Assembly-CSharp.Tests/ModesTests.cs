@@ -18,15 +18,6 @@ namespace AssemblyCSharp.Tests
             base.Dispose();
         }
 
-        // the message box as its prefab wires it: yes/no buttons carry MessageBoxButton
-        internal static GameUIMessageBox PlaceMessageBox()
-        {
-            GameUIMessageBox box = Place<GameUIMessageBox>();
-            Host.FillSceneReferences(box.m_Yes.AddComponent<MessageBoxButton>());
-            Host.FillSceneReferences(box.m_No.AddComponent<MessageBoxButton>());
-            return box;
-        }
-
 
         [Fact]
         public void LadderShowsTheServerRankingOnItsRows()

@@ -80,14 +80,6 @@ namespace AssemblyCSharp.Tests
             grid.SendMessage("Awake"); // the grid finds its UIGrid on waking
         }
 
-        // the message box with its yes/no buttons, as its prefab has them
-        static void PlaceMessageBox()
-        {
-            GameUIMessageBox box = Place<GameUIMessageBox>();
-            Host.FillSceneReferences(box.m_Yes.AddComponent<MessageBoxButton>());
-            Host.FillSceneReferences(box.m_No.AddComponent<MessageBoxButton>());
-        }
-
         [Fact]
         public void LoginPanelPrefillsTheSavedAccountAndShowsTheChannelPanel()
         {

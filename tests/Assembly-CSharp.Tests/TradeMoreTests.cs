@@ -31,7 +31,7 @@ namespace AssemblyCSharp.Tests
         public void SearchAnswerFillsThePagesAndBuyingNowChecksTheDiamondsThenAsks()
         {
             Connect();
-            GameUIMessageBox box = MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Hero.MyHero.myRoleData = new RoleDataRaw { Gold = 500 };
             Hero.MyHero.VipGold = 60;
             GameUIAuction auction = Place<GameUIAuction>();
@@ -100,7 +100,7 @@ namespace AssemblyCSharp.Tests
         public void AuctionTabButtonSwitchesPanelsUnlessDisabled()
         {
             Connect();
-            MessageBox();
+            PlaceMessageBox();
             Hero.MyHero.myRoleData = new RoleDataRaw();
             GameUIAuction auction = Place<GameUIAuction>();
             auction.m_gridBuy = TradeMoreAuctionTests.Grid<AuctionGrid>(auction.transform);
@@ -127,7 +127,7 @@ namespace AssemblyCSharp.Tests
         public void GuildButtonsAskBeforeLeavingOrRejectingAndRefuseFoundingWhileApplying()
         {
             Connect();
-            GameUIMessageBox box = MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Place<GuildMain>();
 
             Button(AuctionButton.ButtonType.GUILD_MEMBER_EXIT).SendMessage("OnClick");
@@ -171,7 +171,7 @@ namespace AssemblyCSharp.Tests
         public void ExchangeShopListsTicketPricesAndBuysOnlyWithEnoughTickets()
         {
             Connect();
-            GameUIMessageBox box = MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Hero.MyHero.myRoleData = new RoleDataRaw();
             Hero.MyHero.HeroBackpack.SizeOfBackpack = 2;
             Tickets(3);

@@ -17,7 +17,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void TopUpButtonOutsideThePublicZoneIsRefused()
         {
-            GameUIMessageBox box = MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Place<GameUIShop>();
             GameObject button = new GameObject("YYYPay");
             button.AddComponent<ShopItemButton>().mType = ShopItemButton.BUTTON_TYPE.YYYPAY;
@@ -34,7 +34,7 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             Game.Instance.yyy_clientsdk = "AppChina"; // this SDK asks the amount in a box before calling the device
-            GameUIMessageBox box = MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Place<GameUIShop>();
             GameUIJPNShop gate = Place<GameUIJPNShop>();
             Host.Run(1);
@@ -125,7 +125,7 @@ namespace AssemblyCSharp.Tests
         public void WarehousePageUnlockAsksThePriceAndGrantsNothingWhenTheServerRefuses()
         {
             Connect();
-            GameUIMessageBox box = MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Hero.MyHero.myRoleData = new RoleDataRaw(); // the logged-in role's data
             Hero.MyHero.Gold = 20000;
             GameConfig.Instance.m_UnlockwarehouseDB.Init(); // as GameConfigLoader loads every registered table
@@ -158,7 +158,7 @@ namespace AssemblyCSharp.Tests
         public void BackpackRowUnlockChecksTheMoneyThenOpensTheRowOnTheServersYes()
         {
             Connect();
-            GameUIMessageBox box = MessageBox();
+            GameUIMessageBox box = PlaceMessageBox();
             Hero.MyHero.myRoleData = new RoleDataRaw(); // the logged-in role's data
             Hero.MyHero.Gold = 4000;
             GameConfig.Instance.UnlockbagBD.Init(); // as GameConfigLoader loads every registered table
