@@ -1,0 +1,158 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    // The main menu of the public zone: its state router and button dispatcher, the hint ticker, and the HUD's shortcut buttons.
+    public class HudMenuTests : HostTest
+    {
+        public HudMenuTests()
+        {
+            HeroTablesTests.LoadConfig();
+        }
+
+        public override void Dispose()
+        {
+            Hero.mInstance = null;
+            Time.timeScale = 1f;
+            PlayerInput.ms_active = true;
+            base.Dispose();
+        }
+
+        // the public zone's menu with every panel its router hides or shows
+        internal static GameUIMainMenu PlaceMainMenu()
+        {
+            foreach (Type panel in new[] { typeof(UIRewardBox), typeof(UIActivityPanel), typeof(SettingChat), typeof(GameUIAward),
+                typeof(UIMailPanelControl), typeof(UIHelpButton), typeof(UIVIPPanel), typeof(UIJPVIPPanel), typeof(GuildMain),
+                typeof(GameUIShop), typeof(GameUISkill), typeof(GameUIPause), typeof(GameUILadder), typeof(GameUITalent),
+                typeof(GameUIDialog), typeof(GameUIFriend), typeof(GameUIAuction), typeof(GameUISettings), typeof(UIEnhancePanel),
+                typeof(GameUIDailyTask), typeof(UIBombSoulPanel), typeof(UIInsetStonePanel), typeof(GameUIEquipment),
+                typeof(GameUILevelSelector), typeof(GameUIEquipProperty), typeof(GameUIMapRadar), typeof(NPCTRACK),
+                typeof(GameGetRewardPanel), typeof(GameUITaskList), typeof(GameUIWarehouse), typeof(UIGuildCopy), typeof(GameUIExchange),
+                typeof(GameUICSP), typeof(GameUITeamSystem), typeof(GameUIPVPMain), typeof(UIBeAHero), typeof(GameUISurvival),
+                typeof(GameUISurvivalGetReward), typeof(UIEquipProPanelKeyControl),
+                typeof(GameUITeamSystem_List), typeof(GameUITeamSystem_Creat), typeof(GameUITeamSystem_Team) })
+                Host.Place(panel);
+            foreach (GameObject tween in new[] { GameUIEquipProperty.Instance.Tween1, GameUIEquipProperty.Instance.Tween2 })
+            {
+                tween.AddComponent<UITable>();
+                tween.AddComponent<UIDetailDisableTween>();
+            }
+            GameUIChooseIcon icons = Place<GameUIChooseIcon>();
+            icons.chooseIcon = new GameObject[8];
+            for (int i = 0; i < 8; i++) icons.chooseIcon[i] = new GameObject("icon" + i);
+            GameUIMessageBox box = ModesTests.PlaceMessageBox();
+            box.m_No.GetComponent<MessageBoxButton>().btnType = MessageBoxButton.MSGBOXBUTTONTYPE.BUTTONNO;
+            GameUIMainMenu menu = Place<GameUIMainMenu>();
+            Host.Run(1);
+            return menu;
+        }
+
+        static void Connect()
+        {
+            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
+            Assert.True(RunUntil(() => Game.Instance.Connected));
+        }
+
+        // a button as its prefab holds it, its type set before it wakes
+        static T Button<T>(Action<T> set) where T : MonoBehaviour
+        {
+            GameObject go = new GameObject(typeof(T).Name);
+            go.SetActive(false);
+            T button = go.AddComponent<T>();
+            set(button);
+            Host.FillSceneReferences(button);
+            go.SetActive(true);
+            return button;
+        }
+
+        [Fact]
+        public void MenuRouterShowsTheAskedPanelAfterHidingTheOthers()
+        {
+            Hero hero = HeroTests.MakeHero(1, 10);
+            hero.VipLevel = 3;
+            GameUIMainMenu menu = PlaceMainMenu();
+            Assert.Same(menu, GameUIMainMenu.Instance);
+
+            menu.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_PAUSE);
+            Assert.True(GameUIPause.Instance.m_rootUI.activeSelf);
+
+            menu.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_SHOWVIP);
+            Assert.False(GameUIPause.Instance.m_rootUI.activeSelf);
+            Assert.True(UIVIPPanel.Instance.m_rootUI.activeSelf);
+            Assert.Equal("VIP3", UIVIPPanel.Instance.m_lblVipLevel.text);
+
+            menu.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_EQUIPMENT); // the character root with its tab lit
+            Assert.False(UIVIPPanel.Instance.m_rootUI.activeSelf);
+            Assert.True(GameUIEquipment.Instance.m_characterRootUI.activeSelf);
+            Assert.True(GameUIChooseIcon.instance.chooseIcon[(int)GameUIChooseIconType.Character].activeSelf);
+
+            menu.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_GAMESTART);
+            Assert.Equal(GameUIMainMenu.E_UISTATUS.E_GAMESTART, menu.mCurStatus);
+            Assert.False(GameUIEquipment.Instance.m_characterRootUI.activeSelf);
+        }
+
+        static MainMenuButton MenuButton(MainMenuButton.E_MPBUTTON_TYPE type)
+        {
+            return Button<MainMenuButton>(b => b.mType = type);
+        }
+
+        [Fact]
+        public void MenuButtonsOpenTheirPanelsAndRefuseWhatIsClosedHere()
+        {
+            Hero hero = HeroTests.MakeHero(1, 10);
+            GameUIMainMenu menu = PlaceMainMenu();
+            GameUIMessageBox box = GameUIMessageBox.Instance;
+
+            MenuButton(MainMenuButton.E_MPBUTTON_TYPE.SHOWSKILL).OnClick(); // out of the public zone: skills are learnt in the zone only
+            Assert.True(box.m_MsgOkBox.activeSelf);
+            Assert.Equal(GameConfig.GetString("SKILL_LIMIT_ZONE"), box.m_txtOkBox.text);
+
+            MainMenuButton vip = MenuButton(MainMenuButton.E_MPBUTTON_TYPE.SHOW_PlAYERVIP);
+            Assert.Equal("VIP", vip.m_lblText.text);
+            vip.SetDisable(true);
+            vip.OnClick();
+            Assert.False(UIVIPPanel.Instance.m_rootUI.activeSelf);
+            vip.SetDisable(false);
+            vip.OnClick();
+            Assert.Equal(GameUIMainMenu.E_UISTATUS.E_SHOWVIP, menu.mCurStatus);
+            Assert.True(UIVIPPanel.Instance.m_rootUI.activeSelf);
+
+            MenuButton(MainMenuButton.E_MPBUTTON_TYPE.SHOW_PVP).OnClick(); // the server keeps PVP rooms closed
+            Assert.Equal(GameConfig.GetString("UI_NOFUNCTION"), box.m_txtOkBox.text);
+            Assert.True(UIVIPPanel.Instance.m_rootUI.activeSelf);
+            hero.IsPVP = (int)TW_VER_OPEN.PVP_ROOM;
+            MenuButton(MainMenuButton.E_MPBUTTON_TYPE.SHOW_PVP).OnClick();
+            Assert.Equal(GameUIMainMenu.E_UISTATUS.E_PVPMAIN, menu.mCurStatus);
+            Assert.False(UIVIPPanel.Instance.m_rootUI.activeSelf);
+        }
+
+        [Fact]
+        public void MenuButtonLeavesTheDungeonAfterConfirmingAndReturnsToTheTown()
+        {
+            Connect();
+            Hero hero = HeroTests.MakeHero(1, 10);
+            hero.LastLoginMapID = 101;
+            PlaceMainMenu();
+            GameUIMessageBox box = GameUIMessageBox.Instance;
+            GameObject joystick = new GameObject("Joystick(Clone)");
+
+            MainMenuButton back = MenuButton(MainMenuButton.E_MPBUTTON_TYPE.BACKTOCHARACTER);
+            back.OnClick();
+            Assert.True(box.m_MsgBoxPanel.activeSelf);
+            Assert.Equal(GameConfig.GetString("UI_CONFIRM_LEAVE_GAME"), box.m_txtContent.text);
+            box.m_No.SendMessage("OnClick");
+            Assert.True(joystick.activeSelf);
+
+            back.OnClick();
+            box.m_Yes.SendMessage("OnClick");
+            Assert.False(joystick.activeSelf);
+            Assert.True(hero.m_curLevelFinish);
+            Assert.False(PlayerInput.ms_active);
+            back.SendMessage("CameraFadeInOk"); // the camera has faded out
+            Assert.True(RunUntil(() => LastSent(179) != null, 10));
+            Assert.Equal(101, LastSent(179).Parameters[1]);
+        }
+    }
+}
