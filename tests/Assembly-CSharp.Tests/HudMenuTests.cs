@@ -154,5 +154,82 @@ namespace AssemblyCSharp.Tests
             Assert.True(RunUntil(() => LastSent(179) != null, 10));
             Assert.Equal(101, LastSent(179).Parameters[1]);
         }
+
+        [Fact]
+        public void HintTickerListsWhatTheHeroCanDoAndItsClickLeadsThere()
+        {
+            Connect();
+            Hero hero = HeroTests.MakeHero(1, 25); // talent points to spend, no guild yet
+            hero.RemainTalentPoint = 2;
+            PlaceMainMenu();
+            ShowTipsXX tips = Place<ShowTipsXX>();
+            SpringPosition slide = tips.m_TipShowPanel.AddComponent<SpringPosition>();
+            Host.Run(1);
+            Assert.Equal(new Vector3(240f, 0f, 0f), slide.target); // nothing to tell: slid away
+
+            MultiplayManager.Instance.AddNewEvent(MPETypes.UI_PRE_LOAD_FINISH); // the menu has loaded
+            MultiplayManager.Instance.UpdateEvent();
+            Host.Run(2);
+            Assert.Equal((byte)1, LastSent(143).Parameters[0]); // the events are asked for
+            Assert.Equal((byte)3, LastSent(144).Parameters[0]);
+            Assert.Equal("You have unused talent points.", tips.m_TipShowText.text);
+            Assert.Equal(Vector3.zero, slide.target);
+
+            tips.GetNewTips(E_TIP_TYPE.ETT_ACTION, "Wild Hunt"); // an event opens; hints go by weight
+            tips.TipTextRight();
+            Host.Run(1);
+            Assert.Equal("Wild Hunt is open now.", tips.m_TipShowText.text);
+            tips.TipTextRight();
+            Host.Run(1);
+            Assert.Equal("Join a guild, fight together with friends.", tips.m_TipShowText.text);
+            tips.TipTextLeft();
+            Host.Run(1);
+
+            tips.OnClick(); // the event hint opens the activity panel and goes away
+            Assert.True(UIActivityPanel.instance.rootObject.activeSelf);
+            Host.Run(1);
+            Assert.Equal(2, tips.m_AllTips.Count);
+            Assert.Equal("You have unused talent points.", tips.m_TipShowText.text);
+        }
+
+        [Fact]
+        public void HudShortcutsPauseGateTheWarehouseByVipAndCloseTheGame()
+        {
+            Connect();
+            Hero hero = HeroTests.MakeHero(1, 10);
+            hero.GameMapId = 201;
+            GameUIHUD hud = HudMoreLevelTests.PlaceHud();
+            GameUITextLog log = Place<GameUITextLog>();
+            Place<GameUIWarehouse>();
+            GameUIMessageBox box = GameUIMessageBox.Instance;
+            box.m_No.GetComponent<MessageBoxButton>().btnType = MessageBoxButton.MSGBOXBUTTONTYPE.BUTTONNO;
+            Host.Run(1);
+            HUDButton pause = Button<HUDButton>(b => b.btnType = HUDButton.HUDButtonType.SHOWHUDPAUSE);
+
+            pause.OnClick();
+            Assert.True(GameUIPause.Instance.m_rootUI.activeSelf);
+            hud.SetCurStatue(GameUIHUD.E_UISTATUS.E_MAINHUD);
+            hero.SceneMapId = 401; // no pause on this map
+            pause.OnClick();
+            Assert.False(GameUIPause.Instance.m_rootUI.activeSelf);
+            Assert.Equal(GameConfig.GetString("UI_NOFUNCTION"), log.m_systemText.text);
+
+            HUDButton warehouse = Button<HUDButton>(b => b.btnType = HUDButton.HUDButtonType.SHOWWAREHOUSE);
+            warehouse.OnClick(); // VIP 0 has no remote warehouse
+            Assert.True(box.m_MsgOkBox.activeSelf);
+            Assert.Equal(GameConfig.GetString("WARN_BODYSHOP"), box.m_txtOkBox.text);
+            Assert.False(GameUIWarehouse.Instance.m_uiRoot.activeSelf);
+            hero.VipLevel = 3;
+            warehouse.OnClick();
+            Assert.True(GameUIWarehouse.Instance.m_uiRoot.activeSelf);
+
+            Button<HUDButton>(b => b.btnType = HUDButton.HUDButtonType.QUITAPPLICATION).OnClick();
+            Assert.Equal(GameConfig.GetString("UI_CONFIRM_CLOSE_APPLICATION"), box.m_txtContent.text);
+            box.m_No.SendMessage("OnClick");
+            Assert.True(Game.Instance.Connected);
+            Button<HUDButton>(b => b.btnType = HUDButton.HUDButtonType.QUITAPPLICATION).OnClick();
+            box.m_Yes.SendMessage("OnClick");
+            Assert.False(Game.Instance.Connected);
+        }
     }
 }
