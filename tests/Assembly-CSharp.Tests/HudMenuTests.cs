@@ -17,6 +17,7 @@ namespace AssemblyCSharp.Tests
             Hero.mInstance = null;
             Time.timeScale = 1f;
             PlayerInput.ms_active = true;
+            UnLock_Datas.Instance.ClearAllUnlocks();
             base.Dispose();
         }
 
@@ -169,7 +170,7 @@ namespace AssemblyCSharp.Tests
 
             MultiplayManager.Instance.AddNewEvent(MPETypes.UI_PRE_LOAD_FINISH); // the menu has loaded
             MultiplayManager.Instance.UpdateEvent();
-            Host.Run(2);
+            Assert.True(RunUntil(() => LastSent(143) != null && LastSent(144) != null, 30));
             Assert.Equal((byte)1, LastSent(143).Parameters[0]); // the events are asked for
             Assert.Equal((byte)3, LastSent(144).Parameters[0]);
             Assert.Equal("You have unused talent points.", tips.m_TipShowText.text);
@@ -230,6 +231,60 @@ namespace AssemblyCSharp.Tests
             Button<HUDButton>(b => b.btnType = HUDButton.HUDButtonType.QUITAPPLICATION).OnClick();
             box.m_Yes.SendMessage("OnClick");
             Assert.False(Game.Instance.Connected);
+        }
+
+        [Fact]
+        public void TestButtonsOpenTheRewardPanelAndUnlockEveryFeature()
+        {
+            HeroTests.MakeHero(1, 10);
+            PlaceMainMenu();
+            Assert.False(UnLock_Datas.Instance.IsFuncUnlock(UIUnLockBtn.UnLockID.ul_enhancepanel));
+
+            Button<UIENHANCEBTNTEST>(b => b.mytype = UIENHANCEBTNTEST.type.getreward).SendMessage("OnClick");
+            Assert.Equal(GameUIMainMenu.E_UISTATUS.E_GETREWARD, GameUIMainMenu.Instance.mCurStatus);
+            Assert.True(GameGetRewardPanel.Instance.m_rootUI.activeSelf);
+
+            Button<UIENHANCEBTNTEST>(b => b.mytype = UIENHANCEBTNTEST.type.firstBlood).SendMessage("OnClick");
+            Assert.True(UnLock_Datas.Instance.IsFuncUnlock(UIUnLockBtn.UnLockID.ul_enhancepanel));
+            Assert.True(UnLock_Datas.Instance.IsFuncUnlock(UIUnLockBtn.UnLockID.ul_skill));
+        }
+
+        [Fact]
+        public void FixedLabelSitsBelowTheTallestWidgetOfItsTarget()
+        {
+            GameObject target = new GameObject("target");
+            target.transform.localPosition = new Vector3(0f, 100f, 0f);
+            UIWidget small = new GameObject("small").AddComponent<UIWidget>();
+            small.relativeSize = new Vector2(1f, 20f);
+            UIWidget tall = new GameObject("tall").AddComponent<UIWidget>();
+            tall.relativeSize = new Vector2(1f, 2f);
+            tall.transform.localScale = new Vector3(1f, 30f, 1f);
+            small.transform.parent = target.transform;
+            tall.transform.parent = target.transform;
+            LabelFixed label = Button<LabelFixed>(l => { l.target = target.transform; l.offset = 5f; });
+            label.transform.localPosition = new Vector3(7f, 0f, 0f);
+
+            label.ResetPosition();
+            Assert.Equal(new Vector3(7f, 100f - 20f - 5f, 0f), label.transform.localPosition); // 20 high beats 2 high, whatever the scale
+        }
+
+        [Fact]
+        public void SoundChannelPlayerPutsThreeSourcesOnTheCamera()
+        {
+            GameObject cam = new GameObject("camera");
+            cam.tag = "MainCamera";
+            cam.AddComponent<Camera>();
+            Place<SoundControlManager>();
+            Assert.NotNull(cam.GetComponent<AudioListener>());
+            Assert.Equal(3, cam.GetComponents<AudioSource>().Length);
+        }
+
+        [Fact]
+        public void BackKeyHandlerRemovesItselfOffAndroid()
+        {
+            GameObject go = Host.Place(typeof(ADInputHandler));
+            Host.Run(2);
+            Assert.Null(go.GetComponent<ADInputHandler>()); // not an Android device
         }
     }
 }
