@@ -18,6 +18,8 @@ namespace AssemblyCSharp.Tests
             Time.timeScale = 1f;
             PlayerInput.ms_active = true;
             UnLock_Datas.Instance.ClearAllUnlocks();
+            MultiplayManager.Instance.IsInRoom = false;
+            Network.isMessageQueueRunning = true;
             base.Dispose();
         }
 
@@ -154,6 +156,27 @@ namespace AssemblyCSharp.Tests
             back.SendMessage("CameraFadeInOk"); // the camera has faded out
             Assert.True(RunUntil(() => LastSent(179) != null, 10));
             Assert.Equal(101, LastSent(179).Parameters[1]);
+        }
+
+        [Fact]
+        public void MenuButtonInTheZoneGoesBackToTheRoleList()
+        {
+            Connect();
+            HeroTests.MakeHero(1, 10);
+            PlaceMainMenu();
+            Place<PublicZoneController>();
+            Host.Run(1);
+            GameUIMessageBox box = GameUIMessageBox.Instance;
+            MultiplayManager.Instance.IsInRoom = true;
+
+            MenuButton(MainMenuButton.E_MPBUTTON_TYPE.BACKTOCHARACTER).OnClick();
+            Assert.Equal(GameConfig.GetString("QUIT_CONFIRM"), box.m_txtContent.text);
+            Host.RegisterScene("Loading", typeof(LoadingController));
+            Host.RegisterScene("Ayala", typeof(NetMsgHandler));
+            box.m_Yes.SendMessage("OnClick");
+            Assert.False(MultiplayManager.Instance.IsInRoom);
+            Assert.True(RunUntil(() => LastSent(236) != null, 10)); // the server is asked for the role list
+            Assert.True(RunUntil(() => Application.loadedLevelName == "Ayala", 20)); // through the loading screen
         }
 
         [Fact]
