@@ -194,6 +194,7 @@ namespace AssemblyCSharp.Tests
             MultiplayManager.Instance.AddNewEvent(MPETypes.UI_PRE_LOAD_FINISH); // the menu has loaded
             MultiplayManager.Instance.UpdateEvent();
             Assert.True(RunUntil(() => LastSent(143) != null && LastSent(144) != null, 30));
+            Host.Run(1);
             Assert.Equal((byte)1, LastSent(143).Parameters[0]); // the events are asked for
             Assert.Equal((byte)3, LastSent(144).Parameters[0]);
             Assert.Equal("You have unused talent points.", tips.m_TipShowText.text);
@@ -214,6 +215,26 @@ namespace AssemblyCSharp.Tests
             Host.Run(1);
             Assert.Equal(2, tips.m_AllTips.Count);
             Assert.Equal("You have unused talent points.", tips.m_TipShowText.text);
+        }
+
+        [Fact]
+        public void HintTickerRemindsOfTowerAndNianAttemptsAndDismissesThemOnClick()
+        {
+            Connect();
+            Hero hero = HeroTests.MakeHero(1, 10);
+            hero.SurvivalDailyTimes = 1;
+            hero.NianDailyTimes = 2;
+            ShowTipsXX tips = Place<ShowTipsXX>();
+            tips.m_TipShowPanel.AddComponent<SpringPosition>();
+            Host.Run(1);
+
+            tips.StartCoroutine(tips.DoAllCheck());
+            Host.Run(1);
+            Assert.Equal(new[] { (int)E_TIP_TYPE.ETT_TOWER, (int)E_TIP_TYPE.ETT_NIAN }, tips.m_AllTips.ConvertAll(t => t.m_Type).ToArray());
+            Assert.Equal("The tower still has attempts for you today.", tips.m_TipShowText.text);
+            tips.OnClick(); // nothing to open: the hint just goes
+            Host.Run(1);
+            Assert.Equal("Nian is waiting to be fought today.", tips.m_TipShowText.text);
         }
 
         [Fact]
