@@ -45,8 +45,7 @@ namespace AssemblyCSharp.Tests
             GameUIChooseIcon icons = Place<GameUIChooseIcon>();
             icons.chooseIcon = new GameObject[8];
             for (int i = 0; i < 8; i++) icons.chooseIcon[i] = new GameObject("icon" + i);
-            GameUIMessageBox box = ModesTests.PlaceMessageBox();
-            box.m_No.GetComponent<MessageBoxButton>().btnType = MessageBoxButton.MSGBOXBUTTONTYPE.BUTTONNO;
+            PlaceMessageBox();
             GameUIMainMenu menu = Place<GameUIMainMenu>();
             Host.Run(1);
             return menu;
@@ -247,7 +246,6 @@ namespace AssemblyCSharp.Tests
             GameUITextLog log = Place<GameUITextLog>();
             Place<GameUIWarehouse>();
             GameUIMessageBox box = GameUIMessageBox.Instance;
-            box.m_No.GetComponent<MessageBoxButton>().btnType = MessageBoxButton.MSGBOXBUTTONTYPE.BUTTONNO;
             Host.Run(1);
             HUDButton pause = Button<HUDButton>(b => b.btnType = HUDButton.HUDButtonType.SHOWHUDPAUSE);
 
