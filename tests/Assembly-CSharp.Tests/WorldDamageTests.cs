@@ -8,7 +8,7 @@ using Xunit;
 namespace AssemblyCSharp.Tests
 {
     // Area damage and lasers fired on the player's behalf, and monsters spawned by the map's region spawners.
-    public class WorldDamageTests : HostTest
+    public class WorldDamageTests : WorldNetTest
     {
         public override void Dispose()
         {
@@ -17,22 +17,6 @@ namespace AssemblyCSharp.Tests
             Hero.MyHero.myRoleData = null;
             MonsterAI.m_Monsters.Clear();
             base.Dispose();
-        }
-
-        void Connect()
-        {
-            HostTest.Connect();
-            Game.Instance.IsNetGame = true;
-        }
-
-        List<SentOperation> Sent(byte op, byte evType)
-        {
-            return Peer.SentOperations.Where(o => o.OperationCode == op && o.Parameters.ContainsKey(244) && System.Convert.ToByte(o.Parameters[244]) == evType).ToList();
-        }
-
-        static List<int> HitList(SentOperation hit)
-        {
-            return ((Hashtable)((Hashtable)hit.Parameters[245])[(byte)3]).Keys.Cast<int>().OrderBy(k => k).ToList();
         }
 
         [Fact]

@@ -9,7 +9,7 @@ namespace AssemblyCSharp.Tests
 {
     // Monsters as their prefabs wire them: the AI that chases, strikes and dies, and the area damage and lasers
     // that hurt on a monster's or a player's behalf.
-    public class WorldMonstersTests : HostTest
+    public class WorldMonstersTests : WorldNetTest
     {
         const int Stand = 0, Move = 1, Run = 2, Claw = 10, Hurt = 11, Die = 12;
 
@@ -22,17 +22,6 @@ namespace AssemblyCSharp.Tests
             MonsterAI.m_Monsters.Clear();
             Time.timeScale = 1f;
             base.Dispose();
-        }
-
-        void Connect()
-        {
-            HostTest.Connect();
-            Game.Instance.IsNetGame = true;
-        }
-
-        List<SentOperation> Sent(byte op, byte evType)
-        {
-            return Peer.SentOperations.Where(o => o.OperationCode == op && o.Parameters.ContainsKey(244) && System.Convert.ToByte(o.Parameters[244]) == evType).ToList();
         }
 
         static AnimationSet Clip(int state, bool loop, string end = "", params AniKeyStr[] keys)

@@ -9,7 +9,7 @@ namespace AssemblyCSharp.Tests
 {
     // What hurts in a map (health, traps, bullets, melee) and the map's own triggers, with the player's body of
     // WorldMorePlayerTests as the shooter.
-    public class WorldMoreCombatTests : HostTest
+    public class WorldMoreCombatTests : WorldNetTest
     {
         public override void Dispose()
         {
@@ -20,22 +20,6 @@ namespace AssemblyCSharp.Tests
             Hero.MyHero.BossHPLine = 0;
             RoomObjectController.Instance.Clear();
             base.Dispose();
-        }
-
-        void Connect()
-        {
-            HostTest.Connect();
-            Game.Instance.IsNetGame = true;
-        }
-
-        List<SentOperation> Sent(byte op, byte evType)
-        {
-            return Peer.SentOperations.Where(o => o.OperationCode == op && o.Parameters.ContainsKey(244) && System.Convert.ToByte(o.Parameters[244]) == evType).ToList();
-        }
-
-        static List<int> HitList(SentOperation hit)
-        {
-            return ((Hashtable)((Hashtable)hit.Parameters[245])[(byte)3]).Keys.Cast<int>().OrderBy(k => k).ToList();
         }
 
         [Fact]

@@ -8,9 +8,31 @@ using Xunit;
 
 namespace AssemblyCSharp.Tests
 {
+    // A net game connected to the Photon stand-in, and what the world sends to the room.
+    public abstract class WorldNetTest : HostTest
+    {
+        protected static new void Connect()
+        {
+            HostTest.Connect();
+            Game.Instance.IsNetGame = true;
+        }
+
+        // the room requests of op with sub-code (key 244) evType
+        protected static List<SentOperation> Sent(byte op, byte evType)
+        {
+            return Peer.SentOperations.Where(o => o.OperationCode == op && o.Parameters.ContainsKey(244) && System.Convert.ToByte(o.Parameters[244]) == evType).ToList();
+        }
+
+        // the ids a hit (op 177, sub-code 10) lists
+        protected static List<int> HitList(SentOperation hit)
+        {
+            return ((Hashtable)((Hashtable)hit.Parameters[245])[(byte)3]).Keys.Cast<int>().OrderBy(k => k).ToList();
+        }
+    }
+
     // The player's body in a map: its controller, motor and animation player, driven by input and animation events,
     // and mirrored to the room through op 177 and op 253.
-    public class WorldMorePlayerTests : HostTest
+    public class WorldMorePlayerTests : WorldNetTest
     {
         internal const int Stand = 0, Run = 1, Attack = 10, Skill = 11, Die = 20;
 
@@ -79,17 +101,6 @@ namespace AssemblyCSharp.Tests
             Health health = body.AddComponent<Health>();
             health.MaxHP = hp;
             return health;
-        }
-
-        void Connect()
-        {
-            HostTest.Connect();
-            Game.Instance.IsNetGame = true;
-        }
-
-        List<SentOperation> Sent(byte op, byte evType)
-        {
-            return Peer.SentOperations.Where(o => o.OperationCode == op && System.Convert.ToByte(o.Parameters[244]) == evType).ToList();
         }
 
         [Fact]
