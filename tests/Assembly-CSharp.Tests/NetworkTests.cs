@@ -286,11 +286,12 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(Hero.MyHero.DressingModels, login.ModelIDs);
             Assert.NotSame(Hero.MyHero.DressingModels, login.ModelIDs);
         }
+
         [Fact]
         public void ConnectingToAnAddressOffThisMachineReportsANetworkError()
         {
             Place<NetMsgHandler>();
-            Game.Instance.StartNewConnect("203.0.113.10:4530", "LoginServer");
+            Game.Instance.StartNewConnect("login.invalid:4530", "LoginServer");
 
             Assert.True(RunUntil(() => Raised(MPETypes.NETWORKERROR)));
             Assert.False(Game.Instance.Connected);
