@@ -56,6 +56,17 @@ namespace AssemblyCSharp.Tests
             return box;
         }
 
+        // A script as its prefab holds it: its scene references filled, then prepared, before it wakes.
+        protected static T Prepared<T>(Action<T> prepare) where T : Component
+        {
+            GameObject go = new GameObject(typeof(T).Name);
+            go.SetActive(false);
+            T script = Host.FillSceneReferences(go.AddComponent<T>());
+            prepare(script);
+            go.SetActive(true);
+            return script;
+        }
+
         // The stand-in peer that Game talks to (null before its first connect).
         protected static PhotonPeer Peer
         {

@@ -57,18 +57,6 @@ namespace AssemblyCSharp.Tests
             Assert.True(RunUntil(() => Game.Instance.Connected));
         }
 
-        // a button as its prefab holds it, its type set before it wakes
-        static T Button<T>(Action<T> set) where T : MonoBehaviour
-        {
-            GameObject go = new GameObject(typeof(T).Name);
-            go.SetActive(false);
-            T button = go.AddComponent<T>();
-            set(button);
-            Host.FillSceneReferences(button);
-            go.SetActive(true);
-            return button;
-        }
-
         [Fact]
         public void MenuRouterShowsTheAskedPanelAfterHidingTheOthers()
         {
@@ -97,7 +85,7 @@ namespace AssemblyCSharp.Tests
 
         static MainMenuButton MenuButton(MainMenuButton.E_MPBUTTON_TYPE type)
         {
-            return Button<MainMenuButton>(b => b.mType = type);
+            return Prepared<MainMenuButton>(b => b.mType = type);
         }
 
         [Fact]
@@ -247,7 +235,7 @@ namespace AssemblyCSharp.Tests
             Place<GameUIWarehouse>();
             GameUIMessageBox box = GameUIMessageBox.Instance;
             Host.Run(1);
-            HUDButton pause = Button<HUDButton>(b => b.btnType = HUDButton.HUDButtonType.SHOWHUDPAUSE);
+            HUDButton pause = Prepared<HUDButton>(b => b.btnType = HUDButton.HUDButtonType.SHOWHUDPAUSE);
 
             pause.OnClick();
             Assert.True(GameUIPause.Instance.m_rootUI.activeSelf);
@@ -257,7 +245,7 @@ namespace AssemblyCSharp.Tests
             Assert.False(GameUIPause.Instance.m_rootUI.activeSelf);
             Assert.Equal(GameConfig.GetString("UI_NOFUNCTION"), log.m_systemText.text);
 
-            HUDButton warehouse = Button<HUDButton>(b => b.btnType = HUDButton.HUDButtonType.SHOWWAREHOUSE);
+            HUDButton warehouse = Prepared<HUDButton>(b => b.btnType = HUDButton.HUDButtonType.SHOWWAREHOUSE);
             warehouse.OnClick(); // VIP 0 has no remote warehouse
             Assert.True(box.m_MsgOkBox.activeSelf);
             Assert.Equal(GameConfig.GetString("WARN_BODYSHOP"), box.m_txtOkBox.text);
@@ -266,11 +254,11 @@ namespace AssemblyCSharp.Tests
             warehouse.OnClick();
             Assert.True(GameUIWarehouse.Instance.m_uiRoot.activeSelf);
 
-            Button<HUDButton>(b => b.btnType = HUDButton.HUDButtonType.QUITAPPLICATION).OnClick();
+            Prepared<HUDButton>(b => b.btnType = HUDButton.HUDButtonType.QUITAPPLICATION).OnClick();
             Assert.Equal(GameConfig.GetString("UI_CONFIRM_CLOSE_APPLICATION"), box.m_txtContent.text);
             box.m_No.SendMessage("OnClick");
             Assert.True(Game.Instance.Connected);
-            Button<HUDButton>(b => b.btnType = HUDButton.HUDButtonType.QUITAPPLICATION).OnClick();
+            Prepared<HUDButton>(b => b.btnType = HUDButton.HUDButtonType.QUITAPPLICATION).OnClick();
             box.m_Yes.SendMessage("OnClick");
             Assert.False(Game.Instance.Connected);
         }
@@ -282,11 +270,11 @@ namespace AssemblyCSharp.Tests
             PlaceMainMenu();
             Assert.False(UnLock_Datas.Instance.IsFuncUnlock(UIUnLockBtn.UnLockID.ul_enhancepanel));
 
-            Button<UIENHANCEBTNTEST>(b => b.mytype = UIENHANCEBTNTEST.type.getreward).SendMessage("OnClick");
+            Prepared<UIENHANCEBTNTEST>(b => b.mytype = UIENHANCEBTNTEST.type.getreward).SendMessage("OnClick");
             Assert.Equal(GameUIMainMenu.E_UISTATUS.E_GETREWARD, GameUIMainMenu.Instance.mCurStatus);
             Assert.True(GameGetRewardPanel.Instance.m_rootUI.activeSelf);
 
-            Button<UIENHANCEBTNTEST>(b => b.mytype = UIENHANCEBTNTEST.type.firstBlood).SendMessage("OnClick");
+            Prepared<UIENHANCEBTNTEST>(b => b.mytype = UIENHANCEBTNTEST.type.firstBlood).SendMessage("OnClick");
             Assert.True(UnLock_Datas.Instance.IsFuncUnlock(UIUnLockBtn.UnLockID.ul_enhancepanel));
             Assert.True(UnLock_Datas.Instance.IsFuncUnlock(UIUnLockBtn.UnLockID.ul_skill));
         }
@@ -303,7 +291,7 @@ namespace AssemblyCSharp.Tests
             tall.transform.localScale = new Vector3(1f, 30f, 1f);
             small.transform.parent = target.transform;
             tall.transform.parent = target.transform;
-            LabelFixed label = Button<LabelFixed>(l => { l.target = target.transform; l.offset = 5f; });
+            LabelFixed label = Prepared<LabelFixed>(l => { l.target = target.transform; l.offset = 5f; });
             label.transform.localPosition = new Vector3(7f, 0f, 0f);
 
             label.ResetPosition();

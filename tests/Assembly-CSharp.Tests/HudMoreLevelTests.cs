@@ -140,18 +140,6 @@ namespace AssemblyCSharp.Tests
             Assert.True(GameUIHUDChatBox.Instance.m_uiRoot.activeSelf);
         }
     
-        // a button of the settings panel, its fields set before it wakes
-        static T Button<T>(Action<T> set) where T : MonoBehaviour
-        {
-            GameObject go = new GameObject(typeof(T).Name);
-            go.SetActive(false);
-            T button = go.AddComponent<T>();
-            set(button);
-            Host.FillSceneReferences(button);
-            go.SetActive(true);
-            return button;
-        }
-
         // the settings panel as its prefab holds it: 21 music and 21 sound bars, quality and frame-rate boxes; the sound manager
         static GameUISettings PlaceSettings()
         {
@@ -162,8 +150,8 @@ namespace AssemblyCSharp.Tests
             for (int i = 0; i <= 20; i++)
             {
                 int index = i;
-                Button<ButtonUIGameSettings>(b => { b.style = ButtonUIGameSettings.PROGRESS_STYLE.MUSIC; b.index = index; });
-                Button<ButtonUIGameSettings>(b => { b.style = ButtonUIGameSettings.PROGRESS_STYLE.SOUND; b.index = index; });
+                Prepared<ButtonUIGameSettings>(b => { b.style = ButtonUIGameSettings.PROGRESS_STYLE.MUSIC; b.index = index; });
+                Prepared<ButtonUIGameSettings>(b => { b.style = ButtonUIGameSettings.PROGRESS_STYLE.SOUND; b.index = index; });
             }
             settings.m_boxs = Parts<UICheckbox>(3);
             settings.m_fpsboxs = Parts<UICheckbox>(3);
@@ -219,17 +207,17 @@ namespace AssemblyCSharp.Tests
             GameUISettings settings = PlaceSettings();
             settings.SetShow(true);
 
-            Button<ButtonTitleSettings>(b => b.style = ButtonTitleSettings.TITLE_STYLE.FUNSETTING).SendMessage("OnClick");
+            Prepared<ButtonTitleSettings>(b => b.style = ButtonTitleSettings.TITLE_STYLE.FUNSETTING).SendMessage("OnClick");
             Assert.True(settings.m_FunRoot.activeSelf);
             Assert.False(settings.m_GameRoot.activeSelf);
-            ButtonUIFunSettings pick = Button<ButtonUIFunSettings>(b => b.style = ButtonUIFunSettings.FUN_STYLE.AUTOPICK);
+            ButtonUIFunSettings pick = Prepared<ButtonUIFunSettings>(b => b.style = ButtonUIFunSettings.FUN_STYLE.AUTOPICK);
             pick.SendMessage("OnClick");
             Assert.Equal("checkbox_selected", settings.autoPickImg.spriteName);
             Assert.Equal(1, PlayerPrefs.GetInt("SAV_AUTOPICK"));
             pick.SendMessage("OnClick");
             Assert.Equal(0, PlayerPrefs.GetInt("SAV_AUTOPICK"));
 
-            Button<ButtonUIFunSettings>(b => b.style = ButtonUIFunSettings.FUN_STYLE.AUTOFPS).SendMessage("OnClick");
+            Prepared<ButtonUIFunSettings>(b => b.style = ButtonUIFunSettings.FUN_STYLE.AUTOFPS).SendMessage("OnClick");
             Assert.True(FPSShowControl.Instance.UIRoot.activeSelf);
             Host.Run(31);
             Assert.Matches("^FPS: (29|30) fps$", FPSShowControl.Instance.lbl_ShowFps.text); // 30 frames a second
@@ -299,7 +287,7 @@ namespace AssemblyCSharp.Tests
             Assert.False(score.score1.enabled);
             Assert.Equal("s", score.score2.spriteName);
 
-            Button<ScoreButton>(b => b.btnType = ScoreButton.ButtonType.CONFIREMSCORE).SendMessage("OnClick");
+            Prepared<ScoreButton>(b => b.btnType = ScoreButton.ButtonType.CONFIREMSCORE).SendMessage("OnClick");
             Assert.False(score.m_uiRoot.activeSelf);
             Assert.True(ticket.m_uiRoot.activeSelf);
             Assert.Equal(5, HeroTests.Sent(195).Parameters[1]); // rank S asks for ticket level 5

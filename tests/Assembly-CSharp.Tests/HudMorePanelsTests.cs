@@ -22,32 +22,21 @@ namespace AssemblyCSharp.Tests
         }
 
 
-        static T Script<T>(Action<T> set) where T : MonoBehaviour
-        {
-            GameObject go = new GameObject(typeof(T).Name);
-            go.SetActive(false);
-            T script = go.AddComponent<T>();
-            Host.FillSceneReferences(script);
-            set(script);
-            go.SetActive(true);
-            return script;
-        }
-
         [Fact]
         public void PanelRootsHideAndShowTheirPanelsAndTheFunctionBarFoldsItsButtons()
         {
             GameObject map = new GameObject("map"), bag = new GameObject("bag");
-            Script<HUDRoot>(r => r.hidePanels = new[] { map });
+            Prepared<HUDRoot>(r => r.hidePanels = new[] { map });
             Host.Run(1);
             Assert.False(map.activeSelf);
-            Script<HUDPanelShowAndHide>(p => { p.hidePanels = new[] { bag }; p.showPanels = new[] { map }; }).SendMessage("OnClick");
+            Prepared<HUDPanelShowAndHide>(p => { p.hidePanels = new[] { bag }; p.showPanels = new[] { map }; }).SendMessage("OnClick");
             Assert.True(map.activeSelf);
             Assert.False(bag.activeSelf);
 
             GameObject mail = new GameObject("mail"), gift = new GameObject("gift");
             mail.transform.localPosition = new Vector3(80, 0, 0);
             gift.transform.localPosition = new Vector3(160, 0, 0);
-            UIFunctionBar bar = Script<UIFunctionBar>(b => b.aryButtons = new[] { mail, gift });
+            UIFunctionBar bar = Prepared<UIFunctionBar>(b => b.aryButtons = new[] { mail, gift });
             bar.transform.localPosition = new Vector3(10, 0, 0);
             Host.Run(1);
 
@@ -65,9 +54,9 @@ namespace AssemblyCSharp.Tests
         public void UnlockGateShowsAButtonFromItsUnlockLevelAndHidesFeaturesTheServerKeepsClosed()
         {
             Hero hero = HeroTests.MakeHero(1, 10);
-            UIUnLockBtn skill = Script<UIUnLockBtn>(b => b.m_UnlockID = UIUnLockBtn.UnLockID.ul_skill); // level 5
-            UIUnLockBtn enchant = Script<UIUnLockBtn>(b => b.m_UnlockID = UIUnLockBtn.UnLockID.ul_enchanting);
-            UIUnLockBtn pvp = Script<UIUnLockBtn>(b => b.m_UnlockID = UIUnLockBtn.UnLockID.ul_pvp);
+            UIUnLockBtn skill = Prepared<UIUnLockBtn>(b => b.m_UnlockID = UIUnLockBtn.UnLockID.ul_skill); // level 5
+            UIUnLockBtn enchant = Prepared<UIUnLockBtn>(b => b.m_UnlockID = UIUnLockBtn.UnLockID.ul_enchanting);
+            UIUnLockBtn pvp = Prepared<UIUnLockBtn>(b => b.m_UnlockID = UIUnLockBtn.UnLockID.ul_pvp);
 
             UnLock_Datas.SetUnLockLV(1);
             Assert.False(skill.gameObject.activeSelf);
@@ -87,7 +76,7 @@ namespace AssemblyCSharp.Tests
             hero.m_MailBox.AddMail(new MailData { UId = 7, MailState = 0 });
             UITeachingData.instance.TeachingStageFlag = new bool[4];
             UITeachingData.instance.curTeachingStage = TeachingStage.TeachingStage_DailyReward;
-            GameUIZone zone = Script<GameUIZone>(z => z.freshMail.AddComponent<TweenScale>());
+            GameUIZone zone = Prepared<GameUIZone>(z => z.freshMail.AddComponent<TweenScale>());
             Assert.True(UITeachingData.instance.TeachingStageFlag[0]); // the daily-reward lesson is skipped
             Assert.Equal(TeachingStage.TeachingStage_Max, UITeachingData.instance.curTeachingStage);
             Host.Run(1);
@@ -131,16 +120,16 @@ namespace AssemblyCSharp.Tests
             GameUIMessageBox box = PlaceMessageBox();
             Host.Run(1);
             int points = hero.RemainTalentPoint;
-            Script<DebugMenuButton>(b => b.mType = DebugMenuButton.E_TYPE.GIVEMETALENTPOINT).SendMessage("OnClick");
+            Prepared<DebugMenuButton>(b => b.mType = DebugMenuButton.E_TYPE.GIVEMETALENTPOINT).SendMessage("OnClick");
             Assert.Equal(points + 1, hero.RemainTalentPoint);
-            Script<DebugMenuButton>(b => b.mType = DebugMenuButton.E_TYPE.SHOWMETHEMONEY).SendMessage("OnClick");
+            Prepared<DebugMenuButton>(b => b.mType = DebugMenuButton.E_TYPE.SHOWMETHEMONEY).SendMessage("OnClick");
             Assert.Equal(1100, hero.Gold);
 
             DebugMenuButton[] digits = new DebugMenuButton[7];
             for (int d = 1; d <= 6; d++)
             {
                 DebugMenuButton.E_TYPE type = DebugMenuButton.E_TYPE.CHEATCODE1 + (d - 1);
-                digits[d] = Script<DebugMenuButton>(b => b.mType = type);
+                digits[d] = Prepared<DebugMenuButton>(b => b.mType = type);
             }
             foreach (char c in "46562311") digits[c - '0'].SendMessage("OnClick");
             Assert.True(box.m_inputBoxPanel.activeSelf);

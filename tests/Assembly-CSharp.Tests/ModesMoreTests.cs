@@ -325,16 +325,6 @@ namespace AssemblyCSharp.Tests
     // The story level selector: the map cards, a map's stages by difficulty, the stage detail and starting it.
     public class ModesMoreLevelSelectorTests : ModesMoreTest
     {
-        static T Before<T>(System.Action<T> set) where T : Component
-        {
-            GameObject go = new GameObject(typeof(T).Name);
-            go.SetActive(false);
-            T script = Host.FillSceneReferences(go.AddComponent<T>());
-            set(script);
-            go.SetActive(true);
-            return script;
-        }
-
         [Fact]
         public void MapCardOpensItsStagesAndStartingAStageWarnsOfNoRepairThenEnters()
         {
@@ -344,12 +334,12 @@ namespace AssemblyCSharp.Tests
             Hero.MyHero.myRoleData = new RoleDataRaw();
             Hero.MyHero.CurCSP = 20;
             GameUILevelSelector selector = Place<GameUILevelSelector>();
-            selector.m_grid = Before<LevelInfoGrid>(g => g.gameObject.AddComponent<UIGrid>());
+            selector.m_grid = Prepared<LevelInfoGrid>(g => g.gameObject.AddComponent<UIGrid>());
             selector.m_grid.m_template = Place<UIMapLevelSlot>().gameObject;
             selector.m_grid.m_template.SetActive(false);
             selector.m_chkDiffs = Labels<UICheckbox>(4);
             UILevelItemSlot[] stages = new UILevelItemSlot[4];
-            for (int i = 0; i < 4; i++) { int n = i; stages[i] = Before<UILevelItemSlot>(x => x.nIndex = n); }
+            for (int i = 0; i < 4; i++) { int n = i; stages[i] = Prepared<UILevelItemSlot>(x => x.nIndex = n); }
             Host.Run(1);
 
             selector.SetShow(true);

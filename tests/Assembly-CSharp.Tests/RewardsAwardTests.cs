@@ -89,7 +89,7 @@ namespace AssemblyCSharp.Tests
         public void LotteryScorePageShowsTheLadderAndNextAsksForPageTwo()
         {
             SocialFriendTests.Connect();
-            UILotteryScore score = SocialFriendTests.Prepared<UILotteryScore>(s =>
+            UILotteryScore score = Prepared<UILotteryScore>(s =>
             {
                 s.m_LadderItems = SocialChatTests.Rows<UILotteryLadderItem>(s, 3);
                 foreach (UILotteryLadderItem row in s.m_LadderItems) Host.FillSceneReferences(row);
@@ -224,7 +224,7 @@ namespace AssemblyCSharp.Tests
         public void CumulativeRechargeListShowsARowPerActivityWithItsDates()
         {
             SocialFriendTests.Connect();
-            FormCumulativeRechargeList form = SocialFriendTests.Prepared<FormCumulativeRechargeList>(f =>
+            FormCumulativeRechargeList form = Prepared<FormCumulativeRechargeList>(f =>
             {
                 GameObject row = new GameObject("row");
                 row.SetActive(false);
@@ -249,7 +249,7 @@ namespace AssemblyCSharp.Tests
         public void MoonFestivalRowsShowMissingItemsRedAndGreyTheExchange()
         {
             SocialFriendTests.Connect();
-            Form_AwardsMoonFestival form = SocialFriendTests.Prepared<Form_AwardsMoonFestival>(f =>
+            Form_AwardsMoonFestival form = Prepared<Form_AwardsMoonFestival>(f =>
             {
                 GameObject row = new GameObject("row");
                 Host.FillSceneReferences(row.AddComponent<Form_AwardsMoonFestival_Row>());

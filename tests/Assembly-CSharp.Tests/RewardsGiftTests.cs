@@ -24,7 +24,7 @@ namespace AssemblyCSharp.Tests
             SocialFriendTests.Connect();
             GameConfig.Instance.giftStringConfig.Init();
             Place<UIGoftPanel>();
-            grid = SocialFriendTests.Prepared<GoftGrid>(g =>
+            grid = Prepared<GoftGrid>(g =>
             {
                 g.parent.gameObject.name = "rows";
                 GameObject row = new GameObject("task");
@@ -92,7 +92,7 @@ namespace AssemblyCSharp.Tests
         {
             SocialFriendTests.Connect();
             GameConfig.Instance.giftStringConfig.Init();
-            UIGoftPanel centre = SocialFriendTests.Prepared<UIGoftPanel>(c =>
+            UIGoftPanel centre = Prepared<UIGoftPanel>(c =>
             {
                 c.goPanels = new GameObject[3];
                 for (int i = 0; i < 3; i++) c.goPanels[i] = new GameObject("page" + i);
@@ -105,7 +105,7 @@ namespace AssemblyCSharp.Tests
             });
             Assert.True(RunUntil(() => UIGiftNetMsg.Instance.GetExistByType(3)));
 
-            ButtonPanelManger tabs = SocialFriendTests.Prepared<ButtonPanelManger>(t =>
+            ButtonPanelManger tabs = Prepared<ButtonPanelManger>(t =>
             {
                 t.initShowType = 3;
                 GameObject tab = new GameObject("tab");

@@ -77,7 +77,7 @@ namespace AssemblyCSharp.Tests
         public void ClaimPanelSendsTheChosenRewardBox()
         {
             SocialFriendTests.Connect();
-            GameGetRewardPanel panel = SocialFriendTests.Prepared<GameGetRewardPanel>(p =>
+            GameGetRewardPanel panel = Prepared<GameGetRewardPanel>(p =>
             {
                 p.m_GetRewardbtns = SocialChatTests.Rows<GetRewardBtn>(p, 3);
                 foreach (GetRewardBtn b in p.m_GetRewardbtns) Host.FillSceneReferences(b);
@@ -103,7 +103,7 @@ namespace AssemblyCSharp.Tests
         public void DailyEventGridShowsAsManyRowsAsAsked()
         {
             GameConfig.Instance.Init();
-            UIDayEventGrid grid = SocialFriendTests.Prepared<UIDayEventGrid>(g =>
+            UIDayEventGrid grid = Prepared<UIDayEventGrid>(g =>
             {
                 g.gameObject.AddComponent<UIGrid>();
                 Object.DestroyImmediate(g.m_template); // the template lives outside the grid
@@ -178,7 +178,7 @@ namespace AssemblyCSharp.Tests
         public void SignInAnswerShowsEachDaysReward()
         {
             SocialFriendTests.Connect();
-            EveryDayRewardSlot monday = SocialFriendTests.Prepared<EveryDayRewardSlot>(s =>
+            EveryDayRewardSlot monday = Prepared<EveryDayRewardSlot>(s =>
                 Host.FillSceneReferences(s.Button.AddComponent<EveryDayRewardButton>()));
             Host.Run(1);
             Assert.Equal("[41b10a]" + GameConfig.GetString("Monday") + "[-]", monday.DayLabel.text);

@@ -21,17 +21,6 @@ namespace AssemblyCSharp.Tests
             MultiplayManager.Instance.IsPubZone = false;
         }
 
-        // A script whose scene references are filled and then prepared before its Awake, as its prefab has it.
-        internal static T Prepared<T>(Action<T> prepare) where T : Component
-        {
-            GameObject go = new GameObject(typeof(T).Name);
-            go.SetActive(false);
-            T script = Host.FillSceneReferences(go.AddComponent<T>());
-            prepare(script);
-            go.SetActive(true);
-            return script;
-        }
-
         internal static void Connect()
         {
             GameConfig.Instance.Init();

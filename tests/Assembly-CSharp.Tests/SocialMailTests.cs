@@ -51,7 +51,7 @@ namespace AssemblyCSharp.Tests
         {
             SocialFriendTests.Connect();
             Place<UIMailGrids>();
-            panel = SocialFriendTests.Prepared<UIMailPanelControl>(p =>
+            panel = Prepared<UIMailPanelControl>(p =>
             {
                 p.UImail_Slot = SocialChatTests.Rows<UIMailSlot>(p, 4);
                 for (int i = 0; i < 4; i++)

@@ -30,7 +30,7 @@ namespace AssemblyCSharp.Tests
         {
             SocialFriendTests.Connect();
             Place<GameUITeamSystem_Creat>();
-            SocialFriendTests.Prepared<GameUITeamSystem_Team>(t =>
+            Prepared<GameUITeamSystem_Team>(t =>
             {
                 t.m_UserName = SocialChatTests.Rows<UILabel>(t, 4);
                 t.m_Face = SocialChatTests.Rows<UISprite>(t, 4);
@@ -41,12 +41,12 @@ namespace AssemblyCSharp.Tests
                 t.m_ButtonText = SocialChatTests.Rows<UILabel>(t, 4);
                 t.m_Leader = SocialChatTests.Rows<UISprite>(t, 4);
             });
-            SocialFriendTests.Prepared<GameUITeamSystem_List>(l =>
+            Prepared<GameUITeamSystem_List>(l =>
             {
                 l.m_Team = new GameObject[3];
                 for (int i = 0; i < 3; i++)
                 {
-                    TeamSystemOne one = SocialFriendTests.Prepared<TeamSystemOne>(o =>
+                    TeamSystemOne one = Prepared<TeamSystemOne>(o =>
                     {
                         o.m_Head = SocialChatTests.Rows<UISprite>(o, 4);
                         o.m_Lv = SocialChatTests.Rows<UILabel>(o, 4);
@@ -108,7 +108,7 @@ namespace AssemblyCSharp.Tests
         public void NewTeamFillsThePartyHudAndDismissHidesIt()
         {
             SocialFriendTests.Connect();
-            GameUITeamMembers hud = SocialFriendTests.Prepared<GameUITeamMembers>(h =>
+            GameUITeamMembers hud = Prepared<GameUITeamMembers>(h =>
             {
                 h.m_slots = SocialChatTests.Rows<UITeamMemberSlot>(h, 4);
                 for (int i = 0; i < 4; i++)
