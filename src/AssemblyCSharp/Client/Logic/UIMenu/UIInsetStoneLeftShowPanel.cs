@@ -66,38 +66,30 @@ public class UIInsetStoneLeftShowPanel : MonoBehaviour
 
     public void AddItemToHole1(InvGameItem item)
     {
-        if (item != null)
-        {
-            HoleItem1.atlas = item.baseItem.iconAtlas;
-            HoleItem1.spriteName = item.baseItem.iconName;
-            HoleItem1.MakePixelPerfect();
-            background1.color = item.ItemColor;
-            background1.enabled = true;
-            HoleItem1.enabled = true;
-        }
-        else
-        {
-            background1.enabled = false;
-            HoleItem1.enabled = false;
-            UIInsetStonePanel.Instance.Btn_InsetStone.GetComponent<Btn_InsetStoneTip>().SetDisable(true);
-        }
+        AddItemToHole(HoleItem1, background1, item);
     }
 
     public void AddItemToHole2(InvGameItem item)
     {
+        AddItemToHole(HoleItem2, background2, item);
+    }
+
+    // 孔中显示物品图标和品质底色；没有物品时隐藏并禁用镶嵌按钮
+    void AddItemToHole(UISprite hole, UIWidget background, InvGameItem item)
+    {
         if (item != null)
         {
-            HoleItem2.atlas = item.baseItem.iconAtlas;
-            HoleItem2.spriteName = item.baseItem.iconName;
-            HoleItem2.MakePixelPerfect();
-            background2.color = item.ItemColor;
-            background2.enabled = true;
-            HoleItem2.enabled = true;
+            hole.atlas = item.baseItem.iconAtlas;
+            hole.spriteName = item.baseItem.iconName;
+            hole.MakePixelPerfect();
+            background.color = item.ItemColor;
+            background.enabled = true;
+            hole.enabled = true;
         }
         else
         {
-            background2.enabled = false;
-            HoleItem2.enabled = false;
+            background.enabled = false;
+            hole.enabled = false;
             UIInsetStonePanel.Instance.Btn_InsetStone.GetComponent<Btn_InsetStoneTip>().SetDisable(true);
         }
     }
