@@ -82,7 +82,8 @@ namespace UnityEngine
         }
     }
 
-    // Reaches no network: a file:// URL reads the file, any other ends with an error.
+    // Reaches no network: a file:// URL reads the file (a missing one is a blank placeholder bundle, as art that is not
+    // here), any other ends with an error.
     public class WWW : YieldInstruction
     {
         public string url { get; private set; }
@@ -93,7 +94,7 @@ namespace UnityEngine
         public float progress { get { return 1f; } }
         // a blank placeholder image named after the address, as no image is decoded here
         public Texture2D texture { get { return error != null ? null : new Texture2D(0, 0, TextureFormat.RGBA32, false) { name = url }; } }
-        public AssetBundle assetBundle { get { return error != null ? null : bundle ?? (bundle = new AssetBundle { name = url }); } }
+        public AssetBundle assetBundle { get { return error != null ? null : bundle ?? (bundle = new AssetBundle { name = url, bytes = bytes }); } }
         AssetBundle bundle;
         public void Dispose() { }
 
@@ -103,7 +104,8 @@ namespace UnityEngine
             isDone = true;
             try
             {
-                if (url.StartsWith("file://")) bytes = File.ReadAllBytes(new System.Uri(url).LocalPath);
+                string path = url.StartsWith("file://") ? new System.Uri(url).LocalPath : null;
+                if (path != null) bytes = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
                 else error = "Cannot connect to destination host";
             }
             catch (System.Exception e) { error = e.Message; }

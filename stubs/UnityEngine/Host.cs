@@ -18,6 +18,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, Type[]> scenes = new Dictionary<string, Type[]>();
+        static readonly Dictionary<string, Type[]> prefabs = new Dictionary<string, Type[]>();
         static readonly List<string> sceneOrder = new List<string>();
         static string pendingLevel;
         static bool pendingAdditive;
@@ -92,6 +93,29 @@ namespace UnityEngine
             if (!scenes.ContainsKey(sceneName)) sceneOrder.Add(sceneName);
             scenes[sceneName] = rootScripts;
         }
+        // The root scripts that a prefab holds, which the game loads by name (Resources.Load, or an asset of a bundle).
+        public static void RegisterPrefab(string prefabName, params Type[] rootScripts)
+        {
+            prefabs[prefabName] = rootScripts;
+            Resources.Forget(prefabName);
+        }
+
+        // The prefab as an asset outside the scene: each root script on a child named after it, its references filled.
+        internal static GameObject Prefab(string name)
+        {
+            Type[] roots;
+            if (!prefabs.TryGetValue(name, out roots)) return null;
+            GameObject prefab = new GameObject(name, false);
+            foreach (Type root in roots)
+            {
+                GameObject child = new GameObject(root.Name, false);
+                child.transform.SetParentQuiet(prefab.transform);
+                FillSceneReferences(child.AddComponent(root));
+            }
+            foreach (GameObject part in prefab.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject)) Unregister(part);
+            return prefab;
+        }
+
         internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : index.ToString(); }
         internal static int SceneIndex(string name) { return sceneOrder.IndexOf(name); }
 

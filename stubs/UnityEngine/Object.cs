@@ -135,11 +135,17 @@ namespace UnityEngine
             return dst;
         }
 
+        // A script's serialised fields (public or [SerializeField], not [NonSerialized]) are copied; its other fields start
+        // as the class initialises them. The engine's and NGUI's own components keep their whole state.
         static void CopyFields(Object src, Object dst, Dictionary<Object, Object> map)
         {
             for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                bool script = t.Assembly != typeof(Object).Assembly && t.Assembly.GetName().Name != "NGUI";
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    f.SetValue(dst, Remap(f.GetValue(src), map));
+                    if (!script || (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(NonSerializedAttribute), true))
+                        f.SetValue(dst, Remap(f.GetValue(src), map));
+            }
         }
 
         static object Remap(object value, Dictionary<Object, Object> map)

@@ -28,8 +28,16 @@ namespace UnityEngine
             return loaded[key] = Placeholder(path, type);
         }
 
+        internal static void Forget(string path)
+        {
+            foreach (string key in loaded.Keys.Where(k => k.EndsWith(":" + path)).ToList()) loaded.Remove(key);
+        }
+
+        // A prefab registered with the host, a text asset of the Resources/ folder, or a blank placeholder.
         internal static Object Placeholder(string path, Type type)
         {
+            GameObject prefab = type == typeof(Object) || type == typeof(GameObject) ? Host.Prefab(path) : null;
+            if (prefab != null) return prefab;
             if (type == typeof(Object) || type == typeof(TextAsset))
             {
                 string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
@@ -64,11 +72,17 @@ namespace UnityEngine
         }
     }
 
-    // A bundle read through WWW: its assets are placeholders named after the asked name.
+    // A bundle read through WWW: a text asset asked from it is the file's text; other assets are placeholders named
+    // after the asked name.
     public class AssetBundle : Object
     {
+        internal byte[] bytes;
         public Object Load(string name) { return Load(name, typeof(Object)); }
-        public Object Load(string name, Type type) { return Resources.Placeholder(name, type ?? typeof(Object)); }
+        public Object Load(string name, Type type)
+        {
+            if (type == typeof(TextAsset) && bytes != null && bytes.Length > 0) return new TextAsset { name = name, bytes = bytes };
+            return Resources.Placeholder(name, type ?? typeof(Object));
+        }
         public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest { asset = Load(name, type), isDone = true }; }
         public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
     }

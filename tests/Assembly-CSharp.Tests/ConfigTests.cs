@@ -17,7 +17,7 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void LoadingGameResourcesWithoutBundlesShowsTheLoadErrorAndGoesOnToTheRoles()
+        public void LoadingGameResourcesFillsTheBundleOnlyTablesAndGoesOnToTheRoles()
         {
             Host.RegisterScene("Ayala", typeof(NetMsgHandler), typeof(GameUIUpdater), typeof(GameUILogin),
                 typeof(GameUIServerSelector), typeof(GameUICharacter), typeof(GameUIMessageBox), typeof(GameLoginRoot));
@@ -27,12 +27,21 @@ namespace AssemblyCSharp.Tests
 
             GameLoginRoot.Instance.SetStatus(GameLoginRoot.E_STATUS.E_LOADING_GAME_RES);
             Assert.Equal(GameConfig.GetString("GAME_RES_INIT"), GameLoginRoot.Instance.m_loadLabel.text);
-            Host.Run(10);
+            Assert.True(RunUntil(() => GameLoginRoot.Instance.m_curStatus == GameLoginRoot.E_STATUS.E_CHARACTER_SELECTOR));
 
-            Assert.True(GameConfigLoader.ms_configError); // no <ResourcePath>GC/*.assetBundle here
-            Assert.False(GameConfigLoader.IsFinish);
-            Assert.Equal(GameLoginRoot.E_STATUS.E_CHARACTER_SELECTOR, GameLoginRoot.Instance.m_curStatus);
-            Assert.Equal(GameConfig.GetString("GAME_RES_LOAD_ERR"), GameUIMessageBox.Instance.m_txtOkBox.text);
+            Assert.True(GameConfigLoader.IsFinish); // the tables as <ResourcePath>GC/<md5>.assetBundle, the icon atlases blank
+            Assert.False(GameConfigLoader.ms_configError);
+            Assert.False(GameUIMessageBox.Instance.m_MsgOkBox.activeSelf);
+            GameConfig config = GameConfig.Instance; // the tables that only this loader fills
+            Assert.NotEmpty(config.UnlockbagBD.DicMap);
+            Assert.NotEmpty(config.m_UnlockwarehouseDB.DicMap);
+            Assert.NotEmpty(config.m_UnlockroleDB.DicMap);
+            Assert.NotEmpty(config.StorymodeDB.StoryModeConfigs);
+            Assert.NotEmpty(CSPDatabase.ms_CSPCost);
+            Assert.NotEmpty(config.TeleporterDB.m_list);
+            Assert.NotEmpty(config.MonsterNameDB.AllMonsterSet);
+            Assert.True(config.m_ExpDB.GetUpExpByLevel(2) > 0);
+            Assert.NotEmpty(config.SurvivalRewardDB.SurvivalRewardConfigs);
             Assert.NotEqual("UNKNOWN", GameConfig.GetString("GAME_RES_LOAD_ERR")); // the Resources tables stay loaded
         }
 

@@ -149,6 +149,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void ResourceRootsAndCachedMaterialsOnPc()
         {
+            DontDeotroyInstance.m_Instance = new DontDeotroyInstance(); // nothing cached yet
             string root = "file://" + Application.dataPath + "/RaltezoResource/PC/";
             Assert.Equal(root, ResourcePath.GetPath());
             Assert.Equal(root + "RO/", DontDeotroyInstance.m_Instance.GetRolePath);
@@ -222,7 +223,7 @@ namespace AssemblyCSharp.Tests
 
             Assert.True(holder.HasNPCPre(7));
             Assert.Equal("NPC7", holder.GetNPCPre(7).name);
-            Assert.Null(holder.GetDropObject(1)); // DP101 is not on this machine
+            Assert.Equal("DP101", holder.GetDropObject(1).name); // not on this machine: a blank placeholder
             Assert.False(AssetHolder.IsLoadFinish()); // held four seconds
             Host.Run(30 * 4);
             Assert.True(AssetHolder.IsLoadFinish());
