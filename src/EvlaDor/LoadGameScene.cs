@@ -9,6 +9,10 @@ public class LoadGameScene : MonoBehaviour
 	private GameObject m_MP;
 	
 	public string m_MonsterPos = string.Empty;
+
+	// the input objects that PlayerInput makes for the hero's body
+	public Joystick m_Joystick;
+	public RightTouchpad m_TouchPad;
 	
 	void Awake()
 	{
@@ -77,6 +81,8 @@ public class LoadGameScene : MonoBehaviour
 		else
 			Instantiate(Resources.Load("UIRootHUD"));
 		yield return new WaitForFixedUpdate();
+
+		yield return StartCoroutine(LoadHero());
 		
 		List<GameObject> objs =new List<GameObject>();	
 		
@@ -110,7 +116,27 @@ public class LoadGameScene : MonoBehaviour
 		
 		}	
 		ms_loadStatus = true;
+		MultiplayManager.Instance.AddNewEvent(MPETypes.SCENE_PRE_LOAD_FINISH);
+		if (!MultiplayManager.Instance.IsPubZone)
+		{
+			MultiplayManager.Instance.FinishEnterMap();
+		}
 		 yield return new WaitForFixedUpdate();
+	}
+
+	// the local role's body from its role bundle (the asset index as InGameDummy counts it), attached to Hero with its input
+	IEnumerator LoadHero()
+	{
+		int nAssetId = (Hero.MyHero.RoleType - 1) * 2 + Hero.MyHero.Sex + 1021;
+		AssetHolder.Instance.PrepareRoleAsset(nAssetId);
+		while (AssetHolder.Instance.GetRolePre(nAssetId) == null)
+		{
+			yield return new WaitForFixedUpdate();
+		}
+		GameObject heroObj = Instantiate(AssetHolder.Instance.GetRolePre(nAssetId)) as GameObject;
+		Hero.MyHero.heroObj = heroObj;
+		Hero.MyHero.SetPlayerController(heroObj.GetComponent<PlayerController>());
+		heroObj.GetComponent<PlayerInput>().CreateInputObject(Hero.MyHero.RoleType, m_Joystick.gameObject, m_TouchPad.gameObject);
 	}
 	
 	void LoadMonsterPos(string path)

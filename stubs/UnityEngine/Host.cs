@@ -74,6 +74,8 @@ namespace UnityEngine
                     bool isObject = f.FieldType == typeof(GameObject), isComponent = typeof(Component).IsAssignableFrom(f.FieldType);
                     if (!isObject && !isComponent || f.FieldType.IsAbstract && f.FieldType != typeof(Component)) continue;
                     if (f.GetValue(c) as Object) continue;
+                    Component own = c.gameObject.components.FirstOrDefault(o => o != c && o.GetType() == f.FieldType);
+                    if (own != null && c.gameObject.asset) { f.SetValue(c, own); continue; }
                     GameObject child = new GameObject(f.Name);
                     child.transform.SetParentQuiet(c.transform);
                     if (isObject) f.SetValue(c, child);
@@ -100,18 +102,14 @@ namespace UnityEngine
             Resources.Forget(prefabName);
         }
 
-        // The prefab as an asset outside the scene: each root script on a child named after it, its references filled.
+        // The prefab as an asset outside the scene: its root scripts on its root object, their references filled (a field of
+        // the type of another of its scripts is that script).
         internal static GameObject Prefab(string name)
         {
             Type[] roots;
             if (!prefabs.TryGetValue(name, out roots)) return null;
             GameObject prefab = new GameObject(name, false);
-            foreach (Type root in roots)
-            {
-                GameObject child = new GameObject(root.Name, false);
-                child.transform.SetParentQuiet(prefab.transform);
-                FillSceneReferences(child.AddComponent(root));
-            }
+            foreach (Component script in roots.Select(prefab.AddComponent).ToArray()) FillSceneReferences(script);
             foreach (GameObject part in prefab.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject)) Unregister(part);
             return prefab;
         }

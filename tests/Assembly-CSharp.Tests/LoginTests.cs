@@ -77,6 +77,19 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void SettingsButtonOpensTheSettingsPanelOfTheLoginScene()
+        {
+            RegisterScenes();
+            Application.LoadLevel("Ayala");
+            Host.Run(10);
+            GameObject button = new GameObject("SettingsButton");
+            button.AddComponent<LoginButtonLogin>().m_type = LoginButtonLogin.BUTTON_TYPE.SHOWSETTINGS;
+            button.SendMessage("OnClick");
+
+            Assert.True(GameUISettings.Instance.m_rootUI.activeSelf);
+        }
+
+        [Fact]
         public void LoginButtonConnectsAndSendsTheTypedAccount()
         {
             LogInToGameServer("hero01", "secret");

@@ -197,12 +197,17 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void GameSceneBootstrapInstantiatesTheHudNpcsAndPrepoolsLabels()
         {
-            GameLogicController logic = Place<GameLogicController>();
+            RegisterScenes();
+            Connect();
+            MultiplayManager.Instance.IsPubZone = false;
             Hero.MyHero.GameMapId = 401;
             WriteBundle("NPCPOS/NPC_401.assetBundle");
 
             Place<LoadGameScene>();
             Assert.True(RunUntil(() => LoadGameScene.ms_loadStatus, 20));
+            GameLogicController logic = GameLogicController.Instance;
+            Assert.True(RunUntil(() => LastSent(174) != null, 10)); // a room map: loaded
+            Assert.Equal((byte)CODE_STORY_ROOM_TYPE.LOAD_FINISH, LastSent(174).Parameters[1]);
 
             Assert.NotNull(GameObject.Find("RealCommon(Clone)"));
             Assert.NotNull(GameObject.Find("UIRootHUD(Clone)")); // not the public zone

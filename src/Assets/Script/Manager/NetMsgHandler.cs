@@ -136,6 +136,7 @@ public class NetMsgHandler : MonoBehaviour
 			break;
 		case 245:
 			LoadGameData(operationResponse.Parameters);
+			Hero.MyHero.DelayRequestImportantData();
 			MultiplayManager.Instance.AddNewEvent(MPETypes.LOAD_ROLE_INFO);
 			Game.Instance.GetItemData();
 			TeamSystemManager.Instance.isInSystemTeam = false;
