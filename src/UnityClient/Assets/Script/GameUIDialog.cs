@@ -196,6 +196,7 @@ public class GameUIDialog : MonoBehaviour {
     public static void DoDialog( NpcController npc )
     {
         ms_activedNpc = npc;
+        Hero.MyHero.CurDialogNpcID = npc.m_npcconfig.uid;
         GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_NPCDIALOG);
     }
 
