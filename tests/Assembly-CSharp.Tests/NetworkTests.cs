@@ -165,6 +165,8 @@ namespace AssemblyCSharp.Tests
         public void ShopBuyAnswerRaisesBuyOkWithItemCountAndPrice()
         {
             Connect();
+            Answer(229, 0, new Dictionary<byte, object> { { 1, 2001 }, { 7, 5 }, { 10, 50 } }, () => Raised(MPETypes.SHOPBUY_ITEM_FAIL));
+            Assert.False(Raised(MPETypes.SHOPBUY_ITEM_OK)); // a refusal reads as refused
             Answer(229, 1, new Dictionary<byte, object> { { 1, 2001 }, { 7, 5 }, { 10, 50 } }, () => Raised(MPETypes.SHOPBUY_ITEM_OK));
 
             MPEventArgs buy = events.Find(e => e.Type == MPETypes.SHOPBUY_ITEM_OK);

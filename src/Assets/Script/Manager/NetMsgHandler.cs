@@ -302,7 +302,6 @@ public class NetMsgHandler : MonoBehaviour
 			{
 				mPEventArgs.Type = MPETypes.SHOPBUY_ITEM_FAIL;
 			}
-			mPEventArgs.Type = MPETypes.SHOPBUY_ITEM_OK;
 			if (operationResponse.Parameters.Count > 0)
 			{
 				int val4 = (int)operationResponse.Parameters[1];
