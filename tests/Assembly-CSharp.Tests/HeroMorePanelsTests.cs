@@ -18,6 +18,7 @@ namespace AssemblyCSharp.Tests
         public override void Dispose()
         {
             Hero.mInstance = null;
+            NetMsgHandler.Instance = null;
             UISkillLearnSlot.SelectedItem = null;
             UISkillDragSlot.ms_dragSlots.Clear();
             UIItemSlot.s_cursorItem.CleanItem();
@@ -242,6 +243,13 @@ namespace AssemblyCSharp.Tests
             SentOperation sent = HeroTests.Sent(232);
             Assert.Equal((byte)TALENT_OP_CODE.LEARN_MULITY, sent.Parameters[1]);
             Assert.Equal(101901, ((Hashtable)sent.Parameters[3])[0]);
+            Place<NetMsgHandler>();
+            Peer.ServerRespond(new OperationResponse { OperationCode = 232, ReturnCode = 1, Parameters = sent.Parameters }); // the server's yes
+            Assert.True(RunUntil(() => Hero.IsTalentLearnt(101901, hero.LearntTalentList)));
+            panel.SetShow(false);
+            panel.SetShow(true);
+            Assert.Equal("1/1", slot.m_showLevel.text);
+            Assert.Equal(string.Format(GameConfig.GetString("UITALENT_REMAINPOTINT"), 4), panel.m_lblRemainPoint.text);
 
             panel.ForgetTalent(); // 200 + 10 a level
             Assert.Equal(string.Format(GameConfig.GetString("TALENT_FORGETCONFIRM"), 300), box.m_txtContent.text);

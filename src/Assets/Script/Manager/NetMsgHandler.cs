@@ -2350,6 +2350,17 @@ public class NetMsgHandler : MonoBehaviour
 			}
 			MultiplayManager.Instance.AddNewEvent(MPETypes.LEARN_TALENT, operationResponse.ReturnCode);
 			break;
+		case 4:
+			if (operationResponse.ReturnCode == 1)
+			{
+				Hashtable list2 = (Hashtable)operationResponse.Parameters[3];
+				for (int i = 0; i < list2.Count; i++)
+				{
+					Hero.MyHero.LearnTalent((int)list2[i]);
+				}
+			}
+			MultiplayManager.Instance.AddNewEvent(MPETypes.LEARN_TALENT, operationResponse.ReturnCode);
+			break;
 		}
 	}
 
