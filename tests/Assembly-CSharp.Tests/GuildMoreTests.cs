@@ -93,6 +93,11 @@ namespace AssemblyCSharp.Tests
             textBox.SendMessage("OK_Click", textBox.gameObject);
             Assert.False(window.formTextBoxMultiline.activeSelf);
             Assert.Equal("Raid at nine", Sent(SentGuild(SubOperationCode.Guild_Leave_Message), ParameterCode.GuildLeaveMessage));
+            System.Func<int> infoAsks = () => System.Linq.Enumerable.Count(Peer.SentOperations, o => o.OperationCode == (byte)ClientOperationCode.Guild
+                && o.Parameters.ContainsKey((byte)ParameterCode.SubOperationCode) && (byte)o.Parameters[(byte)ParameterCode.SubOperationCode] == (byte)SubOperationCode.Guild_Get_Info);
+            Assert.Equal(0, infoAsks());
+            Answer(184, Guild(SubOperationCode.Guild_Leave_Message, ParameterCode.Result, (int)ErrorCode.SUCCESS), () => infoAsks() == 1); // the notices are asked again
+            Assert.True(window.tab_1.activeSelf);
 
             notices.UpdateIntroduction_Click();
             Assert.Equal("", textBox.txt.text);
@@ -104,6 +109,7 @@ namespace AssemblyCSharp.Tests
             textBox.txt.text = "Friendly guild";
             textBox.SendMessage("OK_Click", textBox.gameObject);
             Assert.Equal("Friendly guild", Sent(SentGuild(SubOperationCode.Guild_Introduction), ParameterCode.GuildIntroduction));
+            Answer(184, Guild(SubOperationCode.Guild_Introduction, ParameterCode.Result, (int)ErrorCode.SUCCESS), () => infoAsks() == 2);
         }
 
         [Fact]

@@ -421,7 +421,7 @@ public class GuildlMsgHandler
                     int nResult = (int)parameter[(byte)ParameterCode.Result];
                     if (nResult == (int)ErrorCode.SUCCESS)
                     {
-
+                        FormGuildBaseInfo_TabF.Instance.UpdateLeaveMessage(null);
                     }
                     else
                     {
@@ -434,7 +434,7 @@ public class GuildlMsgHandler
                     int nResult = (int)parameter[(byte)ParameterCode.Result];
                     if (nResult == (int)ErrorCode.SUCCESS)
                     {
-
+                        FormGuildBaseInfo_TabF.Instance.UpdateIntroduction(null);
                     }
                     else
                     {
