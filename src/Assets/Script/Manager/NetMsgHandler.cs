@@ -303,7 +303,6 @@ public class NetMsgHandler : MonoBehaviour
 			{
 				mPEventArgs.Type = MPETypes.SHOPBUY_ITEM_FAIL;
 			}
-			mPEventArgs.Type = MPETypes.SHOPBUY_ITEM_OK;
 			if (operationResponse.Parameters.Count > 0)
 			{
 				int val4 = (int)operationResponse.Parameters[1];
@@ -2349,6 +2348,17 @@ public class NetMsgHandler : MonoBehaviour
 			{
 				int num = (int)operationResponse.Parameters[2];
 				Hero.MyHero.LearnTalent(num);
+			}
+			MultiplayManager.Instance.AddNewEvent(MPETypes.LEARN_TALENT, operationResponse.ReturnCode);
+			break;
+		case 4:
+			if (operationResponse.ReturnCode == 1)
+			{
+				Hashtable list2 = (Hashtable)operationResponse.Parameters[3];
+				for (int i = 0; i < list2.Count; i++)
+				{
+					Hero.MyHero.LearnTalent((int)list2[i]);
+				}
 			}
 			MultiplayManager.Instance.AddNewEvent(MPETypes.LEARN_TALENT, operationResponse.ReturnCode);
 			break;
