@@ -4,28 +4,26 @@ using UnityEngine;
 
 public class PlayerGuildManager : MonoBehaviour, I_PlayerGuild
 {
-	private int _CreateGuildDiamond;
-
 	public int CreateGuildDiamond
 	{
 		get
 		{
-			return this._CreateGuildDiamond;
+			return Hero.MyHero.RoleGuildInfo.CreateGuildNeedDiamond;
 		}
 		set
 		{
-			this._CreateGuildDiamond = value;
+			Hero.MyHero.RoleGuildInfo.CreateGuildNeedDiamond = value;
 		}
 	}
 
 	public void SetCreateGuildDiamond(int mValue)
 	{
-		this._CreateGuildDiamond = mValue;
+		Hero.MyHero.RoleGuildInfo.CreateGuildNeedDiamond = mValue;
 	}
 
 	public int GetCreateGuildDiamond()
 	{
-		return this._CreateGuildDiamond;
+		return Hero.MyHero.RoleGuildInfo.CreateGuildNeedDiamond;
 	}
 
 	public Dictionary<int, object> FillDictPurview(string txt)

@@ -154,11 +154,14 @@ namespace AssemblyCSharp.Tests
             Connect();
             GameUIMessageBox box = PlaceMessageBox();
             GuildMain main = Place<GuildMain>();
+            GuildClientDB db = Place<GuildClientDB>();
             Host.Run(1);
             Assert.Equal(new Vector3(0, 0, 350), main.rootPanel.localPosition);
 
+            db.LoadConfig(new Dictionary<int, object> { { -1, "800" } });
             main.ShowCreateNewGuild(1, "");
             Assert.True(box.m_inputBoxPanel.activeSelf);
+            Assert.Contains("800", box.m_txtInputBox.text);
             box.m_inputBox.text = "ab";
             box.DoInputBox(true);
 
