@@ -113,14 +113,14 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(Hero.MyHero.MaxMP, Hero.MyHero.MP);
         }
 
-        // An item as the server sends it. The bag index (key 3) and ITEM_OP_PARAM.PARAM_ITEM_COUNTOFSTACK (3) share
-        // a key, so the stack count is also the index.
-        static Hashtable NetItem(int uid, int baseId, int countAndIndex, int position)
+        // An item as the server sends it: its bag position (key 2) and index there (key 3) beside the item's own keys.
+        static Hashtable NetItem(int uid, int baseId, int count, int index, int position)
         {
             return new Hashtable
             {
                 { (byte)ITEM_OP_PARAM.PARAM_ITEM_UID, uid }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BASEUID, baseId },
-                { (byte)3, countAndIndex }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BINDFLAG, 0 }, { (byte)2, position },
+                { (byte)ITEM_OP_PARAM.PARAM_ITEM_COUNTOFSTACK, count }, { (byte)3, index },
+                { (byte)ITEM_OP_PARAM.PARAM_ITEM_BINDFLAG, 0 }, { (byte)2, position },
             };
         }
 
@@ -130,13 +130,13 @@ namespace AssemblyCSharp.Tests
             LoadTables();
             NewHero();
             Connect();
-            Hashtable items = new Hashtable { { 1, NetItem(501, 2001, 3, 2) } };
+            Hashtable items = new Hashtable { { 1, NetItem(501, 2001, 5, 3, 2) } };
             Answer(180, 0, new Dictionary<byte, object> { { 0, (byte)1 }, { 15, items } }, () => Raised(MPETypes.LOAD_ROLE_ITEM));
 
             InvGameItem potion = Hero.MyHero.HeroBackpack.GetItemByIndex(0); // the bag is sorted after loading
             Assert.NotNull(potion);
             Assert.Equal(501, potion.ItemUID);
-            Assert.Equal(3, Hero.MyHero.HeroBackpack.GetItemAmount(2001));
+            Assert.Equal(5, Hero.MyHero.HeroBackpack.GetItemAmount(2001)); // five potions at bag index 3
         }
 
         [Fact]
@@ -188,7 +188,7 @@ namespace AssemblyCSharp.Tests
         {
             LoadTables();
             NewHero();
-            MultiplayManager.Instance.AddNewEvent(new MPEventArgs { Type = MPETypes.AWARD_ITEM, Params = { NetItem(601, 2002, 2, 2) } });
+            MultiplayManager.Instance.AddNewEvent(new MPEventArgs { Type = MPETypes.AWARD_ITEM, Params = { NetItem(601, 2002, 2, 0, 2) } });
             MultiplayManager.Instance.UpdateEvent();
 
             Assert.Equal(2, Hero.MyHero.HeroBackpack.GetItemAmount(2002));
