@@ -81,7 +81,7 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void TipOfASwordBesideTheWornOneShowsBothToChange()
+        public void TipOfASwordBesideTheWornOneShowsBothAndItsButtonSwapsOrTakesItOff()
         {
             InvGameItem worn = ItemsKit.Wear(1001, 0);
             InvGameItem sword = ItemsKit.Give(1001);
@@ -100,6 +100,17 @@ namespace AssemblyCSharp.Tests
             tip.showitem(null);
             Assert.False(tip.AllData_one.activeSelf);
             Assert.False(tip.ReturnScreen.activeSelf);
+
+            Place<UIEquipmentSlot>(); // the equipment panel's slot, whose InvEquipment the button wears through
+            tip.showitem(sword);
+            Click(UIUnEquip.EquipBtnType.Equip); // change
+            Assert.Same(sword, Hero.MyHero.myRoleData.Equipments[0]);
+            Assert.Same(worn, Hero.MyHero.HeroBackpack.GetItemByUID(worn.ItemUID));
+            tip.showitem(sword);
+            Assert.DoesNotContain(UIUnEquip.EquipBtnType.Drop, ShownButtons());
+            Click(UIUnEquip.EquipBtnType.Equip); // take off
+            Assert.Null(Hero.MyHero.myRoleData.Equipments[0]);
+            Assert.Same(sword, Hero.MyHero.HeroBackpack.GetItemByUID(sword.ItemUID));
         }
 
         [Fact]

@@ -186,6 +186,7 @@ public class GameUIEquipProperty : MonoBehaviour {
 			}
 			else        //bag
 			{
+				UIUnEquip.UnEquiped = part != EQUIP_PART.EPART_NONE && Hero.MyHero.myRoleData.Equipments[(int)(part-1)] == item ? 1 : 2; //1 unequip 2 equip, as the buttons below act
 				if (bNeedShowButtons)
 				{
 					if (PublicZoneController.Instance != null)
