@@ -126,6 +126,8 @@ namespace AssemblyCSharp.Tests
         {
             Hero hero = HeroTests.MakeHero(1, 10);
             hero.GameMapId = 201;
+            GameUISurvivalWin win = Place<GameUISurvivalWin>();
+            GameUISurvivalLose lose = Place<GameUISurvivalLose>();
             GameUIHUD hud = PlaceHud();
             Assert.Same(hud, GameUIHUD.Instance);
 
@@ -138,6 +140,14 @@ namespace AssemblyCSharp.Tests
             hud.SetCurStatue(GameUIHUD.E_UISTATUS.E_MAINHUD);
             Assert.False(GameUIDeath.Instance.m_uiRoot.activeSelf);
             Assert.True(GameUIHUDChatBox.Instance.m_uiRoot.activeSelf);
+
+            hud.SetCurStatue(GameUIHUD.E_UISTATUS.E_SURVIVALWIN);
+            Assert.True(win.m_rootUI.activeSelf);
+            hud.SetCurStatue(GameUIHUD.E_UISTATUS.E_SURVIVALGAMEOVER);
+            Assert.False(win.m_rootUI.activeSelf);
+            Assert.True(lose.m_rootUI.activeSelf);
+            hud.SetCurStatue(GameUIHUD.E_UISTATUS.E_MAINHUD);
+            Assert.False(lose.m_rootUI.activeSelf);
         }
     
         // the settings panel as its prefab holds it: 21 music and 21 sound bars, quality and frame-rate boxes; the sound manager

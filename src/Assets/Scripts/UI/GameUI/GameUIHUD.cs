@@ -299,6 +299,10 @@ public class GameUIHUD : MonoBehaviour
         GameUIEquipment.Instance.SetShow(false, GameUIEquipment.E_WHERE.E_ATGAMEPLAY);
 
         GameUISurvivalSkill.Instance.SetShow(false); 
+        if (GameUISurvivalWin.Instance != null)
+            GameUISurvivalWin.Instance.SetShow(false);
+        if (GameUISurvivalLose.Instance != null)
+            GameUISurvivalLose.Instance.SetShow(false);
         
 
     }
