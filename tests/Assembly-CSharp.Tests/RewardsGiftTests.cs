@@ -66,6 +66,14 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(GameConfig.GetString("GETREWARDBOXBUTTON"), reached.m_GetReward_Button.btn_label.text);
             Assert.False(notYet.m_GetReward_Button.box_collider.enabled);
             Assert.Equal(Color.grey, notYet.m_GetReward_Button.background.color);
+
+            Peer.ServerRespond(new OperationResponse // the hero has reached level 25, past the level-20 task
+            {
+                OperationCode = 137,
+                Parameters = new Dictionary<byte, object> { { 0, (byte)E_ACTIVE_TASK_TYPE.ROLE_ACTIVE_TASK_UPDATE }, { 1, 103 }, { 2, 25 } }
+            });
+            Assert.True(RunUntil(() => notYet.m_GetReward_Button.box_collider.enabled));
+            Assert.Equal(GameConfig.GetString("DayRewardPastDue"), notYet.m_GetReward_Button.btn_label.text);
         }
 
         [Fact]

@@ -1,8 +1,8 @@
 // Task types of the active-task (gift task) table whose step must be met exactly
-// (ActiveTaskInfo.meetPhase); values count up in the order the code first uses them.
+// (ActiveTaskInfo.meetPhase); numbered apart from the gift task types (GoftType, GIFT_TASK_TYPE).
 public enum AT_TYPE
 {
-    ATY_NEW_WEAPON,
+    ATY_NEW_WEAPON = 100,
     ATY_WEAPON_NEW,
     ATY_WEAPON_STRFROZEN,
     ATY_WEAPON_STRPETRI,
