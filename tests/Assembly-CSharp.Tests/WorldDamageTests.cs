@@ -83,9 +83,7 @@ namespace AssemblyCSharp.Tests
             ai.m_BodyRenders = new Renderer[0];
             ani.scriptWithMethodWhenEnd = ai;
             ani.AniSets = new[] { new AnimationSet { AniClip = new AnimationClip { name = "m0", length = 0.5f }, nState = 0, bLoop = true } };
-            Dictionary<string, GameObject> assets = (Dictionary<string, GameObject>)typeof(AssetHolder)
-                .GetField("m_CommonAsset", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(AssetHolder.Instance);
-            assets[assetId.ToString()] = body; // loaded from its bundle
+            LoadedAssets()[assetId.ToString()] = body; // loaded from its bundle
             return body;
         }
 

@@ -20,6 +20,7 @@ namespace AssemblyCSharp.Tests
             Hero.MyHero.myRoleData = null;
             Hero.MyHero.HP = 0;
             MonsterAI.m_Monsters.Clear();
+            RoomObjectController.Instance.Clear();
             Time.timeScale = 1f;
             base.Dispose();
         }
@@ -103,6 +104,22 @@ namespace AssemblyCSharp.Tests
             Assert.False(monster.collider.enabled);
             Assert.True(RunUntil(() => dead == monster, 60)); // told at the die animation's end
             Assert.False(monster.m_bDieing);
+        }
+
+        [Fact]
+        public void MonsterRunByAnotherClientTakesTheAnimationAndPlaceTheRoomRelays()
+        {
+            AnotherPlayerInRoom();
+            Place<RegionManager>();
+            MonsterAI monster = Monster(501, new Vector3(0, 0, 30), 1002);
+            monster.SetMasterMonster(false, 501);
+            InRoom(monster, ROOMOBJ_TYPE.OBJ_TYPE_MONSTER);
+            Host.Run(2);
+
+            Relayed(E_EV_TYPE.EV_MONSTER_ANI, 8, new Hashtable { { (byte)85, 501 }, { (byte)80, Claw } });
+            Assert.True(RunUntil(() => monster.m_AniScript.m_newState == Claw, 10));
+            Relayed(E_EV_TYPE.EV_MST_TRANS, 8, new Hashtable { { (byte)85, 501 }, { (byte)93, 20f }, { (byte)94, 30f }, { (byte)95, 0f }, { (byte)96, 1f } });
+            Assert.True(RunUntil(() => monster.transform.position == new Vector3(20, 0, 30), 10));
         }
     }
 }

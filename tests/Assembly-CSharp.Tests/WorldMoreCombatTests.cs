@@ -26,6 +26,7 @@ namespace AssemblyCSharp.Tests
         public void MonsterHitByThePlayerLosesHealthAndFloatsTheNumberAndABossDeathUnlocksItsTrigger()
         {
             Connect();
+            Place<NetMsgHandler>();
             PlayerController player = WorldMorePlayerTests.Player(7);
             GameLogicController world = Place<GameLogicController>();
             GameObject text = new GameObject("TextStyle");
@@ -39,10 +40,15 @@ namespace AssemblyCSharp.Tests
             NetTrigger door = boss.gameObject.AddComponent<NetTrigger>();
             door.m_Id = 12;
             boss.m_NetTrigger = door;
+            InRoom(boss, ROOMOBJ_TYPE.OBJ_TYPE_MONSTER);
             Host.Run(2);
 
-            boss.OnNetDamage(120, 0, 2, true);
-            Assert.Equal(880, boss.realHealth);
+            Peer.ServerEvent(new EventData // the server's damage: player 7 hit 501 for 120, critically
+            {
+                Code = (byte)ROOM_C_S_SUBOPEAR_TYPE.ERCS_DAMAGE_NEW,
+                Parameters = { { 1, 7 }, { 5, 0 }, { 6, 0 }, { 4, new Hashtable { { 501, new Hashtable { { (byte)1, (byte)1 }, { (byte)4, 120 } } } } } },
+            });
+            Assert.True(RunUntil(() => boss.realHealth == 880, 10));
             Assert.Equal(0.88f, Hero.MyHero.BossHPLine);
             ExpEffect shown = (ExpEffect)Object.FindObjectsOfType(typeof(ExpEffect)).Single(e => ((ExpEffect)e).gameObject != text);
             Assert.Equal("-120", shown.m_Label.text);

@@ -23,6 +23,37 @@ namespace AssemblyCSharp.Tests
             return Peer.SentOperations.Where(o => o.OperationCode == op && o.Parameters.ContainsKey(244) && System.Convert.ToByte(o.Parameters[244]) == evType).ToList();
         }
 
+        // a body the room lists under its role id, as the room's object detail places it
+        protected static void InRoom(Component body, ROOMOBJ_TYPE type)
+        {
+            int id = body.GetComponent<RoleData>().RoleID;
+            RoomObjectController.Instance.Add(id, 0, true);
+            RoomObjectController.Instance.ObjectGameObject(id, body.gameObject, type);
+        }
+
+        // this client in a net map with the room's events handled, beside another player's body the room lists as 8
+        protected static PlayerController AnotherPlayerInRoom()
+        {
+            Connect();
+            Place<NetMsgHandler>();
+            WorldMorePlayerTests.Player(7);
+            PlayerController other = WorldMorePlayerTests.Player(8, master: false);
+            InRoom(other, ROOMOBJ_TYPE.OBJ_TYPE_PLAYER);
+            return other;
+        }
+
+        // another client's op 253 as the server relays it: an event of its E_EV_TYPE from the sender's actor
+        protected static void Relayed(E_EV_TYPE type, int actor, Hashtable data)
+        {
+            Peer.ServerEvent(new EventData { Code = (byte)type, Parameters = { { 254, actor }, { 245, data } } });
+        }
+
+        // the prefabs AssetHolder holds by name, as their bundles load them
+        protected static Dictionary<string, GameObject> LoadedAssets()
+        {
+            return (Dictionary<string, GameObject>)typeof(AssetHolder).GetField("m_CommonAsset", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AssetHolder.Instance);
+        }
+
         // the ids a hit (op 177, sub-code 10) lists
         protected static List<int> HitList(SentOperation hit)
         {
@@ -44,6 +75,9 @@ namespace AssemblyCSharp.Tests
             Hero.MyHero.ClearSkillCD();
             Hero.MyHero.SetPlayerController(null);
             Hero.MyHero.myRoleData = null;
+            RoomObjectController.Instance.Clear();
+            KiteDatas.Kite_RoleID_list.Clear();
+            KiteSkillConfig.m_KiteSkill_List.Remove(9100);
             base.Dispose();
         }
 
@@ -249,22 +283,44 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void AnotherPlayersSkillAndRunArePlayedFromTheRoomsData()
+        public void AnotherPlayersSkillRunMoveAndBuffArePlayedFromTheRoomsEvents()
         {
-            PlayerController other = Player(8, master: false);
+            PlayerController other = AnotherPlayerInRoom();
             Host.Run(2);
 
-            other.NetDirInput(true);
-            Assert.Equal(Run, other.m_PlayerAni.m_newState);
-            Host.Run(1);
-            other.NetDirInput(false);
-            Assert.Equal(Stand, other.m_PlayerAni.m_newState);
-            Host.Run(1);
+            Relayed(E_EV_TYPE.EV_PLAYER_DIRINPUT, 8, new Hashtable { { (byte)76, true } });
+            Assert.True(RunUntil(() => other.m_PlayerAni.m_newState == Run, 10));
+            Relayed(E_EV_TYPE.EV_PLAYER_DIRINPUT, 8, new Hashtable { { (byte)76, false } });
+            Assert.True(RunUntil(() => other.m_PlayerAni.m_newState == Stand, 10));
 
-            other.SkillInput(new Hashtable { { (byte)8, 1002 }, { (byte)9, new float[] { 1, 0, 2 } }, { (byte)21, 0 } });
+            Relayed(E_EV_TYPE.EV_PLAYER_SKILL, 8, new Hashtable { { (byte)8, 1002 }, { (byte)9, new float[] { 1, 0, 2 } }, { (byte)21, 0 } });
+            Assert.True(RunUntil(() => other.m_PlayerAni.m_newState == Skill, 10));
+            Relayed(E_EV_TYPE.EV_PLAYER_SKILL, 8, new Hashtable { { (byte)8, 4242 }, { (byte)9, new float[3] } }); // a skill he lacks: ignored
+
+            Relayed(E_EV_TYPE.EV_MOVE, 8, new Hashtable { { (byte)46, new float[] { 10, 2, 0, 1, 0, 0 } } });
+            Assert.True(RunUntil(() => other.transform.position == new Vector3(10, 0, 2), 10));
             Assert.Equal(Skill, other.m_PlayerAni.m_newState);
-            other.SkillInput(new Hashtable { { (byte)8, 4242 }, { (byte)9, new float[3] } }); // a skill he lacks: ignored
-            Assert.Equal(Skill, other.m_PlayerAni.m_newState);
+
+            Relayed(E_EV_TYPE.EV_PLAYER_BUFF_ADD, 8, new Hashtable { { (byte)99, 8 }, { (byte)97, 3 }, { (byte)98, 5f }, { (byte)103, 0 }, { (byte)118, 9 } });
+            Assert.True(RunUntil(() => other.m_buffCtrl.GetBuff(3) != null, 10));
+            Assert.Equal(9, other.m_buffCtrl.GetBuff(3).m_Releaser);
+            Relayed(E_EV_TYPE.EV_PLAYER_BUFF_REMOVE, 8, new Hashtable { { (byte)99, 8 }, { (byte)97, 3 } });
+            Assert.True(RunUntil(() => other.m_buffCtrl.GetBuff(3) == null, 10));
+        }
+
+        [Fact]
+        public void KiteCastFromTheRoomPlaysItsEffectOnThatPlayersKite()
+        {
+            AnotherPlayerInRoom();
+            GameObject kite = new GameObject("Kite");
+            KiteDatas.Kite_RoleID_list[8] = kite.AddComponent<KiteController>();
+            KiteSkillConfig.m_KiteSkill_List[9100] = new KiteSkillData { m_skillID = 9100, m_KiteEffect = 31 };
+            LoadedAssets()["ES6031"] = new GameObject("KiteFlash");
+            Host.Run(2);
+
+            Peer.ServerEvent(new EventData { Code = (byte)ROOM_C_S_SUBOPEAR_TYPE.ERCS_SPRITECAST_SKILL, Parameters = { { 2, 8 }, { 8, 9100 } } });
+            Assert.True(RunUntil(() => kite.transform.childCount == 1, 10));
+            Assert.StartsWith("KiteFlash", kite.transform.GetChild(0).name);
         }
 
         [Fact]

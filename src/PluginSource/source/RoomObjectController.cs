@@ -1,11 +1,16 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using Hashtable = System.Collections.Hashtable;
 
 public class RoomObjectController {
 	//--------------------------------------------------------------------------
 	private static RoomObjectController m_Instance;
-	private RoomObjectController(){}
+	private RoomObjectController()
+	{
+		MultiplayManager.Instance.onSyncEvent += ObjectSyncEvent;
+	}
 	
 	public static RoomObjectController Instance
 	{
@@ -520,6 +525,34 @@ public class RoomObjectController {
 		}	
 	}
 	
+	//房间里其它玩家广播的事件(254 发送者, 245 数据)交给他的身体
+	void ObjectSyncEvent(EventData eventData)
+	{
+		if (!eventData.Parameters.ContainsKey(254))
+			return;
+		GameObject obj = GetObjectGameObject((int)eventData[254]);
+		PlayerController pc = obj != null ? obj.GetComponent<PlayerController>() : null;
+		if (pc == null)
+			return;
+		Hashtable ht = (Hashtable)eventData[245];
+		switch ((E_EV_TYPE)eventData.Code)
+		{
+		case E_EV_TYPE.EV_MOVE: pc.m_Motor.NetGetInfo((float[])ht[(byte)46]); break;
+		case E_EV_TYPE.EV_PLAYER_SKILL: pc.SkillInput(ht); break;
+		case E_EV_TYPE.EV_PLAYER_DIRINPUT: pc.NetDirInput((bool)ht[(byte)76]); break;
+		case E_EV_TYPE.EV_PLAYER_AUTOWAY: pc.NetGetFindWay(ht); break;
+		case E_EV_TYPE.EV_PLAYER_AUTOWAYSTOP: pc.NetGetStopFindWay(); break;
+		case E_EV_TYPE.EV_PLAYER_BUFF_ADD: pc.NetGetAddBuff(ht); break;
+		case E_EV_TYPE.EV_PLAYER_BUFF_REMOVE: pc.NetGetRemoveBuff(ht); break;
+		case E_EV_TYPE.EV_PLAYER_NORMALHIT: pc.NetGetNormalHit(); break;
+		case E_EV_TYPE.EV_PLAYER_CANCLELASER: pc.GetNetCancleLaser(); break;
+		default:
+			if (RegionManager.Instance != null)
+				RegionManager.Instance.ProcMonsterNetMsg(eventData.Code, pc, ht);
+			break;
+		}
+	}
+
 	//设置对象当前实际的hp
 	public void NetGetHp( int nObjId , int nHp )
 	{

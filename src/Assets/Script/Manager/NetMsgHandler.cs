@@ -99,6 +99,7 @@ public class NetMsgHandler : MonoBehaviour
 			while (evData != null)
 			{
 				MultiplayManager.Instance.BoardcastSyncEvent(evData);
+				RoomObjectMsg.Instance.ProcessEventData(evData);
 				WorldBossMsgHandler.Instance.ProcessEventData(evData);
 				MeleeMsgHandler.Instance.ProcessEventData(evData);
 				PVPMsgHandler.Instance.ProcessEventData(evData);
