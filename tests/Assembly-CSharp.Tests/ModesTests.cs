@@ -54,6 +54,8 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("Bob", second.m_lblName.text);
             Assert.Equal("2", second.m_lblRank.text);
             Assert.Equal("1/10", ladder.m_lblPage.text);
+            Assert.Equal("Rank", ladder.m_lblTitle0.text);
+            Assert.Equal("Score", ladder.m_lblTitle4.text);
         }
 
         [Fact]
@@ -207,7 +209,7 @@ namespace AssemblyCSharp.Tests
             Assert.True(RunUntil(() => melee.m_lblHistory40.text != ""));
             Assert.Equal(string.Format(GameConfig.GetString("MELEE_HISTORY"), "Zed", 3), melee.m_lblHistory40.text);
             Assert.Equal("", melee.m_lblHistory60.text);
-            Assert.Equal("Me " + GameConfig.GetString("MELEE_LEVEL1"), melee.m_lblHistorySelf.text);
+            Assert.Equal("Me Level 40 arena", melee.m_lblHistorySelf.text);
             Assert.Equal(GameConfig.GetString("MELEE_STATEAFTER"), melee.m_lblStateAndTime.text);
         }
 
@@ -304,6 +306,19 @@ namespace AssemblyCSharp.Tests
             string format = GameConfig.GetString("UI_FORMAT_ROOMNAME");
             Assert.Contains(string.Format(format, "Room0") + "|Arena of Dawn|True", shown);
             for (int i = 1; i < 5; i++) Assert.Contains(string.Format(format, "Room" + i) + "|Sunken Court|False", shown);
+
+            main.m_uiLobby.ShowFilterPanal();
+            Assert.Equal("All rooms", main.m_uiLobby.m_lbl_FilterCount.text);
+            main.m_uiLobby.OnBtnHole(false);
+            Assert.Equal("Free places", main.m_uiLobby.m_lbl_FilterCount.text);
+
+            GameUIMessageBox box = PlaceMessageBox();
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = (byte)Operation.FREERACE,
+                Parameters = new Dictionary<byte, object> { { 0, (byte)FREERACE_CMD.EFREECMD_JOIN }, { 1, (byte)PVP_MSG_RESULT.EPMR_JOIN_NOROOM } }
+            });
+            Assert.True(RunUntil(() => box.m_txtOkBox.text == "The room does not exist."));
         }
     }
 }

@@ -231,8 +231,14 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("Bob", mine.m_UserName[1].text);
             Assert.Equal("LV: 25", mine.m_Lv[1].text);
             Assert.True(mine.m_Dismiss.activeSelf);
-            Assert.Equal(GameConfig.GetString("TeamSystemButton1"), mine.m_ButtonText[0].text); // leave, for me
-            Assert.Equal(GameConfig.GetString("TeamSystemButton0"), mine.m_ButtonText[1].text); // kick, for Bob
+            Assert.Equal("Leave", mine.m_ButtonText[0].text);
+            Assert.Equal("Kick", mine.m_ButtonText[1].text);
+
+            ButtonTeamSystem_Team own = new GameObject("Button0").AddComponent<ButtonTeamSystem_Team>();
+            own.style = ButtonTeamSystem_Team.STYLE.Button0;
+            Dictionary<byte, object> sent = SocialChatTests.SentBy(155, () => own.OnClick());
+            Assert.True(sent.ContainsKey((byte)eReqSysTeam.Exit)); // my own row leaves the team, it doesn't kick me
+            Assert.False(sent.ContainsKey((byte)eReqSysTeam.Kick));
         }
     }
 }

@@ -166,6 +166,8 @@ namespace AssemblyCSharp.Tests
             updater.SetShow(true);
             Assert.Equal(GameConfig.GetString("UP_START"), updater.m_lblContent.text);
 
+            AppServerController.Instance.YYYUP_Phase("DOWN_START");
+            Assert.Equal("Downloading the update...", updater.m_lblContent.text);
             AppServerController.Instance.YYYUP_Progress("42");
             Assert.Equal("42%", updater.m_lblPercent.text);
             Assert.Equal(0.42f, updater.m_sliderBar.sliderValue, 3);
@@ -178,6 +180,7 @@ namespace AssemblyCSharp.Tests
             Assert.False(updater.IsInvoking("Retry")); // countdown over: the updater was run again
 
             AppServerController.Instance.YYYUP_Phase("FINISH");
+            Assert.Equal("Update complete.", updater.m_lblContent.text);
             Assert.True(RunUntil(() => events.Contains(MPETypes.YYYUPDATER_FINISH), 5));
         }
 
