@@ -328,6 +328,7 @@ namespace AssemblyCSharp.Tests
             Assert.True(control.Btn_upgrade.activeSelf);
             Assert.False(control.Btn_upgrade_confirm.activeSelf);
             control.SetKiteLV(1);
+            Assert.StartsWith("Lv.1 Paper Kite", control.lbl_kite_title.text);
             Assert.Equal(string.Format(GameConfig.GetString("EQUIP_PROPERTY_ATK_VALUE"), 100), control.lbl_kite_explain1.text.Split('\n')[0]);
             Assert.Equal(150f, control.m_Bar.transform.localScale.x); // half of 300 px
             Assert.Equal(-75f, control.m_Bar.transform.localPosition.x);

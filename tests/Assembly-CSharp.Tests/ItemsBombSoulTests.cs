@@ -181,7 +181,7 @@ namespace AssemblyCSharp.Tests
             Answer(36, 1, new Dictionary<byte, object> { { 1, sword.ItemUID }, { 35, (int)EQUIP_PROPERTY.EQUIP_PROPERTY_DIZZY } });
             Assert.True(RunUntil(() => sword.m_EnchantID != 0));
             Assert.Equal((int)EQUIP_PROPERTY.EQUIP_PROPERTY_DIZZY, sword.m_EnchantID);
-            Assert.Equal(ItemTipPanel.kBlue + GameConfig.GetString("EQUIP_PROPERTY_DIZZY"), enchant.m_ItemNowEnchanting.text);
+            Assert.Equal(ItemTipPanel.kBlue + "Stun", enchant.m_ItemNowEnchanting.text);
             Assert.True(GameUIMessageBox.Instance.m_MsgOkBox.activeSelf);
 
             GameUIMessageBox.Instance.m_MsgOkBox.SetActive(false);

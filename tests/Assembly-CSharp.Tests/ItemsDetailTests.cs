@@ -37,6 +37,8 @@ namespace AssemblyCSharp.Tests
             Assert.Contains("[949494] Steel Helm\n", pane.SuitDetail.text);
             Assert.Contains(ItemTipPanel.kRed, pane.SuitDetail.text);  // the two-piece bonus is on
             Assert.Contains("[949494]" + string.Format(GameConfig.GetString("TIPITEMSUITCOUNT"), 3), pane.SuitDetail.text); // the three-piece one not
+            Assert.Contains(ItemTipPanel.kBlue + "     Strength +1\n", pane.SuitDetail.text);
+            Assert.Contains("[949494] Vitality +1\n", pane.SuitDetail.text);
             UIInsetStoneGrids gems = pane.AddstoneGrids.GetComponent<UIInsetStoneGrids>();
             Assert.Equal(2, gems.stone_list.Count);    // the gem and the empty punched hole
             Assert.Equal("Enhance Stone", gems.stone_list[0].name);
@@ -83,6 +85,8 @@ namespace AssemblyCSharp.Tests
             int armourRows = EQUIP_PROPERTY.EQUIP_PROPERTY_DEBUFF_IMMUNITY - EQUIP_PROPERTY.EQUIP_PROPERTY_PHYICAL_IMMUNITY + 1;
             for (int i = 0; i < 11; i++)
                 Assert.Equal(i < armourRows, table.transform.GetChild(i).gameObject.activeSelf);
+            Assert.Equal("Physical immunity", table.transform.GetChild(0).GetComponent<EnchantTableData>().m_Label.text);
+            Assert.Equal("Debuff immunity", table.transform.GetChild(armourRows - 1).GetComponent<EnchantTableData>().m_Label.text);
 
             table.RefreshTable(null);
             Assert.False(table.transform.GetChild(0).gameObject.activeSelf);

@@ -203,8 +203,8 @@ namespace AssemblyCSharp.Tests
             SurvivalEvent(GameLogicConstant.SURVIVAL_SK, ParameterCode.Value7, 5, ParameterCode.Value8, 1, ParameterCode.Value9, 20,
                 ParameterCode.Value10, 30, ParameterCode.Value11, 50, ParameterCode.Value12, 2);
             Assert.True(RunUntil(() => slot.m_lblSkExist.text == "10"));
-            Assert.Equal(string.Format(GameConfig.GetString("SURVIVAL_SKILL2_EFFECT"), 30), slot.m_btnSk.m_lblText.text);
-            string cost = string.Format(GameConfig.GetString("SURVIVAL_SKILL2_COST"), 20);
+            Assert.Equal("Shield the tower (30 s)", slot.m_btnSk.m_lblText.text);
+            string cost = "Cost: 20 diamonds";
             Assert.Equal(cost, slot.m_lblSkCost.text);
 
             SurvivalEvent(GameLogicConstant.SURVIVAL_SK2CD, ParameterCode.Value13, 1);

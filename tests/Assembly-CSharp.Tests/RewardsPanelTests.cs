@@ -85,13 +85,13 @@ namespace AssemblyCSharp.Tests
                 for (int i = 0; i < 3; i++) p.m_CheckMask[i] = p.m_GetRewardbtns[i].checkMask;
             });
             Host.Run(1);
-            Assert.Equal(GameConfig.GetString("LBL_GETREWARDBtn_2"), panel.m_GetRewardbtns[2].m_showText.text);
+            Assert.Equal("Reward 3", panel.m_GetRewardbtns[2].m_showText.text);
             Assert.True(panel.m_CheckMask[0].enabled);
 
             panel.m_GetRewardbtns[2].gameObject.SendMessage("OnClick");
             Assert.False(panel.m_CheckMask[0].enabled);
             Assert.True(panel.m_CheckMask[2].enabled);
-            Assert.Equal(GameConfig.GetString("LBL_GETREWARDBX_2"), panel.RewardExplain.text);
+            Assert.Equal("Take reward 3. Your bag needs a free slot.", panel.RewardExplain.text);
 
             Btn_GetRewards get = new GameObject("get").AddComponent<Btn_GetRewards>();
             get.CurStatus = Btn_GetRewards.GetRewards.GetReward;
