@@ -118,6 +118,11 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(110, KiteDatas.KITEDATA_list[0].m_Atk);
             Assert.Equal(10, KiteDatas.m_nMaxLevel);
             Assert.Equal(5, KiteDatas.KiteSkills[9001].m_nExp);
+
+            GameUIMessageBox box = PlaceMessageBox();
+            Peer.ServerRespond(new OperationResponse { OperationCode = 145,
+                Parameters = new Dictionary<byte, object> { { 0, (byte)9 }, { 1, (byte)SPRITE_MSG_RESULT.ESMR_MAXLEVEL } } });
+            Assert.True(RunUntil(() => box.m_txtOkBox.text == "The spirit is already at the highest level."));
         }
     }
 }

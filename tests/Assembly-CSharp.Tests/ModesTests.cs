@@ -211,6 +211,17 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("", melee.m_lblHistory60.text);
             Assert.Equal("Me Level 40 arena", melee.m_lblHistorySelf.text);
             Assert.Equal(GameConfig.GetString("MELEE_STATEAFTER"), melee.m_lblStateAndTime.text);
+
+            GameUIMessageBox box = PlaceMessageBox();
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = (byte)ActionCode.MeleeMassage,
+                Parameters = new Dictionary<byte, object>
+                {
+                    { 0, (byte)MELEE_MSG_OPTYPE.EMMT_ERROR }, { (byte)MELEE_MSG_PRAMATERS.EMMPT_ERROR, (byte)MELEE_MSG_RESULT.EMMR_MAXPLAYER },
+                }
+            });
+            Assert.True(RunUntil(() => box.m_txtOkBox.text == "The arena is full."));
         }
 
         static void SurvivalEvent(byte type, params object[] values)

@@ -46,6 +46,13 @@ namespace AssemblyCSharp.Tests
             });
             Assert.True(RunUntil(() => KakaoManager.Instance.m_lstCSPRecvData.Count == 1));
             Assert.Equal("Ann", KakaoManager.Instance.m_lstCSPRecvData[0].RoleName);
+
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = 204,
+                Parameters = new Dictionary<byte, object> { { 1, (byte)KakaoOpType.KAKAO_LOG }, { 5, (byte)KAKAO_ERROR_RLT.KAKAO_KER_RECV_CSP_MAX } }
+            });
+            Assert.True(RunUntil(() => GameUIMessageBox.Instance.m_txtOkBox.text == "You cannot receive more stamina today."));
         }
 
         [Fact]

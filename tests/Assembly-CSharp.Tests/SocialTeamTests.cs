@@ -173,6 +173,9 @@ namespace AssemblyCSharp.Tests
             Assert.True(first.m_Leader[0].gameObject.activeSelf);
             Assert.False(list.m_Team[1].GetComponent<TeamSystemOne>().m_RootUI.activeSelf);
             Assert.Equal("1 / 2", list.m_Page.text);
+
+            Peer.ServerRespond(new OperationResponse { OperationCode = 155, Parameters = new Dictionary<byte, object> { { 9, (byte)3 } } }); // join refused: in a team
+            Assert.True(RunUntil(() => GameUIMessageBox.Instance.m_txtOkBox.text == "You are already in a team."));
         }
     
         [Fact]
@@ -183,6 +186,7 @@ namespace AssemblyCSharp.Tests
             create.SetShow(true);
             Assert.NotEqual("", create.m_TeamTitle.text);
             Assert.Equal(5, create.m_DifficultyPopup.items.Count);
+            Assert.Equal("[FF0000]Nightmare[-]", create.m_DifficultyPopup.items[4]);
             Assert.Equal(GameConfig.GetString("PleaseChoose"), create.m_DifficultyPopup.selection);
 
             ButtonTeamSystem_Creat button = new GameObject("create").AddComponent<ButtonTeamSystem_Creat>();
