@@ -173,6 +173,9 @@ namespace AssemblyCSharp.Tests
             Assert.True(first.m_Leader[0].gameObject.activeSelf);
             Assert.False(list.m_Team[1].GetComponent<TeamSystemOne>().m_RootUI.activeSelf);
             Assert.Equal("1 / 2", list.m_Page.text);
+
+            Peer.ServerRespond(new OperationResponse { OperationCode = 155, Parameters = new Dictionary<byte, object> { { 9, (byte)3 } } }); // join refused: in a team
+            Assert.True(RunUntil(() => GameUIMessageBox.Instance.m_txtOkBox.text == "You are already in a team."));
         }
     
         [Fact]
@@ -183,6 +186,7 @@ namespace AssemblyCSharp.Tests
             create.SetShow(true);
             Assert.NotEqual("", create.m_TeamTitle.text);
             Assert.Equal(5, create.m_DifficultyPopup.items.Count);
+            Assert.Equal("[FF0000]Nightmare[-]", create.m_DifficultyPopup.items[4]);
             Assert.Equal(GameConfig.GetString("PleaseChoose"), create.m_DifficultyPopup.selection);
 
             ButtonTeamSystem_Creat button = new GameObject("create").AddComponent<ButtonTeamSystem_Creat>();
@@ -231,8 +235,14 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("Bob", mine.m_UserName[1].text);
             Assert.Equal("LV: 25", mine.m_Lv[1].text);
             Assert.True(mine.m_Dismiss.activeSelf);
-            Assert.Equal(GameConfig.GetString("TeamSystemButton1"), mine.m_ButtonText[0].text); // leave, for me
-            Assert.Equal(GameConfig.GetString("TeamSystemButton0"), mine.m_ButtonText[1].text); // kick, for Bob
+            Assert.Equal("Leave", mine.m_ButtonText[0].text);
+            Assert.Equal("Kick", mine.m_ButtonText[1].text);
+
+            ButtonTeamSystem_Team own = new GameObject("Button0").AddComponent<ButtonTeamSystem_Team>();
+            own.style = ButtonTeamSystem_Team.STYLE.Button0;
+            Dictionary<byte, object> sent = SocialChatTests.SentBy(155, () => own.OnClick());
+            Assert.True(sent.ContainsKey((byte)eReqSysTeam.Exit)); // my own row leaves the team, it doesn't kick me
+            Assert.False(sent.ContainsKey((byte)eReqSysTeam.Kick));
         }
     }
 }
