@@ -30,7 +30,7 @@ static class Program
         new[] { "UIRootPublicZone", "GameUIRoot" },
         new[] { "UIRootHUD", "GameUIRoot" },
     };
-    static readonly string[] Body = { "RoleData", "Health", "PlayerController", "PlayerInput" };
+    static readonly string[] Body = { "RoleData", "Health", "PlayerController", "PlayerInput", "CharacterMovementMotor", "PlayerAnimation" };
 
     static int Main(string[] args)
     {

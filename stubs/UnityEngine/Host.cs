@@ -74,8 +74,11 @@ namespace UnityEngine
                     bool isObject = f.FieldType == typeof(GameObject), isComponent = typeof(Component).IsAssignableFrom(f.FieldType);
                     if (!isObject && !isComponent || f.FieldType.IsAbstract && f.FieldType != typeof(Component)) continue;
                     if (f.GetValue(c) as Object) continue;
-                    Component own = c.gameObject.components.FirstOrDefault(o => o != c && o.GetType() == f.FieldType);
-                    if (own != null && c.gameObject.asset) { f.SetValue(c, own); continue; }
+                    if (c.gameObject.asset && IsScript(f.FieldType))
+                    {
+                        f.SetValue(c, c.gameObject.components.FirstOrDefault(o => o != c && o.GetType() == f.FieldType));
+                        continue;
+                    }
                     GameObject child = new GameObject(f.Name);
                     child.transform.SetParentQuiet(c.transform);
                     if (isObject) f.SetValue(c, child);
@@ -87,6 +90,12 @@ namespace UnityEngine
                         if (depth > 1) FillSceneReferences(part, depth - 1);
                     }
                 }
+        }
+
+        // A class of the game's scripts, not of the engine or NGUI.
+        internal static bool IsScript(Type t)
+        {
+            return t.Assembly != typeof(Object).Assembly && t.Assembly.GetName().Name != "NGUI";
         }
 
         // The root scripts placed, in order, when the game loads that level; "*" stands for every level not registered by name.
@@ -103,7 +112,7 @@ namespace UnityEngine
         }
 
         // The prefab as an asset outside the scene: its root scripts on its root object, their references filled (a field of
-        // the type of another of its scripts is that script).
+        // a script's type is that script of the prefab, or stays empty: the prefab holds no others).
         internal static GameObject Prefab(string name)
         {
             Type[] roots;

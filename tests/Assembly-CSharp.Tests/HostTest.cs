@@ -46,7 +46,8 @@ namespace AssemblyCSharp.Tests
             Host.RegisterPrefab("UIRootPublicZone", typeof(GameUIRoot));
             Host.RegisterPrefab("UIRootHUD", typeof(GameUIRoot));
             for (int role = 1021; role <= 1028; role++)
-                Host.RegisterPrefab("RO" + role, typeof(RoleData), typeof(Health), typeof(PlayerController), typeof(PlayerInput));
+                Host.RegisterPrefab("RO" + role, typeof(RoleData), typeof(Health), typeof(PlayerController), typeof(PlayerInput),
+                    typeof(CharacterMovementMotor), typeof(PlayerAnimation));
         }
 
         protected static T Place<T>() where T : Component
