@@ -151,6 +151,10 @@ namespace AssemblyCSharp.Tests
             panel.ButtonStartSkill();
             Assert.True(box.m_MsgOkBox.activeSelf);
             Assert.Equal(GameConfig.GetString("SOUL_LEARN_NOBOOK"), box.m_txtOkBox.text);
+
+            ItemsKit.Give(560101); // the Soul Slash book
+            panel.ButtonStartSkill();
+            Assert.Equal((byte)SKILL_OP_CODE.SOUL_LEARN, HeroTests.Sent(231).Parameters[1]);
         }
 
         [Fact]

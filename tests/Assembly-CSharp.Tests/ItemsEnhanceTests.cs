@@ -14,8 +14,6 @@ namespace AssemblyCSharp.Tests
         public ItemsEnhanceTests()
         {
             ItemsKit.MakeHero();
-            ItemsKit.Stock(440001, 106, "Enhance Metal");
-            ItemsKit.Stock(470001, 106, "Protect Stone");
             Connect();
             PlaceMessageBox();
             Place<GameUIEquipment>();
@@ -50,6 +48,8 @@ namespace AssemblyCSharp.Tests
             panel.SetShow(true);
             Assert.True(panel.Enhance_panel.activeSelf);
             Assert.Equal(1, panel.ItemList_enhance.transform.childCount);
+            Assert.Equal("Metal Crystal", panel.MetalStone.text);
+            Assert.Equal("Protect Crystal", panel.ProtectStone.text);
             Assert.Equal("1/1", panel.MetalStoneNum.text);
             Assert.Equal("[ff0000]0/1", panel.ProtectStoneNum.text);
             Assert.True(panel.MetalCB.enabled);
@@ -104,7 +104,6 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void IdentifyAgainShowsThePriceAndIdentifyPaysWithGoldOrTheStone()
         {
-            ItemsKit.Stock(480001, 106, "Identify Stone");
             IdentifyStoneTip stoneTip = Place<IdentifyStoneTip>();
             Host.Run(1);
             InvGameItem helm = ItemsKit.Give(1004);
@@ -116,6 +115,7 @@ namespace AssemblyCSharp.Tests
             Assert.True(panel.IdentifyStoneTip.activeSelf);
             Assert.False(panel.IdentifyTip.activeSelf);
             Assert.Equal("[ff0000]0/1", stoneTip.Num.text);
+            Assert.Equal("Item_Stone_04", stoneTip.Icon.spriteName);
             Assert.Contains("3200", stoneTip.Price.text); // identified yellow helm: 2000 + 30 x 10 x 1 x 4 gold
 
             PressIdentify(Btn_IdentifyTip.Btn_Identify_Tip.identify);
@@ -192,6 +192,13 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(helm.ItemUID, LastSent(180).Parameters[1]);
             Assert.True(panel.WashStoneTip.activeSelf);
             Assert.False(panel.WashTip.activeSelf);
+
+            WashStoneTip stoneTip = Host.FillSceneReferences(panel.WashStoneTip.AddComponent<WashStoneTip>());
+            ItemsKit.Give(480002);
+            stoneTip.gameObject.SendMessage("OnActivate"); // the stone ticked
+            Assert.Equal("Item_Stone_05", stoneTip.Icon.spriteName);
+            Assert.Equal("1/1", stoneTip.Num.text);
+            Assert.EndsWith(" [c81919]0[-]", stoneTip.Price.text);
         }
 
         [Fact]

@@ -179,7 +179,6 @@ namespace AssemblyCSharp.Tests
             Hero.MyHero.VipLevel = 7; // VipConfig: hole rate +10 %
             Assert.Equal("rate4", InsetStoneCalCulate.GetBaseSuccess(sword));
 
-            ItemsKit.Stock(440001, 106, "Sturdy Punch Stone");
             Place<HitHoleTipShow>();
             Host.Run(1);
             Assert.Equal("rate4", InsetStoneCalCulate.GetFinalSuccess(sword)); // no rune in the bag

@@ -14,8 +14,6 @@ namespace AssemblyCSharp.Tests
         public ItemsGemTests()
         {
             ItemsKit.MakeHero();
-            ItemsKit.Stock(440001, 106, "Sturdy Punch Stone");
-            ItemsKit.Stock(480003, 106, "Blacksmith's Help");
             Connect();
             PlaceMessageBox();
             workshop = Place<UIInsetStonePanel>();
@@ -70,6 +68,8 @@ namespace AssemblyCSharp.Tests
             holeTip.SetIcon1();
             holeTip.SetIcon2();
             holeTip.SetData();
+            Assert.EndsWith("]Metal Crystal", holeTip.ItemName1.text);
+            Assert.EndsWith("]Blacksmith's Aid", holeTip.ItemName2.text);
             Assert.Equal("1/1", holeTip.ItemNum1.text);
             Assert.True(holeTip.m_Check1.enabled);
             Assert.EndsWith("100%", holeTip.addsuccess.text);
