@@ -178,20 +178,28 @@ namespace AssemblyCSharp.Tests
         public void SignInAnswerShowsEachDaysReward()
         {
             SocialFriendTests.Connect();
-            EveryDayRewardSlot monday = Prepared<EveryDayRewardSlot>(s =>
-                Host.FillSceneReferences(s.Button.AddComponent<EveryDayRewardButton>()));
+            System.Func<int, EveryDayRewardSlot> day = n => Prepared<EveryDayRewardSlot>(s =>
+            {
+                s.slot = n;
+                s.Button.AddComponent<EveryDayRewardButton>().rewardSlot = s; // its button points back at it, as in the prefab
+                Host.FillSceneReferences(s.Button.GetComponent<EveryDayRewardButton>());
+            });
+            EveryDayRewardSlot monday = day(0);
+            EveryDayRewardSlot tuesday = day(1);
             Host.Run(1);
             Assert.Equal("[41b10a]" + GameConfig.GetString("Monday") + "[-]", monday.DayLabel.text);
 
             Peer.ServerRespond(new OperationResponse
             {
                 OperationCode = 162,
-                Parameters = new Dictionary<byte, object> { { 4, "2,1" }, { 5, "2001,3;1003,1" } }
+                Parameters = new Dictionary<byte, object> { { 4, "2,1" }, { 5, "2001,3;777777,5000" } }
             });
             string name = GameConfig.Instance.ItemDatabase.FindItemByID(2001).name;
             Assert.True(RunUntil(() => monday.label.text == name));
             Assert.Equal("3", monday.CountLabel.text);
             Assert.True(monday.CountLabel.enabled);
+            Assert.Equal("5000Gold", tuesday.label.text); // the gold reward: its amount before the bag's name
+            Assert.False(tuesday.CountLabel.enabled);
         }
     }
 }

@@ -186,9 +186,10 @@ namespace AssemblyCSharp.Tests
             Assert.True(shop.m_lblLoading.enabled);
             Assert.NotNull(WaitSent(157));
 
-            Hashtable goods = new Hashtable { { 0, Good(11, 2001, 1, 5) }, { 1, Good(12, 1001, 1, 0) } };
+            Hashtable goods = new Hashtable { { 0, Good(11, 2001, 1, 5) }, { 1, Good(12, 1001, 1, 0) }, { 2, Good(13, 777777, 1, 2) } };
             Answer(157, new Dictionary<byte, object> { { 1, goods } }, () => !shop.m_lblLoading.enabled);
             ExchangeItemSlot[] slots = shop.m_grid.GetComponentsInChildren<ExchangeItemSlot>();
+            Assert.Equal("2", slots[0].m_lblPrice.text); // the gold bag leads the list
             ExchangeItemSlot potion = System.Array.Find(slots, x => x.m_lblPrice.text == "5");
             Assert.NotNull(System.Array.Find(slots, x => x.m_lblPrice.text == "FREE"));
             Assert.False(shop.m_btnNextPage.activeSelf);
