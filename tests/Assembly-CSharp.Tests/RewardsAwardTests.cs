@@ -72,9 +72,13 @@ namespace AssemblyCSharp.Tests
         {
             SocialFriendTests.Connect();
             FirstConsumptionBox box = Place<FirstConsumptionBox>();
-            Answer(162, new Dictionary<byte, object> { { 10, "1;98,0" } });
+            Hero.MyHero.RoleType = 2; // a mage: the reward item's action names the mage's gift bag
+            Answer(162, new Dictionary<byte, object> { { 10, "1;98,2001" } });
 
             Assert.True(RunUntil(() => FirstConsumptionData.instance.PayNum == 98));
+            List<EveryDayItem> rewards = FirstConsumptionData.instance.FristPayRewardItems;
+            Assert.Equal(new[] { 2001, 2002, 1003 }, rewards.ConvertAll(r => r.item.uid)); // gift bag 5001
+            Assert.Equal(5, rewards[0].num);
             Assert.True(Hero.MyHero.IsFirstReward);
             Assert.True(box.OpenButton.activeSelf);
             Assert.False(box.CloseButton.activeSelf);
@@ -266,6 +270,12 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(Color.red, first.itemCount_1.color);
             Assert.Equal("0", first.packsItemCount_1.text);
             Assert.False(first.btnCollider.enabled);
+
+            Form_AwardsMoonFestival_Row potionPack = System.Array.Find(rows, r => r.ID == 2);
+            Assert.Equal(GameConfig.GetString("UI_MENU_LOOK"), potionPack.itemCount_4.text);
+            Assert.False(form.FormPacksDetail.gameObject.activeSelf);
+            potionPack.SendMessage("OnRow_PacksClick", potionPack.gameObject);
+            Assert.True(form.FormPacksDetail.gameObject.activeSelf);
         }
     }
 }
