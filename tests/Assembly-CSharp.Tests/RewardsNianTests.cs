@@ -10,6 +10,7 @@ namespace AssemblyCSharp.Tests
     {
         public override void Dispose()
         {
+            GameSceneManager.ms_isAddScene = false; // the Nian map's scene load
             base.Dispose();
             Hero.mInstance = null;
         }
@@ -31,6 +32,27 @@ namespace AssemblyCSharp.Tests
             Assert.NotNull(NianController.Instance);
             Host.Run(1);
             Assert.Null(NianController.Instance);
+
+            Hero.MyHero.GameMapId = 62001; // the Nian map, as the room answer (op 179) sets it
+            Place<NianController>();
+            Host.Run(1);
+            Assert.NotNull(NianController.Instance);
+        }
+
+        [Fact]
+        public void TeamMembersAreOfferedTheNianStoryTheirLeaderChose()
+        {
+            SocialFriendTests.Connect();
+            GameConfig.Instance.StorymodeDB.Init(); // as GameConfigLoader loads every registered table
+            GameUITeamGame team = Place<GameUITeamGame>();
+            Host.Run(1);
+
+            EventData chosen = new EventData { Code = (byte)E_NetworkIdentity.E_TeamOpt };
+            chosen.Parameters[(byte)E_ProtocolData.E_OptCode] = (byte)E_TeamOp.TEAM_SET_ROUTE;
+            chosen.Parameters[9] = 62001;
+            Peer.ServerEvent(chosen);
+            Assert.True(RunUntil(() => team.m_rootUI.activeSelf));
+            Assert.Equal(string.Format(GameConfig.GetString("TEAM_SURVIVAL_NEWGAME"), "Nian Beast", 10, 0), team.m_lblContent.text);
         }
 
         [Fact]
@@ -82,6 +104,12 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(2, Hero.MyHero.NianDailyTimes);
             panel.OnStart();
             Assert.Equal(string.Format(GameConfig.GetString("SURVIVAL_LIMIT_LEVEL"), 20), GameUIMessageBox.Instance.m_txtOkBox.text);
+
+            Hero.MyHero.Level = 20;
+            panel.OnStart();
+            Assert.Equal(GameConfig.GetString("NIAN_NOTICE"), GameUIMessageBox.Instance.m_txtContent.text);
+            GameUIMessageBox.Instance.DoBtnYes(); // the stand-in answers op 179 with the map asked for
+            Assert.True(RunUntil(() => Hero.MyHero.GetGameMapType() == (int)MAP_TYPE.MAP_NIAN));
         }
     }
 }
