@@ -13,7 +13,19 @@ namespace AssemblyCSharp.Tests
             Game.Instance.IsNetGame = false;
             PlayerInput.ms_active = true;
             MapManager.Instance.ClearMapData();
+            StoryMapDesignDatabase.Instance.m_mapDesignSet.Clear();
             base.Dispose();
+        }
+
+        [Fact]
+        public void StoryMapControllerLoadsTheSceneDesignAndTakesItsTriggers()
+        {
+            StoryMapController story = Prepared<StoryMapController>(c => c.m_triggers.Add(new MapTrigger()));
+            Host.Run(1);
+
+            StoryMapDesign design = StoryMapDesignDatabase.Instance.m_mapDesignSet["SC003_A"].Designs[0]; // ServerMap/SC003_A.xml
+            Assert.Equal(1, design.mapDesignID);
+            Assert.Empty(story.m_triggers); // the design's triggers: none yet
         }
 
         // The local player's body as a trigger sees it: tagged Player, with its role data and collider.
