@@ -65,7 +65,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(new List<int> { 201 }, db.MapStoryConfigs);
             Assert.Equal(6, db.GetStoryIDsByID(201).Count);
             Assert.Equal(2, db.GetSceneList(201, 1).Count);
-            Assert.Single(db.GetPassList(10));
+            Assert.Equal(new[] { 9001, 62001 }, db.GetPassList(10).ConvertAll(s => s.uid)); // tower defence and the Nian beast
             Assert.Equal("Forest Road II", db.GetStoryTitleByID(2002));
             Assert.Equal(new[] { 2001 }, db.FindConfigByID(2002).preconditions);
             Assert.Equal("Wolves roam the road.\nClear the way.", db.FindConfigByID(2001).storyDescription);
