@@ -6,7 +6,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
     // The scenes that the code loads by name, and the root scripts that run in each:
     // SplashController loads Ayala (login: the kept network handler NetMsgHandler, the panels whose
@@ -22,26 +22,44 @@ static class Program
         new[] { "*", "LoadGameScene" },
     };
 
-    // The prefabs that the code loads by name, and the scripts that it finds in them: LoadGameScene's RealCommon and
-    // UI roots, and the role bundles RO1021..RO1028 (AssetHolder) that give the hero's body.
-    static readonly string[][] Prefabs =
+    // The prefabs that the code loads by name: their root scripts, then the scripts on children of their own.
+    // LoadGameScene's RealCommon and UI roots (the main menu in the main city, the HUD and the main menu elsewhere,
+    // each with the panels that the code reaches through their Instance), and the role bundles RO1021..RO1028
+    // (AssetHolder) that give the hero's body.
+    static readonly string[] MenuPanels =
     {
-        new[] { "RealCommon", "AssetHolder", "GameLogicController" },
-        new[] { "UIRootPublicZone", "GameUIRoot" },
-        new[] { "UIRootHUD", "GameUIRoot" },
+        "GameUIMessageBox", "UIRewardBox", "UIActivityPanel", "SettingChat", "GameUIAward", "UIMailPanelControl", "UIHelpButton",
+        "UIVIPPanel", "UIJPVIPPanel", "GuildMain", "GameUIShop", "GameUISkill", "GameUIPause", "GameUILadder", "GameUITalent",
+        "GameUIDialog", "GameUIFriend", "GameUIAuction", "GameUISettings", "UIEnhancePanel", "GameUIDailyTask", "UIBombSoulPanel",
+        "UIInsetStonePanel", "GameUIEquipment", "GameUILevelSelector", "GameUIEquipProperty", "GameUIMapRadar", "NPCTRACK",
+        "GameGetRewardPanel", "GameUITaskList", "GameUIWarehouse", "UIGuildCopy", "GameUIExchange", "GameUICSP", "GameUITeamSystem",
+        "GameUIPVPMain", "UIBeAHero", "GameUISurvival", "GameUISurvivalGetReward", "UIEquipProPanelKeyControl",
+        "GameUITeamSystem_List", "GameUITeamSystem_Creat", "GameUITeamSystem_Team"
+    };
+    static readonly string[] HudPanels =
+    {
+        "GameUIRoleSoul", "FPSShowControl", "GameUIDeath", "GameUIScore", "GameUIItemAward", "GameUIHUDChatBox", "GameUITeamMembers",
+        "GameUILook", "UIGuildInWaiting", "GameUIPVPInRoom", "GameUIPVPResult", "GameUISurvivalSkill"
     };
     static readonly string[] Body = { "RoleData", "Health", "PlayerController", "PlayerInput", "CharacterMovementMotor", "PlayerAnimation" };
+
+    // Registers the scenes and prefabs with the host (the tests register them the same way).
+    public static void RegisterScenes()
+    {
+        foreach (string[] scene in Scenes)
+            Host.RegisterScene(scene[0], Scripts(scene.Skip(1)));
+        Host.RegisterPrefab("RealCommon", Scripts(new[] { "AssetHolder", "GameLogicController" }));
+        Host.RegisterPrefab("UIRootPublicZone", Scripts(new[] { "GameUIRoot", "GameUIMainMenu" }), Scripts(MenuPanels));
+        Host.RegisterPrefab("UIRootHUD", Scripts(new[] { "GameUIRoot", "GameUIHUD", "GameUIMainMenu" }), Scripts(MenuPanels.Concat(HudPanels)));
+        for (int role = 1021; role <= 1028; role++)
+            Host.RegisterPrefab("RO" + role, Scripts(Body));
+    }
 
     static int Main(string[] args)
     {
         string root = args.Length > 0 ? args[0] : "SplashController";
         int frames = args.Length > 1 ? int.Parse(args[1]) : 300;
-        foreach (string[] scene in Scenes)
-            Host.RegisterScene(scene[0], scene.Skip(1).Select(Script).Where(t => t != null).ToArray());
-        foreach (string[] prefab in Prefabs)
-            Host.RegisterPrefab(prefab[0], prefab.Skip(1).Select(Script).ToArray());
-        for (int role = 1021; role <= 1028; role++)
-            Host.RegisterPrefab("RO" + role, Body.Select(Script).ToArray());
+        RegisterScenes();
         Type first = Script(root);
         if (first == null)
         {
@@ -58,5 +76,10 @@ static class Program
     static Type Script(string name)
     {
         return Type.GetType(name + ", Assembly-CSharp");
+    }
+
+    static Type[] Scripts(System.Collections.Generic.IEnumerable<string> names)
+    {
+        return names.Select(Script).Where(t => t != null).ToArray();
     }
 }

@@ -18,7 +18,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, Type[]> scenes = new Dictionary<string, Type[]>();
-        static readonly Dictionary<string, Type[]> prefabs = new Dictionary<string, Type[]>();
+        static readonly Dictionary<string, Type[][]> prefabs = new Dictionary<string, Type[][]>();
         static readonly List<string> sceneOrder = new List<string>();
         static string pendingLevel;
         static bool pendingAdditive;
@@ -55,10 +55,11 @@ namespace UnityEngine
         // own references filled the same way (as a prefab wires its parts), three levels deep at most.
         public static void FillSceneReferences(Component c)
         {
-            FillSceneReferences(c, 3);
+            FillSceneReferences(c, 3, null);
         }
 
-        static void FillSceneReferences(Component c, int depth)
+        // In a prefab that the host holds, a field of the type of one of its scripts is that script.
+        static void FillSceneReferences(Component c, int depth, List<Component> prefabScripts)
         {
             for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -74,11 +75,8 @@ namespace UnityEngine
                     bool isObject = f.FieldType == typeof(GameObject), isComponent = typeof(Component).IsAssignableFrom(f.FieldType);
                     if (!isObject && !isComponent || f.FieldType.IsAbstract && f.FieldType != typeof(Component)) continue;
                     if (f.GetValue(c) as Object) continue;
-                    if (c.gameObject.asset && IsScript(f.FieldType))
-                    {
-                        f.SetValue(c, c.gameObject.components.FirstOrDefault(o => o != c && o.GetType() == f.FieldType));
-                        continue;
-                    }
+                    Component held = prefabScripts == null ? null : prefabScripts.FirstOrDefault(o => o != c && o.GetType() == f.FieldType);
+                    if (held != null) { f.SetValue(c, held); continue; }
                     GameObject child = new GameObject(f.Name);
                     child.transform.SetParentQuiet(c.transform);
                     if (isObject) f.SetValue(c, child);
@@ -87,15 +85,9 @@ namespace UnityEngine
                     {
                         Component part = child.AddComponent(f.FieldType);
                         f.SetValue(c, part);
-                        if (depth > 1) FillSceneReferences(part, depth - 1);
+                        if (depth > 1) FillSceneReferences(part, depth - 1, null);
                     }
                 }
-        }
-
-        // A class of the game's scripts, not of the engine or NGUI.
-        internal static bool IsScript(Type t)
-        {
-            return t.Assembly != typeof(Object).Assembly && t.Assembly.GetName().Name != "NGUI";
         }
 
         // The root scripts placed, in order, when the game loads that level; "*" stands for every level not registered by name.
@@ -104,22 +96,31 @@ namespace UnityEngine
             if (!scenes.ContainsKey(sceneName)) sceneOrder.Add(sceneName);
             scenes[sceneName] = rootScripts;
         }
-        // The root scripts that a prefab holds, which the game loads by name (Resources.Load, or an asset of a bundle).
-        public static void RegisterPrefab(string prefabName, params Type[] rootScripts)
+
+        // The scripts that a prefab holds, which the game loads by name (Resources.Load, or an asset of a bundle): its root
+        // scripts on its root object, and each part script on a child of its own.
+        public static void RegisterPrefab(string prefabName, Type[] rootScripts, params Type[] partScripts)
         {
-            prefabs[prefabName] = rootScripts;
+            prefabs[prefabName] = new[] { rootScripts, partScripts };
             Resources.Forget(prefabName);
         }
 
-        // The prefab as an asset outside the scene: its root scripts on its root object, their references filled (a field of
-        // a script's type is that script of the prefab, or stays empty: the prefab holds no others).
+        // The prefab as an asset outside the scene, its references filled (a field of the type of one of its scripts is
+        // that script).
         internal static GameObject Prefab(string name)
         {
-            Type[] roots;
-            if (!prefabs.TryGetValue(name, out roots)) return null;
+            Type[][] scripts;
+            if (!prefabs.TryGetValue(name, out scripts)) return null;
             GameObject prefab = new GameObject(name, false);
-            foreach (Component script in roots.Select(prefab.AddComponent).ToArray()) FillSceneReferences(script);
-            foreach (GameObject part in prefab.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject)) Unregister(part);
+            var all = scripts[0].Select(prefab.AddComponent).ToList();
+            foreach (Type part in scripts[1])
+            {
+                GameObject child = new GameObject(part.Name, false);
+                child.transform.SetParentQuiet(prefab.transform);
+                all.Add(child.AddComponent(part));
+            }
+            foreach (Component script in all) FillSceneReferences(script, 3, all);
+            foreach (GameObject go in prefab.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject)) Unregister(go);
             return prefab;
         }
 

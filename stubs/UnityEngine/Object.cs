@@ -141,7 +141,7 @@ namespace UnityEngine
         {
             for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
             {
-                bool script = Host.IsScript(t);
+                bool script = t.Assembly != typeof(Object).Assembly && t.Assembly.GetName().Name != "NGUI";
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!script || (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(NonSerializedAttribute), true))
                         f.SetValue(dst, Remap(f.GetValue(src), map));

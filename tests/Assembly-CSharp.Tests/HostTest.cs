@@ -34,20 +34,10 @@ namespace AssemblyCSharp.Tests
             MultiplayManager.Instance.UpdateEvent();
         }
 
-        // The scenes and prefabs with their root scripts, as the start (examples/UnityHost) registers them.
+        // The scenes and prefabs with their scripts, as the start (examples/UnityHost) registers them.
         protected static void RegisterScenes()
         {
-            Host.RegisterScene("Ayala", typeof(NetMsgHandler), typeof(GameUIUpdater), typeof(GameUILogin), typeof(GameUIServerSelector),
-                typeof(GameUICharacter), typeof(GameUIMessageBox), typeof(GameUISettings), typeof(GameLoginRoot));
-            Host.RegisterScene("Loading", typeof(LoadingController));
-            Host.RegisterScene("PublicZone_new", typeof(PublicZoneController), typeof(LoadGameScene));
-            Host.RegisterScene("*", typeof(LoadGameScene));
-            Host.RegisterPrefab("RealCommon", typeof(AssetHolder), typeof(GameLogicController));
-            Host.RegisterPrefab("UIRootPublicZone", typeof(GameUIRoot));
-            Host.RegisterPrefab("UIRootHUD", typeof(GameUIRoot));
-            for (int role = 1021; role <= 1028; role++)
-                Host.RegisterPrefab("RO" + role, typeof(RoleData), typeof(Health), typeof(PlayerController), typeof(PlayerInput),
-                    typeof(CharacterMovementMotor), typeof(PlayerAnimation));
+            Program.RegisterScenes();
         }
 
         protected static T Place<T>() where T : Component
