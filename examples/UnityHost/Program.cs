@@ -25,7 +25,7 @@ public static class Program
     // The prefabs that the code loads by name: their root scripts, then the scripts on children of their own.
     // LoadGameScene's RealCommon and UI roots (the main menu in the main city, the HUD and the main menu elsewhere,
     // each with the panels that the code reaches through their Instance), and the role bundles RO1021..RO1028
-    // (AssetHolder) that give the hero's body.
+    // (AssetHolder) that give the hero's body, and its input objects (Joystick, Touchpad).
     static readonly string[] MenuPanels =
     {
         "GameUIMessageBox", "UIRewardBox", "UIActivityPanel", "SettingChat", "GameUIAward", "UIMailPanelControl", "UIHelpButton",
@@ -51,6 +51,8 @@ public static class Program
         Host.RegisterPrefab("RealCommon", Scripts(new[] { "AssetHolder", "GameLogicController" }));
         Host.RegisterPrefab("UIRootPublicZone", Scripts(new[] { "GameUIRoot", "GameUIMainMenu" }), Scripts(MenuPanels));
         Host.RegisterPrefab("UIRootHUD", Scripts(new[] { "GameUIRoot", "GameUIHUD", "GameUIMainMenu" }), Scripts(MenuPanels.Concat(HudPanels)));
+        Host.RegisterPrefab("Joystick", Scripts(new[] { "Joystick" }));
+        Host.RegisterPrefab("Touchpad", Scripts(new[] { "RightTouchpad" }));
         for (int role = 1021; role <= 1028; role++)
             Host.RegisterPrefab("RO" + role, Scripts(Body));
     }

@@ -9,10 +9,6 @@ public class LoadGameScene : MonoBehaviour
 	private GameObject m_MP;
 	
 	public string m_MonsterPos = string.Empty;
-
-	// the input objects that PlayerInput makes for the hero's body
-	public Joystick m_Joystick;
-	public RightTouchpad m_TouchPad;
 	
 	void Awake()
 	{
@@ -136,7 +132,7 @@ public class LoadGameScene : MonoBehaviour
 		GameObject heroObj = Instantiate(AssetHolder.Instance.GetRolePre(nAssetId)) as GameObject;
 		Hero.MyHero.heroObj = heroObj;
 		Hero.MyHero.SetPlayerController(heroObj.GetComponent<PlayerController>());
-		heroObj.GetComponent<PlayerInput>().CreateInputObject(Hero.MyHero.RoleType, m_Joystick.gameObject, m_TouchPad.gameObject);
+		heroObj.GetComponent<PlayerInput>().CreateInputObject(Hero.MyHero.RoleType, Resources.Load("Joystick") as GameObject, Resources.Load("Touchpad") as GameObject);
 	}
 	
 	void LoadMonsterPos(string path)

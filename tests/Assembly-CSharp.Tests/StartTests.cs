@@ -88,6 +88,7 @@ namespace AssemblyCSharp.Tests
             Assert.NotNull(Hero.MyHero.heroObj);
             Assert.Same(Hero.MyHero.heroObj.GetComponent<PlayerController>(), Hero.MyHero.heroController);
             Assert.True(Hero.MyHero.heroObj.GetComponent<RoleData>().IsMaster);
+            Assert.True(RunUntil(() => GameObject.Find("Joystick(Clone)") != null, 90)); // shown two seconds in
             Assert.True(RunUntil(() => events.Contains(MPETypes.SCENE_PRE_LOAD_FINISH), 2));
             Assert.Null(LastSent(174)); // the public zone is no room map
             Assert.NotNull(LastSent(232)); // the talents, tasks and friends asked for
