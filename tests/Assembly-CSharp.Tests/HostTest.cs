@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -88,6 +90,64 @@ namespace AssemblyCSharp.Tests
                 Thread.Sleep(5);
             }
             return done();
+        }
+
+        protected static void Answer(byte code, Dictionary<byte, object> parameters, short returnCode = 0)
+        {
+            Peer.ServerRespond(new OperationResponse { OperationCode = code, ReturnCode = returnCode, Parameters = parameters });
+        }
+
+        // From the splash into the main city as a player goes, the servers' answers given by hand: an account typed on the
+        // PC login panel, a server chosen, the role list (one role, Ann), at the role screen atTheRoleScreen, the role chosen.
+        protected static void EnterTheMainCity(Action atTheRoleScreen = null)
+        {
+            RegisterScenes();
+            GameLoginRoot.ms_finishLoad = false;
+            Host.Place(typeof(SplashController));
+            Assert.True(RunUntil(() => GameUILogin.Instance != null && GameLoginRoot.Instance != null, 120));
+            Host.Run(5);
+            GameUILogin.Instance.mTxtAcount.text = "hero01";
+            GameUILogin.Instance.mTxtPassword.text = "secret";
+            LoginButtonLogin login = new GameObject("LoginButton").AddComponent<LoginButtonLogin>();
+            login.m_type = LoginButtonLogin.BUTTON_TYPE.ACCOUNTLOGIN;
+            login.SendMessage("OnClick");
+            Assert.True(RunUntil(() => GameLoginRoot.Instance.m_curStatus == GameLoginRoot.E_STATUS.E_SERVER_SELECTOR));
+
+            GameLoginRoot.Instance.EnterGameServer("127.0.0.1:4530", "S1", 1);
+            Assert.True(RunUntil(() => LastSent(218) != null));
+            Answer(218, new Dictionary<byte, object> { { 0, 0 }, { 1, 0 }, { 2, 8 } });
+            Assert.True(RunUntil(() => LastSent(248) != null));
+            Host.Run(3); // the stand-in's own echo first
+            Answer(248, new Dictionary<byte, object>(), 1);
+            Assert.True(RunUntil(() => LastSent(247) != null));
+            Host.Run(3);
+            Answer(247, new Dictionary<byte, object>
+            {
+                { 1, 3 }, { 2, 0 }, { 4, 1 },
+                { 0, new Hashtable { { 0, new Hashtable
+                    {
+                        { (byte)ROLE_INFO.ROLEID, 55 }, { (byte)ROLE_INFO.ROLENAME, "Ann" }, { (byte)ROLE_INFO.ROLETYPE, 1 },
+                        { (byte)ROLE_INFO.ROLESEX, 0 }, { (byte)ROLE_INFO.ROLELEVEL, 7 }
+                    } } } }
+            });
+            Assert.True(RunUntil(() => GameLoginRoot.Instance.m_curStatus == GameLoginRoot.E_STATUS.E_CHARACTER_SELECTOR));
+            if (atTheRoleScreen != null) atTheRoleScreen();
+
+            GameUICharacter.Instance.SelectCharacter(RoleLoginDataHandle.Instance.GetRoleData(0));
+            Assert.True(RunUntil(() => LastSent(245) != null));
+            Host.Run(3);
+            Answer(245, new Dictionary<byte, object> { { 6, 0 }, { 7, 100 }, { 24, 1 }, { 12, 30 }, { 10, "" }, { 26, 4 } });
+            Assert.True(RunUntil(() => LastSent(179) != null)); // the town; the stand-in's echo of op 179 names map 101
+            Assert.True(RunUntil(() => Application.loadedLevelName == "PublicZone_new" && LoadGameScene.ms_loadStatus, 600));
+        }
+
+        // From where the hero stands into another map as the game goes there: op 179 asked, the stand-in's echo names the
+        // map, the loading scene, then the map's scene set up.
+        protected static void EnterMap(int mapId)
+        {
+            Game.Instance.RequestEnterRoom(mapId);
+            Assert.True(RunUntil(() => Application.loadedLevelName == "Loading"));
+            Assert.True(RunUntil(() => Application.loadedLevelName != "Loading" && LoadGameScene.ms_loadStatus, 600));
         }
 
         protected static SentOperation LastSent(byte operationCode)
