@@ -18,8 +18,8 @@ public static class Program
         new[] { "Ayala", "NetMsgHandler", "GameUIUpdater", "GameUILogin", "GameUIServerSelector", "GameUICharacter",
             "GameUIMessageBox", "GameUISettings", "GameLoginRoot" },
         new[] { "Loading", "LoadingController" },
-        new[] { "PublicZone_new", "PublicZoneController", "LoadGameScene" },
-        new[] { "*", "LoadGameScene" },
+        new[] { "PublicZone_new", "PublicZoneController", "LoadGameScene", "usePhoton" },
+        new[] { "*", "LoadGameScene", "usePhoton" },
     };
 
     // The prefabs that the code loads by name: their root scripts, then the scripts on children of their own.
@@ -41,14 +41,27 @@ public static class Program
         "GameUIRoleSoul", "FPSShowControl", "GameUIDeath", "GameUIScore", "GameUIItemAward", "GameUIHUDChatBox", "GameUITeamMembers",
         "GameUILook", "UIGuildInWaiting", "GameUIPVPInRoom", "GameUIPVPResult", "GameUISurvivalSkill"
     };
-    static readonly string[] Body = { "RoleData", "Health", "PlayerController", "PlayerInput", "CharacterMovementMotor", "PlayerAnimation" };
+    static readonly string[] Body =
+        { "RoleData", "Health", "PlayerController", "PlayerInput", "CharacterMovementMotor", "PlayerAnimation", "PlayerDress", "BuffController" };
+
+    // What a script's field holds where the code reads parts through it: "Script.field" ("*N": an array of N), then the
+    // scripts on the child that fills it.
+    static readonly string[][] Fields =
+    {
+        new[] { "PlayerDress.WeaponPoses*1" }, new[] { "PlayerDress.m_DefaultDress*8" }, new[] { "PlayerDress.m_CurentDress*8" },
+    };
 
     // Registers the scenes and prefabs with the host (the tests register them the same way).
     public static void RegisterScenes()
     {
+        foreach (string[] field in Fields)
+        {
+            string[] name = field[0].Split('.', '*');
+            Host.RegisterField(Script(name[0]), name[1], name.Length > 2 ? int.Parse(name[2]) : 1, Scripts(field.Skip(1)));
+        }
         foreach (string[] scene in Scenes)
             Host.RegisterScene(scene[0], Scripts(scene.Skip(1)));
-        Host.RegisterPrefab("RealCommon", Scripts(new[] { "AssetHolder", "GameLogicController" }));
+        Host.RegisterPrefab("RealCommon", Scripts(new[] { "AssetHolder", "GameLogicController", "ObjCahe" }));
         Host.RegisterPrefab("UIRootPublicZone", Scripts(new[] { "GameUIRoot", "GameUIMainMenu" }), Scripts(MenuPanels));
         Host.RegisterPrefab("UIRootHUD", Scripts(new[] { "GameUIRoot", "GameUIHUD", "GameUIMainMenu" }), Scripts(MenuPanels.Concat(HudPanels)));
         Host.RegisterPrefab("Joystick", Scripts(new[] { "Joystick" }));
@@ -74,10 +87,10 @@ public static class Program
         return 0;
     }
 
-    // a script of the game by its class name (null while that file is still out of the build)
+    // a script of the game, of NGUI or of the engine by its class name
     static Type Script(string name)
     {
-        return Type.GetType(name + ", Assembly-CSharp");
+        return Type.GetType(name + ", Assembly-CSharp") ?? Type.GetType(name + ", NGUI") ?? Type.GetType("UnityEngine." + name + ", UnityEngine");
     }
 
     static Type[] Scripts(System.Collections.Generic.IEnumerable<string> names)

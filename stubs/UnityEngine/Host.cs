@@ -50,9 +50,9 @@ namespace UnityEngine
             return script;
         }
 
-        // Each empty public or [SerializeField] field of a GameObject or component type gets a blank child named after it;
-        // an empty array or list field is an empty one, as the editor leaves it. The component put on such a child has its
-        // own references filled the same way (as a prefab wires its parts), three levels deep at most.
+        // Each empty public or [SerializeField] field of a GameObject or component type (not [HideInInspector]) gets a blank
+        // child named after it; an empty array or list field is an empty one, as the editor leaves it. The component put on
+        // such a child has its own references filled the same way (as a prefab wires its parts), three levels deep at most.
         public static void FillSceneReferences(Component c)
         {
             FillSceneReferences(c, 3, null);
@@ -66,28 +66,62 @@ namespace UnityEngine
                 {
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), true)) continue;
-                    if (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                    Field held;
+                    fields.TryGetValue(t.Name + "." + f.Name, out held);
+                    bool isList = f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>);
+                    if (f.FieldType.IsArray || isList)
                     {
-                        if (f.GetValue(c) == null)
-                            f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+                        IList value = (IList)f.GetValue(c);
+                        if (value != null && (value.Count > 0 || held == null)) continue;
+                        Type element = isList ? f.FieldType.GetGenericArguments()[0] : f.FieldType.GetElementType();
+                        int count = held == null ? 0 : held.count;
+                        value = isList ? (IList)Activator.CreateInstance(f.FieldType) : Array.CreateInstance(element, count);
+                        for (int i = 0; i < count; i++)
+                        {
+                            object item = Part(c, f.Name + i, element, held, depth);
+                            if (isList) value.Add(item); else value[i] = item;
+                        }
+                        f.SetValue(c, value);
                         continue;
                     }
-                    bool isObject = f.FieldType == typeof(GameObject), isComponent = typeof(Component).IsAssignableFrom(f.FieldType);
-                    if (!isObject && !isComponent || f.FieldType.IsAbstract && f.FieldType != typeof(Component)) continue;
+                    if (f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.FieldType.IsAbstract && f.FieldType != typeof(Component)) continue;
+                    if (f.IsDefined(typeof(HideInInspector), true)) continue; // the editor shows no slot to fill
                     if (f.GetValue(c) as Object) continue;
-                    Component held = prefabScripts == null ? null : prefabScripts.FirstOrDefault(o => o != c && o.GetType() == f.FieldType);
-                    if (held != null) { f.SetValue(c, held); continue; }
-                    GameObject child = new GameObject(f.Name);
-                    child.transform.SetParentQuiet(c.transform);
-                    if (isObject) f.SetValue(c, child);
-                    else if (f.FieldType == typeof(Transform) || f.FieldType == typeof(Component)) f.SetValue(c, child.transform);
-                    else
-                    {
-                        Component part = child.AddComponent(f.FieldType);
-                        f.SetValue(c, part);
-                        if (depth > 1) FillSceneReferences(part, depth - 1, null);
-                    }
+                    Component script = prefabScripts == null ? null : prefabScripts.FirstOrDefault(o => o != c && o.GetType() == f.FieldType);
+                    f.SetValue(c, script ?? Part(c, f.Name, f.FieldType, held, depth));
                 }
+        }
+
+        // A blank child that fills a field of the owner: the object itself, its transform, or a component of the field's type,
+        // with the scripts that the field holds (their references filled in turn); a field of another type, its default.
+        static object Part(Component owner, string name, Type type, Field held, int depth)
+        {
+            if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type) || type.IsAbstract && type != typeof(Component))
+                return type.IsValueType ? Activator.CreateInstance(type) : null;
+            GameObject child = new GameObject(name);
+            child.transform.SetParentQuiet(owner.transform);
+            var parts = new List<Component>();
+            if (type != typeof(GameObject) && type != typeof(Transform) && type != typeof(Component)) parts.Add(child.AddComponent(type));
+            if (held != null)
+            {
+                parts.AddRange(held.scripts.Select(child.AddComponent));
+                if (held.set != null) held.set(child);
+            }
+            if (depth > 1) foreach (Component part in parts) FillSceneReferences(part, depth - 1, null);
+            if (type == typeof(GameObject)) return child;
+            return parts.Count > 0 && type != typeof(Transform) && type != typeof(Component) ? (object)parts[0] : child.transform;
+        }
+
+        sealed class Field { public int count; public Type[] scripts; public Action<GameObject> set; }
+        static readonly Dictionary<string, Field> fields = new Dictionary<string, Field>();
+
+        // What a script's field holds in the scenes and prefabs, where the code reads parts through it: the child that fills
+        // it holds these scripts too, and set gives them their values; an array or list field holds count such children (of
+        // a field of values, count default values).
+        public static void RegisterField(Type script, string field, int count, Type[] scripts, Action<GameObject> set = null)
+        {
+            fields[script.Name + "." + field] = new Field { count = count, scripts = scripts, set = set };
         }
 
         // The root scripts placed, in order, when the game loads that level; "*" stands for every level not registered by name.
