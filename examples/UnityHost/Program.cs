@@ -34,12 +34,16 @@ public static class Program
         "UIInsetStonePanel", "GameUIEquipment", "GameUILevelSelector", "GameUIEquipProperty", "GameUIMapRadar", "NPCTRACK",
         "GameGetRewardPanel", "GameUITaskList", "GameUIWarehouse", "UIGuildCopy", "GameUIExchange", "GameUICSP", "GameUITeamSystem",
         "GameUIPVPMain", "UIBeAHero", "GameUISurvival", "GameUISurvivalGetReward", "UIEquipProPanelKeyControl",
-        "GameUITeamSystem_List", "GameUITeamSystem_Creat", "GameUITeamSystem_Team"
+        "GameUITeamSystem_List", "GameUITeamSystem_Creat", "GameUITeamSystem_Team",
+        "GameUIZone", "GameUITaskTrack", "GameUIHUDChatBox", "GameUITeamMembers", "GameUIRoleSoul", "GameUIPVPInRoom", "GameUIChooseIcon",
+        "GameUIKite", "KiteSysControl", "GameUIMelee", "UIWorldBoss", "GameUIGaQia", "GameUIGetFuli", "GameUIKakao", "UIFixPanel",
+        "UIOreToGemPanel", "UIYearAction", "GameUIRoleMenu", "UIMailGrids", "UIGoftPanel", "GameUISoulSkill", "GameUIBaohunSkill",
+        "GameUITeamGame", "GameUISurvivalSkill", "GameUIRoleSoulCD", "GameUISurvivalViewReward", "GameUISurvivalAward", "GameUILevelReward"
     };
     static readonly string[] HudPanels =
     {
-        "GameUIRoleSoul", "FPSShowControl", "GameUIDeath", "GameUIScore", "GameUIItemAward", "GameUIHUDChatBox", "GameUITeamMembers",
-        "GameUILook", "UIGuildInWaiting", "GameUIPVPInRoom", "GameUIPVPResult", "GameUISurvivalSkill"
+        "FPSShowControl", "GameUIDeath", "GameUIScore", "GameUIItemAward", "GameUILook", "UIGuildInWaiting", "GameUIPVPResult",
+        "GameUISurvivalWin", "GameUISurvivalLose", "GameUITextLog", "UITeachingMain", "UIPushTextShow", "HelpTransformMain"
     };
     static readonly string[] Body =
         { "RoleData", "Health", "PlayerController", "PlayerInput", "CharacterMovementMotor", "PlayerAnimation", "PlayerDress", "BuffController" };
