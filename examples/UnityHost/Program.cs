@@ -15,7 +15,7 @@ public static class Program
     // each set up by LoadGameScene.
     static readonly string[][] Scenes =
     {
-        new[] { "Ayala", "NetMsgHandler", "GameUIUpdater", "GameUILogin", "GameUIServerSelector", "GameUICharacter",
+        new[] { "Ayala", "NetMsgHandler", "AssetHolder", "GameUIUpdater", "GameUILogin", "GameUIServerSelector", "GameUICharacter",
             "GameUIMessageBox", "GameUISettings", "GameLoginRoot" },
         new[] { "Loading", "LoadingController" },
         new[] { "PublicZone_new", "PublicZoneController", "LoadGameScene", "usePhoton" },
@@ -38,33 +38,83 @@ public static class Program
         "GameUIZone", "GameUITaskTrack", "GameUIHUDChatBox", "GameUITeamMembers", "GameUIRoleSoul", "GameUIPVPInRoom", "GameUIChooseIcon",
         "GameUIKite", "KiteSysControl", "GameUIMelee", "UIWorldBoss", "GameUIGaQia", "GameUIGetFuli", "GameUIKakao", "UIFixPanel",
         "UIOreToGemPanel", "UIYearAction", "GameUIRoleMenu", "UIMailGrids", "UIGoftPanel", "GameUISoulSkill", "GameUIBaohunSkill",
-        "GameUITeamGame", "GameUISurvivalSkill", "GameUIRoleSoulCD", "GameUISurvivalViewReward", "GameUISurvivalAward", "GameUILevelReward"
+        "GameUITeamGame", "GameUISurvivalSkill", "GameUIRoleSoulCD", "GameUISurvivalViewReward", "GameUISurvivalAward", "GameUILevelReward",
+        "FPSShowControl", "FormGuild", "FormBaseInfo", "FormBaseInfo_TabB", "CtrlButton_GuildMember", "FormCommon", "FormHoly",
+        "FormGuildCreate", "FormBaseInfo_Tab_Holy", "FormGuildBaseInfo_TabA", "FormGuildBaseInfo_TabB_Detail", "FormHandleApplication",
+        "FormBaseInfoTabCtrl", "GuildOnlineShop"
     };
     static readonly string[] HudPanels =
     {
-        "FPSShowControl", "GameUIDeath", "GameUIScore", "GameUIItemAward", "GameUILook", "UIGuildInWaiting", "GameUIPVPResult",
+        "GameUIDeath", "GameUIScore", "GameUIItemAward", "GameUILook", "UIGuildInWaiting", "GameUIPVPResult",
         "GameUISurvivalWin", "GameUISurvivalLose", "GameUITextLog", "UITeachingMain", "UIPushTextShow", "HelpTransformMain"
     };
     static readonly string[] Body =
-        { "RoleData", "Health", "PlayerController", "PlayerInput", "CharacterMovementMotor", "PlayerAnimation", "PlayerDress", "BuffController" };
+        { "RoleData", "Health", "PlayerController", "CharacterMovementMotor", "PlayerAnimation", "PlayerDress", "BuffController" };
 
-    // What a script's field holds where the code reads parts through it: "Script.field" ("*N": an array of N), then the
-    // scripts on the child that fills it.
+    // What a script's fields hold where the code reads parts through them: "Script.field,field" ("*N": arrays of N), then
+    // the scripts on the child that fills each, and after "/" the scripts each on a child of its own.
     static readonly string[][] Fields =
     {
-        new[] { "PlayerDress.WeaponPoses*1" }, new[] { "PlayerDress.m_DefaultDress*8" }, new[] { "PlayerDress.m_CurentDress*8" },
+        new[] { "PlayerDress.WeaponPoses*1" }, new[] { "PlayerDress.m_DefaultDress,m_CurentDress*8" },
+        new[] { "GameUIEquipProperty.Tween1,Tween2", "UIDetailDisableTween", "UITable" },
+        new[] { "UIDetailDisableTween.table1_detail,table2_detail,table3_detail,table4_detail,table5_detail,table7_fix,table9_detail," +
+            "table10_detail,table7_godbless_detail", "UILabel" },
+        new[] { "PlayerAnimation.AniSets*1" }, new[] { "AnimationSet.AniClip" },
+        new[] { "GameUIZone.freshMail", "TweenScale" },
+        new[] { "GameUIHUDChatBox.m_controlChatCheckbox*7" }, new[] { "GameUIHUDChatBox.m_enabledCheckbox,m_uiLabelSet*8" },
+        new[] { "GameUIHUDChatBox.m_chooseChannel*8", "BoxCollider" },
+        new[] { "GameUIChooseIcon.chooseIcon*8" }, new[] { "GameUILevelSelector.m_chkDiffs*4" },
+        new[] { "GameUITalent.m_SlotSets*4", "/", "UITalentSlot" },
+        new[] { "GameUIPVPInRoom.m_PlayerItems*8" },
+        new[] { "UIFixPanel.Btn_Fix_one,Btn_Fix_all,Btn_Dispart,Btn_Combine,Btn_Qupdate,Btn_Lupdate", "Btn_FixTip" },
+        new[] { "UIFixPanel.ItemList_fix", "UIFixGrid" }, new[] { "UIFixPanel.ItemList_dispart", "UIDispartGrid" },
+        new[] { "UIFixPanel.ItemList_combine", "UICombineGrid" }, new[] { "UIFixPanel.ItemList_Qupdate", "UIQupdateGrid" },
+        new[] { "UIFixPanel.ItemList_Lupdate", "UILupdateGrid" }, new[] { "UIFixPanel.Data_NorDetail", "UIEquipProperty" },
+        new[] { "UIInsetStonePanel.Btn_InsetStone,Btn_Hithole,Btn_stoneCombine,Btn_stonePickup,Btn_DiamondUpgrade", "Btn_InsetStoneTip" },
+        new[] { "UIInsetStonePanel.ItemList_insetstone", "InsetStoneGrid" }, new[] { "UIInsetStonePanel.ItemList_hithole", "HitHoleGrid" },
+        new[] { "UIInsetStonePanel.ItemList_stonecombine", "UIStoneCombineGrid" },
+        new[] { "UIInsetStonePanel.ItemList_stonepickup", "StonePickupGrid" },
+        new[] { "UIInsetStonePanel.ItemList_diamondupgrade", "DiamondUpgradeGrid" },
+        new[] { "UIGuildCopy.m_RoomGrid", "UITable" }, new[] { "UIGuildInWaiting.m_PlayerGrid", "UITable" },
+        new[] { "GameUIMelee.m_gRooms", "UIGrid" },
+        // list grids: laid out by their UIGrid, each row cloned from the template
+        new[] { "GameUIServerSelector.m_serverItemGrid", "UIGrid" }, new[] { "GameUIShop.m_grid", "UIGrid" },
+        new[] { "GameUILevelSelector.m_grid", "UIGrid" }, new[] { "GameUITaskList.m_grid", "UIGrid" },
+        new[] { "GameUIAuction.m_gridBuy", "UIGrid" }, new[] { "GameUIFriend.m_grid", "UIGrid" }, new[] { "GameUIDailyTask.m_grid", "UIGrid" },
+        new[] { "GameUIKakao.m_gridGamePlayer", "UIGrid" }, new[] { "GameUIExchange.m_grid", "UIGrid" },
+        new[] { "GameUICharacter.m_face_table", "CharacterFacegrids", "UITable" }, new[] { "CharacterFacegrids.panel_face", "UIPanel" },
+        new[] { "CharacterFacegrids.temp_face", "temp_face_btn" }, new[] { "GameUICharacter.Btn_role1", "LockerRoomButtonRoleType" },
+        new[] { "GameUISettings.m_boxs,m_fpsboxs*3" },
+        new[] { "ServerItemGrid.m_template", "UIServerItemSlot" }, new[] { "CharacterGrid.m_template", "LockerRoleDummy" },
+        new[] { "OnlineShopGrid.m_template", "UIShopItemSlot" }, new[] { "LevelInfoGrid.m_template", "UIMapLevelSlot" },
+        new[] { "TaskListGrid.m_template", "UITaskItemSlot" }, new[] { "AuctionGrid.m_template", "UIAuctionItem" },
+        new[] { "FriendListGrid.m_template", "UIFriendItemSlot" }, new[] { "TaskDailyGrid.m_template", "UITaskDailySlot" },
+        new[] { "ExchangeGrid.m_template", "ExchangeItemSlot" }, new[] { "UIKakaoGamePlayerGrid.m_template", "UIKakaoGamePlayerSlot" },
     };
 
     // Registers the scenes and prefabs with the host (the tests register them the same way).
     public static void RegisterScenes()
     {
-        foreach (string[] field in Fields)
+        foreach (string[] entry in Fields)
         {
-            string[] name = field[0].Split('.', '*');
-            Host.RegisterField(Script(name[0]), name[1], name.Length > 2 ? int.Parse(name[2]) : 1, Scripts(field.Skip(1)));
+            string[] name = entry[0].Split('.', '*');
+            int parts = Array.IndexOf(entry, "/");
+            foreach (string field in name[1].Split(','))
+                Host.RegisterField(Script(name[0]), field, name.Length > 2 ? int.Parse(name[2]) : 1,
+                    Scripts(entry.Skip(1).TakeWhile(e => e != "/")), Scripts(parts < 0 ? new string[0] : entry.Skip(parts + 1)));
         }
+        // the message box's yes and no buttons
+        Host.RegisterField(typeof(GameUIMessageBox), "m_Yes", 1, new[] { typeof(MessageBoxButton) });
+        Host.RegisterField(typeof(GameUIMessageBox), "m_No", 1, new[] { typeof(MessageBoxButton) }, null,
+            no => no.GetComponent<MessageBoxButton>().btnType = MessageBoxButton.MSGBOXBUTTONTYPE.BUTTONNO);
+        // the settings panel's music and sound bars, a step each
+        Host.RegisterField(typeof(GameUISettings), "m_GameRoot", 1, new Type[0], new[] { typeof(ButtonUIGameSettings), typeof(ButtonUIGameSettings) },
+            bars => bars.GetComponentsInChildren<ButtonUIGameSettings>(true)[1].style = ButtonUIGameSettings.PROGRESS_STYLE.SOUND);
         foreach (string[] scene in Scenes)
             Host.RegisterScene(scene[0], Scripts(scene.Skip(1)));
+        Host.RegisterCamera("Ayala", typeof(Camera));
+        Host.RegisterCamera("PublicZone_new", typeof(Camera), typeof(CameraController));
+        Host.RegisterCamera("*", typeof(Camera), typeof(CameraController));
         Host.RegisterPrefab("RealCommon", Scripts(new[] { "AssetHolder", "GameLogicController", "ObjCahe" }));
         Host.RegisterPrefab("UIRootPublicZone", Scripts(new[] { "GameUIRoot", "GameUIMainMenu" }), Scripts(MenuPanels));
         Host.RegisterPrefab("UIRootHUD", Scripts(new[] { "GameUIRoot", "GameUIHUD", "GameUIMainMenu" }), Scripts(MenuPanels.Concat(HudPanels)));
@@ -72,6 +122,11 @@ public static class Program
         Host.RegisterPrefab("Touchpad", Scripts(new[] { "RightTouchpad" }));
         for (int role = 1021; role <= 1028; role++)
             Host.RegisterPrefab("RO" + role, Scripts(Body));
+        for (int locker = 1031; locker <= 1038; locker++)
+            Host.RegisterPrefab("RO" + locker, Scripts(new[] { "LockerAnimation" }));
+        Host.RegisterPrefab("UILoadingRoot", Scripts(new[] { "UILoadingRoot" }));
+        for (int material = 501; material <= 504; material++) // AssetHolder's Materials bundles
+            Host.RegisterAsset(material.ToString(), typeof(Material));
     }
 
     static int Main(string[] args)

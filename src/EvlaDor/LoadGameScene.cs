@@ -120,7 +120,8 @@ public class LoadGameScene : MonoBehaviour
 		 yield return new WaitForFixedUpdate();
 	}
 
-	// the local role's body from its role bundle (the asset index as InGameDummy counts it), attached to Hero with its input
+	// the local role's body from its role bundle (the asset index as InGameDummy counts it), attached to Hero with the local
+	// player's input, which the bundle's other bodies (role models, other players) have not
 	IEnumerator LoadHero()
 	{
 		int nAssetId = (Hero.MyHero.RoleType - 1) * 2 + Hero.MyHero.Sex + 1021;
@@ -132,7 +133,9 @@ public class LoadGameScene : MonoBehaviour
 		GameObject heroObj = Instantiate(AssetHolder.Instance.GetRolePre(nAssetId)) as GameObject;
 		Hero.MyHero.heroObj = heroObj;
 		Hero.MyHero.SetPlayerController(heroObj.GetComponent<PlayerController>());
-		heroObj.GetComponent<PlayerInput>().CreateInputObject(Hero.MyHero.RoleType, Resources.Load("Joystick") as GameObject, Resources.Load("Touchpad") as GameObject);
+		PlayerInput input = heroObj.AddComponent<PlayerInput>();
+		input.m_PlayerCtrl = Hero.MyHero.heroController;
+		input.CreateInputObject(Hero.MyHero.RoleType, Resources.Load("Joystick") as GameObject, Resources.Load("Touchpad") as GameObject);
 	}
 	
 	void LoadMonsterPos(string path)

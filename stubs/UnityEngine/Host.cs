@@ -17,8 +17,9 @@ namespace UnityEngine
         static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
-        static readonly Dictionary<string, Type[]> scenes = new Dictionary<string, Type[]>();
+        static readonly Dictionary<string, Type[]> scenes = new Dictionary<string, Type[]>(), cameras = new Dictionary<string, Type[]>();
         static readonly Dictionary<string, Type[][]> prefabs = new Dictionary<string, Type[][]>();
+        static readonly Dictionary<string, Type> assets = new Dictionary<string, Type>();
         static readonly List<string> sceneOrder = new List<string>();
         static string pendingLevel;
         static bool pendingAdditive;
@@ -32,14 +33,19 @@ namespace UnityEngine
         internal static GameObject[] AllObjects() { return objects.ToArray(); }
 
         // ---- placing scripts ----
-        // A fresh root object with the script; its scene references are filled before any Awake runs (children first).
+        // A fresh root object with the script; its scene references are filled before any Awake runs (the root's first, as the
+        // scene's parts wake in hierarchy order).
         public static GameObject Place(Type script)
         {
-            GameObject go = new GameObject(script.Name);
+            return Place(script.Name, "Untagged", script);
+        }
+
+        static GameObject Place(string name, string tag, params Type[] scripts)
+        {
+            GameObject go = new GameObject(name) { tag = tag };
             go.activeSelfField = false;
-            FillSceneReferences(go.AddComponent(script));
+            foreach (Type script in scripts) FillSceneReferences(go.AddComponent(script));
             go.activeSelfField = true;
-            foreach (Transform child in go.transform.children.ToArray()) child.gameObject.Activate();
             go.Activate();
             return go;
         }
@@ -55,13 +61,14 @@ namespace UnityEngine
         // such a child has its own references filled the same way (as a prefab wires its parts), three levels deep at most.
         public static void FillSceneReferences(Component c)
         {
-            FillSceneReferences(c, 3, null);
+            FillSceneReferences(c, c, 3, null);
         }
 
-        // In a prefab that the host holds, a field of the type of one of its scripts is that script.
-        static void FillSceneReferences(Component c, int depth, List<Component> prefabScripts)
+        // In a prefab that the host holds, a field of the type of one of its scripts is that script. A [Serializable] class
+        // of the scripts' own that the table puts in a field is filled the same way, its children under the owner.
+        static void FillSceneReferences(object target, Component owner, int depth, List<Component> prefabScripts)
         {
-            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+            for (Type t = target.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
@@ -71,34 +78,44 @@ namespace UnityEngine
                     bool isList = f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>);
                     if (f.FieldType.IsArray || isList)
                     {
-                        IList value = (IList)f.GetValue(c);
+                        IList value = (IList)f.GetValue(target);
                         if (value != null && (value.Count > 0 || held == null)) continue;
                         Type element = isList ? f.FieldType.GetGenericArguments()[0] : f.FieldType.GetElementType();
                         int count = held == null ? 0 : held.count;
                         value = isList ? (IList)Activator.CreateInstance(f.FieldType) : Array.CreateInstance(element, count);
                         for (int i = 0; i < count; i++)
                         {
-                            object item = Part(c, f.Name + i, element, held, depth);
+                            object item = Part(owner, f.Name + i, element, held, depth);
                             if (isList) value.Add(item); else value[i] = item;
                         }
-                        f.SetValue(c, value);
+                        f.SetValue(target, value);
                         continue;
                     }
-                    if (f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType)) continue;
+                    bool sceneObject = f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType);
+                    if (!sceneObject && (held == null || !f.FieldType.IsClass || f.FieldType == typeof(string))) continue;
                     if (f.FieldType.IsAbstract && f.FieldType != typeof(Component)) continue;
                     if (f.IsDefined(typeof(HideInInspector), true)) continue; // the editor shows no slot to fill
-                    if (f.GetValue(c) as Object) continue;
-                    Component script = prefabScripts == null ? null : prefabScripts.FirstOrDefault(o => o != c && o.GetType() == f.FieldType);
-                    f.SetValue(c, script ?? Part(c, f.Name, f.FieldType, held, depth));
+                    object current = f.GetValue(target);
+                    if (current as Object || current != null && !(current is Object)) continue;
+                    Component script = prefabScripts == null ? null : prefabScripts.FirstOrDefault(o => o != target && o.GetType() == f.FieldType);
+                    f.SetValue(target, script ?? Part(owner, f.Name, f.FieldType, held, depth));
                 }
         }
 
         // A blank child that fills a field of the owner: the object itself, its transform, or a component of the field's type,
-        // with the scripts that the field holds (their references filled in turn); a field of another type, its default.
+        // with the scripts that the field holds (their references filled in turn). Of the table's fields, an asset is a blank
+        // placeholder and a [Serializable] class a new one; a field of another type keeps its default.
         static object Part(Component owner, string name, Type type, Field held, int depth)
         {
             if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type) || type.IsAbstract && type != typeof(Component))
-                return type.IsValueType ? Activator.CreateInstance(type) : null;
+            {
+                if (type.IsValueType) return Activator.CreateInstance(type);
+                if (held != null && typeof(Object).IsAssignableFrom(type) && !type.IsAbstract) return Resources.Placeholder(name, type);
+                if (held == null || !type.IsDefined(typeof(SerializableAttribute), false) || type.Assembly == typeof(object).Assembly) return null;
+                object plain = Activator.CreateInstance(type, true);
+                if (depth > 1) FillSceneReferences(plain, owner, depth - 1, null);
+                return plain;
+            }
             GameObject child = new GameObject(name);
             child.transform.SetParentQuiet(owner.transform);
             var parts = new List<Component>();
@@ -106,22 +123,28 @@ namespace UnityEngine
             if (held != null)
             {
                 parts.AddRange(held.scripts.Select(child.AddComponent));
+                foreach (Type part in held.partScripts)
+                {
+                    GameObject holder = new GameObject(part.Name);
+                    holder.transform.SetParentQuiet(child.transform);
+                    parts.Add(holder.AddComponent(part));
+                }
                 if (held.set != null) held.set(child);
             }
-            if (depth > 1) foreach (Component part in parts) FillSceneReferences(part, depth - 1, null);
+            if (depth > 1) foreach (Component part in parts) FillSceneReferences(part, part, depth - 1, null);
             if (type == typeof(GameObject)) return child;
             return parts.Count > 0 && type != typeof(Transform) && type != typeof(Component) ? (object)parts[0] : child.transform;
         }
 
-        sealed class Field { public int count; public Type[] scripts; public Action<GameObject> set; }
+        sealed class Field { public int count; public Type[] scripts, partScripts; public Action<GameObject> set; }
         static readonly Dictionary<string, Field> fields = new Dictionary<string, Field>();
 
         // What a script's field holds in the scenes and prefabs, where the code reads parts through it: the child that fills
-        // it holds these scripts too, and set gives them their values; an array or list field holds count such children (of
-        // a field of values, count default values).
-        public static void RegisterField(Type script, string field, int count, Type[] scripts, Action<GameObject> set = null)
+        // it holds these scripts too, and each part script on a child of its own; set gives them their values. An array or
+        // list field holds count such children (of a field of values, count default values).
+        public static void RegisterField(Type script, string field, int count, Type[] scripts, Type[] partScripts = null, Action<GameObject> set = null)
         {
-            fields[script.Name + "." + field] = new Field { count = count, scripts = scripts, set = set };
+            fields[script.Name + "." + field] = new Field { count = count, scripts = scripts, partScripts = partScripts ?? new Type[0], set = set };
         }
 
         // The root scripts placed, in order, when the game loads that level; "*" stands for every level not registered by name.
@@ -129,6 +152,12 @@ namespace UnityEngine
         {
             if (!scenes.ContainsKey(sceneName)) sceneOrder.Add(sceneName);
             scenes[sceneName] = rootScripts;
+        }
+
+        // The level's main camera (Camera.main), placed before its root scripts: "Main Camera" tagged "MainCamera", with these scripts.
+        public static void RegisterCamera(string sceneName, params Type[] scripts)
+        {
+            cameras[sceneName] = scripts;
         }
 
         // The scripts that a prefab holds, which the game loads by name (Resources.Load, or an asset of a bundle): its root
@@ -153,9 +182,21 @@ namespace UnityEngine
                 child.transform.SetParentQuiet(prefab.transform);
                 all.Add(child.AddComponent(part));
             }
-            foreach (Component script in all) FillSceneReferences(script, 3, all);
+            foreach (Component script in all) FillSceneReferences(script, script, 3, all);
             foreach (GameObject go in prefab.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject)) Unregister(go);
             return prefab;
+        }
+
+        // The type of an asset that the game loads by name as a plain Object (a bundle's material): its blank placeholder is one.
+        public static void RegisterAsset(string assetName, Type type)
+        {
+            assets[assetName] = type;
+        }
+
+        internal static Type AssetType(string assetName, Type asked)
+        {
+            Type held;
+            return assets.TryGetValue(assetName, out held) && asked.IsAssignableFrom(held) ? held : asked;
         }
 
         internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : index.ToString(); }
@@ -245,6 +286,7 @@ namespace UnityEngine
             Application.loadedLevelName = level;
             Application.loadedLevel = SceneIndex(level);
             Type[] roots;
+            if (cameras.TryGetValue(scenes.ContainsKey(level) ? level : "*", out roots)) Place("Main Camera", "MainCamera", roots);
             if (scenes.TryGetValue(level, out roots) || scenes.TryGetValue("*", out roots))
                 foreach (Type root in roots) Place(root);
             else Debug.LogWarning("Level '" + level + "' has no root script registered with the host");
@@ -258,6 +300,7 @@ namespace UnityEngine
             invokes.Clear();
             coroutines.Clear();
             destroys.Clear();
+            fields.Clear();
             pendingLevel = null;
             pendingOperation = null;
             QuitRequested = false;

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Object): not Unity's code, written from the calls in src/.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -135,17 +136,37 @@ namespace UnityEngine
             return dst;
         }
 
-        // A script's serialised fields (public or [SerializeField], not [NonSerialized]) are copied; its other fields start
-        // as the class initialises them. The engine's and NGUI's own components keep their whole state.
-        static void CopyFields(Object src, Object dst, Dictionary<Object, Object> map)
+        // A script's serialised fields (public or [SerializeField], not [NonSerialized]) are copied, its arrays, lists and
+        // [Serializable] classes as copies of their own; its other fields start as the class initialises them. The engine's
+        // and NGUI's own components keep their whole state.
+        static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
         {
-            for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
             {
                 bool script = t.Assembly != typeof(Object).Assembly && t.Assembly.GetName().Name != "NGUI";
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!script || (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(NonSerializedAttribute), true))
-                        f.SetValue(dst, Remap(f.GetValue(src), map));
+                    if (!script) f.SetValue(dst, Remap(f.GetValue(src), map));
+                    else if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(NonSerializedAttribute), true))
+                        f.SetValue(dst, Copy(f.GetValue(src), map));
             }
+        }
+
+        static object Copy(object value, Dictionary<Object, Object> map)
+        {
+            if (value == null || value is Object || value is string) return Remap(value, map);
+            Type type = value.GetType();
+            IList list = value as IList;
+            if (list != null && (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            {
+                IList copy = type.IsArray ? (IList)Array.CreateInstance(type.GetElementType(), list.Count) : (IList)Activator.CreateInstance(type);
+                for (int i = 0; i < list.Count; i++)
+                    if (type.IsArray) copy[i] = Copy(list[i], map); else copy.Add(Copy(list[i], map));
+                return copy;
+            }
+            if (type.IsValueType || !type.IsDefined(typeof(SerializableAttribute), false) || type.Assembly == typeof(object).Assembly) return value;
+            object plain = Activator.CreateInstance(type, true);
+            CopyFields(value, plain, map);
+            return plain;
         }
 
         static object Remap(object value, Dictionary<Object, Object> map)

@@ -36,6 +36,7 @@ namespace UnityEngine
         // A prefab registered with the host, a text asset of the Resources/ folder, or a blank placeholder.
         internal static Object Placeholder(string path, Type type)
         {
+            type = Host.AssetType(Path.GetFileName(path), type);
             GameObject prefab = type == typeof(Object) || type == typeof(GameObject) ? Host.Prefab(path) : null;
             if (prefab != null) return prefab;
             if (type == typeof(Object) || type == typeof(TextAsset))
