@@ -24,8 +24,8 @@ public static class Program
 
     // The prefabs that the code loads by name: their root scripts, then the scripts on children of their own.
     // LoadGameScene's RealCommon and UI roots (the main menu in the main city, the HUD and the main menu elsewhere,
-    // each with the panels that the code reaches through their Instance), and the role bundles RO1021..RO1028
-    // (AssetHolder) that give the hero's body, and its input objects (Joystick, Touchpad).
+    // each with the panels that the main menu, the HUD and their buttons reach through their Instance), the role bundles
+    // RO1021..RO1028 (AssetHolder) that give a role's body, and the hero's input objects (Joystick, Touchpad).
     static readonly string[] MenuPanels =
     {
         "GameUIMessageBox", "UIRewardBox", "UIActivityPanel", "SettingChat", "GameUIAward", "UIMailPanelControl", "UIHelpButton",
@@ -77,15 +77,22 @@ public static class Program
         new[] { "UIInsetStonePanel.ItemList_diamondupgrade", "DiamondUpgradeGrid" },
         new[] { "UIGuildCopy.m_RoomGrid", "UITable" }, new[] { "UIGuildInWaiting.m_PlayerGrid", "UITable" },
         new[] { "GameUIMelee.m_gRooms", "UIGrid" },
-        // list grids: laid out by their UIGrid, each row cloned from the template
+        new[] { "GameUICharacter.m_face_table", "CharacterFacegrids", "UITable" },
+        new[] { "GameUISettings.m_boxs,m_fpsboxs*3" }, new[] { "UILoadingRoot.m_loadingSprites*1" },
+        new[] { "LockerAnimation.m_ShowPose,m_Stand" }, new[] { "GameUICharacter.herofaces*1", "chooseFaceBtn" },
+        new[] { "GameUICharacter.face_check*1" },
+        // list grids, laid out by their UIGrid
         new[] { "GameUIServerSelector.m_serverItemGrid", "UIGrid" }, new[] { "GameUIShop.m_grid", "UIGrid" },
         new[] { "GameUILevelSelector.m_grid", "UIGrid" }, new[] { "GameUITaskList.m_grid", "UIGrid" },
         new[] { "GameUIAuction.m_gridBuy", "UIGrid" }, new[] { "GameUIFriend.m_grid", "UIGrid" }, new[] { "GameUIDailyTask.m_grid", "UIGrid" },
         new[] { "GameUIKakao.m_gridGamePlayer", "UIGrid" }, new[] { "GameUIExchange.m_grid", "UIGrid" },
-        new[] { "GameUICharacter.m_face_table", "CharacterFacegrids", "UITable" }, new[] { "CharacterFacegrids.panel_face", "UIPanel" },
-        new[] { "CharacterFacegrids.temp_face", "temp_face_btn" }, new[] { "GameUICharacter.Btn_role1", "LockerRoomButtonRoleType" },
-        new[] { "GameUISettings.m_boxs,m_fpsboxs*3" },
+    };
+
+    // The templates that lists clone their rows from, each a prefab of its own: "Script.field", then its scripts.
+    static readonly string[][] Templates =
+    {
         new[] { "ServerItemGrid.m_template", "UIServerItemSlot" }, new[] { "CharacterGrid.m_template", "LockerRoleDummy" },
+        new[] { "CharacterFacegrids.temp_face", "temp_face_btn" },
         new[] { "OnlineShopGrid.m_template", "UIShopItemSlot" }, new[] { "LevelInfoGrid.m_template", "UIMapLevelSlot" },
         new[] { "TaskListGrid.m_template", "UITaskItemSlot" }, new[] { "AuctionGrid.m_template", "UIAuctionItem" },
         new[] { "FriendListGrid.m_template", "UIFriendItemSlot" }, new[] { "TaskDailyGrid.m_template", "UITaskDailySlot" },
@@ -103,10 +110,21 @@ public static class Program
                 Host.RegisterField(Script(name[0]), field, name.Length > 2 ? int.Parse(name[2]) : 1,
                     Scripts(entry.Skip(1).TakeWhile(e => e != "/")), Scripts(parts < 0 ? new string[0] : entry.Skip(parts + 1)));
         }
+        foreach (string[] entry in Templates)
+        {
+            string[] name = entry[0].Split('.');
+            Host.RegisterTemplate(Script(name[0]), name[1], Scripts(entry.Skip(1)));
+        }
         // the message box's yes and no buttons
         Host.RegisterField(typeof(GameUIMessageBox), "m_Yes", 1, new[] { typeof(MessageBoxButton) });
         Host.RegisterField(typeof(GameUIMessageBox), "m_No", 1, new[] { typeof(MessageBoxButton) }, null,
             no => no.GetComponent<MessageBoxButton>().btnType = MessageBoxButton.MSGBOXBUTTONTYPE.BUTTONNO);
+        // the create-role screen's button of the first role
+        Host.RegisterField(typeof(GameUICharacter), "Btn_role1", 1, new[] { typeof(LockerRoomButtonRoleType) }, null,
+            button => button.GetComponent<LockerRoomButtonRoleType>().RoleType = 1);
+        // the clip panel around the role screen's face strip (the strip's own children are its face buttons)
+        Host.RegisterField(typeof(CharacterFacegrids), "panel_face", 1, new[] { typeof(UIPanel) }, null,
+            panel => panel.transform.parent = panel.transform.parent.parent);
         // the settings panel's music and sound bars, a step each
         Host.RegisterField(typeof(GameUISettings), "m_GameRoot", 1, new Type[0], new[] { typeof(ButtonUIGameSettings), typeof(ButtonUIGameSettings) },
             bars => bars.GetComponentsInChildren<ButtonUIGameSettings>(true)[1].style = ButtonUIGameSettings.PROGRESS_STYLE.SOUND);
@@ -123,7 +141,7 @@ public static class Program
         for (int role = 1021; role <= 1028; role++)
             Host.RegisterPrefab("RO" + role, Scripts(Body));
         for (int locker = 1031; locker <= 1038; locker++)
-            Host.RegisterPrefab("RO" + locker, Scripts(new[] { "LockerAnimation" }));
+            Host.RegisterPrefab("RO" + locker, Scripts(new[] { "LockerAnimation", "Animation" }));
         Host.RegisterPrefab("UILoadingRoot", Scripts(new[] { "UILoadingRoot" }));
         for (int material = 501; material <= 504; material++) // AssetHolder's Materials bundles
             Host.RegisterAsset(material.ToString(), typeof(Material));

@@ -116,8 +116,9 @@ namespace UnityEngine
                 if (depth > 1) FillSceneReferences(plain, owner, depth - 1, null);
                 return plain;
             }
-            GameObject child = new GameObject(name);
-            child.transform.SetParentQuiet(owner.transform);
+            bool template = held != null && held.template;
+            GameObject child = new GameObject(name, !template);
+            if (!template) child.transform.SetParentQuiet(owner.transform);
             var parts = new List<Component>();
             if (type != typeof(GameObject) && type != typeof(Transform) && type != typeof(Component)) parts.Add(child.AddComponent(type));
             if (held != null)
@@ -132,11 +133,12 @@ namespace UnityEngine
                 if (held.set != null) held.set(child);
             }
             if (depth > 1) foreach (Component part in parts) FillSceneReferences(part, part, depth - 1, null);
+            if (template) foreach (Transform t in child.GetComponentsInChildren<Transform>(true)) Unregister(t.gameObject);
             if (type == typeof(GameObject)) return child;
             return parts.Count > 0 && type != typeof(Transform) && type != typeof(Component) ? (object)parts[0] : child.transform;
         }
 
-        sealed class Field { public int count; public Type[] scripts, partScripts; public Action<GameObject> set; }
+        sealed class Field { public int count; public Type[] scripts, partScripts; public Action<GameObject> set; public bool template; }
         static readonly Dictionary<string, Field> fields = new Dictionary<string, Field>();
 
         // What a script's field holds in the scenes and prefabs, where the code reads parts through it: the child that fills
@@ -145,6 +147,12 @@ namespace UnityEngine
         public static void RegisterField(Type script, string field, int count, Type[] scripts, Type[] partScripts = null, Action<GameObject> set = null)
         {
             fields[script.Name + "." + field] = new Field { count = count, scripts = scripts, partScripts = partScripts ?? new Type[0], set = set };
+        }
+
+        // A template that a script clones its rows from: a prefab of its own outside the scene, holding these scripts.
+        public static void RegisterTemplate(Type script, string field, params Type[] scripts)
+        {
+            fields[script.Name + "." + field] = new Field { count = 1, scripts = scripts, partScripts = new Type[0], template = true };
         }
 
         // The root scripts placed, in order, when the game loads that level; "*" stands for every level not registered by name.
@@ -300,6 +308,9 @@ namespace UnityEngine
             invokes.Clear();
             coroutines.Clear();
             destroys.Clear();
+            scenes.Clear();
+            sceneOrder.Clear();
+            cameras.Clear();
             fields.Clear();
             pendingLevel = null;
             pendingOperation = null;

@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -23,32 +26,55 @@ namespace AssemblyCSharp.Tests
             base.Dispose();
         }
 
-        // the public zone's menu with every panel its router hides or shows
+        // the public zone's UI root as the start holds it: the menu with every panel its router hides or shows
         internal static GameUIMainMenu PlaceMainMenu()
         {
-            foreach (Type panel in new[] { typeof(UIRewardBox), typeof(UIActivityPanel), typeof(SettingChat), typeof(GameUIAward),
-                typeof(UIMailPanelControl), typeof(UIHelpButton), typeof(UIVIPPanel), typeof(UIJPVIPPanel), typeof(GuildMain),
-                typeof(GameUIShop), typeof(GameUISkill), typeof(GameUIPause), typeof(GameUILadder), typeof(GameUITalent),
-                typeof(GameUIDialog), typeof(GameUIFriend), typeof(GameUIAuction), typeof(GameUISettings), typeof(UIEnhancePanel),
-                typeof(GameUIDailyTask), typeof(UIBombSoulPanel), typeof(UIInsetStonePanel), typeof(GameUIEquipment),
-                typeof(GameUILevelSelector), typeof(GameUIEquipProperty), typeof(GameUIMapRadar), typeof(NPCTRACK),
-                typeof(GameGetRewardPanel), typeof(GameUITaskList), typeof(GameUIWarehouse), typeof(UIGuildCopy), typeof(GameUIExchange),
-                typeof(GameUICSP), typeof(GameUITeamSystem), typeof(GameUIPVPMain), typeof(UIBeAHero), typeof(GameUISurvival),
-                typeof(GameUISurvivalGetReward), typeof(UIEquipProPanelKeyControl),
-                typeof(GameUITeamSystem_List), typeof(GameUITeamSystem_Creat), typeof(GameUITeamSystem_Team) })
-                Host.Place(panel);
-            foreach (GameObject tween in new[] { GameUIEquipProperty.Instance.Tween1, GameUIEquipProperty.Instance.Tween2 })
-            {
-                tween.AddComponent<UITable>();
-                tween.AddComponent<UIDetailDisableTween>();
-            }
-            GameUIChooseIcon icons = Place<GameUIChooseIcon>();
-            icons.chooseIcon = new GameObject[8];
-            for (int i = 0; i < 8; i++) icons.chooseIcon[i] = new GameObject("icon" + i);
-            PlaceMessageBox();
-            GameUIMainMenu menu = Place<GameUIMainMenu>();
+            RegisterScenes();
+            UnityEngine.Object.Instantiate(Resources.Load("UIRootPublicZone"));
             Host.Run(1);
-            return menu;
+            return GameUIMainMenu.Instance;
+        }
+
+        // Where a script threw, as the host logged it: the class and method of its first frame in the game's code.
+        static string[] ThrownAt(string log)
+        {
+            return Regex.Matches(log, @"^Exception: .*\n(?:   at System\..*\n)*   at ([\w.`]+)\(", RegexOptions.Multiline)
+                .Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToArray();
+        }
+
+        // Every state of the main menu in the main city, and of the HUD in the forest road, entered from the start: the UI
+        // roots hold each part that a state reaches. What throws still waits for what the server or the player gives first
+        // (the bag, the prize prices, an NPC or a story), or is a handler reading the stand-in's echo.
+        [Fact]
+        public void MainMenuAndHudOpenEveryStateInTheCityAndInTheForestRoad()
+        {
+            string[] unprepared = { "HeroBackpack.GetItemByIndex", "GameUIGaQia.SetCoin", "GameUIDialog.Refresh", "Hero.DoAutoWayToNpc", "GameUIScore.Refresh" };
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                EnterTheMainCity();
+                foreach (GameUIMainMenu.E_UISTATUS state in Enum.GetValues(typeof(GameUIMainMenu.E_UISTATUS)))
+                {
+                    GameUIMainMenu.Instance.SendMessage("SetCurStatue", state);
+                    Host.Run(1);
+                    if (state == GameUIMainMenu.E_UISTATUS.E_FRIEND) Assert.True(GameUIFriend.Instance.m_uiRoot.activeSelf);
+                    if (state == GameUIMainMenu.E_UISTATUS.E_PUBLICZONE) Assert.True(GameUIZone.Instance.m_uiRoot.activeSelf);
+                }
+                EnterMap(201);
+                foreach (GameUIHUD.E_UISTATUS state in Enum.GetValues(typeof(GameUIHUD.E_UISTATUS)))
+                {
+                    GameUIHUD.Instance.SendMessage("SetCurStatue", state);
+                    Host.Run(1);
+                    if (state == GameUIHUD.E_UISTATUS.E_MAINHUD) Assert.True(GameUIHUDChatBox.Instance.m_uiRoot.activeSelf);
+                }
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Empty(ThrownAt(log.ToString()).Where(at => !at.Contains("MsgHandle") && !unprepared.Contains(at)));
         }
 
         static void Connect()

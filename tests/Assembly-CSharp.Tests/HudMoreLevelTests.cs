@@ -95,30 +95,13 @@ namespace AssemblyCSharp.Tests
             return parts;
         }
 
-        // the level's HUD with every panel its switch hides or shows
+        // the level's UI root as the start holds it: the HUD with every panel its switch hides or shows
         internal static GameUIHUD PlaceHud()
         {
-            foreach (Type panel in new[] { typeof(GameUIRoleSoul), typeof(GameUIPause), typeof(GameUISettings), typeof(FPSShowControl),
-                typeof(GameUIDeath), typeof(GameUIScore), typeof(GameUIMapRadar), typeof(GameUIItemAward), typeof(GameUIFriend),
-                typeof(GameUISkill), typeof(GameUITalent), typeof(GameUITaskList), typeof(GameUIHUDChatBox), typeof(GameUIEquipment),
-                typeof(GameUITeamMembers), typeof(GameUIEquipProperty), typeof(GameUILook), typeof(UIGuildInWaiting),
-                typeof(GameUIPVPInRoom), typeof(GameUIPVPResult), typeof(GameUISurvivalSkill), typeof(UIEquipProPanelKeyControl) })
-                Host.Place(panel);
-            foreach (GameObject tween in new[] { GameUIEquipProperty.Instance.Tween1, GameUIEquipProperty.Instance.Tween2 })
-            {
-                tween.AddComponent<UITable>();
-                tween.AddComponent<UIDetailDisableTween>();
-            }
-            GameUIHUDChatBox chat = GameUIHUDChatBox.Instance;
-            chat.m_enabledCheckbox = Parts<UICheckbox>(8);
-            chat.m_uiLabelSet = new UILabel[8];
-            chat.m_chooseChannel = Parts<UILabel>(8);
-            foreach (UILabel channel in chat.m_chooseChannel) channel.gameObject.AddComponent<BoxCollider>();
-            chat.m_controlChatCheckbox = Parts<UICheckbox>(7);
-            PlaceMessageBox();
-            GameUIHUD hud = Place<GameUIHUD>();
+            RegisterScenes();
+            UnityEngine.Object.Instantiate(Resources.Load("UIRootHUD"));
             Host.Run(1);
-            return hud;
+            return GameUIHUD.Instance;
         }
 
         [Fact]
@@ -126,10 +109,9 @@ namespace AssemblyCSharp.Tests
         {
             Hero hero = HeroTests.MakeHero(1, 10);
             hero.GameMapId = 201;
-            GameUISurvivalWin win = Place<GameUISurvivalWin>();
-            GameUISurvivalLose lose = Place<GameUISurvivalLose>();
             GameUIHUD hud = PlaceHud();
-            Assert.Same(hud, GameUIHUD.Instance);
+            GameUISurvivalWin win = GameUISurvivalWin.Instance;
+            GameUISurvivalLose lose = GameUISurvivalLose.Instance;
 
             hud.SetCurStatue(GameUIHUD.E_UISTATUS.E_PAUSE);
             Assert.True(GameUIPause.Instance.m_rootUI.activeSelf);

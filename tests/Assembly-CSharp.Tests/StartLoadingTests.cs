@@ -155,7 +155,9 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(root + "RO/", DontDeotroyInstance.m_Instance.GetRolePath);
             Assert.Equal(root + "Materials/", DontDeotroyInstance.m_Instance.GetMtlPath);
 
-            DontDeotroyInstance.m_Instance.AddDontDestroyObject("501", new Material { name = "501" });
+            RegisterScenes(); // the start's materials bundles, which the asset holder keeps out of the login scene
+            Place<AssetHolder>();
+            Assert.True(RunUntil(() => DontDeotroyInstance.m_Instance.GetDontDestroyObject("501") != null, 5));
             Object cached = DontDeotroyInstance.m_Instance.GetDontDestroyObject("501");
             GameObject wall = new GameObject("Wall");
             MeshRenderer renderer = wall.AddComponent<MeshRenderer>();

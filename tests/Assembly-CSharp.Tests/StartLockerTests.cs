@@ -17,33 +17,14 @@ namespace AssemblyCSharp.Tests
             base.Dispose();
         }
 
-        // The login scene with the locker room's prefabs wired: the role-slot template (a dummy),
-        // the face strip with its face-button template, and the asset holder; one role on the account.
+        // The login scene as the start holds it (the role-slot template a dummy, the face strip with its face-button template,
+        // the asset holder, the message box's buttons); one role on the account.
         static CharacterFacegrids PlaceLockerRoom()
         {
-            Host.RegisterScene("Ayala", typeof(NetMsgHandler), typeof(GameUIUpdater), typeof(GameUILogin),
-                typeof(GameUIServerSelector), typeof(GameUICharacter), typeof(GameUIMessageBox), typeof(GameLoginRoot));
+            RegisterScenes();
             Application.LoadLevel("Ayala");
             Host.Run(5);
-            GameUIMessageBox box = GameUIMessageBox.Instance;
-            Host.FillSceneReferences(box.m_Yes.AddComponent<MessageBoxButton>());
-            Host.FillSceneReferences(box.m_No.AddComponent<MessageBoxButton>());
             Connect();
-            Place<AssetHolder>();
-
-            GameObject dummy = new GameObject("RoleDummy");
-            Host.FillSceneReferences(dummy.AddComponent<LockerRoleDummy>());
-            Object.DestroyImmediate(GameUICharacter.Instance.m_charGrid.m_template); // the grid holds only role slots
-            GameUICharacter.Instance.m_charGrid.m_template = dummy;
-
-            GameObject strip = new GameObject("Faces");
-            strip.AddComponent<UITable>();
-            CharacterFacegrids faces = strip.AddComponent<CharacterFacegrids>();
-            faces.temp_face = new GameObject("FaceButton");
-            Host.FillSceneReferences(faces.temp_face.AddComponent<temp_face_btn>());
-            faces.panel_face = new GameObject("FacePanel");
-            faces.panel_face.AddComponent<UIPanel>();
-
             RoleLoginDataHandle.Instance.SetLoginData(new Hashtable
             {
                 { 0, new Hashtable
@@ -52,7 +33,7 @@ namespace AssemblyCSharp.Tests
                         { (byte)ROLE_INFO.ROLESEX, 1 }, { (byte)ROLE_INFO.ROLELEVEL, 7 }
                     } }
             });
-            return faces;
+            return CharacterFacegrids.Instance;
         }
 
         static LockerRoleDummy Slot(int index)
@@ -98,10 +79,13 @@ namespace AssemblyCSharp.Tests
 
             Slot(0).HandleOnDelete();
             Assert.Equal("Delete the role Ann?", GameUIMessageBox.Instance.m_txtContent.text);
-            GameUIMessageBox.Instance.DoBtnYes();
+            GameUIMessageBox.Instance.m_No.SendMessage("OnClick"); // the box's own buttons answer no, then yes
+            Assert.False(GameUIMessageBox.Instance.m_MsgBoxPanel.activeSelf);
+            Slot(0).HandleOnDelete();
+            GameUIMessageBox.Instance.m_Yes.SendMessage("OnClick");
             Assert.StartsWith(GameConfig.GetString("LBL_FINALCOMFIRM"), GameUIMessageBox.Instance.m_txtContent.text);
             Assert.Null(LastSent(228));
-            GameUIMessageBox.Instance.DoBtnYes();
+            GameUIMessageBox.Instance.m_Yes.SendMessage("OnClick");
             Assert.True(RunUntil(() => LastSent(228) != null));
             Assert.Equal(55, LastSent(228).Parameters[0]);
             Assert.Equal(0, RoleLoginDataHandle.Instance.LoginDataCount);
@@ -109,6 +93,22 @@ namespace AssemblyCSharp.Tests
             Slot(1).OnClick(); // an empty, unlocked slot
             Assert.Equal(GameUICharacter.E_UISTATUS.E_STATUS_CREATE, GameUICharacter.Instance.mCurStatus);
             Assert.True(GameUICharacter.Instance.m_panelCreateRole.activeSelf);
+        }
+
+        // The create-role screen loads the eight locker models under its role panel: the first role's male model stands in its
+        // place, the others wait out of sight, and the first role's button is the one selected.
+        [Fact]
+        public void CreateRoleScreenLoadsTheLockerModelsAndShowsTheFirstRole()
+        {
+            PlaceLockerRoom();
+            GameUICharacter.Instance.SetCurStatue(GameUICharacter.E_UISTATUS.E_STATUS_CREATE);
+            Assert.True(RunUntil(() => GameUICharacter.Instance.IsFinish, 30));
+
+            LockerAnimation[] models = GameUICharacter.Instance.m_RolePanel.GetComponentsInChildren<LockerAnimation>();
+            Assert.Equal(Enumerable.Range(1031, 8).Select(n => "RO" + n + "(Clone)"), models.Select(m => m.name));
+            Assert.Equal(Vector3.zero, models[0].transform.localPosition);
+            Assert.All(models.Skip(1), m => Assert.Equal(new Vector3(99, 99, -99), m.transform.localPosition));
+            Assert.True(LockerRoomButtonRoleType.m_allSlots[1].m_selected.activeSelf);
         }
 
         [Fact]

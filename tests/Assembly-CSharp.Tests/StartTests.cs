@@ -43,18 +43,24 @@ namespace AssemblyCSharp.Tests
             {
                 Assert.True(GameConfigLoader.IsFinish);
                 Assert.NotEqual(GameConfig.GetString("GAME_RES_LOAD_ERR"), GameUIMessageBox.Instance.m_txtOkBox.text);
+                // the role's model, dressed, on its slot once the asset holder has loaded
+                Assert.True(RunUntil(() => GameUICharacter.Instance.m_charGrid.GetComponentInChildren<PlayerDress>() != null, 150));
             });
 
             Assert.Equal("PublicZone_new", Application.loadedLevelName);
             Assert.NotNull(Hero.MyHero.heroObj);
             Assert.Same(Hero.MyHero.heroObj.GetComponent<PlayerController>(), Hero.MyHero.heroController);
             Assert.True(Hero.MyHero.heroObj.GetComponent<RoleData>().IsMaster);
+            Assert.Null(Hero.MyHero.heroObj.GetComponentInChildren<MonsterAI>()); // a body holds no monster of its own
             Assert.True(RunUntil(() => GameObject.Find("Joystick(Clone)") != null, 90)); // shown two seconds in
             Assert.True(RunUntil(() => events.Contains(MPETypes.SCENE_PRE_LOAD_FINISH), 2));
             Assert.Null(LastSent(174)); // the public zone is no room map
             Assert.NotNull(LastSent(232)); // the talents, tasks and friends asked for
             Assert.NotNull(LastSent(223));
             Assert.NotNull(LastSent(165));
+
+            Hero.MyHero.heroController.m_buffCtrl.AddBuff(3, 5f, 55, true); // the body's buffs go to the room
+            Assert.True(RunUntil(() => Peer.SentOperations.Any(o => o.OperationCode == 253 && o.Parameters[244].Equals(E_EV_TYPE.EV_PLAYER_BUFF_ADD)), 5));
         }
     }
 }

@@ -72,7 +72,9 @@ namespace AssemblyCSharp.Tests
             body.AddComponent<BoxCollider>();
             body.AddComponent<NavMeshAgent>();
             body.AddComponent<RoleData>();
-            body.AddComponent<Health>().MaxHP = 1;
+            Health health = body.AddComponent<Health>();
+            health.MaxHP = 1;
+            health.dieSignals = new SignalSender { receivers = new[] { new SignalSender.ReceiverItem { receiver = body, action = "DoDie" } } };
             PlayerAnimation ani = Host.FillSceneReferences(body.AddComponent<PlayerAnimation>());
             MonsterAI ai = body.AddComponent<MonsterAI>();
             ai.m_AniScript = ani;
@@ -115,6 +117,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(3, health.MonsterLevel);
             Assert.Equal(40, health.DropID);
             Assert.True(health.IsEndMonster);
+            Assert.Same(monster.gameObject, health.dieSignals.receivers[0].receiver); // its death tells itself, not the prefab
             Assert.False(nodeObj.activeSelf);
             Assert.True(manager.IsRegionNodeActive(3));
 
