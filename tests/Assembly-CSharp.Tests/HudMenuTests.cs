@@ -62,6 +62,11 @@ namespace AssemblyCSharp.Tests
                     if (state == GameUIMainMenu.E_UISTATUS.E_FRIEND) Assert.True(GameUIFriend.Instance.m_uiRoot.activeSelf);
                     if (state == GameUIMainMenu.E_UISTATUS.E_PUBLICZONE) Assert.True(GameUIZone.Instance.m_uiRoot.activeSelf);
                 }
+                GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_ONLINESHOP);
+                InGameDummy tryOn = GameUIShop.Instance.m_dummy;
+                Assert.True(RunUntil(() => tryOn.CurrentDress != null, 10)); // the shop's try-on model, then its attributes instead
+                GameUIShop.Instance.ShowAttributes();
+                Assert.False(tryOn.GetComponent<Collider>().enabled);
                 EnterMap(201);
                 foreach (GameUIHUD.E_UISTATUS state in Enum.GetValues(typeof(GameUIHUD.E_UISTATUS)))
                 {
