@@ -53,6 +53,7 @@ public static class Program
     static readonly string[][] Fields =
     {
         new[] { "PlayerDress.WeaponPoses*1" }, new[] { "PlayerDress.m_DefaultDress*8" }, new[] { "PlayerDress.m_CurentDress*8" },
+        new[] { "UIGoftPanel.rootObject", "ButtonPanelManger" }, new[] { "UIGoftPanel.goPanels*3" }, new[] { "ButtonPanelManger.buttonPrefab", "ButtonGoft" },
     };
 
     // Registers the scenes and prefabs with the host (the tests register them the same way).

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
@@ -14,6 +15,7 @@ namespace AssemblyCSharp.Tests
         public override void Dispose()
         {
             UIGiftNetMsg.Instance.ClearData();
+            RoleLoginDataHandle.Instance.ClearData();
             base.Dispose();
             Hero.mInstance = null;
         }
@@ -131,6 +133,28 @@ namespace AssemblyCSharp.Tests
             firstPay.gameObject.SendMessage("OnClick");
             Assert.True(centre.goPanels[0].activeSelf);
             Assert.False(centre.goPanels[1].activeSelf);
+        }
+
+        [Fact]
+        public void GiftCentreOpenedFromTheMainMenuShowsTheTabsOfTheOpenList()
+        {
+            EnterTheMainCity();
+            UIGoftPanel centre = UIGoftPanel.instance;
+            ButtonPanelManger tabs = centre.rootObject.GetComponent<ButtonPanelManger>();
+            tabs.initShowType = 3; // the tab that the prefab shows first
+            Prepared<MainMenuButton>(b => b.mType = MainMenuButton.E_MPBUTTON_TYPE.OPENACTIVITY).SendMessage("OnClick");
+            Assert.True(RunUntil(() => LastSent(137) != null));
+            Assert.Equal((byte)E_ACTIVE_TASK_TYPE.ROLE_ACTIVE_TASK_OPEN_LIST, LastSent(137).Parameters[0]);
+            Host.Run(3); // the stand-in's own echo first
+            Assert.False(centre.rootObject.activeSelf);
+
+            Hashtable open = new Hashtable { { 1, new Hashtable() }, { 3, new Hashtable() } };
+            Answer(137, new Dictionary<byte, object> { { 0, (byte)E_ACTIVE_TASK_TYPE.ROLE_ACTIVE_TASK_OPEN_LIST }, { 1, open } });
+            Assert.True(RunUntil(() => centre.rootObject.activeSelf));
+            Host.Run(1);
+            string[] labels = System.Array.ConvertAll(tabs.buttonParent.GetComponentsInChildren<ButtonGoft>(), b => b.label.text);
+            Assert.Equal(new[] { "First Recharge", "Level Gift" }, labels.OrderBy(l => l)); // not the weekend gift (14)
+            Assert.True(centre.goPanels[1].activeSelf);
         }
     }
 }

@@ -145,6 +145,7 @@ public class UIGiftNetMsg
                         }
                         m_Times[time.activeId] = time;
                     }
+                    UIGoftPanel.instance.rootObject.SetActive(true);
                 }
                 break;
 

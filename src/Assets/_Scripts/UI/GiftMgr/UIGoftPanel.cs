@@ -21,6 +21,7 @@ public class UIGoftPanel : MonoBehaviour
     void Awake()
     {
         mInstance = this;
+        rootObject.SetActive(false);
     }
 
     void OnDestroy()
@@ -40,15 +41,16 @@ public class UIGoftPanel : MonoBehaviour
         return goPanels[uiIndex];
     }
 
+    // Shown when the open list has come (UIGiftNetMsg), so that its tabs (ButtonPanelManger.Start) are those of the list.
     public void SetShow(bool flag)
     {
-        if (rootObject != null)
-        {
-            rootObject.SetActive(flag);
-        }
         if (flag)
         {
             UIGiftNetMsg.Instance.RequestOpenList();
+        }
+        else if (rootObject != null)
+        {
+            rootObject.SetActive(false);
         }
     }
 }
