@@ -314,7 +314,9 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void KitePanelShowsTheStatsWithTheNextLevelsGainsAndTheBlessBar()
         {
-            HeroTests.MakeHero(1, 10);
+            InvGameItem upgradeItems = HeroTests.Item(1, 560001); // three of the kite's upgrade item in the bag
+            upgradeItems.CountOfStack = 3;
+            HeroTests.MakeHero(1, 10).myRoleData.BackpackItems.Add(upgradeItems);
             KiteDatas.KITEDATA_list.Add(new SpriteSetData { m_Atk = 100, m_Def = 50, m_HP = 500, m_MP = 100, m_Crit = 2, m_Dodge = 3, m_nNextMaxExp = 300, m_nNeedCount = 2, m_nNeedMoney = 1000 });
             KiteDatas.KITEDATA_list.Add(new SpriteSetData { m_Atk = 110, m_Def = 55, m_HP = 550, m_MP = 110, m_Crit = 3, m_Dodge = 4 });
             KiteDatas.m_nMaxLevel = 10;
@@ -331,6 +333,7 @@ namespace AssemblyCSharp.Tests
             panel.SetShow(true);
             Assert.True(control.Btn_upgrade.activeSelf);
             Assert.False(control.Btn_upgrade_confirm.activeSelf);
+            Assert.Equal("3", control.lbl_VIPgolde.text);
             control.SetKiteLV(1);
             Assert.StartsWith("Lv.1 Paper Kite", control.lbl_kite_title.text);
             Assert.Equal(string.Format(GameConfig.GetString("EQUIP_PROPERTY_ATK_VALUE"), 100), control.lbl_kite_explain1.text.Split('\n')[0]);
