@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -23,6 +24,8 @@ namespace AssemblyCSharp.Tests
                 typeof(SoundManager).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             ButtonTitleSettings.screen = ButtonTitleSettings.TITLE_STYLE.GAMESETTING;
             GameConfig.Instance.SetCurQuality(GameConfig.E_GRAPHIC_QUALITY.E_MID);
+            PlayerInput.ms_active = true;
+            RoleLoginDataHandle.Instance.ClearData();
             base.Dispose();
         }
 
@@ -72,6 +75,34 @@ namespace AssemblyCSharp.Tests
             Host.Run(61);
             Assert.True(RunUntil(() => LastSent(179) != null, 10));
             Assert.Equal(101, LastSent(179).Parameters[1]); // back to the town
+        }
+
+        // Dead in map 201, where a new player first goes: the revive asks for diamonds; once the bag holds a revive potion
+        // the revive uses it, and the forced revive of a wild map asks to use it.
+        [Fact]
+        public void DeathInTheFirstStoryMapAsksForDiamondsThenUsesTheRevivePotionOfTheBag()
+        {
+            EnterTheMainCity();
+            EnterMap(201);
+            GameUIMessageBox box = PlaceMessageBox(); // with its yes/no buttons, which the start's table does not give its box
+            PlayerController player = Hero.MyHero.heroController;
+            player.DoDie();
+            player.SendMessage("DieAniEnd"); // the die animation's event
+            GameUIDeath death = GameUIDeath.Instance;
+            Assert.True(death.m_uiRoot.activeSelf);
+            death.m_btnRevive.SendMessage("OnClick");
+            Assert.Equal("Pay 300 diamonds to revive here?", box.m_txtContent.text);
+
+            Hashtable potion = new Hashtable { { (byte)ITEM_OP_PARAM.PARAM_ITEM_UID, 901 }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BASEUID, 888888 },
+                { (byte)ITEM_OP_PARAM.PARAM_ITEM_COUNTOFSTACK, 1 }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BINDFLAG, 0 }, { (byte)2, 2 }, { (byte)3, 0 } };
+            Answer(180, new Dictionary<byte, object> { { 0, (byte)1 }, { 15, new Hashtable { { 1, potion } } } });
+            Assert.True(RunUntil(() => Hero.MyHero.HadRevivePotion()));
+            death.m_btnRevive.SendMessage("OnClick");
+            Assert.Equal((byte)1, HeroTests.Sent(167).Parameters[0xF4]); // the potion, not diamonds
+
+            death.SetDeathUI(GameUIDeath.E_DEATH_TYPE.E_WILD); // as a wild map shows it (the map table has none)
+            death.m_btnForceRevive.SendMessage("OnClick");
+            Assert.Equal("Use a revive potion to revive here?", box.m_txtContent.text);
         }
 
         [Fact]

@@ -57,8 +57,7 @@ namespace AssemblyCSharp.Tests
         public void LoadingScreenLoadsTheMapsSceneBundleThenTheScene()
         {
             GameConfig.CreateInstance();
-            Host.RegisterScene("Loading", typeof(LoadingController));
-            Host.RegisterScene("SC003_B");
+            RegisterScenes(); // the map's scene as the start has it, not one left empty for the tests after
             WriteBundle("SC/SC003_B.unity3d");
 
             GameSceneManager.GoToSceneByMapID(201); // story map: scene 201, SC003_B
