@@ -60,7 +60,7 @@ public static class Program
         new[] { "UIDetailDisableTween.table1_detail,table2_detail,table3_detail,table4_detail,table5_detail,table7_fix,table9_detail," +
             "table10_detail,table7_godbless_detail", "UILabel" },
         new[] { "PlayerAnimation.AniSets*1" }, new[] { "AnimationSet.AniClip" },
-        new[] { "GameUIZone.freshMail", "TweenScale" },
+        new[] { "GameUIZone.freshMail", "TweenScale" }, new[] { "UIGoftPanel.goPanels*3" },
         new[] { "GameUIMainMenu.m_dummy", "BoxCollider" }, new[] { "GameUIShop.m_dummy", "BoxCollider" },
         new[] { "GameUIExchange.m_dummy", "BoxCollider" }, new[] { "GuildOnlineShop.m_dummy", "BoxCollider" },
         new[] { "GameUIEquipment.m_ChtDummy", "BoxCollider" }, new[] { "GameUILook.dummy", "BoxCollider" },
@@ -95,7 +95,7 @@ public static class Program
     static readonly string[][] Templates =
     {
         new[] { "ServerItemGrid.m_template", "UIServerItemSlot" }, new[] { "CharacterGrid.m_template", "LockerRoleDummy" },
-        new[] { "CharacterFacegrids.temp_face", "temp_face_btn" },
+        new[] { "CharacterFacegrids.temp_face", "temp_face_btn" }, new[] { "ButtonPanelManger.buttonPrefab", "ButtonGoft" },
         new[] { "OnlineShopGrid.m_template", "UIShopItemSlot" }, new[] { "LevelInfoGrid.m_template", "UIMapLevelSlot" },
         new[] { "TaskListGrid.m_template", "UITaskItemSlot" }, new[] { "AuctionGrid.m_template", "UIAuctionItem" },
         new[] { "FriendListGrid.m_template", "UIFriendItemSlot" }, new[] { "TaskDailyGrid.m_template", "UITaskDailySlot" },
@@ -125,6 +125,12 @@ public static class Program
         // the create-role screen's button of the first role
         Host.RegisterField(typeof(GameUICharacter), "Btn_role1", 1, new[] { typeof(LockerRoomButtonRoleType) }, null,
             button => button.GetComponent<LockerRoomButtonRoleType>().RoleType = 1);
+        // the gift centre's page, hidden till opened, with its tabs (the first recharge gift's shown first)
+        Host.RegisterField(typeof(UIGoftPanel), "rootObject", 1, new[] { typeof(ButtonPanelManger) }, null, root =>
+        {
+            root.SetActive(false);
+            root.GetComponent<ButtonPanelManger>().initShowType = 1;
+        });
         // the clip panel around the role screen's face strip (the strip's own children are its face buttons)
         Host.RegisterField(typeof(CharacterFacegrids), "panel_face", 1, new[] { typeof(UIPanel) }, null,
             panel => panel.transform.parent = panel.transform.parent.parent);

@@ -42,7 +42,7 @@ public class UIGoftPanel : MonoBehaviour
 
     public void SetShow(bool flag)
     {
-        if (rootObject != null)
+        if (rootObject != null && !flag) // shown when the open list has come (UIGiftNetMsg), with that list's tabs
         {
             rootObject.SetActive(flag);
         }
