@@ -53,6 +53,12 @@ public static class Program
     static readonly string[][] Fields =
     {
         new[] { "PlayerDress.WeaponPoses*1" }, new[] { "PlayerDress.m_DefaultDress*8" }, new[] { "PlayerDress.m_CurentDress*8" },
+        new[] { "GameUIEquipProperty.Tween1", "UITable", "UIDetailDisableTween" }, new[] { "GameUIEquipProperty.Tween2", "UITable", "UIDetailDisableTween" },
+        new[] { "UIDetailDisableTween.table1_detail", "UILabel" }, new[] { "UIDetailDisableTween.table2_detail", "UILabel" },
+        new[] { "UIDetailDisableTween.table3_detail", "UILabel" }, new[] { "UIDetailDisableTween.table4_detail", "UILabel" },
+        new[] { "UIDetailDisableTween.table5_detail", "UILabel" }, new[] { "UIDetailDisableTween.table7_fix", "UILabel" },
+        new[] { "UIDetailDisableTween.table9_detail", "UILabel" }, new[] { "UIDetailDisableTween.table10_detail", "UILabel" },
+        new[] { "UIDetailDisableTween.table7_godbless_detail", "UILabel" },
     };
 
     // Registers the scenes and prefabs with the host (the tests register them the same way).

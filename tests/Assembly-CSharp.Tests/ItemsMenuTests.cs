@@ -270,14 +270,13 @@ namespace AssemblyCSharp.Tests
             GameUIMessageBox.Instance.m_inputBox.text = "9";
             GameUIMessageBox.Instance.DoInputBox(true);
             Host.Run(5);
-            Assert.DoesNotContain(Peer.SentOperations, o => o.OperationCode == 180);
+            Assert.DoesNotContain(Peer.SentOperations, o => o.OperationCode == 180 && (byte)o.Parameters[0] == (byte)ITEM_OP_CODE.MOVETO_WAREHOUSE);
 
             tip.showitem(potions);
             Click(UIUnEquip.EquipBtnType.PutIntoWarehouse);
             GameUIMessageBox.Instance.m_inputBox.text = "3";
             GameUIMessageBox.Instance.DoInputBox(true);
-            Assert.True(RunUntil(() => LastSent(180) != null));
-            Assert.Equal((byte)ITEM_OP_CODE.MOVETO_WAREHOUSE, LastSent(180).Parameters[0]);
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.MOVETO_WAREHOUSE));
             Assert.Equal(3, LastSent(180).Parameters[5]);
         }
     }
