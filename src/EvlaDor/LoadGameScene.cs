@@ -17,7 +17,7 @@ public class LoadGameScene : MonoBehaviour
 	
 	void Start ()
 	{        
-		
+		MultiplayManager.Instance.onMPEvent += OnMPEventHandler;
 		StartCoroutine(LoadBasicItem());
 		
 		StartCoroutine(LoadNPC());
@@ -120,19 +120,48 @@ public class LoadGameScene : MonoBehaviour
 		 yield return new WaitForFixedUpdate();
 	}
 
-	// the local role's body from its role bundle (the asset index as InGameDummy counts it), attached to Hero with its input
+	void OnDestroy()
+	{
+		MultiplayManager.Instance.onMPEvent -= OnMPEventHandler;
+	}
+
+	// another player who joins the room gets his body, without the local player's input, where the room's events find it
+	void OnMPEventHandler(MPEventArgs args)
+	{
+		if (args.Type != MPETypes.PLAYER_JOIN)
+			return;
+		Player player = MultiplayManager.Instance.GetPlayerByID(args.UID);
+		StartCoroutine(LoadRole(player.RoleType, player.myRoleData.Sex, body =>
+		{
+			Destroy(body.GetComponent<PlayerInput>());
+			body.GetComponent<RoleData>().RoleID = args.UID;
+			body.transform.position = new Vector3(player.PosX, 0, player.PosZ);
+			RoomObjectController.Instance.ObjectGameObject(args.UID, body, ROOMOBJ_TYPE.OBJ_TYPE_PLAYER);
+		}));
+	}
+
+	// the local role's body, attached to Hero with its input and handed to the room
 	IEnumerator LoadHero()
 	{
-		int nAssetId = (Hero.MyHero.RoleType - 1) * 2 + Hero.MyHero.Sex + 1021;
+		return LoadRole(Hero.MyHero.RoleType, Hero.MyHero.Sex, heroObj =>
+		{
+			Hero.MyHero.heroObj = heroObj;
+			Hero.MyHero.SetPlayerController(heroObj.GetComponent<PlayerController>());
+			heroObj.GetComponent<PlayerInput>().CreateInputObject(Hero.MyHero.RoleType, Resources.Load("Joystick") as GameObject, Resources.Load("Touchpad") as GameObject);
+			RoomObjectController.Instance.ObjectGameObject(Hero.MyHero.myRoleData.RoleID, heroObj, ROOMOBJ_TYPE.OBJ_TYPE_PLAYER);
+		});
+	}
+
+	// a role's body from its role bundle (the asset index as InGameDummy counts it)
+	IEnumerator LoadRole(int nRoleType, int nSex, System.Action<GameObject> onLoad)
+	{
+		int nAssetId = (nRoleType - 1) * 2 + nSex + 1021;
 		AssetHolder.Instance.PrepareRoleAsset(nAssetId);
 		while (AssetHolder.Instance.GetRolePre(nAssetId) == null)
 		{
 			yield return new WaitForFixedUpdate();
 		}
-		GameObject heroObj = Instantiate(AssetHolder.Instance.GetRolePre(nAssetId)) as GameObject;
-		Hero.MyHero.heroObj = heroObj;
-		Hero.MyHero.SetPlayerController(heroObj.GetComponent<PlayerController>());
-		heroObj.GetComponent<PlayerInput>().CreateInputObject(Hero.MyHero.RoleType, Resources.Load("Joystick") as GameObject, Resources.Load("Touchpad") as GameObject);
+		onLoad(Instantiate(AssetHolder.Instance.GetRolePre(nAssetId)) as GameObject);
 	}
 	
 	void LoadMonsterPos(string path)

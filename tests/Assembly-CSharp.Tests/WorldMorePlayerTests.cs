@@ -67,8 +67,11 @@ namespace AssemblyCSharp.Tests
     {
         internal const int Stand = 0, Run = 1, Attack = 10, Skill = 11, Die = 20;
 
+        MultiplayManager.OnEventHandler m_OnMPEvent;
+
         public override void Dispose()
         {
+            MultiplayManager.Instance.onMPEvent -= m_OnMPEvent;
             Game.Instance.IsNetGame = false;
             PlayerInput.ms_active = true;
             Hero.MyHero.MP = 0;
@@ -78,6 +81,9 @@ namespace AssemblyCSharp.Tests
             RoomObjectController.Instance.Clear();
             KiteDatas.Kite_RoleID_list.Clear();
             KiteSkillConfig.m_KiteSkill_List.Remove(9100);
+            GameUISettings.mAutoAim = 0; // what the way in from the start leaves: the settings read at login, the role, the hero
+            RoleLoginDataHandle.Instance.ClearData();
+            Hero.mInstance = null;
             base.Dispose();
         }
 
@@ -306,6 +312,47 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(9, other.m_buffCtrl.GetBuff(3).m_Releaser);
             Relayed(E_EV_TYPE.EV_PLAYER_BUFF_REMOVE, 8, new Hashtable { { (byte)99, 8 }, { (byte)97, 3 } });
             Assert.True(RunUntil(() => other.m_buffCtrl.GetBuff(3) == null, 10));
+        }
+
+        // In the forest road entered from the start, the room lists another player (8), the server details him: the game
+        // makes his body, his relayed move and skill and a message about a monster he runs reach them, and his removal
+        // tells that he left.
+        [Fact]
+        public void AnotherPlayersDetailMakesHisBodyWhichHisEventsReachUntilHeLeavesTheRoom()
+        {
+            List<MPETypes> events = new List<MPETypes>();
+            m_OnMPEvent = args => events.Add(args.Type);
+            MultiplayManager.Instance.onMPEvent += m_OnMPEvent;
+            EnterTheMainCity();
+            EnterMap(201);
+            Place<RegionManager>(); // the map's spawner
+            // the room's objects: the hero 55 in region 1, group 1, and player 8 in region 1; then 8's detail
+            Answer(177, new Dictionary<byte, object> { { 244, (byte)0 }, { 1, 55 }, { 3, 1 }, { 4, 1 }, { 5, new Hashtable { { 8, 1 } } } });
+            Hashtable dress = new Hashtable { { 1, 0 }, { 2, 0 }, { 3, 0 }, { 4, 0 }, { 5, 0 }, { 6, 0 }, { 7, 0 }, { 8, 0 } };
+            Answer(177, new Dictionary<byte, object> { { 244, (byte)1 }, { 2, 8 }, { 6, (byte)ROOMOBJ_TYPE.OBJ_TYPE_PLAYER }, { 7, 10f }, { 8, 4f }, { 9, 1 }, { 5, new Hashtable
+                { { (byte)9, 2 }, { (byte)10, "Bob" }, { (byte)11, 0 }, { (byte)12, 1 }, { (byte)13, 300 }, { (byte)14, 400 }, { (byte)25, 0 }, { (byte)26, dress }, { (byte)27, 0 } } } });
+            Assert.True(RunUntil(() => RoomObjectController.Instance.GetObjectGameObject(8) != null, 60));
+            GameObject body = RoomObjectController.Instance.GetObjectGameObject(8);
+            Assert.Equal("RO1024(Clone)", body.name); // a woman of role 2
+            Assert.Equal(new Vector3(10, 0, 4), body.transform.position);
+            Assert.Null(body.GetComponent<PlayerInput>());
+            Assert.False(body.GetComponent<RoleData>().IsMaster);
+
+            PlayerController other = body.GetComponent<PlayerController>();
+            other.m_Skills = new[] { new SkillInfo { m_nSkId = 1002, m_Ani0Id = Skill } }; // his skill, as his role holds it
+            Relayed(E_EV_TYPE.EV_MOVE, 8, new Hashtable { { (byte)46, new float[] { 20, 4, 0, 1, 0, 0 } } });
+            Assert.True(RunUntil(() => body.transform.position == new Vector3(20, 0, 4), 10));
+            Relayed(E_EV_TYPE.EV_PLAYER_SKILL, 8, new Hashtable { { (byte)8, 1002 }, { (byte)9, new float[3] } });
+            Assert.True(RunUntil(() => other.m_PlayerAni.m_newState == Skill, 10));
+            Health monster = Monster(501, new Vector3(20, 0, 6)); // a monster he runs, as the room lists it
+            InRoom(monster, ROOMOBJ_TYPE.OBJ_TYPE_MONSTER);
+            Relayed(E_EV_TYPE.EV_MONSTER_HP, 8, new Hashtable { { (byte)85, 501 }, { (byte)81, 30 }, { (byte)87, 0 }, { (byte)88, 0 } });
+            Assert.True(RunUntil(() => monster.m_Attacker == body, 10));
+
+            Peer.ServerEvent(new EventData { Code = (byte)ROOM_C_S_SUBOPEAR_TYPE.ERCS_OBJECT_REMOVE_NEW, Parameters = { { 2, 8 } } });
+            Assert.True(RunUntil(() => events.Contains(MPETypes.PLAYER_LEAVE), 10));
+            Assert.True(body == null);
+            Assert.Null(MultiplayManager.Instance.GetPlayerByID(8));
         }
 
         [Fact]
