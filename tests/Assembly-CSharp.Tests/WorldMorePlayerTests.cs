@@ -355,6 +355,16 @@ namespace AssemblyCSharp.Tests
             Assert.Null(MultiplayManager.Instance.GetPlayerByID(8));
         }
 
+        // Joining a PVP room (op 179 into the arena's waiting map 602): the hero in the room opens the room panel.
+        [Fact]
+        public void EnteringThePvpRoomMapShowsTheRoomPanel()
+        {
+            EnterTheMainCity();
+            EnterMap(602);
+            Assert.True(RunUntil(() => GameUIPVPInRoom.Instance != null && GameUIPVPInRoom.Instance.m_Root.activeSelf, 10));
+            Assert.Equal((byte)FREERACE_CMD.EFREECMD_ROOMINFO, LastSent((byte)Operation.FREERACE).Parameters[0]);
+        }
+
         [Fact]
         public void KiteCastFromTheRoomPlaysItsEffectOnThatPlayersKite()
         {
