@@ -31,6 +31,7 @@ namespace AssemblyCSharp.Tests
         {
             Game.Instance.Disconnect();
             Game.Instance.IsEnterLoginYYY = Game.Instance.IsEnterLoginServer = Game.Instance.IsEnterGameServer = false;
+            GameUISettings.mAutoAim = 0; // as the settings panel reads it at login
             Host.Reset();
             MsgReceiveQueue.Instance.ClearData();
             MultiplayManager.Instance.UpdateEvent();
