@@ -25,7 +25,6 @@ namespace AssemblyCSharp.Tests
             ButtonTitleSettings.screen = ButtonTitleSettings.TITLE_STYLE.GAMESETTING;
             GameConfig.Instance.SetCurQuality(GameConfig.E_GRAPHIC_QUALITY.E_MID);
             PlayerInput.ms_active = true;
-            RoleLoginDataHandle.Instance.ClearData();
             base.Dispose();
         }
 

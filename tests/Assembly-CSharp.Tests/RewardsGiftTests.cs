@@ -15,7 +15,6 @@ namespace AssemblyCSharp.Tests
         public override void Dispose()
         {
             UIGiftNetMsg.Instance.ClearData();
-            RoleLoginDataHandle.Instance.ClearData();
             base.Dispose();
             Hero.mInstance = null;
         }

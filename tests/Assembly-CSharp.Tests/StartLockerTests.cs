@@ -12,7 +12,6 @@ namespace AssemblyCSharp.Tests
     {
         public override void Dispose()
         {
-            RoleLoginDataHandle.Instance.ClearData();
             Hero.MyHero.LastLoginMapID = Hero.MyHero.LoginPublicMapID = 0;
             base.Dispose();
         }

@@ -81,7 +81,6 @@ namespace AssemblyCSharp.Tests
             RoomObjectController.Instance.Clear();
             KiteDatas.Kite_RoleID_list.Clear();
             KiteSkillConfig.m_KiteSkill_List.Remove(9100);
-            RoleLoginDataHandle.Instance.ClearData();
             Hero.mInstance = null;
             base.Dispose();
         }
