@@ -15,7 +15,7 @@ public static class Program
     // each set up by LoadGameScene.
     static readonly string[][] Scenes =
     {
-        new[] { "Ayala", "NetMsgHandler", "AssetHolder", "GameUIUpdater", "GameUILogin", "GameUIServerSelector", "GameUICharacter",
+        new[] { "Ayala", "NetMsgHandler", "AssetHolder", "SoundManager", "GameUIUpdater", "GameUILogin", "GameUIServerSelector", "GameUICharacter",
             "GameUIMessageBox", "GameUISettings", "GameLoginRoot" },
         new[] { "Loading", "LoadingController" },
         new[] { "PublicZone_new", "PublicZoneController", "LoadGameScene", "usePhoton" },
@@ -41,25 +41,27 @@ public static class Program
         "GameUITeamGame", "GameUISurvivalSkill", "GameUIRoleSoulCD", "GameUISurvivalViewReward", "GameUISurvivalAward", "GameUILevelReward",
         "FPSShowControl", "FormGuild", "FormBaseInfo", "FormBaseInfo_TabB", "CtrlButton_GuildMember", "FormCommon", "FormHoly",
         "FormGuildCreate", "FormBaseInfo_Tab_Holy", "FormGuildBaseInfo_TabA", "FormGuildBaseInfo_TabB_Detail", "FormHandleApplication",
-        "FormBaseInfoTabCtrl", "GuildOnlineShop"
+        "FormBaseInfoTabCtrl", "GuildOnlineShop", "GameUIItemAward", "GameUILook", "ChatSystemMain", "CenterIcon", "UIEquipmentSlot",
+        "Kite_skillGrids"
     };
     static readonly string[] HudPanels =
     {
-        "GameUIDeath", "GameUIScore", "GameUIItemAward", "GameUILook", "UIGuildInWaiting", "GameUIPVPResult",
-        "GameUISurvivalWin", "GameUISurvivalLose", "GameUITextLog", "UITeachingMain", "UIPushTextShow", "HelpTransformMain"
+        "GameUIDeath", "GameUIScore", "UIGuildInWaiting", "GameUIPVPResult", "GameUISurvivalWin", "GameUISurvivalLose",
+        "GameUITextLog", "UITeachingMain", "UIPushTextShow", "HelpTransformMain", "GameUITicket"
     };
     static readonly string[] Body =
         { "RoleData", "Health", "PlayerController", "CharacterMovementMotor", "PlayerAnimation", "PlayerDress", "BuffController" };
 
     // What a script's fields hold where the code reads parts through them: "Script.field,field" ("*N": arrays of N), then
-    // the scripts on the child that fills each, and after "/" the scripts each on a child of its own.
+    // the scripts on the child that fills each ("field=value": a value of one of them, such as a button's type), and after
+    // "/" the scripts each on a child of its own.
     static readonly string[][] Fields =
     {
         new[] { "PlayerDress.WeaponPoses*1" }, new[] { "PlayerDress.m_DefaultDress,m_CurentDress*8" },
         new[] { "GameUIEquipProperty.Tween1,Tween2", "UIDetailDisableTween", "UITable" },
         new[] { "UIDetailDisableTween.table1_detail,table2_detail,table3_detail,table4_detail,table5_detail,table7_fix,table9_detail," +
             "table10_detail,table7_godbless_detail", "UILabel" },
-        new[] { "PlayerAnimation.AniSets*1" }, new[] { "AnimationSet.AniClip" },
+        new[] { "PlayerAnimation.AniSets*2" }, new[] { "PlayerController.m_Attacks*1" }, new[] { "AnimationSet.AniClip" },
         new[] { "GameUIZone.freshMail", "TweenScale" }, new[] { "UIGoftPanel.goPanels*3" },
         new[] { "GameUIMainMenu.m_dummy", "BoxCollider" }, new[] { "GameUIShop.m_dummy", "BoxCollider" },
         new[] { "GameUIExchange.m_dummy", "BoxCollider" }, new[] { "GuildOnlineShop.m_dummy", "BoxCollider" },
@@ -82,8 +84,11 @@ public static class Program
         new[] { "GameUIMelee.m_gRooms", "UIGrid" },
         new[] { "GameUICharacter.m_face_table", "CharacterFacegrids", "UITable" },
         new[] { "GameUISettings.m_boxs,m_fpsboxs*3" }, new[] { "UILoadingRoot.m_loadingSprites*1" },
-        new[] { "LockerAnimation.m_ShowPose,m_Stand" }, new[] { "GameUICharacter.herofaces*1", "chooseFaceBtn" },
-        new[] { "GameUICharacter.face_check*1" },
+        new[] { "LockerAnimation.m_ShowPose,m_Stand" }, new[] { "GameUICharacter.herofaces*3", "chooseFaceBtn" },
+        new[] { "GameUICharacter.face_check*3" }, new[] { "SplashController.m_SplashPics*1", "SplashButton" },
+        new[] { "GameUIHUD.m_SkillBtns*5", "UIPlayerSkillSlot" }, new[] { "GameUIHUD.m_QuickDrug*2", "UISkillSlot" },
+        new[] { "GameUISkill.m_learnButton", "mType=TRYBUY" }, new[] { "GameUITalent.m_addButton", "mType=TALENTADD" },
+        new[] { "GameUIEquipment.m_willUseButton", "mType=USEITEMYES" },
         // list grids, laid out by their UIGrid
         new[] { "GameUIServerSelector.m_serverItemGrid", "UIGrid" }, new[] { "GameUIShop.m_grid", "UIGrid" },
         new[] { "GameUILevelSelector.m_grid", "UIGrid" }, new[] { "GameUITaskList.m_grid", "UIGrid" },
@@ -100,6 +105,8 @@ public static class Program
         new[] { "TaskListGrid.m_template", "UITaskItemSlot" }, new[] { "AuctionGrid.m_template", "UIAuctionItem" },
         new[] { "FriendListGrid.m_template", "UIFriendItemSlot" }, new[] { "TaskDailyGrid.m_template", "UITaskDailySlot" },
         new[] { "ExchangeGrid.m_template", "ExchangeItemSlot" }, new[] { "UIKakaoGamePlayerGrid.m_template", "UIKakaoGamePlayerSlot" },
+        new[] { "Kite_skillGrids.m_template", "KiteSkillSlot" }, new[] { "GameLogicController.TextStylePre", "ExpEffect" },
+        new[] { "GameLogicController.ItemNamePanel", "ShowName" },
     };
 
     // Registers the scenes and prefabs with the host (the tests register them the same way).
@@ -109,9 +116,11 @@ public static class Program
         {
             string[] name = entry[0].Split('.', '*');
             int parts = Array.IndexOf(entry, "/");
+            string[] values = entry.Where(e => e.Contains("=")).ToArray();
             foreach (string field in name[1].Split(','))
                 Host.RegisterField(Script(name[0]), field, name.Length > 2 ? int.Parse(name[2]) : 1,
-                    Scripts(entry.Skip(1).TakeWhile(e => e != "/")), Scripts(parts < 0 ? new string[0] : entry.Skip(parts + 1)));
+                    Scripts(entry.Skip(1).TakeWhile(e => e != "/").Except(values)), Scripts(parts < 0 ? new string[0] : entry.Skip(parts + 1)),
+                    values.Length == 0 ? null : (Action<GameObject>)(child => SetValues(child, values)));
         }
         foreach (string[] entry in Templates)
         {
@@ -142,18 +151,49 @@ public static class Program
         Host.RegisterCamera("Ayala", typeof(Camera));
         Host.RegisterCamera("PublicZone_new", typeof(Camera), typeof(CameraController));
         Host.RegisterCamera("*", typeof(Camera), typeof(CameraController));
-        Host.RegisterPrefab("RealCommon", Scripts(new[] { "AssetHolder", "GameLogicController", "ObjCahe" }));
-        Host.RegisterPrefab("UIRootPublicZone", Scripts(new[] { "GameUIRoot", "GameUIMainMenu" }), Scripts(MenuPanels));
-        Host.RegisterPrefab("UIRootHUD", Scripts(new[] { "GameUIRoot", "GameUIHUD", "GameUIMainMenu" }), Scripts(MenuPanels.Concat(HudPanels)));
+        Host.RegisterPrefab("RealCommon", Scripts(new[] { "AssetHolder", "GameLogicController", "ObjCahe", "SoundManager" }));
+        // the kite window's skill grid lays out its rows; the city's task tracker is the city's only
+        Action<GameObject> kiteGrid = root => root.GetComponentsInChildren<Kite_skillGrids>(true)[0].gameObject.AddComponent<UIGrid>();
+        Host.RegisterPrefab("UIRootPublicZone", Scripts(new[] { "GameUIRoot", "GameUIMainMenu" }), Scripts(MenuPanels), kiteGrid);
+        Host.RegisterPrefab("UIRootHUD", Scripts(new[] { "GameUIRoot", "GameUIHUD", "GameUIMainMenu" }),
+            Scripts(MenuPanels.Where(panel => panel != "GameUITaskTrack").Concat(HudPanels)), kiteGrid);
         Host.RegisterPrefab("Joystick", Scripts(new[] { "Joystick" }));
         Host.RegisterPrefab("Touchpad", Scripts(new[] { "RightTouchpad" }));
         for (int role = 1021; role <= 1028; role++)
-            Host.RegisterPrefab("RO" + role, Scripts(Body));
+            Host.RegisterPrefab("RO" + role, Scripts(Body), new Type[0], JoinBody);
+        for (int pet = 30001; pet <= 30012; pet++) // AssetHolder's sprite bundles
+            Host.RegisterPrefab("SP" + pet, Scripts(new[] { "KiteController", "KiteFlyFollow" }));
         for (int locker = 1031; locker <= 1038; locker++)
             Host.RegisterPrefab("RO" + locker, Scripts(new[] { "LockerAnimation", "Animation" }));
         Host.RegisterPrefab("UILoadingRoot", Scripts(new[] { "UILoadingRoot" }));
         for (int material = 501; material <= 504; material++) // AssetHolder's Materials bundles
             Host.RegisterAsset(material.ToString(), typeof(Material));
+    }
+
+    // A role's body is the player's (the tag and layer that triggers and hits read); its clips' events and its death reach its
+    // controller. Its first attack (skill 1001) plays the attack clip (state 1), whose end the controller hears.
+    static void JoinBody(GameObject body)
+    {
+        body.tag = "Player";
+        body.layer = 8;
+        PlayerController controller = body.GetComponent<PlayerController>();
+        PlayerAnimation animation = body.GetComponent<PlayerAnimation>();
+        animation.scriptWithMethodWhenEnd = controller;
+        animation.AniSets[1].nState = controller.m_Attacks[0].m_Ani0Id = 1;
+        animation.AniSets[1].methodWhenEnd = "AttackAniEnd";
+        controller.m_Attacks[0].m_nSkId = 1001;
+        body.GetComponent<Health>().dieSignals = new SignalSender { receivers = new[] { new SignalSender.ReceiverItem { receiver = body, action = "DoDie" } } };
+    }
+
+    // "field=value": the value of that field on the child's script that has it (an enum's value by its name)
+    static void SetValues(GameObject child, string[] values)
+    {
+        foreach (string[] value in values.Select(v => v.Split('=')))
+        {
+            Component script = child.GetComponents<Component>().First(c => c.GetType().GetField(value[0]) != null);
+            System.Reflection.FieldInfo field = script.GetType().GetField(value[0]);
+            field.SetValue(script, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value[1]) : Convert.ChangeType(value[1], field.FieldType));
+        }
     }
 
     static int Main(string[] args)

@@ -125,10 +125,10 @@ public class LoadGameScene : MonoBehaviour
 		MultiplayManager.Instance.onMPEvent -= OnMPEventHandler;
 	}
 
-	// another player who joins the room gets his body where the room's events find it
+	// another player who joins the room gets his body where the room's events find it (the hero has his own)
 	void OnMPEventHandler(MPEventArgs args)
 	{
-		if (args.Type != MPETypes.PLAYER_JOIN)
+		if (args.Type != MPETypes.PLAYER_JOIN || args.UID == Hero.MyHero.myRoleData.RoleID)
 			return;
 		Player player = MultiplayManager.Instance.GetPlayerByID(args.UID);
 		StartCoroutine(LoadRole(player.RoleType, player.myRoleData.Sex, body =>

@@ -20,6 +20,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Type[]> scenes = new Dictionary<string, Type[]>(), cameras = new Dictionary<string, Type[]>();
         static readonly Dictionary<string, Type[][]> prefabs = new Dictionary<string, Type[][]>();
         static readonly Dictionary<string, Type> assets = new Dictionary<string, Type>();
+        static readonly Dictionary<string, Action<GameObject>> joins = new Dictionary<string, Action<GameObject>>();
         static readonly List<string> sceneOrder = new List<string>();
         static string pendingLevel;
         static bool pendingAdditive;
@@ -113,6 +114,8 @@ namespace UnityEngine
                 if (held != null && typeof(Object).IsAssignableFrom(type) && !type.IsAbstract) return Resources.Placeholder(name, type);
                 if (held == null || !type.IsDefined(typeof(SerializableAttribute), false) || type.Assembly == typeof(object).Assembly) return null;
                 object plain = Activator.CreateInstance(type, true);
+                foreach (FieldInfo text in type.GetFields().Where(f => f.FieldType == typeof(string) && f.GetValue(plain) == null))
+                    text.SetValue(plain, ""); // as Unity gives a string it serialises
                 if (depth > 1) FillSceneReferences(plain, owner, depth - 1, null);
                 return plain;
             }
@@ -132,7 +135,8 @@ namespace UnityEngine
                 }
                 if (held.set != null) held.set(child);
             }
-            if (depth > 1) foreach (Component part in parts) FillSceneReferences(part, part, depth - 1, null);
+            // a template is a prefab of its own: its parts are filled as a prefab's are
+            if (depth > 1 || template) foreach (Component part in parts) FillSceneReferences(part, part, template ? 3 : depth - 1, null);
             if (template) foreach (Transform t in child.GetComponentsInChildren<Transform>(true)) Unregister(t.gameObject);
             if (type == typeof(GameObject)) return child;
             return parts.Count > 0 && type != typeof(Transform) && type != typeof(Component) ? (object)parts[0] : child.transform;
@@ -172,7 +176,14 @@ namespace UnityEngine
         // scripts on its root object, and each part script on a child of its own.
         public static void RegisterPrefab(string prefabName, Type[] rootScripts, params Type[] partScripts)
         {
+            RegisterPrefab(prefabName, rootScripts, partScripts, null);
+        }
+
+        // The same, with the joins that the prefab holds (a field that names a sibling script, the tag and layer) set by join.
+        public static void RegisterPrefab(string prefabName, Type[] rootScripts, Type[] partScripts, Action<GameObject> join)
+        {
             prefabs[prefabName] = new[] { rootScripts, partScripts };
+            if (join != null) joins[prefabName] = join; else joins.Remove(prefabName);
             Resources.Forget(prefabName);
         }
 
@@ -191,6 +202,8 @@ namespace UnityEngine
                 all.Add(child.AddComponent(part));
             }
             foreach (Component script in all) FillSceneReferences(script, script, 3, all);
+            Action<GameObject> join;
+            if (joins.TryGetValue(name, out join)) join(prefab);
             foreach (GameObject go in prefab.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject)) Unregister(go);
             return prefab;
         }

@@ -106,6 +106,8 @@ namespace AssemblyCSharp.Tests
             RegisterScenes();
             GameLoginRoot.ms_finishLoad = false;
             Host.Place(typeof(SplashController));
+            Assert.True(RunUntil(() => SplashController.Instance.m_SplashPicsPanel.activeSelf, 90));
+            SplashController.Instance.m_SplashPics[0].SendMessage("OnClick"); // the splash picture tapped
             Assert.True(RunUntil(() => GameUILogin.Instance != null && GameLoginRoot.Instance != null, 120));
             Host.Run(5);
             GameUILogin.Instance.mTxtAcount.text = "hero01";

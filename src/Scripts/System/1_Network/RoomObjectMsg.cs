@@ -609,7 +609,7 @@ public class RoomObjectMsg
         GameObject objHero = RoomObjectController.Instance.GetObjectGameObject(nObjID);
 
         //是否已经存在Human
-        if (objHero == null)
+        if (objHero == null || nObjID == Hero.MyHero.myRoleData.RoleID)
         {
             MultiplayManager.Instance.AddPlayer(player);
             if (Hero.MyHero.GetGameMapType() == (int)MapType.GM_PVPFIELD_MAP)
