@@ -48,7 +48,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void MainMenuAndHudOpenEveryStateInTheCityAndInTheForestRoad()
         {
-            string[] unprepared = { "HeroBackpack.GetItemByIndex", "GameUIGaQia.SetCoin", "GameUIDialog.Refresh", "Hero.DoAutoWayToNpc", "GameUIScore.Refresh" };
+            string[] unprepared = { "HeroBackpack.GetItemByIndex", "GameUIGaQia.SetCoin", "GameUIDialog.Refresh", "GameUIScore.Refresh" };
             TextWriter console = Console.Out;
             StringWriter log = new StringWriter();
             Console.SetOut(log);

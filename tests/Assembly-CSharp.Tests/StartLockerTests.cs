@@ -95,9 +95,9 @@ namespace AssemblyCSharp.Tests
         }
 
         // The create-role screen loads the eight locker models under its role panel: the first role's male model stands in its
-        // place, the others wait out of sight, and the first role's button is the one selected.
+        // place, the others wait out of sight, and the first role's button is the one selected. The face chosen is sent.
         [Fact]
-        public void CreateRoleScreenLoadsTheLockerModelsAndShowsTheFirstRole()
+        public void CreateRoleScreenLoadsTheLockerModelsShowsTheFirstRoleAndSendsTheFaceChosen()
         {
             PlaceLockerRoom();
             GameUICharacter.Instance.SetCurStatue(GameUICharacter.E_UISTATUS.E_STATUS_CREATE);
@@ -108,6 +108,16 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(Vector3.zero, models[0].transform.localPosition);
             Assert.All(models.Skip(1), m => Assert.Equal(new Vector3(99, 99, -99), m.transform.localPosition));
             Assert.True(LockerRoomButtonRoleType.m_allSlots[1].m_selected.activeSelf);
+
+            GameUICharacter screen = GameUICharacter.Instance;
+            Assert.Equal("Warrior_Boy_3", screen.herofaces[2].spriteName);
+            screen.herofaces[2].SendMessage("OnClick");
+            Assert.True(screen.face_check[2].enabled);
+            Assert.False(screen.face_check[0].enabled);
+            screen.mRoleName.text = "Bob";
+            screen.OnBtnCreateRole();
+            Assert.True(RunUntil(() => LastSent(246) != null));
+            Assert.Equal(2, LastSent(246).Parameters[24]);
         }
 
         [Fact]

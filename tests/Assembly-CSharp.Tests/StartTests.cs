@@ -17,17 +17,22 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void SplashShowsTheLogoThenLoadsTheLoginScene()
+        public void SplashShowsTheLogoThenItsPictureWhoseTapLoadsTheLoginScene()
         {
+            RegisterScenes();
             GameObject splash = Host.Place(typeof(SplashController));
             SplashController script = splash.GetComponent<SplashController>();
             Assert.True(script.m_LogoPanel.activeSelf);
             Assert.False(script.m_SplashPicsPanel.activeSelf);
 
             Host.Run(30); // one second: still the logo
-            Assert.Equal("", Application.loadedLevelName);
+            Assert.False(script.m_SplashPicsPanel.activeSelf);
 
-            Host.Run(40); // past two seconds: no splash pictures, so on to the login scene
+            Host.Run(40); // past two seconds: the first time, the splash picture, till it is tapped
+            Assert.True(script.m_SplashPics[0].activeSelf);
+            Assert.Equal("", Application.loadedLevelName);
+            script.m_SplashPics[0].SendMessage("OnClick");
+            Host.Run(1);
             Assert.Equal("Ayala", Application.loadedLevelName);
             Assert.Equal(1, PlayerPrefs.GetInt("SAV_FIRSTSPLASH", 0));
         }

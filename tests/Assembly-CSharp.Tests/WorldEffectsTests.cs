@@ -69,11 +69,8 @@ namespace AssemblyCSharp.Tests
         public void HeroHpChangeFloatsTheNumberOverTheHero()
         {
             Hero.MyHero.heroObj = new GameObject("hero");
-            GameLogicController world = Place<GameLogicController>();
-            GameObject text = Inactive("TextStyle");
-            text.AddComponent<ExpEffect>();
-            new GameObject("label").AddComponent<UILabel>().transform.parent = text.transform;
-            world.TextStylePre = text;
+            RegisterScenes();
+            Object.Instantiate(Resources.Load("RealCommon")); // its floating number's prefab
 
             Hero.MyHero.SetHPWithEffect(-120, true);
 

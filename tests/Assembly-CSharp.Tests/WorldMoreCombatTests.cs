@@ -28,12 +28,7 @@ namespace AssemblyCSharp.Tests
             Connect();
             Place<NetMsgHandler>();
             PlayerController player = WorldMorePlayerTests.Player(7);
-            GameLogicController world = Place<GameLogicController>();
-            GameObject text = new GameObject("TextStyle");
-            text.SetActive(false);
-            text.AddComponent<ExpEffect>();
-            new GameObject("label").AddComponent<UILabel>().transform.parent = text.transform;
-            world.TextStylePre = text;
+            Object.Instantiate(Resources.Load("RealCommon")); // its floating number's prefab
             Health boss = WorldMorePlayerTests.Monster(501, new Vector3(0, 0, 3));
             boss.HpLostPos = new GameObject("HpLostPos").transform;
             boss.IsEndMonster = true;
@@ -50,7 +45,7 @@ namespace AssemblyCSharp.Tests
             });
             Assert.True(RunUntil(() => boss.realHealth == 880, 10));
             Assert.Equal(0.88f, Hero.MyHero.BossHPLine);
-            ExpEffect shown = (ExpEffect)Object.FindObjectsOfType(typeof(ExpEffect)).Single(e => ((ExpEffect)e).gameObject != text);
+            ExpEffect shown = (ExpEffect)Object.FindObjectOfType(typeof(ExpEffect));
             Assert.Equal("-120", shown.m_Label.text);
             Assert.Equal(Color.yellow, shown.m_Label.color); // critical
             boss.OnNetDamage(50, 0, 1, true);

@@ -94,33 +94,27 @@ namespace AssemblyCSharp.Tests
             };
         }
 
-        // A player as its prefab wires it: controller, motor, animation player, health and buffs on one body.
+        // A player's body from the start's role bundle (its joins as the bundle holds them), with the role's clips and skills.
         internal static PlayerController Player(int roleId, bool master = true)
         {
             if (AssetHolder.Instance == null) Place<AssetHolder>();
-            GameObject body = new GameObject("Player") { tag = "Player", layer = 8 };
-            body.SetActive(false);
-            body.AddComponent<CharacterController>();
-            RoleData role = body.AddComponent<RoleData>();
+            RegisterScenes();
+            GameObject prefab = (GameObject)Resources.Load("RO1021");
+            prefab.SetActive(false);
+            GameObject body = (GameObject)Object.Instantiate(prefab);
+            prefab.SetActive(true);
+            RoleData role = body.GetComponent<RoleData>();
             if (master) role.DataRaw = Hero.MyHero.myRoleData = new RoleDataRaw(); // the logged-in role's data
+            if (master) Hero.MyHero.MaxHP = (int)(Hero.MyHero.HP = 1000); // alive
             role.IsMaster = master;
             role.RoleID = roleId;
-            CharacterMovementMotor motor = body.AddComponent<CharacterMovementMotor>();
-            PlayerAnimation ani = Host.FillSceneReferences(body.AddComponent<PlayerAnimation>());
-            body.AddComponent<Health>();
-            PlayerController pc = body.AddComponent<PlayerController>();
-            pc.m_Motor = motor;
-            pc.m_PlayerAni = ani;
-            pc.m_buffCtrl = body.AddComponent<BuffController>();
+            PlayerController pc = body.GetComponent<PlayerController>();
             pc.m_nStandAniId = Stand;
             pc.m_nRunAniId = Run;
             pc.m_nDieAniId = Die;
             pc.m_Attacks = new[] { new SkillInfo { m_nSkId = 1001, m_Ani0Id = Attack } };
             pc.m_Skills = new[] { new SkillInfo { m_nSkId = 1002, m_Ani0Id = Skill } };
-            pc.m_UnActiveAtStart = new GameObject[0];
-            pc.m_HitEffect = new KeyParticleInfo[0];
-            ani.scriptWithMethodWhenEnd = pc;
-            ani.AniSets = new[]
+            pc.m_PlayerAni.AniSets = new[]
             {
                 Clip(Stand, true), Clip(Run, true), Clip(Die, false),
                 Clip(Attack, false, 0.5f, "AttackAniEnd", new AniKeyStr { m_fKeyTime = 0.2f, m_MethodToDo = "DoAttackDmg" }),
@@ -326,9 +320,7 @@ namespace AssemblyCSharp.Tests
             Place<RegionManager>(); // the map's spawner
             // the room's objects: the hero 55 in region 1, group 1, and player 8 in region 1; then 8's detail
             Answer(177, new Dictionary<byte, object> { { 244, (byte)0 }, { 1, 55 }, { 3, 1 }, { 4, 1 }, { 5, new Hashtable { { 8, 1 } } } });
-            Hashtable dress = new Hashtable { { 1, 0 }, { 2, 0 }, { 3, 0 }, { 4, 0 }, { 5, 0 }, { 6, 0 }, { 7, 0 }, { 8, 0 } };
-            Answer(177, new Dictionary<byte, object> { { 244, (byte)1 }, { 2, 8 }, { 6, (byte)ROOMOBJ_TYPE.OBJ_TYPE_PLAYER }, { 7, 10f }, { 8, 4f }, { 9, 1 }, { 5, new Hashtable
-                { { (byte)9, 2 }, { (byte)10, "Bob" }, { (byte)11, 0 }, { (byte)12, 1 }, { (byte)13, 300 }, { (byte)14, 400 }, { (byte)25, 0 }, { (byte)26, dress }, { (byte)27, 0 } } } });
+            PlayerDetail(8, "Bob");
             Assert.True(RunUntil(() => RoomObjectController.Instance.GetObjectGameObject(8) != null, 60));
             GameObject body = RoomObjectController.Instance.GetObjectGameObject(8);
             Assert.Equal("RO1024(Clone)", body.name); // a woman of role 2
@@ -353,14 +345,76 @@ namespace AssemblyCSharp.Tests
             Assert.Null(MultiplayManager.Instance.GetPlayerByID(8));
         }
 
-        // Joining a PVP room (op 179 into the arena's waiting map 602): the hero in the room opens the room panel.
+        // The hero's body as the start makes it in the forest road: frames pass with no exception; his attack plays its clip,
+        // whose end reaches his controller; the server's showing of his pet makes it from its bundle, following him; his
+        // health at 0 reaches his controller's death.
         [Fact]
-        public void EnteringThePvpRoomMapShowsTheRoomPanel()
+        public void TheHerosBodyInTheForestRoadAttacksShowsHisPetAndDies()
+        {
+            EnterTheMainCity();
+            EnterMap(201);
+            System.IO.TextWriter console = System.Console.Out;
+            System.IO.StringWriter log = new System.IO.StringWriter();
+            System.Console.SetOut(log);
+            try { Host.Run(300); }
+            finally { System.Console.SetOut(console); }
+            Assert.DoesNotContain("Exception", log.ToString());
+
+            PlayerController hero = Hero.MyHero.heroController;
+            hero.MouseDown();
+            Host.Run(1);
+            Assert.Equal(1, hero.m_PlayerAni.GetAniState()); // the attack's clip
+            Assert.True(RunUntil(() => hero.m_PlayerAni.GetAniState() == 0, 5)); // its end stands him again
+
+            Answer(177, new Dictionary<byte, object> { { 244, (byte)0 }, { 1, 55 }, { 3, 1 }, { 4, 1 }, { 5, new Hashtable() } }); // the room has him
+            Peer.ServerEvent(new EventData { Code = 199, Parameters = { { 36, 55 }, { 4, 2 }, { 19, (byte)1 } } });
+            Assert.True(RunUntil(() => KiteDatas.Kite_RoleID_list.ContainsKey(55), 60));
+            KiteController pet = KiteDatas.Kite_RoleID_list[55];
+            Assert.Equal("SP30002", pet.name); // the pet of level 2, from its bundle
+            Assert.Same(hero.GetComponent<PlayerDress>().m_SpritePos, pet.GetComponent<KiteFlyFollow>().m_TargetFollow);
+
+            Hero.MyHero.HP = 0;
+            Host.Run(1);
+            Assert.False(PlayerInput.ms_active); // dead: no control
+        }
+
+        // the server's object detail of a player (a woman of role 2) at (10, 4)
+        static void PlayerDetail(int id, string name)
+        {
+            Hashtable dress = new Hashtable { { 1, 0 }, { 2, 0 }, { 3, 0 }, { 4, 0 }, { 5, 0 }, { 6, 0 }, { 7, 0 }, { 8, 0 } };
+            Answer(177, new Dictionary<byte, object> { { 244, (byte)1 }, { 2, id }, { 6, (byte)ROOMOBJ_TYPE.OBJ_TYPE_PLAYER }, { 7, 10f }, { 8, 4f }, { 9, 1 }, { 5, new Hashtable
+                { { (byte)9, 2 }, { (byte)10, name }, { (byte)11, 0 }, { (byte)12, 1 }, { (byte)13, 300 }, { (byte)14, 400 }, { (byte)25, 0 }, { (byte)26, dress }, { (byte)27, 0 } } } });
+        }
+
+        // Joining a PVP room (op 179 into the arena's waiting map 602): the hero in the room opens the room panel. The room's
+        // details put him among its members, so the room's info gives him his seat: he readies, and once leader starts.
+        [Fact]
+        public void EnteringThePvpRoomMapShowsTheRoomPanelWhereTheHeroReadiesAndAsLeaderStarts()
         {
             EnterTheMainCity();
             EnterMap(602);
             Assert.True(RunUntil(() => GameUIPVPInRoom.Instance != null && GameUIPVPInRoom.Instance.m_Root.activeSelf, 10));
             Assert.Equal((byte)FREERACE_CMD.EFREECMD_ROOMINFO, LastSent((byte)Operation.FREERACE).Parameters[0]);
+
+            Answer(177, new Dictionary<byte, object> { { 244, (byte)0 }, { 1, 55 }, { 3, 1 }, { 4, 1 }, { 5, new Hashtable { { 8, 1 } } } });
+            PlayerDetail(55, "Ann");
+            PlayerDetail(8, "Bob");
+            Assert.True(RunUntil(() => RoomObjectController.Instance.GetObjectGameObject(8) != null, 60));
+            Assert.Same(Hero.MyHero.heroObj, RoomObjectController.Instance.GetObjectGameObject(55)); // no second body
+            Answer((byte)Operation.FREERACE, new Dictionary<byte, object> { { 0, (byte)FREERACE_CMD.EFREECMD_ROOMINFO }, { 19, new Hashtable
+                { { (byte)5, "Arena" }, { (byte)50, 1 }, { (byte)53, (byte)1 }, { (byte)18, new Hashtable { { 55, 0 }, { 8, 1 } } },
+                  { (byte)11, new Hashtable { { 0, 55 }, { 4, 8 } } } } } });
+            GameUIPVPInRoom room = GameUIPVPInRoom.Instance;
+            Assert.True(RunUntil(() => room.PosDatas[0].m_PlayerData != null, 10));
+            Assert.Equal("Ann", room.PosDatas[0].m_PlayerData.RoleName);
+
+            room.OnBtnStart();
+            Assert.True(RunUntil(() => LastSent((byte)Operation.FREERACE).Parameters[0].Equals((byte)FREERACE_CMD.EFREECMD_READY), 5));
+            Assert.Equal(1, LastSent((byte)Operation.FREERACE).Parameters[1]);
+            Peer.ServerEvent(new EventData { Code = (byte)ROOM_C_S_SUBOPEAR_TYPE.ERCS_LEADER_CHANGE, Parameters = { { 2, 8 }, { 0, 55 } } });
+            Assert.True(RunUntil(() => Hero.MyHero.HeroLeader == 1, 10));
+            room.OnBtnStart();
+            Assert.True(RunUntil(() => LastSent((byte)Operation.FREERACE).Parameters[0].Equals((byte)FREERACE_CMD.EFREECMD_START), 5));
         }
 
         [Fact]
