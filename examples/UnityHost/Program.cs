@@ -47,7 +47,7 @@ public static class Program
     static readonly string[] HudPanels =
     {
         "GameUIDeath", "GameUIScore", "UIGuildInWaiting", "GameUIPVPResult", "GameUISurvivalWin", "GameUISurvivalLose",
-        "GameUITextLog", "UITeachingMain", "UIPushTextShow", "HelpTransformMain", "GameUITicket"
+        "GameUITextLog", "UITeachingMain", "UIPushTextShow", "HelpTransformMain", "GameUITicket", "HUDCSPPanel", "HUDSurvival"
     };
     static readonly string[] Body =
         { "RoleData", "Health", "PlayerController", "CharacterMovementMotor", "PlayerAnimation", "PlayerDress", "BuffController" };
@@ -94,6 +94,11 @@ public static class Program
         new[] { "GameUILevelSelector.m_grid", "UIGrid" }, new[] { "GameUITaskList.m_grid", "UIGrid" },
         new[] { "GameUIAuction.m_gridBuy", "UIGrid" }, new[] { "GameUIFriend.m_grid", "UIGrid" }, new[] { "GameUIDailyTask.m_grid", "UIGrid" },
         new[] { "GameUIKakao.m_gridGamePlayer", "UIGrid" }, new[] { "GameUIExchange.m_grid", "UIGrid" },
+        // the NPC dialog's task rewards, the stage reward grid, the box flip's close button, the PVP lobby's rooms and the PVP
+        // result's winners and losers
+        new[] { "GameUIDialog.m_taskDetailRewardItems*2" }, new[] { "GameUILevelReward.m_grid", "UIGrid" },
+        new[] { "GameUITicket.m_btnClose", "btnType=CLOSETICKET" },
+        new[] { "GameUIPVPLobby.m_RoomItem*4" }, new[] { "GameUIPVPResult.m_Wins,m_Loses*4" },
     };
 
     // The templates that lists clone their rows from, each a prefab of its own: "Script.field", then its scripts.
@@ -107,6 +112,8 @@ public static class Program
         new[] { "ExchangeGrid.m_template", "ExchangeItemSlot" }, new[] { "UIKakaoGamePlayerGrid.m_template", "UIKakaoGamePlayerSlot" },
         new[] { "Kite_skillGrids.m_template", "KiteSkillSlot" }, new[] { "GameLogicController.TextStylePre", "ExpEffect" },
         new[] { "GameLogicController.ItemNamePanel", "ShowName" },
+        // the stage rewards' and the melee rooms' rows
+        new[] { "LevelRewardGrid.m_template", "LevelRewardSlot" }, new[] { "MeleeRoomsGrid.m_template", "MeleeRoomsItem" },
     };
 
     // Registers the scenes and prefabs with the host (the tests register them the same way).
@@ -146,6 +153,35 @@ public static class Program
         // the settings panel's music and sound bars, a step each
         Host.RegisterField(typeof(GameUISettings), "m_GameRoot", 1, new Type[0], new[] { typeof(ButtonUIGameSettings), typeof(ButtonUIGameSettings) },
             bars => bars.GetComponentsInChildren<ButtonUIGameSettings>(true)[1].style = ButtonUIGameSettings.PROGRESS_STYLE.SOUND);
+        // each of a list's slots with its index: the NPC dialog's lines, the guide's anchors (a click on each the step of its
+        // button), the level selector's stages, the stage-end boxes, the survival skills, the survival rewards (the award
+        // panel's this wave's then the next wave's) and the ladder's rows
+        Host.RegisterField(typeof(GameUIDialog), "m_setDialogLines", 3, new[] { typeof(UIDialogLine) }, null,
+            line => line.GetComponent<UIDialogLine>().nIndex = Index(line));
+        Host.RegisterField(typeof(HelpTransformMain), "btnPosArray", Enum.GetValues(typeof(EnumBtnID)).Cast<int>().Max() + 1,
+            new[] { typeof(HelpfulHintText), typeof(HelpSubFlowClick) }, null, anchor => anchor.GetComponent<HelpSubFlowClick>().btnID = Index(anchor));
+        Host.RegisterField(typeof(GameUILevelSelector), "m_panelStory", 1, new Type[0], Enumerable.Repeat(typeof(UILevelItemSlot), 4).ToArray(),
+            panel => { int i = 0; foreach (UILevelItemSlot stage in panel.GetComponentsInChildren<UILevelItemSlot>(true)) stage.nIndex = i++; });
+        Host.RegisterField(typeof(GameUITicket), "ticketBox", 5, new Type[0], null, box => box.GetComponent<TicketBoxButton>().btnPosition = Index(box));
+        Host.RegisterField(typeof(GameUISurvivalSkill), "m_skillSlots", 3, new Type[0], null,
+            slot => slot.GetComponent<SurvivalSkillSlot>().nSkillIndex = Index(slot));
+        Host.RegisterField(typeof(GameUISurvivalGetReward), "m_slots", 5, new Type[0], null, slot =>
+        {
+            slot.GetComponent<UISurvivalAwardSlot>().IsInPublicZone = true;
+            slot.GetComponent<UISurvivalAwardSlot>().indexOfAward = Index(slot);
+        });
+        Host.RegisterField(typeof(GameUISurvivalViewReward), "m_slots", 5, new Type[0], null, slot =>
+        {
+            slot.GetComponent<UISurvivalAwardSlot>().IsViewReward = true;
+            slot.GetComponent<UISurvivalAwardSlot>().indexOfAward = Index(slot);
+        });
+        Host.RegisterField(typeof(GameUISurvivalAward), "m_slots", 4, new Type[0], null, slot =>
+        {
+            slot.GetComponent<UISurvivalAwardSlot>().IsCurWave = Index(slot) < 2;
+            slot.GetComponent<UISurvivalAwardSlot>().indexOfAward = Index(slot) % 2;
+        });
+        Host.RegisterField(typeof(GameUILadder), "root", 1, new Type[0], Enumerable.Repeat(typeof(LadderItem), 5).ToArray(),
+            root => { int i = 0; foreach (LadderItem row in root.GetComponentsInChildren<LadderItem>(true)) row.nIndex = i++; });
         foreach (string[] scene in Scenes)
             Host.RegisterScene(scene[0], Scripts(scene.Skip(1)));
         Host.RegisterCamera("Ayala", typeof(Camera));
@@ -154,6 +190,8 @@ public static class Program
         Host.RegisterPrefab("RealCommon", Scripts(new[] { "AssetHolder", "GameLogicController", "ObjCahe", "SoundManager" }));
         // the kite window's skill grid lays out its rows; the city's task tracker is the city's only
         Action<GameObject> kiteGrid = root => root.GetComponentsInChildren<Kite_skillGrids>(true)[0].gameObject.AddComponent<UIGrid>();
+        // the survival reward slots show their panel's items, not an item set's
+        kiteGrid += root => { foreach (UISurvivalAwardSlot slot in root.GetComponentsInChildren<UISurvivalAwardSlot>(true)) slot.ItemSets = null; };
         Host.RegisterPrefab("UIRootPublicZone", Scripts(new[] { "GameUIRoot", "GameUIMainMenu" }), Scripts(MenuPanels), kiteGrid);
         Host.RegisterPrefab("UIRootHUD", Scripts(new[] { "GameUIRoot", "GameUIHUD", "GameUIMainMenu" }),
             Scripts(MenuPanels.Where(panel => panel != "GameUITaskTrack").Concat(HudPanels)), kiteGrid);
@@ -183,6 +221,12 @@ public static class Program
         animation.AniSets[1].methodWhenEnd = "AttackAniEnd";
         controller.m_Attacks[0].m_nSkId = 1001;
         body.GetComponent<Health>().dieSignals = new SignalSender { receivers = new[] { new SignalSender.ReceiverItem { receiver = body, action = "DoDie" } } };
+    }
+
+    // the index of an array's child, which is named after the field and its index
+    static int Index(GameObject child)
+    {
+        return int.Parse(new string(child.name.Reverse().TakeWhile(char.IsDigit).Reverse().ToArray()));
     }
 
     // "field=value": the value of that field on the child's script that has it (an enum's value by its name)

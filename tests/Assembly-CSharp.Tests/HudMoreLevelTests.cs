@@ -294,9 +294,9 @@ namespace AssemblyCSharp.Tests
             Hero hero = HeroTests.MakeHero(1, 10);
             PlayForestRoad(hero);
             hero.SetLevelFinish();
-            GameUITicket ticket = Place<GameUITicket>();
-            GameUIScore score = Place<GameUIScore>();
-            Host.Run(1);
+            PlaceHud();
+            GameUITicket ticket = GameUITicket.Instance;
+            GameUIScore score = GameUIScore.Instance;
             Assert.False(score.m_uiRoot.activeSelf);
             Assert.Equal(GameConfig.GetString("TOTALDAMAGE"), score.txtDamage.text);
 

@@ -129,14 +129,17 @@ namespace AssemblyCSharp.Tests
         public void CspBarColoursTheStaminaLeft()
         {
             Hero.MyHero.CurCSP = 20;
-            HUDCSPPanel csp = Place<HUDCSPPanel>();
-            Host.Run(1);
-            Assert.Equal(0.2f, csp.m_sliderCSP.sliderValue, 3);
-            Assert.Equal(GameConfig.GetString("LBL_CSP") + "[ffdc00]20/100", csp.m_lblCSP.text);
+            HudMoreLevelTests.PlaceHud();
+            Assert.Empty(ModesMoreTest.Thrown(() =>
+            {
+                HUDCSPPanel csp = HUDCSPPanel.mInstance;
+                Assert.Equal(0.2f, csp.m_sliderCSP.sliderValue, 3);
+                Assert.Equal(GameConfig.GetString("LBL_CSP") + "[ffdc00]20/100", csp.m_lblCSP.text);
 
-            Hero.MyHero.CurCSP = 100;
-            Host.Run(31);
-            Assert.Equal(GameConfig.GetString("LBL_CSP") + "[76c93f]100/100", csp.m_lblCSP.text);
+                Hero.MyHero.CurCSP = 100;
+                Host.Run(31);
+                Assert.Equal(GameConfig.GetString("LBL_CSP") + "[76c93f]100/100", csp.m_lblCSP.text);
+            }));
         }
 
         [Fact]

@@ -1,5 +1,9 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
@@ -26,6 +30,20 @@ namespace AssemblyCSharp.Tests
         {
             Assert.True(RunUntil(() => LastSent(op) != null, 60));
             return LastSent(op);
+        }
+
+        // Where a script threw while act ran, as the host logged it: the first frame in the game's code (a handler reading the
+        // stand-in's echo aside, one that the network handler calls with the response).
+        internal static string[] Thrown(Action act)
+        {
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try { act(); }
+            finally { Console.SetOut(console); }
+            return Regex.Matches(log.ToString(), @"^Exception: .*\n(?:   at System\..*\n)*   at ([\w.`]+)\(.*\n   at ([\w.`]+)\(", RegexOptions.Multiline)
+                .Cast<Match>().Where(m => !m.Groups[1].Value.Contains("MsgHandle") && m.Groups[2].Value != "NetMsgHandler.DoOperationResponse")
+                .Select(m => m.Groups[1].Value).Distinct().ToArray();
         }
 
         protected static T[] Labels<T>(int n) where T : Component
@@ -84,31 +102,32 @@ namespace AssemblyCSharp.Tests
         public void ResultSplitsTheGroupsMarksTheMvpAndCountsDownTheReturn()
         {
             Connect();
-            GameUIPVPResult result = Place<GameUIPVPResult>();
-            result.m_Wins = new[] { Place<PVPResultPlayerItem>(), Place<PVPResultPlayerItem>() };
-            result.m_Loses = new[] { Place<PVPResultPlayerItem>(), Place<PVPResultPlayerItem>() };
-            Host.Run(1);
-            Hero.MyHero.m_MyGroup = eHealthGroup.EPG_GROUPB;
+            HudMoreLevelTests.PlaceHud();
+            Assert.Empty(Thrown(() =>
+            {
+                GameUIPVPResult result = GameUIPVPResult.Instance;
+                Hero.MyHero.m_MyGroup = eHealthGroup.EPG_GROUPB;
 
-            Hashtable players = new Hashtable { { 0, Fighter(2, 5, "Ann", 1500, 12) }, { 1, Fighter(3, 7, "Me", 1400, -12) } };
-            result.SetResult(1, 0, 5, players); // side 0: group A won
-            result.SetShow(true);
-            Host.Run(2);
+                Hashtable players = new Hashtable { { 0, Fighter(2, 5, "Ann", 1500, 12) }, { 1, Fighter(3, 7, "Me", 1400, -12) } };
+                result.SetResult(1, 0, 5, players); // side 0: group A won
+                result.SetShow(true);
+                Host.Run(2);
 
-            Assert.Equal("PVP_lose", result.m_spWinLose.spriteName);
-            Assert.Equal("Ann", result.m_Wins[0].m_playerName.text);
-            Assert.True(result.m_Wins[0].m_MVP.activeSelf);
-            Assert.Equal("1500 12", result.m_Wins[0].m_Score.text);
-            Assert.False(result.m_Wins[1].gameObject.activeSelf);
-            Assert.Equal("Me", result.m_Loses[0].m_playerName.text);
-            Assert.False(result.m_Loses[0].m_MVP.activeSelf);
-            Assert.Equal(GameConfig.GetString("UIRETURN") + "(19)", result.m_lbl_BtnReturn.text);
+                Assert.Equal("PVP_lose", result.m_spWinLose.spriteName);
+                Assert.Equal("Ann", result.m_Wins[0].m_playerName.text);
+                Assert.True(result.m_Wins[0].m_MVP.activeSelf);
+                Assert.Equal("1500 12", result.m_Wins[0].m_Score.text);
+                Assert.False(result.m_Wins[1].gameObject.activeSelf);
+                Assert.Equal("Me", result.m_Loses[0].m_playerName.text);
+                Assert.False(result.m_Loses[0].m_MVP.activeSelf);
+                Assert.Equal(GameConfig.GetString("UIRETURN") + "(19)", result.m_lbl_BtnReturn.text);
 
-            result.OnBtnPlayAgain();
-            Assert.Equal((byte)FREERACE_CMD.EFREEEEND_AGAIN, WaitSentOp((byte)Operation.FREERACE).Parameters[0]);
-            result.PlayAgainOK();
-            Assert.False(result.m_BtnAgain.activeSelf);
-            Assert.Equal(GameConfig.GetString("LBL_WAITOTHERS"), result.m_lbl_AgainTxt.text);
+                result.OnBtnPlayAgain();
+                Assert.Equal((byte)FREERACE_CMD.EFREEEEND_AGAIN, WaitSentOp((byte)Operation.FREERACE).Parameters[0]);
+                result.PlayAgainOK();
+                Assert.False(result.m_BtnAgain.activeSelf);
+                Assert.Equal(GameConfig.GetString("LBL_WAITOTHERS"), result.m_lbl_AgainTxt.text);
+            }));
         }
     }
     // The free-race PVP room: its eight seats from the server's room info, the leader's seat buttons and start.
@@ -192,62 +211,73 @@ namespace AssemblyCSharp.Tests
         public void SkillSlotShowsItsCostCoolsDownAndUsesTheSkillWithEnoughDiamonds()
         {
             OnSurvivalMap();
-            GameUIMessageBox box = PlaceMessageBox();
-            GameUISurvivalSkill panel = Place<GameUISurvivalSkill>();
-            SurvivalSkillSlot slot = Place<SurvivalSkillSlot>();
-            slot.nSkillIndex = 1;
-            panel.m_skillSlots = new[] { slot };
-            Host.Run(2);
-            Hero.MyHero.VipGold = 10;
+            HudMoreLevelTests.PlaceHud();
+            Assert.Empty(Thrown(() =>
+            {
+                GameUIMessageBox box = GameUIMessageBox.Instance;
+                GameUISurvivalSkill panel = GameUISurvivalSkill.Instance;
+                SurvivalSkillSlot slot = panel.m_skillSlots[1];
+                Hero.MyHero.VipGold = 10;
 
-            SurvivalEvent(GameLogicConstant.SURVIVAL_SK, ParameterCode.Value7, 5, ParameterCode.Value8, 1, ParameterCode.Value9, 20,
-                ParameterCode.Value10, 30, ParameterCode.Value11, 50, ParameterCode.Value12, 2);
-            Assert.True(RunUntil(() => slot.m_lblSkExist.text == "10"));
-            Assert.Equal("Shield the tower (30 s)", slot.m_btnSk.m_lblText.text);
-            string cost = "Cost: 20 diamonds";
-            Assert.Equal(cost, slot.m_lblSkCost.text);
+                SurvivalEvent(GameLogicConstant.SURVIVAL_SK, ParameterCode.Value7, 5, ParameterCode.Value8, 1, ParameterCode.Value9, 20,
+                    ParameterCode.Value10, 30, ParameterCode.Value11, 50, ParameterCode.Value12, 2);
+                Assert.True(RunUntil(() => slot.m_lblSkExist.text == "10"));
+                Assert.Equal("Shield the tower (30 s)", slot.m_btnSk.m_lblText.text);
+                string cost = "Cost: 20 diamonds";
+                Assert.Equal(cost, slot.m_lblSkCost.text);
 
-            SurvivalEvent(GameLogicConstant.SURVIVAL_SK2CD, ParameterCode.Value13, 1);
-            Assert.True(RunUntil(() => slot.m_lblSkCost.text != cost));
-            Assert.Equal(cost + string.Format(GameConfig.GetString("SURVIVAL_SKILL_CD"), "1.0"), slot.m_lblSkCost.text);
-            Assert.Equal(slot.m_btnSk.disableColor, slot.m_btnSk.m_lblText.color);
-            slot.m_btnSk.OnClick(); // cooling down: nothing
-            Assert.False(box.m_notEnoughMoneyBox.activeSelf);
-            Assert.True(RunUntil(() => slot.m_lblSkCost.text == cost, 60)); // a second later
+                SurvivalEvent(GameLogicConstant.SURVIVAL_SK2CD, ParameterCode.Value13, 1);
+                Assert.True(RunUntil(() => slot.m_lblSkCost.text != cost));
+                Assert.Equal(cost + string.Format(GameConfig.GetString("SURVIVAL_SKILL_CD"), "1.0"), slot.m_lblSkCost.text);
+                Assert.Equal(slot.m_btnSk.disableColor, slot.m_btnSk.m_lblText.color);
+                slot.m_btnSk.OnClick(); // cooling down: nothing
+                Assert.False(box.m_notEnoughMoneyBox.activeSelf);
+                Assert.True(RunUntil(() => slot.m_lblSkCost.text == cost, 60)); // a second later
 
-            panel.SetShow(true);
-            slot.m_btnSk.OnClick();
-            Assert.True(box.m_notEnoughMoneyBox.activeSelf);
-            Assert.Null(LastSent(173));
-            Hero.MyHero.VipGold = 20;
-            slot.m_btnSk.OnClick();
-            Assert.False(panel.m_rootUI.activeSelf);
-            Assert.Equal((byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_USESKILL2, WaitSentOp(173).Parameters[1]);
+                panel.SetShow(true);
+                slot.m_btnSk.OnClick();
+                Assert.True(box.m_notEnoughMoneyBox.activeSelf);
+                Assert.Null(LastSent(173));
+                Hero.MyHero.VipGold = 20;
+                slot.m_btnSk.OnClick();
+                Assert.False(panel.m_rootUI.activeSelf);
+                Assert.Equal((byte)CODE_SURVIVAL_ROOM_TYPE.SURVIVAL_USESKILL2, WaitSentOp(173).Parameters[1]);
+            }));
         }
 
         [Fact]
         public void RewardEventShowsThisAndTheNextWavesItemsAndFinishingTellsTheServer()
         {
             OnSurvivalMap();
-            Place<HUDSurvival>();
-            GameUISurvivalAward award = Place<GameUISurvivalAward>();
-            UISurvivalAwardSlot current = Place<UISurvivalAwardSlot>(), next = Place<UISurvivalAwardSlot>();
-            current.IsCurWave = true;
-            current.ItemSets = next.ItemSets = null; // award slots read the award panel, not an item set
-            award.m_slots = new[] { current, next };
-            Host.Run(2);
+            HudMoreLevelTests.PlaceHud();
+            Assert.Empty(Thrown(() =>
+            {
+                GameUISurvivalAward award = GameUISurvivalAward.Instance;
+                UISurvivalAwardSlot current = award.m_slots[0], next = award.m_slots[2];
 
-            SurvivalEvent(GameLogicConstant.SURVIVAL_REWARD, ParameterCode.Value6, new Hashtable { { 2001, 3 } },
-                ParameterCode.Value15, new Hashtable { { 2002, 5 } }, ParameterCode.Value3, 10);
-            Assert.True(RunUntil(() => award.m_rootUI.activeSelf));
-            Assert.Equal("3", current.label.text);
-            Assert.Equal("Item_Potion_01", current.icon.spriteName);
-            Assert.Equal("5", next.label.text);
-            Assert.Equal("Item_Stone_01", next.icon.spriteName);
+                SurvivalEvent(GameLogicConstant.SURVIVAL_REWARD, ParameterCode.Value6, new Hashtable { { 2001, 3 } },
+                    ParameterCode.Value15, new Hashtable { { 2002, 5 } }, ParameterCode.Value3, 10);
+                Assert.True(RunUntil(() => award.m_rootUI.activeSelf));
+                Assert.Equal("3", current.label.text);
+                Assert.Equal("Item_Potion_01", current.icon.spriteName);
+                Assert.Equal("5", next.label.text);
+                Assert.Equal("Item_Stone_01", next.icon.spriteName);
 
-            award.DoFinish();
-            Assert.False(award.m_rootUI.activeSelf);
-            Assert.Equal((byte)CODE_SURVIVAL_ROOM_TYPE.FINISH_REWARD, WaitSentOp(173).Parameters[1]);
+                award.DoFinish();
+                Assert.False(award.m_rootUI.activeSelf);
+                Assert.Equal((byte)CODE_SURVIVAL_ROOM_TYPE.FINISH_REWARD, WaitSentOp(173).Parameters[1]);
+
+                // the rewards to take (op 206, SHOW_REWARDUI) listed, then taken
+                Peer.ServerRespond(new OperationResponse { OperationCode = 206, Parameters = new Dictionary<byte, object>
+                    { { 1, (byte)CODE_SURVIVAL_TYPE.SHOW_REWARDUI }, { 3, 1 }, { 4, 0 }, { 5, 30 }, { 7, 10 }, { 8, new Hashtable { { 2002, 4 } } } } });
+                GameUISurvivalGetReward take = GameUISurvivalGetReward.Instance;
+                Assert.True(RunUntil(() => take.m_rootUI.activeSelf));
+                Assert.Equal("Item_Stone_01", take.m_slots[0].icon.spriteName);
+                Assert.Equal("4", take.m_slots[0].label.text);
+                Assert.False(take.m_slots[1].icon.enabled);
+                take.DoFinish();
+                Assert.Equal((byte)CODE_SURVIVAL_TYPE.GET_REWARD, WaitSentOp(206).Parameters[1]);
+            }));
         }
     }
     // Entering survival from the main menu: the unlocked challenge, its cost and tries, and a look at its wave rewards.
@@ -261,16 +291,15 @@ namespace AssemblyCSharp.Tests
             Hero.MyHero.myRoleData = new RoleDataRaw();
             Hero.MyHero.SurvivalFinishedWave = 1;
             Hero.MyHero.CurCSP = 50;
-            GameUISurvival entry = Place<GameUISurvival>();
-            Host.Run(1);
-            return entry;
+            HudMenuTests.PlaceMainMenu();
+            return GameUISurvival.Instance;
         }
 
         [Fact]
         public void EntryShowsTheChallengeAndStartsItSoloWhenPaidAndTriesRemain()
         {
             GameUISurvival entry = Entry();
-            GameUIMessageBox box = PlaceMessageBox();
+            GameUIMessageBox box = GameUIMessageBox.Instance;
             Hero.MyHero.SurvivalDailyTimes = 0;
             Hero.MyHero.SurvivalVipTimes = 1;
             Hero.MyHero.SurvivalVipPrice = 30;
@@ -301,25 +330,19 @@ namespace AssemblyCSharp.Tests
         public void ViewRewardShowsThisWaveAndTheNextWavesBestAmounts()
         {
             GameUISurvival entry = Entry();
-            GameUISurvivalViewReward view = Place<GameUISurvivalViewReward>();
-            view.m_slots = new UISurvivalAwardSlot[5];
-            for (int i = 0; i < 5; i++)
+            Assert.Empty(Thrown(() =>
             {
-                view.m_slots[i] = Place<UISurvivalAwardSlot>();
-                view.m_slots[i].ItemSets = null;
-                view.m_slots[i].IsViewReward = true;
-                view.m_slots[i].indexOfAward = i;
-            }
-            Host.Run(1);
-            entry.SetShow(true);
+                GameUISurvivalViewReward view = GameUISurvivalViewReward.Instance;
+                entry.SetShow(true);
 
-            entry.ViewReward();
-            Assert.True(view.m_rootUI.activeSelf);
-            List<string> shown = new List<string>();
-            foreach (UISurvivalAwardSlot slot in view.m_slots) shown.Add(slot.icon.enabled ? slot.icon.spriteName + " " + slot.label.text : "-");
-            Assert.Equal(new List<string> { "Item_Potion_01 2", "Item_Coin_01 20", "Item_Potion_01 3", "Item_Stone_01 ", "-" }, shown);
-            view.DoFinish();
-            Assert.False(view.m_rootUI.activeSelf);
+                entry.ViewReward();
+                Assert.True(view.m_rootUI.activeSelf);
+                List<string> shown = new List<string>();
+                foreach (UISurvivalAwardSlot slot in view.m_slots) shown.Add(slot.icon.enabled ? slot.icon.spriteName + " " + slot.label.text : "-");
+                Assert.Equal(new List<string> { "Item_Potion_01 2", "Item_Coin_01 20", "Item_Potion_01 3", "Item_Stone_01 ", "-" }, shown);
+                view.DoFinish();
+                Assert.False(view.m_rootUI.activeSelf);
+            }));
         }
     }
     // The story level selector: the map cards, a map's stages by difficulty, the stage detail and starting it.
@@ -330,45 +353,43 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             GameConfig.Instance.StorymodeDB.Init(); // as GameConfigLoader loads every registered table
-            GameUIMessageBox box = PlaceMessageBox();
             Hero.MyHero.myRoleData = new RoleDataRaw();
             Hero.MyHero.CurCSP = 20;
-            GameUILevelSelector selector = Place<GameUILevelSelector>();
-            selector.m_grid = Prepared<LevelInfoGrid>(g => g.gameObject.AddComponent<UIGrid>());
-            selector.m_grid.m_template = Place<UIMapLevelSlot>().gameObject;
-            selector.m_grid.m_template.SetActive(false);
-            selector.m_chkDiffs = Labels<UICheckbox>(4);
-            UILevelItemSlot[] stages = new UILevelItemSlot[4];
-            for (int i = 0; i < 4; i++) { int n = i; stages[i] = Prepared<UILevelItemSlot>(x => x.nIndex = n); }
-            Host.Run(1);
+            HudMenuTests.PlaceMainMenu();
+            Assert.Empty(Thrown(() =>
+            {
+                GameUIMessageBox box = GameUIMessageBox.Instance;
+                GameUILevelSelector selector = GameUILevelSelector.Instance;
+                Dictionary<int, UILevelItemSlot> stages = UILevelItemSlot.ms_slots;
 
-            selector.SetShow(true);
-            Assert.True(selector.m_panelMap.activeSelf);
-            UIMapLevelSlot[] cards = selector.m_grid.GetComponentsInChildren<UIMapLevelSlot>();
-            Assert.Equal(3, cards.Length);
-            UIMapLevelSlot forest = System.Array.Find(cards, c => c.nIndex == 0), empty = System.Array.Find(cards, c => c.nIndex == 1);
-            Assert.Equal(GameConfig.GetMapName(201), forest.m_lblName.text);
-            Assert.False(forest.m_imgLock.enabled);
-            Assert.Equal("", empty.m_lblName.text);
-            Assert.Equal(string.Format(GameConfig.GetString("UI_CSP_SHOW"), 20, Hero.MyHero.MaxCSP), selector.m_lblCSP.text);
+                selector.SetShow(true);
+                Assert.True(selector.m_panelMap.activeSelf);
+                UIMapLevelSlot[] cards = selector.m_grid.GetComponentsInChildren<UIMapLevelSlot>();
+                Assert.Equal(3, cards.Length);
+                UIMapLevelSlot forest = System.Array.Find(cards, c => c.nIndex == 0), empty = System.Array.Find(cards, c => c.nIndex == 1);
+                Assert.Equal(GameConfig.GetMapName(201), forest.m_lblName.text);
+                Assert.False(forest.m_imgLock.enabled);
+                Assert.Equal("", empty.m_lblName.text);
+                Assert.Equal(string.Format(GameConfig.GetString("UI_CSP_SHOW"), 20, Hero.MyHero.MaxCSP), selector.m_lblCSP.text);
 
-            forest.m_btnStart.OnClick();
-            Assert.True(selector.m_panelStory.activeSelf);
-            Assert.False(selector.m_lblDif2.enabled); // the hard stage waits for Forest Road II
-            Assert.True(selector.m_imgDif2.gameObject.activeSelf);
-            Assert.Equal("Forest Road I", stages[0].m_lblTitle.text);
-            Assert.Equal("", stages[1].m_lblTitle.text);
-            Assert.Equal("Forest Road I", selector.m_storyTitle.text);
-            Assert.Equal(string.Format(GameConfig.GetString("UI_STORY_NEEDCSP"), 5), selector.m_needCsp.text);
+                forest.m_btnStart.OnClick();
+                Assert.True(selector.m_panelStory.activeSelf);
+                Assert.False(selector.m_lblDif2.enabled); // the hard stage waits for Forest Road II
+                Assert.True(selector.m_imgDif2.gameObject.activeSelf);
+                Assert.Equal("Forest Road I", stages[0].m_lblTitle.text);
+                Assert.Equal("", stages[1].m_lblTitle.text);
+                Assert.Equal("Forest Road I", selector.m_storyTitle.text);
+                Assert.Equal(string.Format(GameConfig.GetString("UI_STORY_NEEDCSP"), 5), selector.m_needCsp.text);
 
-            selector.StartStory();
-            Assert.Equal(GameConfig.GetString("LEVEL_START_STORY"), box.m_txtContent.text);
-            box.DoBtnYes();
-            Assert.Equal(GameConfig.GetString("LEVEL_NOT_START_STORY"), box.m_txtContent.text); // no equipment to wear out, no repair item
-            Assert.Null(LastSent(179));
-            box.DoBtnYes();
-            Assert.Equal(2001, Hero.MyHero.CurStoryID);
-            Assert.Equal(201, WaitSentOp(179).Parameters[1]);
+                selector.StartStory();
+                Assert.Equal(GameConfig.GetString("LEVEL_START_STORY"), box.m_txtContent.text);
+                box.DoBtnYes();
+                Assert.Equal(GameConfig.GetString("LEVEL_NOT_START_STORY"), box.m_txtContent.text); // no equipment to wear out, no repair item
+                Assert.Null(LastSent(179));
+                box.DoBtnYes();
+                Assert.Equal(2001, Hero.MyHero.CurStoryID);
+                Assert.Equal(201, WaitSentOp(179).Parameters[1]);
+            }));
         }
         [Fact]
         public void MapCardShrinksAwayFromTheCentreAndAnEmptyCardCannotStart()
@@ -399,31 +420,28 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             Hero.MyHero.myRoleData = new RoleDataRaw();
-            GameUILevelReward reward = Place<GameUILevelReward>();
-            GameObject grid = new GameObject("grid");
-            grid.SetActive(false);
-            grid.AddComponent<UIGrid>();
-            reward.m_grid = grid.AddComponent<LevelRewardGrid>();
-            grid.SetActive(true);
-            reward.m_grid.m_template = Place<LevelRewardSlot>().gameObject;
-            reward.m_grid.m_template.SetActive(false);
-            Host.Run(1);
-            Peer.ServerRespond(new OperationResponse { OperationCode = 224, Parameters = new Dictionary<byte, object> { { 1, 2001 }, { 2, new Hashtable { { 1001, 1 } } } } });
-            Assert.True(RunUntil(() => Hero.MyHero.GetStoryReward(2001) != null)); // asked before, on another visit
+            HudMenuTests.PlaceMainMenu();
+            Assert.Empty(Thrown(() =>
+            {
+                GameUILevelReward reward = GameUILevelReward.Instance;
+                GameObject grid = reward.m_grid.gameObject;
+                Peer.ServerRespond(new OperationResponse { OperationCode = 224, Parameters = new Dictionary<byte, object> { { 1, 2001 }, { 2, new Hashtable { { 1001, 1 } } } } });
+                Assert.True(RunUntil(() => Hero.MyHero.GetStoryReward(2001) != null)); // asked before, on another visit
 
-            reward.ShowByStory(2001);
-            Host.Run(3);
-            Assert.Null(LastSent(224));
-            LevelRewardSlot[] slots = grid.GetComponentsInChildren<LevelRewardSlot>();
-            Assert.Equal(3, slots.Length);
-            LevelRewardSlot first = System.Array.Find(slots, x => x.nIndex == 0);
-            Assert.Equal("Iron Sword", first.m_lblItemTitle.text);
-            Assert.True(first.m_imgQuality.enabled);
-            Assert.Equal("", System.Array.Find(slots, x => x.nIndex == 1).m_lblItemTitle.text);
+                reward.ShowByStory(2001);
+                Host.Run(3);
+                Assert.Null(LastSent(224));
+                LevelRewardSlot[] slots = grid.GetComponentsInChildren<LevelRewardSlot>();
+                Assert.Equal(3, slots.Length);
+                LevelRewardSlot first = System.Array.Find(slots, x => x.nIndex == 0);
+                Assert.Equal("Iron Sword", first.m_lblItemTitle.text);
+                Assert.True(first.m_imgQuality.enabled);
+                Assert.Equal("", System.Array.Find(slots, x => x.nIndex == 1).m_lblItemTitle.text);
 
-            reward.SetShow(false);
-            reward.SetShowGift(true, new List<ItemInfo> { new ItemInfo { id = 2001, num = 5 } });
-            Assert.Equal("Small Potion x 5", first.m_lblItemTitle.text);
+                reward.SetShow(false);
+                reward.SetShowGift(true, new List<ItemInfo> { new ItemInfo { id = 2001, num = 5 } });
+                Assert.Equal("Small Potion x 5", first.m_lblItemTitle.text);
+            }));
         }
     }
     // The stage-end box flip: box kinds shown then hidden, a free first box, the next one priced, the prize.
@@ -434,50 +452,53 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             GameConfig.Instance.StorymodeDB.Init(); // as GameConfigLoader loads every registered table
-            GameUIMessageBox box = PlaceMessageBox();
             Hero.MyHero.myRoleData = new RoleDataRaw { Gold = 300 };
             Hero.MyHero.CurStoryID = 2001;
             Place<AssetHolder>();
-            GameUIScore score = Place<GameUIScore>();
-            GameUITicket ticket = Place<GameUITicket>();
-            ticket.ticketBox = new TicketBoxButton[5];
-            for (int i = 0; i < 5; i++) { ticket.ticketBox[i] = Place<TicketBoxButton>(); ticket.ticketBox[i].btnPosition = i; }
-            Host.Run(1);
+            HudMoreLevelTests.PlaceHud();
+            Assert.Empty(Thrown(() =>
+            {
+                GameUIMessageBox box = GameUIMessageBox.Instance;
+                GameUIScore score = GameUIScore.Instance;
+                GameUITicket ticket = GameUITicket.Instance;
 
-            score.ConfrimScore();
-            Assert.True(ticket.m_uiRoot.activeSelf);
-            Assert.Equal("300", ticket.lblGoldNum.text);
-            Assert.Equal(0, WaitSentOp(195).Parameters[2]);
-            Host.Run(3);
-            Peer.ServerRespond(new OperationResponse { OperationCode = 195, Parameters = new Dictionary<byte, object> { { 2, 0 }, { 3, 0 }, { 4, 12345 }, { 5, 0 } } });
-            Assert.True(RunUntil(() => ticket.ticketBox[0].bakground.spriteName == "GoldBox")); // units digit: box 0 holds kind 5
-            Assert.Equal("WoodBox", ticket.ticketBox[4].bakground.spriteName);
-            Assert.Equal("SilverBox", ticket.GetBoxIconName(1));
+                score.ConfrimScore();
+                Assert.True(ticket.m_uiRoot.activeSelf);
+                Assert.Equal("300", ticket.lblGoldNum.text);
+                Assert.Equal(0, WaitSentOp(195).Parameters[2]);
+                Host.Run(3);
+                Peer.ServerRespond(new OperationResponse { OperationCode = 195, Parameters = new Dictionary<byte, object> { { 2, 0 }, { 3, 0 }, { 4, 12345 }, { 5, 0 } } });
+                Assert.True(RunUntil(() => ticket.ticketBox[0].bakground.spriteName == "GoldBox")); // units digit: box 0 holds kind 5
+                Assert.Equal("WoodBox", ticket.ticketBox[4].bakground.spriteName);
+                Assert.Equal("SilverBox", ticket.GetBoxIconName(1));
 
-            ticket.ticketBox[2].OnClick(); // not yet clickable
-            Host.Run(3);
-            Assert.Null(System.Linq.Enumerable.FirstOrDefault(Peer.SentOperations, o => o.OperationCode == 195 && o.Parameters.ContainsKey(1) && (int)o.Parameters[1] == 5));
-            Assert.True(RunUntil(() => ticket.ticketBox[4].bakground.spriteName == "XBox", 400)); // after 4 s all are hidden
-            Host.Run(30);
-            ticket.ticketBox[2].OnClick();
-            SentOperation flip = null;
-            Assert.True(RunUntil(() => (flip = System.Linq.Enumerable.FirstOrDefault(Peer.SentOperations, o => o.OperationCode == 195 && o.Parameters.ContainsKey(1) && (int)o.Parameters[1] == 5)) != null, 60));
-            Assert.Equal(1, flip.Parameters[2]); // level of Forest Road I, first flip free
+                ticket.ticketBox[2].OnClick(); // not yet clickable
+                Host.Run(3);
+                Assert.Null(System.Linq.Enumerable.FirstOrDefault(Peer.SentOperations, o => o.OperationCode == 195 && o.Parameters.ContainsKey(1) && (int)o.Parameters[1] == 5));
+                Assert.True(RunUntil(() => ticket.ticketBox[4].bakground.spriteName == "XBox", 400)); // after 4 s all are hidden
+                Host.Run(30);
+                ticket.ticketBox[2].OnClick();
+                SentOperation flip = null;
+                Assert.True(RunUntil(() => (flip = System.Linq.Enumerable.FirstOrDefault(Peer.SentOperations, o => o.OperationCode == 195 && o.Parameters.ContainsKey(1) && (int)o.Parameters[1] == 5)) != null, 60));
+                Assert.Equal(1, flip.Parameters[2]); // level of Forest Road I, first flip free
 
-            Host.Run(3);
-            Hashtable prize = new Hashtable { { (byte)ITEM_OP_PARAM.PARAM_ITEM_UID, 901 }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BASEUID, 2001 },
-                { (byte)ITEM_OP_PARAM.PARAM_ITEM_COUNTOFSTACK, 3 }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BINDFLAG, 0 } };
-            Peer.ServerRespond(new OperationResponse { OperationCode = 195, Parameters = new Dictionary<byte, object> { { 2, 1000500 }, { 3, 3 }, { 4, prize }, { 5, 3 } } });
-            Assert.True(RunUntil(() => ticket.m_ItemBox.activeSelf, 400));
-            Assert.Equal("Small Potion", ticket.lblItemName.text);
-            Assert.Equal("* 3", ticket.lblItemNum.text);
-            Assert.Equal("CopperBox", ticket.ticketBox[2].bakground.spriteName);
+                Host.Run(3);
+                Hashtable prize = new Hashtable { { (byte)ITEM_OP_PARAM.PARAM_ITEM_UID, 901 }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BASEUID, 2001 },
+                    { (byte)ITEM_OP_PARAM.PARAM_ITEM_COUNTOFSTACK, 3 }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BINDFLAG, 0 } };
+                Peer.ServerRespond(new OperationResponse { OperationCode = 195, Parameters = new Dictionary<byte, object> { { 2, 1000500 }, { 3, 3 }, { 4, prize }, { 5, 3 } } });
+                Assert.True(RunUntil(() => ticket.m_ItemBox.activeSelf, 400));
+                Assert.Equal("Small Potion", ticket.lblItemName.text);
+                Assert.Equal("* 3", ticket.lblItemNum.text);
+                Assert.Equal("CopperBox", ticket.ticketBox[2].bakground.spriteName);
 
-            ticket.GetItem();
-            Assert.False(ticket.m_ItemBox.activeSelf);
-            Assert.NotNull(WaitSentOp(194));
-            ticket.ticketBox[0].OnClick(); // the next box costs 500 gold: more than held
-            Assert.True(box.m_notEnoughMoneyBox.activeSelf);
+                ticket.GetItem();
+                Assert.False(ticket.m_ItemBox.activeSelf);
+                Assert.NotNull(WaitSentOp(194));
+                ticket.ticketBox[0].OnClick(); // the next box costs 500 gold: more than held
+                Assert.True(box.m_notEnoughMoneyBox.activeSelf);
+                ticket.m_btnClose.SendMessage("OnClick");
+                Assert.Equal("Close? Unclaimed rewards will be lost.", box.m_txtContent.text); // the close button asks first
+            }));
         }
     }
 }

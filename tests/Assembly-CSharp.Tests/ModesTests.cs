@@ -24,38 +24,40 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             Place<NetMsgHandler>();
-            GameUILadder ladder = Place<GameUILadder>();
-            LadderItem first = Place<LadderItem>();
-            LadderItem second = Place<LadderItem>();
-            second.nIndex = 1;
-            Host.Run(2);
-
-            ladder.SetShow(true);
-            Assert.True(RunUntil(() => LastSent(240) != null));
-            Dictionary<byte, object> ask = LastSent(240).Parameters;
-            Assert.Equal((byte)LADDER_STYLE.LADDER_LEVEL, ask[1]);
-            Assert.Equal(0, ask[2]);
-            Assert.Equal(5, ask[3]);
-
-            Hashtable rows = new Hashtable
+            HudMenuTests.PlaceMainMenu();
+            Assert.Empty(ModesMoreTest.Thrown(() =>
             {
-                { 1, new Hashtable { { (byte)0, "Bob" }, { (byte)1, 2 }, { (byte)2, 30 }, { (byte)4, 900 } } },
-                { 0, new Hashtable { { (byte)0, "Ann" }, { (byte)1, 1 }, { (byte)2, 40 }, { (byte)4, 1200 } } },
-            };
-            Peer.ServerRespond(new OperationResponse
-            {
-                OperationCode = 240,
-                Parameters = new Dictionary<byte, object> { { 0, (byte)1 }, { 1, (byte)LADDER_STYLE.LADDER_LEVEL }, { 4, rows } }
-            });
-            Assert.True(RunUntil(() => first.m_lblName.text == "Ann"));
-            Assert.Equal("1", first.m_lblRank.text);
-            Assert.Equal("40", first.m_lblLevel.text);
-            Assert.Equal("1200", first.m_lblScore.text);
-            Assert.Equal("Bob", second.m_lblName.text);
-            Assert.Equal("2", second.m_lblRank.text);
-            Assert.Equal("1/10", ladder.m_lblPage.text);
-            Assert.Equal("Rank", ladder.m_lblTitle0.text);
-            Assert.Equal("Score", ladder.m_lblTitle4.text);
+                GameUILadder ladder = GameUILadder.Instance;
+
+                ladder.SetShow(true);
+                Host.Run(1); // the rows start when shown
+                LadderItem first = LadderItem.ms_slot[0], second = LadderItem.ms_slot[1];
+                Assert.True(RunUntil(() => LastSent(240) != null));
+                Dictionary<byte, object> ask = LastSent(240).Parameters;
+                Assert.Equal((byte)LADDER_STYLE.LADDER_LEVEL, ask[1]);
+                Assert.Equal(0, ask[2]);
+                Assert.Equal(5, ask[3]);
+
+                Hashtable rows = new Hashtable
+                {
+                    { 1, new Hashtable { { (byte)0, "Bob" }, { (byte)1, 2 }, { (byte)2, 30 }, { (byte)4, 900 } } },
+                    { 0, new Hashtable { { (byte)0, "Ann" }, { (byte)1, 1 }, { (byte)2, 40 }, { (byte)4, 1200 } } },
+                };
+                Peer.ServerRespond(new OperationResponse
+                {
+                    OperationCode = 240,
+                    Parameters = new Dictionary<byte, object> { { 0, (byte)1 }, { 1, (byte)LADDER_STYLE.LADDER_LEVEL }, { 4, rows } }
+                });
+                Assert.True(RunUntil(() => first.m_lblName.text == "Ann"));
+                Assert.Equal("1", first.m_lblRank.text);
+                Assert.Equal("40", first.m_lblLevel.text);
+                Assert.Equal("1200", first.m_lblScore.text);
+                Assert.Equal("Bob", second.m_lblName.text);
+                Assert.Equal("2", second.m_lblRank.text);
+                Assert.Equal("1/10", ladder.m_lblPage.text);
+                Assert.Equal("Rank", ladder.m_lblTitle0.text);
+                Assert.Equal("Score", ladder.m_lblTitle4.text);
+            }));
         }
 
         [Fact]
@@ -180,48 +182,65 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             Place<NetMsgHandler>();
-            GameUIMelee melee = Place<GameUIMelee>();
-            melee.m_gRooms.gameObject.AddComponent<UIGrid>();
-            Object.DestroyImmediate(melee.m_gRooms.m_template);
-            melee.m_gRooms.m_template = Place<MeleeRoomsItem>().gameObject;
-            Host.Run(2);
-
-            melee.SetShow(true);
-            Assert.True(RunUntil(() => LastSent((byte)ActionCode.MeleeMassage) != null));
-            Assert.Equal((byte)MELEE_MSG_OPTYPE.EMMT_DETAIL_GET, LastSent((byte)ActionCode.MeleeMassage).Parameters[0]);
-            RunUntil(() => false, 5);
-
-            Hashtable numbers = new Hashtable
+            HudMenuTests.PlaceMainMenu();
+            Assert.Empty(ModesMoreTest.Thrown(() =>
             {
-                { 0, new Hashtable { { 0, 2 }, { 1, "Me" } } },
-                { 1, new Hashtable { { 0, 3 }, { 1, "Zed" } } },
-                { 2, new Hashtable { { 0, 0 }, { 1, "" } } },
-            };
-            Peer.ServerRespond(new OperationResponse
-            {
-                OperationCode = (byte)ActionCode.MeleeMassage,
-                Parameters = new Dictionary<byte, object>
+                GameUIMelee melee = GameUIMelee.Instance;
+
+                melee.SetShow(true);
+                Assert.True(RunUntil(() => LastSent((byte)ActionCode.MeleeMassage) != null));
+                Assert.Equal((byte)MELEE_MSG_OPTYPE.EMMT_DETAIL_GET, LastSent((byte)ActionCode.MeleeMassage).Parameters[0]);
+                RunUntil(() => false, 5);
+
+                Hashtable numbers = new Hashtable
                 {
-                    { 0, (byte)MELEE_MSG_OPTYPE.EMMT_DETAIL_GET }, { (byte)MELEE_MSG_PRAMATERS.EMMPT_NEW_TAG_ROOMSTATE, (byte)2 },
-                    { (byte)MELEE_MSG_PRAMATERS.EMMPT_ROOM_NUMBERINFO, numbers },
-                }
-            });
-            Assert.True(RunUntil(() => melee.m_lblHistory40.text != ""));
-            Assert.Equal(string.Format(GameConfig.GetString("MELEE_HISTORY"), "Zed", 3), melee.m_lblHistory40.text);
-            Assert.Equal("", melee.m_lblHistory60.text);
-            Assert.Equal("Me Level 40 arena", melee.m_lblHistorySelf.text);
-            Assert.Equal(GameConfig.GetString("MELEE_STATEAFTER"), melee.m_lblStateAndTime.text);
-
-            GameUIMessageBox box = PlaceMessageBox();
-            Peer.ServerRespond(new OperationResponse
-            {
-                OperationCode = (byte)ActionCode.MeleeMassage,
-                Parameters = new Dictionary<byte, object>
+                    { 0, new Hashtable { { 0, 2 }, { 1, "Me" } } },
+                    { 1, new Hashtable { { 0, 3 }, { 1, "Zed" } } },
+                    { 2, new Hashtable { { 0, 0 }, { 1, "" } } },
+                };
+                Peer.ServerRespond(new OperationResponse
                 {
-                    { 0, (byte)MELEE_MSG_OPTYPE.EMMT_ERROR }, { (byte)MELEE_MSG_PRAMATERS.EMMPT_ERROR, (byte)MELEE_MSG_RESULT.EMMR_MAXPLAYER },
-                }
-            });
-            Assert.True(RunUntil(() => box.m_txtOkBox.text == "The arena is full."));
+                    OperationCode = (byte)ActionCode.MeleeMassage,
+                    Parameters = new Dictionary<byte, object>
+                    {
+                        { 0, (byte)MELEE_MSG_OPTYPE.EMMT_DETAIL_GET }, { (byte)MELEE_MSG_PRAMATERS.EMMPT_NEW_TAG_ROOMSTATE, (byte)2 },
+                        { (byte)MELEE_MSG_PRAMATERS.EMMPT_ROOM_NUMBERINFO, numbers },
+                    }
+                });
+                Assert.True(RunUntil(() => melee.m_lblHistory40.text != ""));
+                Assert.Equal(string.Format(GameConfig.GetString("MELEE_HISTORY"), "Zed", 3), melee.m_lblHistory40.text);
+                Assert.Equal("", melee.m_lblHistory60.text);
+                Assert.Equal("Me Level 40 arena", melee.m_lblHistorySelf.text);
+                Assert.Equal(GameConfig.GetString("MELEE_STATEAFTER"), melee.m_lblStateAndTime.text);
+
+                Hashtable room = new Hashtable { { 0, "Ann" }, { 1, "Bob" }, { (int)MELEE_MSG_ROOM_VALUE.EMMRV_ROOMID, 7 }, { (int)MELEE_MSG_ROOM_VALUE.EMMRV_RULE, 1 } };
+                Peer.ServerRespond(new OperationResponse
+                {
+                    OperationCode = (byte)ActionCode.MeleeMassage,
+                    Parameters = new Dictionary<byte, object>
+                    {
+                        { 0, (byte)MELEE_MSG_OPTYPE.EMMT_ROOM_REQUEST }, { (byte)MELEE_MSG_PRAMATERS.EMMPT_ROOM_NUMBERINFO, new Hashtable { { 0, room } } },
+                    }
+                });
+                Assert.True(RunUntil(() => melee.m_gRooms.transform.childCount == 1));
+                MeleeRoomsItem row = melee.m_gRooms.GetComponentInChildren<MeleeRoomsItem>();
+                Assert.Equal(GameConfig.GetString("MELEE_STYLE1") + "Ann,Bob" + GameConfig.GetString("MELEE_ISFIGHTING"), row.m_ShowText.text);
+                row.OnBtnViste();
+                Assert.True(RunUntil(() => LastSent((byte)ActionCode.MeleeMassage).Parameters.ContainsKey(1)));
+                Assert.Equal((byte)MELEE_MSG_OPTYPE.EMMP_VISIT_ROOM, LastSent((byte)ActionCode.MeleeMassage).Parameters[0]);
+                Assert.Equal(7, LastSent((byte)ActionCode.MeleeMassage).Parameters[1]);
+
+                GameUIMessageBox box = GameUIMessageBox.Instance;
+                Peer.ServerRespond(new OperationResponse
+                {
+                    OperationCode = (byte)ActionCode.MeleeMassage,
+                    Parameters = new Dictionary<byte, object>
+                    {
+                        { 0, (byte)MELEE_MSG_OPTYPE.EMMT_ERROR }, { (byte)MELEE_MSG_PRAMATERS.EMMPT_ERROR, (byte)MELEE_MSG_RESULT.EMMR_MAXPLAYER },
+                    }
+                });
+                Assert.True(RunUntil(() => box.m_txtOkBox.text == "The arena is full."));
+            }));
         }
 
         static void SurvivalEvent(byte type, params object[] values)
@@ -238,8 +257,8 @@ namespace AssemblyCSharp.Tests
             Hero.MyHero.GameMapId = 301;
             Place<NetMsgHandler>();
             SurvivalController controller = Place<SurvivalController>();
-            HUDSurvival hud = Place<HUDSurvival>();
-            Host.Run(2);
+            HudMoreLevelTests.PlaceHud();
+            HUDSurvival hud = HUDSurvival.Instance;
             Assert.NotNull(SurvivalController.Instance);
 
             SurvivalEvent(GameLogicConstant.SURVIVAL_INIT, ParameterCode.Value3, 5f, ParameterCode.Value5, 77, ParameterCode.Value14, 4001);
@@ -270,8 +289,8 @@ namespace AssemblyCSharp.Tests
             Host.Run(2);
             Assert.Null(SurvivalController.Instance);
 
-            HUDSurvival hud = Place<HUDSurvival>();
-            Host.Run(1);
+            HudMoreLevelTests.PlaceHud();
+            HUDSurvival hud = HUDSurvival.Instance;
             Assert.False(hud.m_btnUI.activeSelf);
             Assert.False(hud.m_curLevel.activeSelf);
         }
@@ -286,50 +305,52 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             Place<NetMsgHandler>();
-            GameUIPVPMain main = Place<GameUIPVPMain>();
-            main.m_uiLobby.m_RoomItem = new[] { Place<GameUIPVPRoomItem>(), Place<GameUIPVPRoomItem>(), Place<GameUIPVPRoomItem>(), Place<GameUIPVPRoomItem>() };
-            Host.Run(2);
-
-            main.SetShow(true);
-            main.SelectType(PlayerPVPType.PVPT_FREE);
-            Assert.False(main.m_PanalTypeSelect.activeSelf);
-            Assert.True(RunUntil(() => LastSent((byte)Operation.FREERACE) != null));
-            Assert.Equal((byte)FREERACE_CMD.EFREECMD_LIST, LastSent((byte)Operation.FREERACE).Parameters[0]);
-            RunUntil(() => false, 5);
-
-            Hashtable rooms = new Hashtable();
-            for (int i = 0; i < 5; i++) rooms.Add(i, PvpRoom(100 + i, "Room" + i, i == 0 ? 601 : 611, i == 0 ? 1 : 0));
-            Peer.ServerRespond(new OperationResponse
+            HudMenuTests.PlaceMainMenu();
+            Assert.Empty(ModesMoreTest.Thrown(() =>
             {
-                OperationCode = (byte)Operation.FREERACE,
-                Parameters = new Dictionary<byte, object> { { 0, (byte)FREERACE_CMD.EFREECMD_LIST }, { 3, rooms } }
-            });
-            Assert.True(RunUntil(() => main.m_uiLobby.m_lbl_RoomPage.text == "1 / 2"));
-            GameUIPVPRoomItem[] items = main.m_uiLobby.m_RoomItem;
-            List<string> shown = new List<string>();
-            foreach (GameUIPVPRoomItem item in items) shown.Add(item.m_lblRoomName.text + "|" + item.m_lblRoomMap.text + "|" + item.m_lblPasswdIcon.activeSelf);
-            Assert.True(main.m_uiLobby.m_btn_RoomNext.activeSelf);
+                GameUIPVPMain main = GameUIPVPMain.Instance;
 
-            main.OnBtnRoomNext();
-            Assert.Equal("2 / 2", main.m_uiLobby.m_lbl_RoomPage.text);
-            shown.Add(items[0].m_lblRoomName.text + "|" + items[0].m_lblRoomMap.text + "|" + items[0].m_lblPasswdIcon.activeSelf);
-            Assert.Equal("", items[1].m_lblRoomName.text);
-            string format = GameConfig.GetString("UI_FORMAT_ROOMNAME");
-            Assert.Contains(string.Format(format, "Room0") + "|Arena of Dawn|True", shown);
-            for (int i = 1; i < 5; i++) Assert.Contains(string.Format(format, "Room" + i) + "|Sunken Court|False", shown);
+                main.SetShow(true);
+                main.SelectType(PlayerPVPType.PVPT_FREE);
+                Assert.False(main.m_PanalTypeSelect.activeSelf);
+                Assert.True(RunUntil(() => LastSent((byte)Operation.FREERACE) != null));
+                Assert.Equal((byte)FREERACE_CMD.EFREECMD_LIST, LastSent((byte)Operation.FREERACE).Parameters[0]);
+                RunUntil(() => false, 5);
 
-            main.m_uiLobby.ShowFilterPanal();
-            Assert.Equal("All rooms", main.m_uiLobby.m_lbl_FilterCount.text);
-            main.m_uiLobby.OnBtnHole(false);
-            Assert.Equal("Free places", main.m_uiLobby.m_lbl_FilterCount.text);
+                Hashtable rooms = new Hashtable();
+                for (int i = 0; i < 5; i++) rooms.Add(i, PvpRoom(100 + i, "Room" + i, i == 0 ? 601 : 611, i == 0 ? 1 : 0));
+                Peer.ServerRespond(new OperationResponse
+                {
+                    OperationCode = (byte)Operation.FREERACE,
+                    Parameters = new Dictionary<byte, object> { { 0, (byte)FREERACE_CMD.EFREECMD_LIST }, { 3, rooms } }
+                });
+                Assert.True(RunUntil(() => main.m_uiLobby.m_lbl_RoomPage.text == "1 / 2"));
+                GameUIPVPRoomItem[] items = main.m_uiLobby.m_RoomItem;
+                List<string> shown = new List<string>();
+                foreach (GameUIPVPRoomItem item in items) shown.Add(item.m_lblRoomName.text + "|" + item.m_lblRoomMap.text + "|" + item.m_lblPasswdIcon.activeSelf);
+                Assert.True(main.m_uiLobby.m_btn_RoomNext.activeSelf);
 
-            GameUIMessageBox box = PlaceMessageBox();
-            Peer.ServerRespond(new OperationResponse
-            {
-                OperationCode = (byte)Operation.FREERACE,
-                Parameters = new Dictionary<byte, object> { { 0, (byte)FREERACE_CMD.EFREECMD_JOIN }, { 1, (byte)PVP_MSG_RESULT.EPMR_JOIN_NOROOM } }
-            });
-            Assert.True(RunUntil(() => box.m_txtOkBox.text == "The room does not exist."));
+                main.OnBtnRoomNext();
+                Assert.Equal("2 / 2", main.m_uiLobby.m_lbl_RoomPage.text);
+                shown.Add(items[0].m_lblRoomName.text + "|" + items[0].m_lblRoomMap.text + "|" + items[0].m_lblPasswdIcon.activeSelf);
+                Assert.Equal("", items[1].m_lblRoomName.text);
+                string format = GameConfig.GetString("UI_FORMAT_ROOMNAME");
+                Assert.Contains(string.Format(format, "Room0") + "|Arena of Dawn|True", shown);
+                for (int i = 1; i < 5; i++) Assert.Contains(string.Format(format, "Room" + i) + "|Sunken Court|False", shown);
+
+                main.m_uiLobby.ShowFilterPanal();
+                Assert.Equal("All rooms", main.m_uiLobby.m_lbl_FilterCount.text);
+                main.m_uiLobby.OnBtnHole(false);
+                Assert.Equal("Free places", main.m_uiLobby.m_lbl_FilterCount.text);
+
+                GameUIMessageBox box = GameUIMessageBox.Instance;
+                Peer.ServerRespond(new OperationResponse
+                {
+                    OperationCode = (byte)Operation.FREERACE,
+                    Parameters = new Dictionary<byte, object> { { 0, (byte)FREERACE_CMD.EFREECMD_JOIN }, { 1, (byte)PVP_MSG_RESULT.EPMR_JOIN_NOROOM } }
+                });
+                Assert.True(RunUntil(() => box.m_txtOkBox.text == "The room does not exist."));
+            }));
         }
     }
 }

@@ -106,7 +106,7 @@ public class MeleeMsgHandler
 						MeleeRoomHead mrinfo = new MeleeRoomHead();
 						mrinfo.m_Names = new List<string>();
 						Hashtable hitem = (Hashtable)o;
-						for (int i = 0, icnt = hitem.Count; i < icnt - 1; ++i)
+						for (int i = 0, icnt = hitem.Count; i < icnt - 2; ++i)
 						{
 							mrinfo.m_Names.Add((string)hitem[(object)i]);
 						}
