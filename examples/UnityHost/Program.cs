@@ -94,10 +94,11 @@ public static class Program
         new[] { "GameUILevelSelector.m_grid", "UIGrid" }, new[] { "GameUITaskList.m_grid", "UIGrid" },
         new[] { "GameUIAuction.m_gridBuy", "UIGrid" }, new[] { "GameUIFriend.m_grid", "UIGrid" }, new[] { "GameUIDailyTask.m_grid", "UIGrid" },
         new[] { "GameUIKakao.m_gridGamePlayer", "UIGrid" }, new[] { "GameUIExchange.m_grid", "UIGrid" },
-        // the NPC dialog's task rewards, the stage reward grid, the box flip's close button, the PVP lobby's rooms and the PVP
-        // result's winners and losers
+        // the NPC dialog's task rewards, the stage reward grid, the box flip's close button, the level selector's start and the
+        // ladder's page buttons, the PVP lobby's rooms and the PVP result's winners and losers
         new[] { "GameUIDialog.m_taskDetailRewardItems*2" }, new[] { "GameUILevelReward.m_grid", "UIGrid" },
-        new[] { "GameUITicket.m_btnClose", "btnType=CLOSETICKET" },
+        new[] { "GameUITicket.m_btnClose", "btnType=CLOSETICKET" }, new[] { "GameUILevelSelector.m_btnStartMap", "mType=LEVELSELECTORSTORYSTART" },
+        new[] { "GameUILadder.m_btnPrev", "mType=LADDER_PREVPAGE" }, new[] { "GameUILadder.m_btnNext", "mType=LADDER_NEXTPAGE" },
         new[] { "GameUIPVPLobby.m_RoomItem*4" }, new[] { "GameUIPVPResult.m_Wins,m_Loses*4" },
     };
 
@@ -182,6 +183,9 @@ public static class Program
         });
         Host.RegisterField(typeof(GameUILadder), "root", 1, new Type[0], Enumerable.Repeat(typeof(LadderItem), 5).ToArray(),
             root => { int i = 0; foreach (LadderItem row in root.GetComponentsInChildren<LadderItem>(true)) row.nIndex = i++; });
+        // the PVP room's seats' buttons, each the kick, close or open of its seat
+        Host.RegisterField(typeof(PVPRoomPlayerItem), "m_BtnControl", 1, new[] { typeof(PVPBtn_Kick) }, null,
+            button => button.GetComponent<PVPBtn_Kick>().nIndex = Index(button.transform.parent.gameObject));
         foreach (string[] scene in Scenes)
             Host.RegisterScene(scene[0], Scripts(scene.Skip(1)));
         Host.RegisterCamera("Ayala", typeof(Camera));

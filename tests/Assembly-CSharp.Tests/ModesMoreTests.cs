@@ -143,7 +143,6 @@ namespace AssemblyCSharp.Tests
         public void RoomInfoFillsTheSeatsAndTheLeaderCanKickCloseOpenButNotStartUnready()
         {
             Connect();
-            GameUIMessageBox box = PlaceMessageBox();
             Hero.MyHero.myRoleData = new RoleDataRaw { RoleID = 7, RoleName = "Me", Level = 30 };
             Hero.MyHero.HeroLeader = 1;
             Player me = new Player(7) { IsMasterPlayer = true, PlayerName = "Me", IsLeader = 1 };
@@ -151,10 +150,9 @@ namespace AssemblyCSharp.Tests
             ann.myRoleData.Level = 28;
             ann.RoleType = 3;
             MultiplayManager.Instance.MembersInRoom.AddRange(new[] { me, ann });
-            GameUIPVPInRoom room = Place<GameUIPVPInRoom>();
-            room.m_PlayerItems = new PVPRoomPlayerItem[8];
-            for (int i = 0; i < 8; i++) room.m_PlayerItems[i] = Place<PVPRoomPlayerItem>();
-            Host.Run(1);
+            HudMenuTests.PlaceMainMenu();
+            GameUIMessageBox box = GameUIMessageBox.Instance;
+            GameUIPVPInRoom room = GameUIPVPInRoom.Instance;
 
             room.SetShow(true);
             Assert.Equal((byte)FREERACE_CMD.EFREECMD_ROOMINFO, WaitSentOp((byte)Operation.FREERACE).Parameters[0]);
@@ -179,12 +177,12 @@ namespace AssemblyCSharp.Tests
 
             room.OnBtnStart();
             Assert.Equal(GameConfig.GetString("UI_BOX_PVP_NOTALLREADY"), box.m_txtOkBox.text);
-            room.OnBtnKick(4);
+            room.m_PlayerItems[4].m_BtnControl.SendMessage("OnClick");
             Assert.True(RunUntil(() => (byte)LastSent((byte)Operation.FREERACE).Parameters[0] == (byte)FREERACE_CMD.EFREECMD_KICK, 60));
             Assert.Equal(8, LastSent((byte)Operation.FREERACE).Parameters[15]);
-            room.OnBtnKick(3);
+            room.m_PlayerItems[3].m_BtnControl.SendMessage("OnClick");
             Assert.True(RunUntil(() => (byte)LastSent((byte)Operation.FREERACE).Parameters[0] == (byte)FREERACE_CMD.EFREECMD_OPEN, 60));
-            room.OnBtnKick(1);
+            room.m_PlayerItems[1].m_BtnControl.SendMessage("OnClick");
             Assert.True(RunUntil(() => (byte)LastSent((byte)Operation.FREERACE).Parameters[0] == (byte)FREERACE_CMD.EFREECMD_CLOSE, 60));
             Assert.Equal(1, LastSent((byte)Operation.FREERACE).Parameters[10]);
         }
@@ -381,7 +379,7 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal("Forest Road I", selector.m_storyTitle.text);
                 Assert.Equal(string.Format(GameConfig.GetString("UI_STORY_NEEDCSP"), 5), selector.m_needCsp.text);
 
-                selector.StartStory();
+                selector.m_btnStartMap.SendMessage("OnClick");
                 Assert.Equal(GameConfig.GetString("LEVEL_START_STORY"), box.m_txtContent.text);
                 box.DoBtnYes();
                 Assert.Equal(GameConfig.GetString("LEVEL_NOT_START_STORY"), box.m_txtContent.text); // no equipment to wear out, no repair item

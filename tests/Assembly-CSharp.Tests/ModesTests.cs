@@ -57,6 +57,10 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal("1/10", ladder.m_lblPage.text);
                 Assert.Equal("Rank", ladder.m_lblTitle0.text);
                 Assert.Equal("Score", ladder.m_lblTitle4.text);
+
+                ladder.m_btnNext.SendMessage("OnClick"); // the next five, asked of the server
+                Assert.Equal("2/10", ladder.m_lblPage.text);
+                Assert.True(RunUntil(() => (int)LastSent(240).Parameters[2] == 5));
             }));
         }
 
