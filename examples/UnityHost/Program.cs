@@ -52,7 +52,8 @@ public static class Program
     static readonly string[] Body =
         { "RoleData", "Health", "PlayerController", "CharacterMovementMotor", "PlayerAnimation", "PlayerDress", "BuffController" };
 
-    // What a script's fields hold where the code reads parts through them: "Script.field,field" ("*N": arrays of N), then
+    // What a script's fields hold where the code reads parts through them: "Script.field,field" ("*N": arrays of N; "*0": a
+    // field the prefabs leave empty, which the code sets), then
     // the scripts on the child that fills each ("field=value": a value of one of them, such as a button's type), and after
     // "/" the scripts each on a child of its own.
     static readonly string[][] Fields =
@@ -94,6 +95,7 @@ public static class Program
         new[] { "GameUILevelSelector.m_grid", "UIGrid" }, new[] { "GameUITaskList.m_grid", "UIGrid" },
         new[] { "GameUIAuction.m_gridBuy", "UIGrid" }, new[] { "GameUIFriend.m_grid", "UIGrid" }, new[] { "GameUIDailyTask.m_grid", "UIGrid" },
         new[] { "GameUIKakao.m_gridGamePlayer", "UIGrid" }, new[] { "GameUIExchange.m_grid", "UIGrid" },
+        new[] { "UIItemSlot.ItemSets*0" }, // set by the item set that lists the slot, if any
         // the NPC dialog's task rewards, the stage reward grid, the box flip's close button, the level selector's start and the
         // ladder's page buttons, the PVP lobby's rooms and the PVP result's winners and losers
         new[] { "GameUIDialog.m_taskDetailRewardItems*2" }, new[] { "GameUILevelReward.m_grid", "UIGrid" },
@@ -194,8 +196,6 @@ public static class Program
         Host.RegisterPrefab("RealCommon", Scripts(new[] { "AssetHolder", "GameLogicController", "ObjCahe", "SoundManager" }));
         // the kite window's skill grid lays out its rows; the city's task tracker is the city's only
         Action<GameObject> kiteGrid = root => root.GetComponentsInChildren<Kite_skillGrids>(true)[0].gameObject.AddComponent<UIGrid>();
-        // the survival reward slots show their panel's items, not an item set's
-        kiteGrid += root => { foreach (UISurvivalAwardSlot slot in root.GetComponentsInChildren<UISurvivalAwardSlot>(true)) slot.ItemSets = null; };
         Host.RegisterPrefab("UIRootPublicZone", Scripts(new[] { "GameUIRoot", "GameUIMainMenu" }), Scripts(MenuPanels), kiteGrid);
         Host.RegisterPrefab("UIRootHUD", Scripts(new[] { "GameUIRoot", "GameUIHUD", "GameUIMainMenu" }),
             Scripts(MenuPanels.Where(panel => panel != "GameUITaskTrack").Concat(HudPanels)), kiteGrid);

@@ -96,6 +96,7 @@ namespace UnityEngine
                     if (!sceneObject && (held == null || !f.FieldType.IsClass || f.FieldType == typeof(string))) continue;
                     if (f.FieldType.IsAbstract && f.FieldType != typeof(Component)) continue;
                     if (f.IsDefined(typeof(HideInInspector), true)) continue; // the editor shows no slot to fill
+                    if (held != null && held.count == 0) continue; // a slot the prefab leaves empty
                     object current = f.GetValue(target);
                     if (current as Object || current != null && !(current is Object)) continue;
                     Component script = prefabScripts == null ? null : prefabScripts.FirstOrDefault(o => o != target && o.GetType() == f.FieldType);
@@ -147,7 +148,8 @@ namespace UnityEngine
 
         // What a script's field holds in the scenes and prefabs, where the code reads parts through it: the child that fills
         // it holds these scripts too, and each part script on a child of its own; set gives them their values. An array or
-        // list field holds count such children (of a field of values, count default values).
+        // list field holds count such children (of a field of values, count default values); a single field of count 0 stays
+        // empty, as a prefab leaves a slot that the code sets.
         public static void RegisterField(Type script, string field, int count, Type[] scripts, Type[] partScripts = null, Action<GameObject> set = null)
         {
             fields[script.Name + "." + field] = new Field { count = count, scripts = scripts, partScripts = partScripts ?? new Type[0], set = set };
