@@ -250,17 +250,17 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(7, MusicBarsLit());
         }
     
+        // the login scene's sound manager, as the start holds it
         [Fact]
-        public void SoundManagerPutsTwoSourcesOnTheListenerAtTheSavedVolumes()
+        public void SoundManagerPutsTwoSourcesOnTheCamerasListenerAtTheSavedVolumes()
         {
             PlayerPrefs.SetFloat("SAV_SOUND", 0.4f);
             PlayerPrefs.SetFloat("SAV_MUSIC", 0.6f);
-            GameObject listener = new GameObject("camera");
-            listener.AddComponent<AudioListener>();
-            Place<SoundManager>();
-            Host.Run(1);
+            RegisterScenes();
+            Application.LoadLevel("Ayala");
+            Host.Run(2);
 
-            AudioSource[] sources = listener.GetComponents<AudioSource>();
+            AudioSource[] sources = Camera.main.GetComponent<AudioListener>().GetComponents<AudioSource>();
             Assert.Equal(2, sources.Length);
             Assert.Equal(0.4f, sources[0].volume);
             Assert.Equal(0.6f, sources[1].volume);
