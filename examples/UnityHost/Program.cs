@@ -62,7 +62,7 @@ public static class Program
         new[] { "UIDetailDisableTween.table1_detail,table2_detail,table3_detail,table4_detail,table5_detail,table7_fix,table9_detail," +
             "table10_detail,table7_godbless_detail", "UILabel" },
         new[] { "PlayerAnimation.AniSets*2" }, new[] { "PlayerController.m_Attacks*1" }, new[] { "AnimationSet.AniClip" },
-        new[] { "GameUIZone.freshMail", "TweenScale" }, new[] { "UIGoftPanel.goPanels*3" },
+        new[] { "GameUIZone.freshMail", "TweenScale" },
         new[] { "GameUIMainMenu.m_dummy", "BoxCollider" }, new[] { "GameUIShop.m_dummy", "BoxCollider" },
         new[] { "GameUIExchange.m_dummy", "BoxCollider" }, new[] { "GuildOnlineShop.m_dummy", "BoxCollider" },
         new[] { "GameUIEquipment.m_ChtDummy", "BoxCollider" }, new[] { "GameUILook.dummy", "BoxCollider" },
@@ -94,6 +94,21 @@ public static class Program
         new[] { "GameUILevelSelector.m_grid", "UIGrid" }, new[] { "GameUITaskList.m_grid", "UIGrid" },
         new[] { "GameUIAuction.m_gridBuy", "UIGrid" }, new[] { "GameUIFriend.m_grid", "UIGrid" }, new[] { "GameUIDailyTask.m_grid", "UIGrid" },
         new[] { "GameUIKakao.m_gridGamePlayer", "UIGrid" }, new[] { "GameUIExchange.m_grid", "UIGrid" },
+        // the social and reward windows: Kakao, mail, gift centre, welfare, activities, rewards, New Year, role look, team finder
+        new[] { "GameUIKakao.m_gridKakaoFriend,m_gridInGame,m_gridCSP", "UIGrid" },
+        new[] { "UIMailPanelControl.m_friendlistGrids", "UIFriendmailGrids", "UITable" },
+        new[] { "GameUIGetFuli.m_activeness", "DayEventManager" }, new[] { "DayEventManager.missionGrid", "UIGrid" },
+        new[] { "UIActivityPanel.FirstConsumption", "FirstConsumptionBox" }, new[] { "FirstConsumptionBox.rewardList", "FirstConsumptionItem" },
+        new[] { "UIActivityPanel.cumulativeRecharge", "FormCumulativeRechargeList" }, new[] { "FormCumulativeRechargeList.parentTrans", "UIGrid" },
+        new[] { "UIActivityPanel.activeListPopupForm", "FormCumulativeRechargeDetail" },
+        new[] { "FormCumulativeRechargeDetail.itemParentTrans", "UITable" },
+        new[] { "UIActivityPanel.pancelGoods", "FormCRGoodsTable" }, new[] { "FormCRGoodsTable.lst*8", "DR_FormCRGoodsTable" },
+        new[] { "GameGetRewardPanel.m_GetRewardbtns*3" },
+        new[] { "UIYearAction.m_ActionPanel", "UIYearPanelAction" }, new[] { "UIYearAction.m_ExchangePanel", "UIYearPanelExchange" },
+        new[] { "UIYearPanelExchange.m_grid", "UIGrid" },
+        new[] { "GameUITeamSystem_Team.m_UserName,m_Face,m_Profession,m_GS,m_Lv,m_Button,m_ButtonText,m_Leader*4" },
+        new[] { "GameUITeamSystem_Team.m_friendlistGrids", "TeamSystemFriendGrids", "UITable" },
+        new[] { "GameUITeamSystem_List.m_Team*3", "TeamSystemOne" }, new[] { "TeamSystemOne.m_Head,m_Lv,m_Leader*4" },
     };
 
     // The templates that lists clone their rows from, each a prefab of its own: "Script.field", then its scripts.
@@ -107,6 +122,14 @@ public static class Program
         new[] { "ExchangeGrid.m_template", "ExchangeItemSlot" }, new[] { "UIKakaoGamePlayerGrid.m_template", "UIKakaoGamePlayerSlot" },
         new[] { "Kite_skillGrids.m_template", "KiteSkillSlot" }, new[] { "GameLogicController.TextStylePre", "ExpEffect" },
         new[] { "GameLogicController.ItemNamePanel", "ShowName" },
+        // the social and reward windows: Kakao, mail, gift centre, welfare, activities, team finder
+        new[] { "UIKakaoFriendGrid.m_template", "UIKakaoFriendSlot" }, new[] { "UIKakaoInGameGrid.m_template", "UIKakaoInGameSlot" },
+        new[] { "UIKakaoCSPGrid.m_template", "UIKakaoCSPSlot" }, new[] { "UIFriendmailGrids.m_template", "Btn_mailFriendslot" },
+        new[] { "GoftGrid.prefab", "GiftItem" }, new[] { "UIDayEventGrid.m_template", "UIDayEventSlot" },
+        new[] { "FirstConsumptionItem.template", "FirstConsumptionSlot" },
+        new[] { "FormCumulativeRechargeList.prefabItem", "FormCumulativeRechargeListRow" },
+        new[] { "FormCumulativeRechargeDetail.prefabItem", "DataRowCRechargeItem" },
+        new[] { "TeamSystemFriendGrids.m_template", "ButtonTeamSystemFriendSlot" },
     };
 
     // Registers the scenes and prefabs with the host (the tests register them the same way).
@@ -146,6 +169,18 @@ public static class Program
         // the settings panel's music and sound bars, a step each
         Host.RegisterField(typeof(GameUISettings), "m_GameRoot", 1, new Type[0], new[] { typeof(ButtonUIGameSettings), typeof(ButtonUIGameSettings) },
             bars => bars.GetComponentsInChildren<ButtonUIGameSettings>(true)[1].style = ButtonUIGameSettings.PROGRESS_STYLE.SOUND);
+        // the mail list's four rows and the party HUD's four members, each showing the one of its place
+        Host.RegisterField(typeof(UIMailPanelControl), "UImail_Slot", 4, new Type[0], null, row => row.GetComponent<UIMailSlot>().m_Index = Place(row));
+        Host.RegisterField(typeof(GameUITeamMembers), "m_slots", 4, new Type[0], null, slot => slot.GetComponent<UITeamMemberSlot>().m_nIndex = Place(slot));
+        // the gift centre's pages: the first recharge gift's own, then the task lists of the level and weekend gifts; a gift's
+        // claim button names its gift
+        Host.RegisterField(typeof(UIGoftPanel), "goPanels", 3, new Type[0], null,
+            page => Host.FillSceneReferences(Place(page) == 0 ? (Component)page.AddComponent<GiftItem>() : page.AddComponent<GoftGrid>()));
+        Host.RegisterField(typeof(GiftItem), "m_GetReward_Button", 1, new[] { typeof(ButtonGiftEvent) }, null,
+            button => button.GetComponent<ButtonGiftEvent>().giftItem = button.transform.parent.GetComponent<GiftItem>());
+        // the role look's friend and team labels, each on its button, whose collider the look turns off
+        foreach (string label in new[] { "friendLabel", "teamLabel" })
+            Host.RegisterField(typeof(GameUILook), label, 1, new Type[0], null, OnAButton);
         foreach (string[] scene in Scenes)
             Host.RegisterScene(scene[0], Scripts(scene.Skip(1)));
         Host.RegisterCamera("Ayala", typeof(Camera));
@@ -154,6 +189,7 @@ public static class Program
         Host.RegisterPrefab("RealCommon", Scripts(new[] { "AssetHolder", "GameLogicController", "ObjCahe", "SoundManager" }));
         // the kite window's skill grid lays out its rows; the city's task tracker is the city's only
         Action<GameObject> kiteGrid = root => root.GetComponentsInChildren<Kite_skillGrids>(true)[0].gameObject.AddComponent<UIGrid>();
+        kiteGrid += RewardMasks; // and the reward-box panel's check masks
         Host.RegisterPrefab("UIRootPublicZone", Scripts(new[] { "GameUIRoot", "GameUIMainMenu" }), Scripts(MenuPanels), kiteGrid);
         Host.RegisterPrefab("UIRootHUD", Scripts(new[] { "GameUIRoot", "GameUIHUD", "GameUIMainMenu" }),
             Scripts(MenuPanels.Where(panel => panel != "GameUITaskTrack").Concat(HudPanels)), kiteGrid);
@@ -183,6 +219,28 @@ public static class Program
         animation.AniSets[1].methodWhenEnd = "AttackAniEnd";
         controller.m_Attacks[0].m_nSkId = 1001;
         body.GetComponent<Health>().dieSignals = new SignalSender { receivers = new[] { new SignalSender.ReceiverItem { receiver = body, action = "DoDie" } } };
+    }
+
+    // the reward-box panel's check masks are its reward buttons' own
+    static void RewardMasks(GameObject root)
+    {
+        GameGetRewardPanel panel = root.GetComponentsInChildren<GameGetRewardPanel>(true)[0];
+        panel.m_CheckMask = panel.m_GetRewardbtns.Select(button => button.checkMask).ToArray();
+    }
+
+    // the place of an array's part (its name is the field's and its index)
+    static int Place(GameObject part)
+    {
+        return part.name[part.name.Length - 1] - '0';
+    }
+
+    // a label put on a button of its own, with the button's collider
+    static void OnAButton(GameObject label)
+    {
+        GameObject button = new GameObject(label.name + "Button");
+        button.AddComponent<BoxCollider>();
+        button.transform.parent = label.transform.parent;
+        label.transform.parent = button.transform;
     }
 
     // "field=value": the value of that field on the child's script that has it (an enum's value by its name)

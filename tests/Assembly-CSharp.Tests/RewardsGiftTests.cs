@@ -19,30 +19,36 @@ namespace AssemblyCSharp.Tests
             Hero.mInstance = null;
         }
 
-        // The gift centre with a task grid whose row prefab carries its claim button, and the level tab's task data.
+        // The main city's gift centre opened from the main menu, its open list and the hero's task data answered.
+        static UIGoftPanel OpenGiftCentre(Hashtable open)
+        {
+            UIGoftPanel centre = UIGoftPanel.instance;
+            Prepared<MainMenuButton>(b => b.mType = MainMenuButton.E_MPBUTTON_TYPE.OPENACTIVITY).SendMessage("OnClick");
+            Assert.True(RunUntil(() => LastSent(137) != null));
+            Assert.Equal((byte)E_ACTIVE_TASK_TYPE.ROLE_ACTIVE_TASK_OPEN_LIST, LastSent(137).Parameters[0]);
+            Host.Run(3); // the stand-in's own echo first
+            Assert.False(centre.rootObject.activeSelf);
+            Answer(137, new Dictionary<byte, object> { { 0, (byte)E_ACTIVE_TASK_TYPE.ROLE_ACTIVE_TASK_OPEN_LIST }, { 1, open } });
+            Assert.True(RunUntil(() => centre.rootObject.activeSelf));
+            Hashtable tasks = new Hashtable { { 102, new Hashtable { { (byte)0, 10 }, { (byte)1, (byte)0 }, { (byte)2, (byte)0 } } } };
+            Answer(137, new Dictionary<byte, object> { { 0, (byte)E_ACTIVE_TASK_TYPE.ROLE_ACTIVE_TASK_DATA }, { 1, tasks } });
+            Assert.True(RunUntil(() => UIGiftNetMsg.Instance.findDataById(102) != null));
+            return centre;
+        }
+
+        static ButtonGoft Tab(UIGoftPanel centre, string label)
+        {
+            ButtonGoft[] tabs = centre.rootObject.GetComponent<ButtonPanelManger>().buttonParent.GetComponentsInChildren<ButtonGoft>();
+            return System.Array.Find(tabs, b => b.label.text == label);
+        }
+
+        // The level gift's page, its tab clicked.
         void PlaceLevelTab()
         {
-            SocialFriendTests.Connect();
-            GameConfig.Instance.giftStringConfig.Init();
-            Place<UIGoftPanel>();
-            grid = Prepared<GoftGrid>(g =>
-            {
-                g.parent.gameObject.name = "rows";
-                GameObject row = new GameObject("task");
-                row.SetActive(false);
-                GiftItem item = Host.FillSceneReferences(row.AddComponent<GiftItem>());
-                Host.FillSceneReferences(item.m_GetReward_Button.gameObject.AddComponent<ButtonGiftEvent>()).giftItem = item;
-                g.prefab = row;
-            });
-            Host.Run(1);
-            Hashtable tasks = new Hashtable { { 102, new Hashtable { { (byte)0, 10 }, { (byte)1, (byte)0 }, { (byte)2, (byte)0 } } } };
-            Peer.ServerRespond(new OperationResponse
-            {
-                OperationCode = 137,
-                Parameters = new Dictionary<byte, object> { { 0, (byte)E_ACTIVE_TASK_TYPE.ROLE_ACTIVE_TASK_DATA }, { 1, tasks } }
-            });
-            Assert.True(RunUntil(() => UIGiftNetMsg.Instance.findDataById(102) != null));
-            grid.RefreshItem(GiftStringConfig.m_Datas[3]);
+            EnterTheMainCity();
+            UIGoftPanel centre = OpenGiftCentre(new Hashtable { { 1, new Hashtable() }, { 3, new Hashtable() } });
+            Tab(centre, "Level Gift").SendMessage("OnClick");
+            grid = centre.goPanels[1].GetComponent<GoftGrid>();
         }
 
         GiftItem Row(int taskId)
@@ -96,63 +102,38 @@ namespace AssemblyCSharp.Tests
             Assert.True(UIGiftNetMsg.Instance.findDataById(102).isReceive);
         }
     
+        // From the start: a tab for each open gift, each showing its own page: the first recharge gift's item, the level and
+        // weekend gifts' task lists.
         [Fact]
-        public void GiftCentreMakesATabPerOpenGiftAndTheTabsSwitchPages()
-        {
-            SocialFriendTests.Connect();
-            GameConfig.Instance.giftStringConfig.Init();
-            UIGoftPanel centre = Prepared<UIGoftPanel>(c =>
-            {
-                c.goPanels = new GameObject[3];
-                for (int i = 0; i < 3; i++) c.goPanels[i] = new GameObject("page" + i);
-            });
-            Hashtable open = new Hashtable { { 1, new Hashtable() }, { 3, new Hashtable() } };
-            Peer.ServerRespond(new OperationResponse
-            {
-                OperationCode = 137,
-                Parameters = new Dictionary<byte, object> { { 0, (byte)E_ACTIVE_TASK_TYPE.ROLE_ACTIVE_TASK_OPEN_LIST }, { 1, open } }
-            });
-            Assert.True(RunUntil(() => UIGiftNetMsg.Instance.GetExistByType(3)));
-
-            ButtonPanelManger tabs = Prepared<ButtonPanelManger>(t =>
-            {
-                t.initShowType = 3;
-                GameObject tab = new GameObject("tab");
-                Host.FillSceneReferences(tab.AddComponent<ButtonGoft>());
-                t.buttonPrefab = tab;
-            });
-            Host.Run(1);
-
-            ButtonGoft[] buttons = tabs.buttonParent.GetComponentsInChildren<ButtonGoft>();
-            Assert.Equal(2, buttons.Length); // the weekend gift (14) is not open
-            Assert.True(centre.goPanels[1].activeSelf);
-            Assert.False(centre.goPanels[0].activeSelf);
-
-            ButtonGoft firstPay = System.Array.Find(buttons, b => b.label.text == "First Recharge");
-            firstPay.gameObject.SendMessage("OnClick");
-            Assert.True(centre.goPanels[0].activeSelf);
-            Assert.False(centre.goPanels[1].activeSelf);
-        }
-
-        [Fact]
-        public void GiftCentreOpenedFromTheMainMenuShowsTheTabsOfTheOpenList()
+        public void GiftCentreOpenedFromTheMainMenuShowsTheTabsOfTheOpenListAndTheirPages()
         {
             EnterTheMainCity();
-            UIGoftPanel centre = UIGoftPanel.instance;
+            UIGoftPanel centre = null;
+            Assert.Empty(SocialFriendTests.Thrown(() =>
+            {
+                centre = OpenGiftCentre(new Hashtable { { 1, new Hashtable() }, { 3, new Hashtable() }, { 14, new Hashtable() } });
+                Host.Run(1);
+            }));
             ButtonPanelManger tabs = centre.rootObject.GetComponent<ButtonPanelManger>();
-            Prepared<MainMenuButton>(b => b.mType = MainMenuButton.E_MPBUTTON_TYPE.OPENACTIVITY).SendMessage("OnClick");
-            Assert.True(RunUntil(() => LastSent(137) != null));
-            Assert.Equal((byte)E_ACTIVE_TASK_TYPE.ROLE_ACTIVE_TASK_OPEN_LIST, LastSent(137).Parameters[0]);
-            Host.Run(3); // the stand-in's own echo first
-            Assert.False(centre.rootObject.activeSelf);
-
-            Hashtable open = new Hashtable { { 1, new Hashtable() }, { 3, new Hashtable() } };
-            Answer(137, new Dictionary<byte, object> { { 0, (byte)E_ACTIVE_TASK_TYPE.ROLE_ACTIVE_TASK_OPEN_LIST }, { 1, open } });
-            Assert.True(RunUntil(() => centre.rootObject.activeSelf));
-            Host.Run(1);
             string[] labels = System.Array.ConvertAll(tabs.buttonParent.GetComponentsInChildren<ButtonGoft>(), b => b.label.text);
-            Assert.Equal(new[] { "First Recharge", "Level Gift" }, labels.OrderBy(l => l)); // not the weekend gift (14)
+            Assert.Equal(new[] { "First Recharge", "Level Gift", "Weekend Gift" }, labels.OrderBy(l => l));
             Assert.True(centre.goPanels[0].activeSelf); // the first recharge gift's page, shown first
+            Assert.Equal("Recharge any amount", centre.goPanels[0].GetComponent<GiftItem>().left_label.text);
+
+            string[] rows = null;
+            Assert.Empty(SocialFriendTests.Thrown(() =>
+            {
+                Tab(centre, "Level Gift").SendMessage("OnClick");
+                rows = System.Array.ConvertAll(centre.goPanels[1].GetComponentsInChildren<GiftItem>(), r => r.left_label.text);
+                Tab(centre, "Weekend Gift").SendMessage("OnClick");
+            }));
+            Assert.Equal(new[] { "Reach level 10", "Reach level 20" }, rows);
+            Assert.False(centre.goPanels[1].activeSelf);
+            Assert.True(centre.goPanels[2].activeSelf);
+            Assert.Equal(new[] { "Log in at the weekend" }, System.Array.ConvertAll(centre.goPanels[2].GetComponentsInChildren<GiftItem>(), r => r.left_label.text));
+            Tab(centre, "First Recharge").SendMessage("OnClick");
+            Assert.True(centre.goPanels[0].activeSelf);
+            Assert.False(centre.goPanels[2].activeSelf);
         }
     }
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
@@ -21,14 +24,33 @@ namespace AssemblyCSharp.Tests
             MultiplayManager.Instance.IsPubZone = false;
         }
 
-        internal static void Connect()
+        internal static void Connect(bool messageBox = true) // without: a UI root holds it
         {
             GameConfig.Instance.Init();
             Hero.MyHero.myRoleData = new RoleDataRaw();
             Hero.MyHero.myRoleData.RoleName = "Me";
             HostTest.Connect();
             Place<NetMsgHandler>();
-            PlaceMessageBox();
+            if (messageBox) PlaceMessageBox();
+        }
+
+        // Where the scripts threw (class.method) while act ran, as the host logged it, but for the network handlers that
+        // read the stand-in's echo of a request.
+        internal static string[] Thrown(Action act)
+        {
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                act();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return Regex.Matches(log.ToString(), @"^Exception: .*\n(?:   at System\..*\n)*   at ([\w.`]+)\(", RegexOptions.Multiline)
+                .Cast<Match>().Select(m => m.Groups[1].Value).Where(at => !at.Contains("MsgHandle")).Distinct().ToArray();
         }
 
         // The message box with its yes/no buttons, as the prefab has them.
@@ -210,23 +232,34 @@ namespace AssemblyCSharp.Tests
             Assert.False(menu.m_rootUI.activeSelf);
         }
 
+        // From the start: the player menu's look button asks for the player, whom the look shows as the server answers.
         [Fact]
         public void RoleLookShowsThePlayerAndInvitesToTheGuildWithTheRight()
         {
-            PlaceFriends();
-            GameUILook look = Prepared<GameUILook>(l => l.gameObject.AddComponent<BoxCollider>());
-            Host.Run(1);
-            RoleLookInfo info = Hero.MyHero.m_RoleLookInfo;
-            info.RoleName = "Bob";
-            info.Level = 33;
-            info.GuildName = "Owls";
-            look.SetShow(true, MPETypes.ROLE_LOOK);
+            EnterTheMainCity();
+            GameUILook look = GameUILook.Instance;
+            Assert.Empty(Thrown(() =>
+            {
+                GameUIRoleMenu.Instance.ShowRoleMenu("Bob");
+                Prepared<MainMenuButton>(b => b.mType = MainMenuButton.E_MPBUTTON_TYPE.ROLEMENULOOK).OnClick();
+                Assert.True(RunUntil(() => LastSent(239) != null));
+                Assert.Equal("Bob", LastSent(239).Parameters[2]);
+                Host.Run(3); // the stand-in's own echo first
+                Hashtable bob = new Hashtable
+                {
+                    { (int)ERoomhead.ER_RoomUserActorID, 9 }, { (int)ERoomhead.ER_RoomUserNickName, "Bob" }, { (int)ERoomhead.ER_RoomUserType, 2 },
+                    { (int)ERoomhead.ER_RoomUserSex, 0 }, { (int)ERoomhead.ER_RoomUserLevel, 33 }, { (int)ERoomhead.ER_GuildName, "Owls" },
+                    { (int)ERoomhead.ER_RoomUserEquipment, new Hashtable() }
+                };
+                Answer(239, new Dictionary<byte, object> { { 1, (byte)1 }, { 3, bob } }, 1);
+                Assert.True(RunUntil(() => look.m_rootUI.activeSelf));
+            }));
 
-            Assert.True(look.m_rootUI.activeSelf);
             Assert.Equal("Bob", look.UIname.text);
             Assert.Equal("Lv33", look.level.text);
             Assert.StartsWith("[41b10a]Owls[-]", look.sociatyInfo.text);
             Assert.Equal(1.0f, look.friendBg.alpha);
+            Assert.True(look.friendLabel.transform.parent.GetComponent<BoxCollider>().enabled); // not a friend yet
 
             Hero.MyHero.RoleGuildInfo.PlayerRolePurviewList.Add(6);
             look.OnBtnSociaty();

@@ -46,27 +46,11 @@ namespace AssemblyCSharp.Tests
             return new Dictionary<byte, object> { { GameDefine.Key.OpResponseCode, (byte)MAIL_OPERTAION_ID.MOI_LIST }, { 16, list } };
         }
 
-        // The mail panel with its four rows, the row grid and the friend picker, as the prefab wires them.
+        // The mail panel of the main city, from the start.
         void PlacePanel()
         {
-            SocialFriendTests.Connect();
-            Place<UIMailGrids>();
-            panel = Prepared<UIMailPanelControl>(p =>
-            {
-                p.UImail_Slot = SocialChatTests.Rows<UIMailSlot>(p, 4);
-                for (int i = 0; i < 4; i++)
-                {
-                    p.UImail_Slot[i].m_Index = i;
-                    Host.FillSceneReferences(p.UImail_Slot[i]);
-                }
-                UIFriendmailGrids picker = p.m_friendlistGrids.AddComponent<UIFriendmailGrids>();
-                p.m_friendlistGrids.AddComponent<UITable>();
-                GameObject row = new GameObject("friendRow");
-                row.SetActive(false);
-                Host.FillSceneReferences(row.AddComponent<Btn_mailFriendslot>());
-                picker.m_template = row;
-            });
-            Host.Run(1);
+            EnterTheMainCity();
+            panel = UIMailPanelControl.Instance;
         }
 
         static void Click(MainPanelBtnControl.Btns type)
@@ -137,12 +121,16 @@ namespace AssemblyCSharp.Tests
         public void InboxAsksForTheListOnceAndShowsNewestFirst()
         {
             PlacePanel();
-            panel.Show(UIMailPanelControl.PanelType.receivemail);
-            Assert.True(panel.receivemailPanel.activeSelf);
-            Assert.Equal((byte)MAIL_OPERTAION_ID.MOI_LIST, SocialChatTests.Sent(163)[GameDefine.Key.OpCode]);
+            Assert.Empty(SocialFriendTests.Thrown(() =>
+            {
+                Prepared<MainMenuButton>(b => b.mType = MainMenuButton.E_MPBUTTON_TYPE.EMAILPANEL).OnClick();
+                Assert.True(panel.receivemailPanel.activeSelf);
+                Assert.Equal((byte)MAIL_OPERTAION_ID.MOI_LIST, SocialChatTests.Sent(163)[GameDefine.Key.OpCode]);
+                Host.Run(3); // the stand-in's own echo first
 
-            Answer(ListAnswer());
-            Assert.True(RunUntil(() => panel.UImail_Slot[0].m_MailId == 12));
+                Answer(ListAnswer());
+                Assert.True(RunUntil(() => panel.UImail_Slot[0].m_MailId == 12));
+            }));
 
             Assert.Equal(GameConfig.GetString("MAIL_NAME_SYS"), panel.UImail_Slot[0].m_SenderName.text);
             Assert.Equal(Color.red, panel.UImail_Slot[0].m_SenderName.color);
@@ -206,19 +194,23 @@ namespace AssemblyCSharp.Tests
         {
             PlacePanel();
             Hero.MyHero.AddOneFriend(new cFriendInfo { m_Name = "Bob", m_Online = 1, m_RoleId = 1 });
-            Hero.MyHero.AddOneFriend(new cFriendInfo { m_Name = "Ann", m_Online = 0, m_RoleId = 2 });
-            Click(MainPanelBtnControl.Btns.showsendpanel);
-            Click(MainPanelBtnControl.Btns.ChooseFriend);
-            Assert.True(panel.friendPanel.activeSelf);
-            Assert.Equal(2, panel.m_friendlistGrids.transform.childCount);
-
+            Hero.MyHero.AddOneFriend(new cFriendInfo { m_Name = "Cid", m_Online = 0, m_RoleId = 2 });
             Btn_mailFriendslot offline = null;
-            foreach (Transform row in panel.m_friendlistGrids.transform)
-                if (row.GetComponent<Btn_mailFriendslot>().lbl_name.text == "[7f7f7f]Ann") offline = row.GetComponent<Btn_mailFriendslot>();
-            Assert.NotNull(offline);
-            offline.gameObject.SendMessage("OnClick");
+            Assert.Empty(SocialFriendTests.Thrown(() =>
+            {
+                Prepared<MainMenuButton>(b => b.mType = MainMenuButton.E_MPBUTTON_TYPE.EMAILPANEL).OnClick();
+                Click(MainPanelBtnControl.Btns.showsendpanel);
+                Click(MainPanelBtnControl.Btns.ChooseFriend);
+                Assert.True(panel.friendPanel.activeSelf);
+                Assert.Equal(2, panel.m_friendlistGrids.transform.childCount);
 
-            Assert.Equal("Ann", panel.m_sendName.text);
+                foreach (Transform row in panel.m_friendlistGrids.transform)
+                    if (row.GetComponent<Btn_mailFriendslot>().lbl_name.text == "[7f7f7f]Cid") offline = row.GetComponent<Btn_mailFriendslot>();
+                Assert.NotNull(offline);
+                offline.gameObject.SendMessage("OnClick");
+            }));
+
+            Assert.Equal("Cid", panel.m_sendName.text);
             Assert.False(panel.friendPanel.activeSelf);
         }
     

@@ -25,39 +25,11 @@ namespace AssemblyCSharp.Tests
             Host.Run(1);
         }
 
-        // The team finder with its list (three team rows), create and my-team panels.
+        // The main city's team finder with its list, create and my-team panels, from the start.
         static GameUITeamSystem PlaceFinder()
         {
-            SocialFriendTests.Connect();
-            Place<GameUITeamSystem_Creat>();
-            Prepared<GameUITeamSystem_Team>(t =>
-            {
-                t.m_UserName = SocialChatTests.Rows<UILabel>(t, 4);
-                t.m_Face = SocialChatTests.Rows<UISprite>(t, 4);
-                t.m_Profession = SocialChatTests.Rows<UISprite>(t, 4);
-                t.m_GS = SocialChatTests.Rows<UILabel>(t, 4);
-                t.m_Lv = SocialChatTests.Rows<UILabel>(t, 4);
-                t.m_Button = SocialChatTests.Rows<UISlicedSprite>(t, 4);
-                t.m_ButtonText = SocialChatTests.Rows<UILabel>(t, 4);
-                t.m_Leader = SocialChatTests.Rows<UISprite>(t, 4);
-            });
-            Prepared<GameUITeamSystem_List>(l =>
-            {
-                l.m_Team = new GameObject[3];
-                for (int i = 0; i < 3; i++)
-                {
-                    TeamSystemOne one = Prepared<TeamSystemOne>(o =>
-                    {
-                        o.m_Head = SocialChatTests.Rows<UISprite>(o, 4);
-                        o.m_Lv = SocialChatTests.Rows<UILabel>(o, 4);
-                        o.m_Leader = SocialChatTests.Rows<UISprite>(o, 4);
-                    });
-                    l.m_Team[i] = one.gameObject;
-                }
-            });
-            GameUITeamSystem finder = Place<GameUITeamSystem>();
-            Host.Run(1);
-            return finder;
+            EnterTheMainCity();
+            return GameUITeamSystem.Instance;
         }
 
         static void Answer(short returnCode, Dictionary<byte, object> parameters)
@@ -107,17 +79,11 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void NewTeamFillsThePartyHudAndDismissHidesIt()
         {
-            SocialFriendTests.Connect();
-            GameUITeamMembers hud = Prepared<GameUITeamMembers>(h =>
-            {
-                h.m_slots = SocialChatTests.Rows<UITeamMemberSlot>(h, 4);
-                for (int i = 0; i < 4; i++)
-                {
-                    h.m_slots[i].m_nIndex = i;
-                    Host.FillSceneReferences(h.m_slots[i]);
-                }
-            });
+            SocialFriendTests.Connect(false);
+            RegisterScenes();
+            Object.Instantiate(Resources.Load("UIRootHUD")); // the HUD with its party members
             Host.Run(1);
+            GameUITeamMembers hud = GameUITeamMembers.Instance;
             Assert.False(hud.m_rootUI.activeSelf);
 
             System.Collections.Hashtable members = new System.Collections.Hashtable
@@ -155,17 +121,20 @@ namespace AssemblyCSharp.Tests
             Dictionary<byte, object> leader = new Dictionary<byte, object> { { 0, true }, { 1, 5 }, { 2, "Leader" }, { 3, 31 }, { 5, 2 } };
             Dictionary<byte, object> team = new Dictionary<byte, object>
             {
-                { 1, "Come along" }, { 2, "Hard" }, { 3, "Pass" }, { 4, "Cave" }, { 5, 88 },
+                { 1, "Come along" }, { 2, "[00FF00]Normal[-]" }, { 3, "Pass" }, { 4, "Forest Road I" }, { 5, 88 },
                 { 0, new Dictionary<byte, object> { { 0, leader } } }
             };
             RunUntil(() => false, 10);
-            Peer.ServerRespond(new OperationResponse
-            {
-                OperationCode = 155,
-                Parameters = new Dictionary<byte, object> { { 3, 1 }, { 2, 2 }, { 1, new Dictionary<byte, object> { { 0, team } } } }
-            });
             TeamSystemOne first = list.m_Team[0].GetComponent<TeamSystemOne>();
-            Assert.True(RunUntil(() => first.m_Title.text == "Come along"));
+            Assert.Empty(SocialFriendTests.Thrown(() =>
+            {
+                Peer.ServerRespond(new OperationResponse
+                {
+                    OperationCode = 155,
+                    Parameters = new Dictionary<byte, object> { { 3, 1 }, { 2, 2 }, { 1, new Dictionary<byte, object> { { 0, team } } } }
+                });
+                Assert.True(RunUntil(() => first.m_Title.text == "Come along"));
+            }));
 
             Assert.True(first.m_RootUI.activeSelf);
             Assert.Equal("88", first.m_RoomId.text);
@@ -176,8 +145,32 @@ namespace AssemblyCSharp.Tests
 
             Peer.ServerRespond(new OperationResponse { OperationCode = 155, Parameters = new Dictionary<byte, object> { { 9, (byte)3 } } }); // join refused: in a team
             Assert.True(RunUntil(() => GameUIMessageBox.Instance.m_txtOkBox.text == "You are already in a team."));
+
+            GameUITeamMembers hud = GameUITeamMembers.Instance;
+            Assert.Empty(SocialFriendTests.Thrown(() =>
+            {
+                ButtonTeamSystem_List row = new GameObject("row").AddComponent<ButtonTeamSystem_List>();
+                row.style = ButtonTeamSystem_List.STYLE.Choose0;
+                row.OnClick(); // the row in focus, then joined
+                row.OnClick();
+                Assert.True(RunUntil(() => LastSent(155).Parameters.ContainsKey(106)));
+                Assert.Equal(88, LastSent(155).Parameters[106]);
+                RunUntil(() => false, 10);
+                Peer.ServerRespond(new OperationResponse { OperationCode = 155, Parameters = new Dictionary<byte, object> { { 5, true } } });
+                System.Collections.Hashtable members = new System.Collections.Hashtable
+                {
+                    { 0, new System.Collections.Hashtable { { (byte)3, 5 }, { (byte)4, "Leader" }, { (byte)5, 31 }, { (byte)12, 0 } } },
+                    { 1, new System.Collections.Hashtable { { (byte)3, 1 }, { (byte)4, "Ann" }, { (byte)5, 7 }, { (byte)12, 0 } } },
+                };
+                Answer(0, new Dictionary<byte, object> { { 1, (byte)CODE_TEAM_TYPE.TEAM_NEW }, { 6, 5 }, { 7, members } });
+                Assert.True(RunUntil(() => hud.m_rootUI.activeSelf));
+            }));
+            string[] names = System.Array.ConvertAll(hud.m_slots, slot => slot.m_playerName.text);
+            Assert.Contains("Leader", names);
+            Assert.Contains("Ann", names);
+            Assert.True(GameUITeamSystem_Team.Instance.IsShow()); // the finder shows the team joined
         }
-    
+
         [Fact]
         public void CreatingATeamWithoutChoosingAStageShowsTheIncompleteBox()
         {
@@ -221,7 +214,7 @@ namespace AssemblyCSharp.Tests
             Assert.True(mine.IsShow());
             Assert.True(SocialChatTests.Sent(155).ContainsKey((byte)eReqSysTeam.My));
 
-            Dictionary<byte, object> me = new Dictionary<byte, object> { { 0, true }, { 1, 1 }, { 2, "Me" }, { 3, 30 }, { 4, 900 }, { 5, 1 } };
+            Dictionary<byte, object> me = new Dictionary<byte, object> { { 0, true }, { 1, 1 }, { 2, "Ann" }, { 3, 30 }, { 4, 900 }, { 5, 1 } };
             Dictionary<byte, object> bob = new Dictionary<byte, object> { { 0, false }, { 1, 2 }, { 2, "Bob" }, { 3, 25 }, { 4, 700 }, { 5, 2 } };
             Dictionary<byte, object> team = new Dictionary<byte, object>
             {
@@ -243,6 +236,19 @@ namespace AssemblyCSharp.Tests
             Dictionary<byte, object> sent = SocialChatTests.SentBy(155, () => own.OnClick());
             Assert.True(sent.ContainsKey((byte)eReqSysTeam.Exit)); // my own row leaves the team, it doesn't kick me
             Assert.False(sent.ContainsKey((byte)eReqSysTeam.Kick));
+
+            Hero.MyHero.AddOneFriend(new cFriendInfo { m_Name = "Cid", m_Online = 1, m_RoleId = 3 });
+            ButtonTeamSystemFriendSlot friend = null;
+            Assert.Empty(SocialFriendTests.Thrown(() =>
+            {
+                ButtonTeamSystem_Team invite = new GameObject("Invite").AddComponent<ButtonTeamSystem_Team>();
+                invite.style = ButtonTeamSystem_Team.STYLE.Invite;
+                invite.OnClick(); // the friend list to invite from
+                friend = mine.m_friendlistGrids.GetComponentInChildren<ButtonTeamSystemFriendSlot>();
+                friend.SendMessage("OnClick");
+            }));
+            Assert.Equal("Cid", friend.lbl_name.text);
+            Assert.Equal(string.Format(GameConfig.GetString("TEAM_INVITE"), "Cid"), GameUIMessageBox.Instance.m_txtContent.text);
         }
     }
 }
