@@ -67,15 +67,29 @@ namespace AssemblyCSharp.Tests
             Assert.Null(LastSent(162));
         }
 
+        static void Click(UIActivityButton.UIActivityButtonType type)
+        {
+            Prepared<UIActivityButton>(b => b.buttonType = type).SendMessage("OnClick");
+        }
+
+        // From the start: the activity panel's first-recharge page shows the server's price and rewards, and asks for them.
         [Fact]
         public void FirstRechargeAnswerSetsThePriceAndTheClaimButton()
         {
-            SocialFriendTests.Connect();
-            FirstConsumptionBox box = Place<FirstConsumptionBox>();
+            EnterTheMainCity();
             Hero.MyHero.RoleType = 2; // a mage: the reward item's action names the mage's gift bag
-            Answer(162, new Dictionary<byte, object> { { 10, "1;98,2001" } });
+            FirstConsumptionBox box = FirstConsumptionBox.instance;
+            Assert.Empty(SocialFriendTests.Thrown(() =>
+            {
+                UIActivityPanel.instance.SetShowFlag(true, false); // as the hint ticker opens it
+                Click(UIActivityButton.UIActivityButtonType.FirstConsumption);
+                Assert.True(box.gameObject.activeInHierarchy);
+                Answer(162, new Dictionary<byte, object> { { 10, "1;98,2001" } });
+                Assert.True(RunUntil(() => FirstConsumptionData.instance.PayNum == 98));
+                Click(UIActivityButton.UIActivityButtonType.OpenRewardDialog);
+                Host.Run(1);
+            }));
 
-            Assert.True(RunUntil(() => FirstConsumptionData.instance.PayNum == 98));
             List<EveryDayItem> rewards = FirstConsumptionData.instance.FristPayRewardItems;
             Assert.Equal(new[] { 2001, 2002, 1003 }, rewards.ConvertAll(r => r.item.uid)); // gift bag 5001
             Assert.Equal(5, rewards[0].num);
@@ -84,9 +98,13 @@ namespace AssemblyCSharp.Tests
             Assert.False(box.CloseButton.activeSelf);
             Assert.Equal(GameConfig.GetString("DayRewardNo"), box.labelButton.text);
             Assert.Equal("98" + GameConfig.GetString("FirstPayCurMoney"), box.labelNum.text);
+            Assert.True(box.RewardDialog.activeSelf);
+            string[] shown = System.Array.ConvertAll(box.rewardList.GetComponentsInChildren<FirstConsumptionSlot>(), slot => slot.label.enabled ? slot.label.text : "");
+            Assert.Equal(new[] { "Small Potion", "Enhance Stone", "Leather Armour", "", "", "", "", "" }, shown);
 
-            FirstConsumptionData.instance.SendCmdReward(AWARD_OP_CODE.OP_CLIENT_REQUIRE_PREPAID_AWARD);
-            Assert.True(SocialChatTests.Sent(162).ContainsKey((byte)AWARD_OP_CODE.OP_CLIENT_REQUIRE_PREPAID_AWARD));
+            Hero.MyHero.HeroBackpack.SizeOfBackpack = 4; // four lines open: the way in answers 30, more than the bag's 20
+            Dictionary<byte, object> sent = SocialChatTests.SentBy(162, () => Click(UIActivityButton.UIActivityButtonType.GetReward));
+            Assert.True(sent.ContainsKey((byte)AWARD_OP_CODE.OP_CLIENT_REQUIRE_PREPAID_AWARD));
         }
 
         [Fact]
@@ -207,10 +225,8 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void ExchangeCodeOutsideEightDigitsIsRefusedAndAValidOneIsSent()
         {
-            SocialFriendTests.Connect();
-            Place<UIActivityPanel>();
-            UIGoftPanel gifts = Place<UIGoftPanel>();
-            Host.Run(1);
+            EnterTheMainCity();
+            UIGoftPanel gifts = UIGoftPanel.instance;
             UIActivityButton exchange = new GameObject("exchange").AddComponent<UIActivityButton>();
             exchange.buttonType = UIActivityButton.UIActivityButtonType.Exchage;
 
@@ -219,36 +235,55 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(GameConfig.GetString("LBL_ACTNUMINVALID"), GameUIMessageBox.Instance.m_txtOkBox.text);
 
             gifts.input.text = "12345678";
-            exchange.gameObject.SendMessage("OnClick");
-            Assert.Equal(12345678, SocialChatTests.Sent(162)[108]);
+            Assert.Equal(12345678, SocialChatTests.SentBy(162, () => exchange.gameObject.SendMessage("OnClick"))[108]);
             Assert.Equal(12345678, UIActivityPanel.instance.ActiveNum);
         }
-    
+
+        // From the start: the activity panel's cumulative-recharge tab lists the server's activities; a row's detail lists
+        // its bags, and a bag its goods.
         [Fact]
         public void CumulativeRechargeListShowsARowPerActivityWithItsDates()
         {
-            SocialFriendTests.Connect();
-            FormCumulativeRechargeList form = Prepared<FormCumulativeRechargeList>(f =>
+            EnterTheMainCity();
+            UIActivityPanel panel = UIActivityPanel.instance;
+            FormCumulativeRechargeList form = panel.cumulativeRecharge.GetComponent<FormCumulativeRechargeList>();
+            Assert.Empty(SocialFriendTests.Thrown(() =>
             {
-                GameObject row = new GameObject("row");
-                row.SetActive(false);
-                Host.FillSceneReferences(row.AddComponent<FormCumulativeRechargeListRow>());
-                f.prefabItem = row.transform;
-            });
-            form.GetList();
-            Assert.Equal((byte)ActivityData.ACTIVITY_CODE.ACTIVITY_LIST, System.Convert.ToByte(SocialChatTests.Sent(152)[0]));
-            RunUntil(() => false, 10);
-
-            Dictionary<byte, object> one = new Dictionary<byte, object> { { 1, (byte)4 }, { 2, "Spend 100" }, { 3, "2014-02-01 10:00:00" }, { 4, 2880 } };
-            Answer(152, new Dictionary<byte, object> { { 0, (byte)1 }, { 7, new Dictionary<byte, object> { { 0, one } } } });
-            Assert.True(RunUntil(() => form.parentTrans.Find("item1") != null));
+                panel.SetShowFlag(true, false); // as the hint ticker opens it
+                Dictionary<byte, object> asked = SocialChatTests.SentBy(152, () => Click(UIActivityButton.UIActivityButtonType.CumulativeRecharge));
+                Assert.Equal((byte)ActivityData.ACTIVITY_CODE.ACTIVITY_LIST, System.Convert.ToByte(asked[0]));
+                Host.Run(3); // the stand-in's own echo first
+                Dictionary<byte, object> one = new Dictionary<byte, object> { { 1, (byte)4 }, { 2, "Spend 100" }, { 3, "2014-02-01 10:00:00" }, { 4, 2880 } };
+                Answer(152, new Dictionary<byte, object> { { 0, (byte)1 }, { 7, new Dictionary<byte, object> { { 0, one } } } });
+                Assert.True(RunUntil(() => form.parentTrans.Find("item1") != null));
+            }));
 
             FormCumulativeRechargeListRow row1 = form.parentTrans.Find("item1").GetComponent<FormCumulativeRechargeListRow>();
             Assert.Equal("Spend 100", row1.txtName.text);
             Assert.Equal("2014-02-01 - 2014-02-03", row1.txtTime.text);
             Assert.False(form.lblEmptyMsg.gameObject.activeSelf);
+
+            FormCumulativeRechargeDetail detail = panel.activeListPopupForm.GetComponent<FormCumulativeRechargeDetail>();
+            FormCRGoodsTable goods = panel.pancelGoods.GetComponent<FormCRGoodsTable>();
+            Assert.Empty(SocialFriendTests.Thrown(() =>
+            {
+                Dictionary<byte, object> asked = SocialChatTests.SentBy(152, () => row1.SendMessage("On_RowClick", row1.gameObject));
+                Assert.Equal((byte)4, asked[1]);
+                Assert.True(panel.activeListPopupForm.activeSelf);
+                Host.Run(3);
+                Hashtable bags = new Hashtable { { 1, new Hashtable { { 0, "100" }, { 1, "2001,3;1003,1" } } } };
+                Answer(152, new Dictionary<byte, object> { { 0, (byte)2 }, { 6, bags } });
+                Assert.True(RunUntil(() => detail.itemParentTrans.Find("item1") != null));
+                detail.SendMessage("On_ShowGoodsList_Event", detail.itemParentTrans.Find("item1").gameObject);
+            }));
+            Assert.Equal("Spend 100", detail.txtName.text);
+            Assert.Equal("2014-02-01 10:00 - 2014-02-03 10:00", detail.txtTime.text);
+            Assert.Equal("100 " + GameConfig.GetString("FirstPayCurMoney"), detail.itemParentTrans.Find("item1").GetComponent<DataRowCRechargeItem>().txtName.text);
+            Assert.True(goods.gameObject.activeSelf);
+            Assert.Equal(new[] { "Small Potion", "Leather Armour", "" }, goods.lst.GetRange(0, 3).ConvertAll(t => t.GetComponent<DR_FormCRGoodsTable>().txtName.text));
+            Assert.Equal("3", goods.lst[0].GetComponent<DR_FormCRGoodsTable>().lblCount.text);
         }
-    
+
         [Fact]
         public void MoonFestivalRowsShowMissingItemsRedAndGreyTheExchange()
         {

@@ -82,31 +82,57 @@ namespace AssemblyCSharp.Tests
             Assert.True(RunUntil(() => hud.m_info.text == win));
         }
     
+        static void Click(Btn_YearAction.Btn_type type)
+        {
+            Prepared<Btn_YearAction>(b => b.mytype = type).SendMessage("OnClick");
+        }
+
+        // From the start: the New Year panel's action page shows the tries the server gives, offers paid ones when none are
+        // left and keeps low levels out; its exchange page opens beside it.
         [Fact]
         public void NianPanelOffersPaidTriesWhenNoneAreLeftAndKeepsLowLevelsOut()
         {
-            SocialFriendTests.Connect();
-            UIYearPanelAction panel = Place<UIYearPanelAction>();
-            Host.Run(1);
-            panel.SetNianData(0, 50);
+            EnterTheMainCity();
+            UIYearPanelAction panel = UIYearPanelAction.Instance;
+            Assert.Empty(SocialFriendTests.Thrown(() =>
+            {
+                GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_YEARPANEL);
+                Assert.True(UIYearAction.Instance.m_Root.activeSelf);
+                Assert.True(panel.gameObject.activeInHierarchy);
+                Assert.True(RunUntil(() => LastSent(206) != null));
+                Assert.Equal((byte)CODE_SURVIVAL_TYPE.VISIT_NIAN_NPC, LastSent(206).Parameters[1]);
+                Host.Run(3); // the stand-in's own echo first
+                Answer(206, new Dictionary<byte, object> { { 1, (byte)CODE_SURVIVAL_TYPE.SHOW_NIAN_UI }, { 9, 0 }, { 10, 50 }, { 12, 0 } });
+                RunUntil(() => false, 10); // no tries left: the page is as it opened, the price now known
+            }));
             Assert.Equal(string.Format(GameConfig.GetString("TXT_LEFTTIMES"), 0), panel.m_Times.text);
             Assert.True(panel.m_BuyButton.activeSelf);
             Assert.False(panel.m_StartButton.activeSelf);
 
-            panel.OnBuyTimes();
+            Assert.Empty(SocialFriendTests.Thrown(() =>
+            {
+                Click(Btn_YearAction.Btn_type.TabExchange);
+                Host.Run(1);
+                Click(Btn_YearAction.Btn_type.Exchange_Next);
+            }));
+            Assert.True(UIYearAction.Instance.m_ExchangePanel.activeSelf);
+            Assert.False(panel.gameObject.activeInHierarchy);
+            Click(Btn_YearAction.Btn_type.TabAction);
+
+            Click(Btn_YearAction.Btn_type.BuyTimes);
             Assert.Equal(string.Format(GameConfig.GetString("SURVIVAL_PAY_VIP_TIMES"), 50), GameUIMessageBox.Instance.m_txtContent.text);
             Hero.MyHero.VipGold = 10;
             GameUIMessageBox.Instance.DoBtnYes();
             Assert.Equal(GameConfig.GetString("NOT_ENOUGH_DIAMONDS"), GameUIMessageBox.Instance.m_txtOkBox.text);
 
-            panel.SetNianData(2, 50);
-            Assert.True(panel.m_StartButton.activeSelf);
+            Answer(206, new Dictionary<byte, object> { { 1, (byte)CODE_SURVIVAL_TYPE.SHOW_NIAN_UI }, { 9, 2 }, { 10, 50 }, { 12, 0 } });
+            Assert.True(RunUntil(() => panel.m_StartButton.activeSelf));
             Assert.Equal(2, Hero.MyHero.NianDailyTimes);
-            panel.OnStart();
+            Click(Btn_YearAction.Btn_type.Start); // the hero is level 7
             Assert.Equal(string.Format(GameConfig.GetString("SURVIVAL_LIMIT_LEVEL"), 20), GameUIMessageBox.Instance.m_txtOkBox.text);
 
             Hero.MyHero.Level = 20;
-            panel.OnStart();
+            Click(Btn_YearAction.Btn_type.Start);
             Assert.Equal(GameConfig.GetString("NIAN_NOTICE"), GameUIMessageBox.Instance.m_txtContent.text);
             GameUIMessageBox.Instance.DoBtnYes(); // the stand-in answers op 179 with the map asked for
             Assert.True(RunUntil(() => Hero.MyHero.GetGameMapType() == (int)MAP_TYPE.MAP_NIAN));

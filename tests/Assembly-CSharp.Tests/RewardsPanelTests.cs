@@ -73,51 +73,43 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(GameConfig.GetString("FESTIVAL_REWARD_DISABLE"), gift.btn_label.text);
         }
 
+        // From the start: the reward-box panel's buttons pick a reward (its check mask alone lit) and the claim button sends it.
         [Fact]
         public void ClaimPanelSendsTheChosenRewardBox()
         {
-            SocialFriendTests.Connect();
-            GameGetRewardPanel panel = Prepared<GameGetRewardPanel>(p =>
+            EnterTheMainCity();
+            GameGetRewardPanel panel = GameGetRewardPanel.Instance;
+            Assert.Empty(SocialFriendTests.Thrown(() =>
             {
-                p.m_GetRewardbtns = SocialChatTests.Rows<GetRewardBtn>(p, 3);
-                foreach (GetRewardBtn b in p.m_GetRewardbtns) Host.FillSceneReferences(b);
-                p.m_CheckMask = new UISprite[3];
-                for (int i = 0; i < 3; i++) p.m_CheckMask[i] = p.m_GetRewardbtns[i].checkMask;
-            });
-            Host.Run(1);
-            Assert.Equal("Reward 3", panel.m_GetRewardbtns[2].m_showText.text);
-            Assert.True(panel.m_CheckMask[0].enabled);
+                Prepared<UIENHANCEBTNTEST>(b => b.mytype = UIENHANCEBTNTEST.type.getreward).SendMessage("OnClick");
+                Assert.True(panel.m_rootUI.activeSelf);
+                Assert.Equal("Reward 3", panel.m_GetRewardbtns[2].m_showText.text);
+                Assert.True(panel.m_CheckMask[0].enabled);
 
-            panel.m_GetRewardbtns[2].gameObject.SendMessage("OnClick");
-            Assert.False(panel.m_CheckMask[0].enabled);
-            Assert.True(panel.m_CheckMask[2].enabled);
-            Assert.Equal("Take reward 3. Your bag needs a free slot.", panel.RewardExplain.text);
+                panel.m_GetRewardbtns[2].gameObject.SendMessage("OnClick");
+                Assert.False(panel.m_GetRewardbtns[0].checkMask.enabled);
+                Assert.True(panel.m_GetRewardbtns[2].checkMask.enabled);
+                Assert.Equal("Take reward 3. Your bag needs a free slot.", panel.RewardExplain.text);
 
-            Btn_GetRewards get = new GameObject("get").AddComponent<Btn_GetRewards>();
-            get.CurStatus = Btn_GetRewards.GetRewards.GetReward;
-            get.gameObject.SendMessage("OnClick");
-            Assert.Equal(0, SocialChatTests.Sent(162)[109]);
+                Btn_GetRewards get = new GameObject("get").AddComponent<Btn_GetRewards>();
+                get.CurStatus = Btn_GetRewards.GetRewards.GetReward;
+                Assert.Equal(0, SocialChatTests.SentBy(162, () => get.gameObject.SendMessage("OnClick"))[109]);
+            }));
         }
 
+        // The welfare hub's activeness page lists the day's events, one row each.
         [Fact]
         public void DailyEventGridShowsAsManyRowsAsAsked()
         {
             GameConfig.Instance.Init();
-            UIDayEventGrid grid = Prepared<UIDayEventGrid>(g =>
-            {
-                g.gameObject.AddComponent<UIGrid>();
-                Object.DestroyImmediate(g.m_template); // the template lives outside the grid
-                GameObject row = new GameObject("day");
-                row.SetActive(false);
-                Host.FillSceneReferences(row.AddComponent<UIDayEventSlot>());
-                g.m_template = row;
-            });
+            HudMenuTests.PlaceMainMenu();
+            UIDayEventGrid grid = DayEventManager.Instance.missionGrid;
             grid.RefreshSlots(3);
             grid.RefreshSlots(2);
 
             Assert.Equal(3, grid.transform.childCount);
-            Assert.True(grid.transform.Find("day1001").gameObject.activeSelf);
-            Assert.False(grid.transform.Find("day1002").gameObject.activeSelf);
+            Assert.True(grid.transform.Find("m_template1001").gameObject.activeSelf);
+            Assert.False(grid.transform.Find("m_template1002").gameObject.activeSelf);
         }
 
         [Fact]
@@ -150,28 +142,34 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(OffLineExp.OFFLINE_EXPDATA.OP_COST_DIAMOND_VALUE1, SocialChatTests.Sent(149)[(byte)ParameterCode.Target]);
         }
     
+        // From the start: the welfare hub opened from the main menu, its offline-EXP page and back, its activeness page.
         [Fact]
         public void WelfareHubOpensTheOfflineExpPageAndReturnsToItsMenu()
         {
-            GameConfig.Instance.Init();
-            GameUIGetFuli hub = Place<GameUIGetFuli>();
-            Host.Run(1);
-            hub.SetShow(true);
-            Assert.True(hub.m_normalPanel.activeSelf);
+            EnterTheMainCity();
+            GameUIGetFuli hub = GameUIGetFuli.Instance;
+            Assert.Empty(SocialFriendTests.Thrown(() =>
+            {
+                Prepared<MainMenuButton>(b => b.mType = MainMenuButton.E_MPBUTTON_TYPE.GETFULI).OnClick();
+                Assert.True(hub.m_normalPanel.activeSelf);
 
-            UIGetFuli offline = new GameObject("offline").AddComponent<UIGetFuli>();
-            offline.type = UIGetFuli.ToBeAHero.offlineexp;
-            offline.gameObject.SendMessage("OnClick");
-            Assert.True(hub.m_DetailPanel.activeSelf);
-            Assert.True(hub.m_offlineexp.activeSelf);
-            Assert.False(hub.m_activeness.activeSelf);
-            Assert.False(hub.m_normalPanel.activeSelf);
+                Prepared<UIGetFuli>(b => b.type = UIGetFuli.ToBeAHero.offlineexp).SendMessage("OnClick");
+                Assert.True(hub.m_DetailPanel.activeSelf);
+                Assert.True(hub.m_offlineexp.activeSelf);
+                Assert.False(hub.m_activeness.activeSelf);
+                Assert.False(hub.m_normalPanel.activeSelf);
 
-            UIGetFuli back = new GameObject("back").AddComponent<UIGetFuli>();
-            back.type = UIGetFuli.ToBeAHero.close_return;
-            back.gameObject.SendMessage("OnClick");
-            Assert.True(hub.m_normalPanel.activeSelf);
-            Assert.False(hub.m_DetailPanel.activeSelf);
+                Prepared<UIGetFuli>(b => b.type = UIGetFuli.ToBeAHero.close_return).SendMessage("OnClick");
+                Assert.True(hub.m_normalPanel.activeSelf);
+                Assert.False(hub.m_DetailPanel.activeSelf);
+
+                Prepared<UIGetFuli>(b => b.type = UIGetFuli.ToBeAHero.activeness).SendMessage("OnClick");
+            }));
+            Assert.True(hub.m_activeness.activeSelf);
+            Assert.False(hub.m_offlineexp.activeSelf);
+            DayEventManager days = hub.m_activeness.GetComponent<DayEventManager>();
+            Assert.Equal(3, days.missionGrid.GetComponentsInChildren<UIDayEventSlot>().Length); // the table's three events
+            Assert.Equal("0/3", days.activenessLabel.text);
         }
 
         [Fact]

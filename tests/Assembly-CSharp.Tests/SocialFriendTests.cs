@@ -34,8 +34,8 @@ namespace AssemblyCSharp.Tests
             if (messageBox) PlaceMessageBox();
         }
 
-        // Where the scripts threw (class.method) while act ran, as the host logged it, but for the network handlers that
-        // read the stand-in's echo of a request.
+        // Where the scripts threw (class.method) while act ran, as the host logged it, but for the network handlers (those
+        // that NetMsgHandler hands an answer to) reading the stand-in's echo of a request.
         internal static string[] Thrown(Action act)
         {
             TextWriter console = Console.Out;
@@ -49,8 +49,9 @@ namespace AssemblyCSharp.Tests
             {
                 Console.SetOut(console);
             }
-            return Regex.Matches(log.ToString(), @"^Exception: .*\n(?:   at System\..*\n)*   at ([\w.`]+)\(", RegexOptions.Multiline)
-                .Cast<Match>().Select(m => m.Groups[1].Value).Where(at => !at.Contains("MsgHandle")).Distinct().ToArray();
+            return Regex.Matches(log.ToString(), @"^Exception: .*\n(?:   at System\..*\n)*   at ([\w.`]+)\(.*\n(?:   at ([\w.`]+))?", RegexOptions.Multiline)
+                .Cast<Match>().Where(m => !m.Groups[1].Value.Contains("MsgHandle") && m.Groups[2].Value != "NetMsgHandler.DoOperationResponse")
+                .Select(m => m.Groups[1].Value).Distinct().ToArray();
         }
 
         // The message box with its yes/no buttons, as the prefab has them.
