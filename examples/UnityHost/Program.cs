@@ -103,6 +103,8 @@ public static class Program
         new[] { "UIActivityPanel.activeListPopupForm", "FormCumulativeRechargeDetail" },
         new[] { "FormCumulativeRechargeDetail.itemParentTrans", "UITable" },
         new[] { "UIActivityPanel.pancelGoods", "FormCRGoodsTable" }, new[] { "FormCRGoodsTable.lst*8", "DR_FormCRGoodsTable" },
+        new[] { "UIActivityPanel.ActionLists", "UIActionLists" }, new[] { "UIActivityPanel.TimingGift", "UITimingGift" },
+        new[] { "UILotteryScore.m_LadderItems*3" },
         new[] { "GameGetRewardPanel.m_GetRewardbtns*3" },
         new[] { "UIYearAction.m_ActionPanel", "UIYearPanelAction" }, new[] { "UIYearAction.m_ExchangePanel", "UIYearPanelExchange" },
         new[] { "UIYearPanelExchange.m_grid", "UIGrid" },
@@ -126,7 +128,7 @@ public static class Program
         new[] { "UIKakaoFriendGrid.m_template", "UIKakaoFriendSlot" }, new[] { "UIKakaoInGameGrid.m_template", "UIKakaoInGameSlot" },
         new[] { "UIKakaoCSPGrid.m_template", "UIKakaoCSPSlot" }, new[] { "UIFriendmailGrids.m_template", "Btn_mailFriendslot" },
         new[] { "GoftGrid.prefab", "GiftItem" }, new[] { "UIDayEventGrid.m_template", "UIDayEventSlot" },
-        new[] { "FirstConsumptionItem.template", "FirstConsumptionSlot" },
+        new[] { "FirstConsumptionItem.template", "FirstConsumptionSlot" }, new[] { "UIActionLists.m_Template", "UILabel" },
         new[] { "FormCumulativeRechargeList.prefabItem", "FormCumulativeRechargeListRow" },
         new[] { "FormCumulativeRechargeDetail.prefabItem", "DataRowCRechargeItem" },
         new[] { "TeamSystemFriendGrids.m_template", "ButtonTeamSystemFriendSlot" },
@@ -178,6 +180,8 @@ public static class Program
             page => Host.FillSceneReferences(Place(page) == 0 ? (Component)page.AddComponent<GiftItem>() : page.AddComponent<GoftGrid>()));
         Host.RegisterField(typeof(GiftItem), "m_GetReward_Button", 1, new[] { typeof(ButtonGiftEvent) }, null,
             button => button.GetComponent<ButtonGiftEvent>().giftItem = button.transform.parent.GetComponent<GiftItem>());
+        // the activity panel's lottery-score page, hidden till its tab shows it (and asks for the ranking)
+        Host.RegisterField(typeof(UIActivityPanel), "LotteryScore", 1, new[] { typeof(UILotteryScore) }, null, page => page.SetActive(false));
         // the role look's friend and team labels, each on its button, whose collider the look turns off
         foreach (string label in new[] { "friendLabel", "teamLabel" })
             Host.RegisterField(typeof(GameUILook), label, 1, new Type[0], null, OnAButton);

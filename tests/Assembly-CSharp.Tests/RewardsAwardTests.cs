@@ -110,24 +110,25 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void LotteryScorePageShowsTheLadderAndNextAsksForPageTwo()
         {
-            SocialFriendTests.Connect();
-            UILotteryScore score = Prepared<UILotteryScore>(s =>
+            EnterTheMainCity();
+            UILotteryScore score = null;
+            Assert.Empty(SocialFriendTests.Thrown(() =>
             {
-                s.m_LadderItems = SocialChatTests.Rows<UILotteryLadderItem>(s, 3);
-                foreach (UILotteryLadderItem row in s.m_LadderItems) Host.FillSceneReferences(row);
-            });
-            Dictionary<byte, object> asked = SocialChatTests.Sent(144);
-            Assert.Equal((byte)1, asked[0]);
-            Assert.Equal(0, asked[1]);
+                UIActivityPanel.instance.SetShowFlag(true, false); // as the hint ticker opens it
+                Dictionary<byte, object> asked = SocialChatTests.SentBy(144, () => Click(UIActivityButton.UIActivityButtonType.LotteryScore));
+                Assert.Equal((byte)1, asked[0]);
+                Assert.Equal(0, asked[1]);
+                score = UILotteryScore.Instance;
 
-            Hashtable ladder = new Hashtable
-            {
-                { 1, new Hashtable { { (byte)0, "Ann" }, { (byte)1, 2 }, { (byte)2, 40 }, { (byte)4, 900 } } },
-                { 0, new Hashtable { { (byte)0, "Bob" }, { (byte)1, 1 }, { (byte)2, 42 }, { (byte)4, 1000 } } },
-            };
-            RunUntil(() => false, 10);
-            Answer(144, new Dictionary<byte, object> { { 0, (byte)1 }, { 1, 0 }, { 2, 120 }, { 3, 4 }, { 4, ladder }, { 5, 3 } });
-            Assert.True(RunUntil(() => score.m_LadderItems[0].m_RoleName.text == "Bob"));
+                Hashtable ladder = new Hashtable
+                {
+                    { 1, new Hashtable { { (byte)0, "Ann" }, { (byte)1, 2 }, { (byte)2, 40 }, { (byte)4, 900 } } },
+                    { 0, new Hashtable { { (byte)0, "Bob" }, { (byte)1, 1 }, { (byte)2, 42 }, { (byte)4, 1000 } } },
+                };
+                RunUntil(() => false, 10);
+                Answer(144, new Dictionary<byte, object> { { 0, (byte)1 }, { 1, 0 }, { 2, 120 }, { 3, 4 }, { 4, ladder }, { 5, 3 } });
+                Assert.True(RunUntil(() => score.m_LadderItems[0].m_RoleName.text == "Bob"));
+            }));
 
             Assert.Equal("1", score.m_LadderItems[0].m_Ladder.text);
             Assert.Equal("Ann", score.m_LadderItems[1].m_RoleName.text);
@@ -141,11 +142,10 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void DailyActivityListIsKeptNewestIdFirst()
+        public void DailyActivityListIsKeptNewestIdFirstAndShownOnTheActionsPage()
         {
-            SocialFriendTests.Connect();
-            LotteryScoreMsgHandler.Instance.RequestActionList();
-            Assert.Equal((byte)1, SocialChatTests.Sent(143)[0]);
+            EnterTheMainCity();
+            Assert.Equal((byte)1, SocialChatTests.SentBy(143, LotteryScoreMsgHandler.Instance.RequestActionList)[0]);
 
             Hashtable rows = new Hashtable
             {
@@ -159,6 +159,10 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("Wild", LotteryScoreMsgHandler.Instance.AllActions[0].m_Name);
             Assert.True(LotteryScoreMsgHandler.Instance.HasActionActiving(3));
             Assert.False(LotteryScoreMsgHandler.Instance.HasActionActiving(4));
+
+            UIActivityPanel.instance.SetShowFlag(true, false); // the activity panel's actions page lists them
+            string[] shown = System.Array.ConvertAll(UIActionLists.Instance.m_Grid.GetComponentsInChildren<UILabel>(), l => l.text);
+            Assert.Equal(new[] { "Wild  12:00-13:00\nd", "Boss  10:00-11:00\nd" }, shown);
         }
 
         [Fact]

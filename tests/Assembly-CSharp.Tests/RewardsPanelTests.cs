@@ -50,23 +50,29 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("close", receiver.heard[1]);
         }
 
+        // From the start, the festival on all day: the activity panel's timed-gift page offers the gift, takes it and shows
+        // it taken; out of the festival's hours it is closed.
         [Fact]
         public void FestivalGiftButtonFollowsTheFestivalHoursAndTakesTheGift()
         {
-            SocialFriendTests.Connect();
-            Hero.MyHero.nFestivalStartHour = 0;
-            Hero.MyHero.nFestivalEndHour = 24;
-            UITimingGift gift = Place<UITimingGift>();
-            Assert.Equal(GameConfig.GetString("GETREWARDBOXBUTTON"), gift.btn_label.text);
+            EnterTheMainCity(() => { Hero.MyHero.nFestivalStartHour = 0; Hero.MyHero.nFestivalEndHour = 24; }); // as the role's data gives them
+            UITimingGift gift = UITimingGift.Instance;
+            Assert.Empty(SocialFriendTests.Thrown(() =>
+            {
+                UIActivityPanel.instance.SetShowFlag(true, false); // as the hint ticker opens it
+                Prepared<UIActivityButton>(b => b.buttonType = UIActivityButton.UIActivityButtonType.TimingGift).SendMessage("OnClick");
+                Assert.True(gift.gameObject.activeInHierarchy);
+                Assert.Equal(GameConfig.GetString("GETREWARDBOXBUTTON"), gift.btn_label.text);
 
-            UILotteryScoreBtn take = new GameObject("take").AddComponent<UILotteryScoreBtn>();
-            take.buttonType = UILotteryScoreBtn.eButtonType.TimingGift_Get;
-            take.gameObject.SendMessage("OnClick");
-            Assert.Equal((byte)2, SocialChatTests.Sent(144)[0]);
+                UILotteryScoreBtn take = new GameObject("take").AddComponent<UILotteryScoreBtn>();
+                take.buttonType = UILotteryScoreBtn.eButtonType.TimingGift_Get;
+                Assert.Equal((byte)2, SocialChatTests.SentBy(144, () => take.gameObject.SendMessage("OnClick"))[0]);
+                Host.Run(3); // the stand-in's own echo first
+                Answer(142, new Dictionary<byte, object> { { 0, (byte)0 }, { 1, 2001 }, { 2, 1 }, { 3, 100 } });
+                Assert.True(RunUntil(() => gift.btn_label.text == GameConfig.GetString("FESTIVAL_REWARD_GOT")));
+            }));
+            Assert.StartsWith(GameConfig.GetString("KAKAO_VOUCHER_OK"), GameUIMessageBox.Instance.m_txtOkBox.text);
 
-            Hero.MyHero.nFestivalData = 1;
-            gift.RefreshShow();
-            Assert.Equal(GameConfig.GetString("FESTIVAL_REWARD_GOT"), gift.btn_label.text);
             Hero.MyHero.nFestivalData = 0;
             Hero.MyHero.nFestivalEndHour = 0;
             gift.RefreshShow();

@@ -18,11 +18,11 @@ namespace AssemblyCSharp.Tests
             Hero.mInstance = null;
         }
 
+        // The main city's party invite panel, from the start.
         void PlaceTeamGame()
         {
-            SocialFriendTests.Connect();
-            team = Place<GameUITeamGame>();
-            Host.Run(1);
+            EnterTheMainCity();
+            team = GameUITeamGame.Instance;
         }
 
         // The main city's team finder with its list, create and my-team panels, from the start.
