@@ -172,12 +172,12 @@ public static class Program
         Host.RegisterField(typeof(GameUISettings), "m_GameRoot", 1, new Type[0], new[] { typeof(ButtonUIGameSettings), typeof(ButtonUIGameSettings) },
             bars => bars.GetComponentsInChildren<ButtonUIGameSettings>(true)[1].style = ButtonUIGameSettings.PROGRESS_STYLE.SOUND);
         // the mail list's four rows and the party HUD's four members, each showing the one of its place
-        Host.RegisterField(typeof(UIMailPanelControl), "UImail_Slot", 4, new Type[0], null, row => row.GetComponent<UIMailSlot>().m_Index = Place(row));
-        Host.RegisterField(typeof(GameUITeamMembers), "m_slots", 4, new Type[0], null, slot => slot.GetComponent<UITeamMemberSlot>().m_nIndex = Place(slot));
+        Host.RegisterField(typeof(UIMailPanelControl), "UImail_Slot", 4, new Type[0], null, row => row.GetComponent<UIMailSlot>().m_Index = Index(row));
+        Host.RegisterField(typeof(GameUITeamMembers), "m_slots", 4, new Type[0], null, slot => slot.GetComponent<UITeamMemberSlot>().m_nIndex = Index(slot));
         // the gift centre's pages: the first recharge gift's own, then the task lists of the level and weekend gifts; a gift's
         // claim button names its gift
         Host.RegisterField(typeof(UIGoftPanel), "goPanels", 3, new Type[0], null,
-            page => Host.FillSceneReferences(Place(page) == 0 ? (Component)page.AddComponent<GiftItem>() : page.AddComponent<GoftGrid>()));
+            page => Host.FillSceneReferences(Index(page) == 0 ? (Component)page.AddComponent<GiftItem>() : page.AddComponent<GoftGrid>()));
         Host.RegisterField(typeof(GiftItem), "m_GetReward_Button", 1, new[] { typeof(ButtonGiftEvent) }, null,
             button => button.GetComponent<ButtonGiftEvent>().giftItem = button.transform.parent.GetComponent<GiftItem>());
         // the activity panel's lottery-score page, hidden till its tab shows it (and asks for the ranking)
@@ -233,7 +233,7 @@ public static class Program
     }
 
     // the place of an array's part (its name is the field's and its index)
-    static int Place(GameObject part)
+    static int Index(GameObject part)
     {
         return part.name[part.name.Length - 1] - '0';
     }

@@ -106,12 +106,12 @@ namespace AssemblyCSharp.Tests
         }
     
         [Fact]
-        public void TeamFinderOpensOnTheListAndShowsTheTeamsTheServerSends()
+        public void TeamFinderListsTheServersTeamsAndTheHudShowsTheMembersOfOneJoined()
         {
-            GameUITeamSystem finder = PlaceFinder();
+            PlaceFinder();
             GameUITeamSystem_List list = GameUITeamSystem_List.Instance;
 
-            finder.SetShow(true);
+            Prepared<MainMenuButton>(b => b.mType = MainMenuButton.E_MPBUTTON_TYPE.SHOWTEAM).OnClick();
             Assert.True(list.m_RootUI.activeSelf);
             Host.Run(1);
             Dictionary<byte, object> asked = SocialChatTests.Sent(155);
