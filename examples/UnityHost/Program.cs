@@ -63,7 +63,7 @@ public static class Program
         new[] { "UIDetailDisableTween.table1_detail,table2_detail,table3_detail,table4_detail,table5_detail,table7_fix,table9_detail," +
             "table10_detail,table7_godbless_detail", "UILabel" },
         new[] { "PlayerAnimation.AniSets*2" }, new[] { "PlayerController.m_Attacks*1" }, new[] { "AnimationSet.AniClip" },
-        new[] { "GameUIZone.freshMail", "TweenScale" }, new[] { "UIGoftPanel.goPanels*3" },
+        new[] { "GameUIZone.freshMail", "TweenScale" },
         new[] { "GameUIMainMenu.m_dummy", "BoxCollider" }, new[] { "GameUIShop.m_dummy", "BoxCollider" },
         new[] { "GameUIExchange.m_dummy", "BoxCollider" }, new[] { "GuildOnlineShop.m_dummy", "BoxCollider" },
         new[] { "GameUIEquipment.m_ChtDummy", "BoxCollider" }, new[] { "GameUILook.dummy", "BoxCollider" },
@@ -102,6 +102,23 @@ public static class Program
         new[] { "GameUITicket.m_btnClose", "btnType=CLOSETICKET" }, new[] { "GameUILevelSelector.m_btnStartMap", "mType=LEVELSELECTORSTORYSTART" },
         new[] { "GameUILadder.m_btnPrev", "mType=LADDER_PREVPAGE" }, new[] { "GameUILadder.m_btnNext", "mType=LADDER_NEXTPAGE" },
         new[] { "GameUIPVPLobby.m_RoomItem*4" }, new[] { "GameUIPVPResult.m_Wins,m_Loses*4" },
+        // the social and reward windows: Kakao, mail, gift centre, welfare, activities, rewards, New Year, role look, team finder
+        new[] { "GameUIKakao.m_gridKakaoFriend,m_gridInGame,m_gridCSP", "UIGrid" },
+        new[] { "UIMailPanelControl.m_friendlistGrids", "UIFriendmailGrids", "UITable" },
+        new[] { "GameUIGetFuli.m_activeness", "DayEventManager" }, new[] { "DayEventManager.missionGrid", "UIGrid" },
+        new[] { "UIActivityPanel.FirstConsumption", "FirstConsumptionBox" }, new[] { "FirstConsumptionBox.rewardList", "FirstConsumptionItem" },
+        new[] { "UIActivityPanel.cumulativeRecharge", "FormCumulativeRechargeList" }, new[] { "FormCumulativeRechargeList.parentTrans", "UIGrid" },
+        new[] { "UIActivityPanel.activeListPopupForm", "FormCumulativeRechargeDetail" },
+        new[] { "FormCumulativeRechargeDetail.itemParentTrans", "UITable" },
+        new[] { "UIActivityPanel.pancelGoods", "FormCRGoodsTable" }, new[] { "FormCRGoodsTable.lst*8", "DR_FormCRGoodsTable" },
+        new[] { "UIActivityPanel.ActionLists", "UIActionLists" }, new[] { "UIActivityPanel.TimingGift", "UITimingGift" },
+        new[] { "UILotteryScore.m_LadderItems*3" },
+        new[] { "GameGetRewardPanel.m_GetRewardbtns*3" },
+        new[] { "UIYearAction.m_ActionPanel", "UIYearPanelAction" }, new[] { "UIYearAction.m_ExchangePanel", "UIYearPanelExchange" },
+        new[] { "UIYearPanelExchange.m_grid", "UIGrid" },
+        new[] { "GameUITeamSystem_Team.m_UserName,m_Face,m_Profession,m_GS,m_Lv,m_Button,m_ButtonText,m_Leader*4" },
+        new[] { "GameUITeamSystem_Team.m_friendlistGrids", "TeamSystemFriendGrids", "UITable" },
+        new[] { "GameUITeamSystem_List.m_Team*3", "TeamSystemOne" }, new[] { "TeamSystemOne.m_Head,m_Lv,m_Leader*4" },
     };
 
     // The templates that lists clone their rows from, each a prefab of its own: "Script.field", then its scripts.
@@ -117,6 +134,14 @@ public static class Program
         new[] { "GameLogicController.ItemNamePanel", "ShowName" },
         // the stage rewards' and the melee rooms' rows
         new[] { "LevelRewardGrid.m_template", "LevelRewardSlot" }, new[] { "MeleeRoomsGrid.m_template", "MeleeRoomsItem" },
+        // the social and reward windows: Kakao, mail, gift centre, welfare, activities, team finder
+        new[] { "UIKakaoFriendGrid.m_template", "UIKakaoFriendSlot" }, new[] { "UIKakaoInGameGrid.m_template", "UIKakaoInGameSlot" },
+        new[] { "UIKakaoCSPGrid.m_template", "UIKakaoCSPSlot" }, new[] { "UIFriendmailGrids.m_template", "Btn_mailFriendslot" },
+        new[] { "GoftGrid.prefab", "GiftItem" }, new[] { "UIDayEventGrid.m_template", "UIDayEventSlot" },
+        new[] { "FirstConsumptionItem.template", "FirstConsumptionSlot" }, new[] { "UIActionLists.m_Template", "UILabel" },
+        new[] { "FormCumulativeRechargeList.prefabItem", "FormCumulativeRechargeListRow" },
+        new[] { "FormCumulativeRechargeDetail.prefabItem", "DataRowCRechargeItem" },
+        new[] { "TeamSystemFriendGrids.m_template", "ButtonTeamSystemFriendSlot" },
     };
 
     // Registers the scenes and prefabs with the host (the tests register them the same way).
@@ -188,17 +213,33 @@ public static class Program
         // the PVP room's seats' buttons, each the kick, close or open of its seat
         Host.RegisterField(typeof(PVPRoomPlayerItem), "m_BtnControl", 1, new[] { typeof(PVPBtn_Kick) }, null,
             button => button.GetComponent<PVPBtn_Kick>().nIndex = Index(button.transform.parent.gameObject));
+        // the mail list's four rows and the party HUD's four members, each showing the one of its place
+        Host.RegisterField(typeof(UIMailPanelControl), "UImail_Slot", 4, new Type[0], null, row => row.GetComponent<UIMailSlot>().m_Index = Index(row));
+        Host.RegisterField(typeof(GameUITeamMembers), "m_slots", 4, new Type[0], null, slot => slot.GetComponent<UITeamMemberSlot>().m_nIndex = Index(slot));
+        // the gift centre's pages: the first recharge gift's own, then the task lists of the level and weekend gifts; a gift's
+        // claim button names its gift
+        Host.RegisterField(typeof(UIGoftPanel), "goPanels", 3, new Type[0], null,
+            page => Host.FillSceneReferences(Index(page) == 0 ? (Component)page.AddComponent<GiftItem>() : page.AddComponent<GoftGrid>()));
+        Host.RegisterField(typeof(GiftItem), "m_GetReward_Button", 1, new[] { typeof(ButtonGiftEvent) }, null,
+            button => button.GetComponent<ButtonGiftEvent>().giftItem = button.transform.parent.GetComponent<GiftItem>());
+        // the activity panel's lottery-score page, hidden till its tab shows it (and asks for the ranking)
+        Host.RegisterField(typeof(UIActivityPanel), "LotteryScore", 1, new[] { typeof(UILotteryScore) }, null, page => page.SetActive(false));
+        // the role look's friend and team labels, each on its button, whose collider the look turns off
+        foreach (string label in new[] { "friendLabel", "teamLabel" })
+            Host.RegisterField(typeof(GameUILook), label, 1, new Type[0], null, OnAButton);
         foreach (string[] scene in Scenes)
             Host.RegisterScene(scene[0], Scripts(scene.Skip(1)));
         Host.RegisterCamera("Ayala", typeof(Camera));
         Host.RegisterCamera("PublicZone_new", typeof(Camera), typeof(CameraController));
         Host.RegisterCamera("*", typeof(Camera), typeof(CameraController));
         Host.RegisterPrefab("RealCommon", Scripts(new[] { "AssetHolder", "GameLogicController", "ObjCahe", "SoundManager" }));
-        // the kite window's skill grid lays out its rows; the city's task tracker is the city's only
-        Action<GameObject> kiteGrid = root => root.GetComponentsInChildren<Kite_skillGrids>(true)[0].gameObject.AddComponent<UIGrid>();
-        Host.RegisterPrefab("UIRootPublicZone", Scripts(new[] { "GameUIRoot", "GameUIMainMenu" }), Scripts(MenuPanels), kiteGrid);
+        // the UI roots' joins: the kite window's skill grid lays out its rows, the reward-box panel's check masks are its
+        // buttons' own; the city's task tracker is the city's only
+        Action<GameObject> rootJoins = root => root.GetComponentsInChildren<Kite_skillGrids>(true)[0].gameObject.AddComponent<UIGrid>();
+        rootJoins += RewardMasks;
+        Host.RegisterPrefab("UIRootPublicZone", Scripts(new[] { "GameUIRoot", "GameUIMainMenu" }), Scripts(MenuPanels), rootJoins);
         Host.RegisterPrefab("UIRootHUD", Scripts(new[] { "GameUIRoot", "GameUIHUD", "GameUIMainMenu" }),
-            Scripts(MenuPanels.Where(panel => panel != "GameUITaskTrack").Concat(HudPanels)), kiteGrid);
+            Scripts(MenuPanels.Where(panel => panel != "GameUITaskTrack").Concat(HudPanels)), rootJoins);
         Host.RegisterPrefab("Joystick", Scripts(new[] { "Joystick" }));
         Host.RegisterPrefab("Touchpad", Scripts(new[] { "RightTouchpad" }));
         for (int role = 1021; role <= 1028; role++)
@@ -225,6 +266,22 @@ public static class Program
         animation.AniSets[1].methodWhenEnd = "AttackAniEnd";
         controller.m_Attacks[0].m_nSkId = 1001;
         body.GetComponent<Health>().dieSignals = new SignalSender { receivers = new[] { new SignalSender.ReceiverItem { receiver = body, action = "DoDie" } } };
+    }
+
+    // the reward-box panel's check masks are its reward buttons' own
+    static void RewardMasks(GameObject root)
+    {
+        GameGetRewardPanel panel = root.GetComponentsInChildren<GameGetRewardPanel>(true)[0];
+        panel.m_CheckMask = panel.m_GetRewardbtns.Select(button => button.checkMask).ToArray();
+    }
+
+    // a label put on a button of its own, with the button's collider
+    static void OnAButton(GameObject label)
+    {
+        GameObject button = new GameObject(label.name + "Button");
+        button.AddComponent<BoxCollider>();
+        button.transform.parent = label.transform.parent;
+        label.transform.parent = button.transform;
     }
 
     // the index of an array's child, which is named after the field and its index
