@@ -42,7 +42,7 @@ public static class Program
         "FPSShowControl", "FormGuild", "FormBaseInfo", "FormBaseInfo_TabB", "CtrlButton_GuildMember", "FormCommon", "FormHoly",
         "FormGuildCreate", "FormBaseInfo_Tab_Holy", "FormGuildBaseInfo_TabA", "FormGuildBaseInfo_TabB_Detail", "FormHandleApplication",
         "FormBaseInfoTabCtrl", "GuildOnlineShop", "GameUIItemAward", "GameUILook", "ChatSystemMain", "CenterIcon", "UIEquipmentSlot",
-        "Kite_skillGrids"
+        "Kite_skillGrids", "PurviewBO", "FormGuildBaseInfo_TabF", "GuildClientDB", "CodeDB", "FormGuildBaseInfo_Tab_Skill"
     };
     static readonly string[] HudPanels =
     {
@@ -94,6 +94,28 @@ public static class Program
         new[] { "GameUILevelSelector.m_grid", "UIGrid" }, new[] { "GameUITaskList.m_grid", "UIGrid" },
         new[] { "GameUIAuction.m_gridBuy", "UIGrid" }, new[] { "GameUIFriend.m_grid", "UIGrid" }, new[] { "GameUIDailyTask.m_grid", "UIGrid" },
         new[] { "GameUIKakao.m_gridGamePlayer", "UIGrid" }, new[] { "GameUIExchange.m_grid", "UIGrid" },
+        // the guild windows (the tabs' backgrounds, the forms on the info window's fields, the buttons that the member tab, the
+        // applications and the guild dungeon switch on, the event lines of the base info tab, the guild shop's grid), the auction's
+        // sale slot, the shop's age gate
+        new[] { "FormBaseInfoTabCtrl.tabBgLst,tabCheckedBgLst*6" }, new[] { "FormHoly.form", "FormSelectHoly" },
+        new[] { "FormBaseInfo.formTextBoxMultiline", "TextBoxMultiline" }, new[] { "FormBaseInfo.formUpdatePost", "FormUpdatePost" },
+        new[] { "FormBaseInfo.form_holyContribution", "Form_HolyContribution" },
+        new[] { "FormBaseInfo.form_SkillContribution", "Form_SkillContribution" },
+        new[] { "FormBaseInfo.form_event_list", "Form_EventDataTable" },
+        new[] { "Form_EventDataTable_Start.dataGridView*3", "DataRowGuildEvent" },
+        new[] { "FormGuild.btnApplyJoin", "AuctionButton", "btnType=GUILD_APPLY" },
+        new[] { "FormGuild.btnApplyJoinCancel", "AuctionButton", "btnType=GUILD_APPLY_CANCEL" },
+        new[] { "FormGuild.btnInsert", "AuctionButton", "btnType=GUILD_CREAT" },
+        new[] { "CtrlButton_GuildMember.btnGuildMemberExit", "AuctionButton", "btnType=GUILD_MEMBER_EXIT" },
+        new[] { "CtrlButton_GuildMember.btnGuildMemberKicked", "AuctionButton", "btnType=GUILD_MEMBER_KICKEDOUT" },
+        new[] { "CtrlButton_GuildMember.btnUpdatePost", "AuctionButton", "btnType=GUILD_UPDATE_POST" },
+        new[] { "FormHandleApplication.m_BtnAcceptAll", "AuctionButton", "btnType=GUILD_ACCEPTALL" },
+        new[] { "FormHandleApplication.m_BtnRejectAll", "AuctionButton", "btnType=GUILD_REJECTALL" },
+        new[] { "DataRowWaitApply.btnApplyOK", "AuctionButton", "btnType=GUILD_APPLICATION_YES" },
+        new[] { "DataRowWaitApply.btnApplyCancel", "AuctionButton", "btnType=GUILD_APPLICATION_FAIL" },
+        new[] { "GuildOnlineShop.m_grid", "UIGrid" },
+        new[] { "UIGuildCopy.m_SelectL", "type=selectL" }, new[] { "UIGuildCopy.m_SelectR", "type=selectR" },
+        new[] { "GameUIAuction.m_panelAuction", "/", "UIAuctionSlot" }, new[] { "GameUIShop.jpnShopAlert", "GameUIJPNShop" },
     };
 
     // The templates that lists clone their rows from, each a prefab of its own: "Script.field", then its scripts.
@@ -107,6 +129,9 @@ public static class Program
         new[] { "ExchangeGrid.m_template", "ExchangeItemSlot" }, new[] { "UIKakaoGamePlayerGrid.m_template", "UIKakaoGamePlayerSlot" },
         new[] { "Kite_skillGrids.m_template", "KiteSkillSlot" }, new[] { "GameLogicController.TextStylePre", "ExpEffect" },
         new[] { "GameLogicController.ItemNamePanel", "ShowName" },
+        // the guild shop's goods, the guild dungeon's rooms and its waiting room's players, the JP VIP plan cards
+        new[] { "GuildShopGrid.m_template", "GuildShopItemSlot" }, new[] { "UIGuildRoomGrid.m_template", "UIGuildRoomSlot" },
+        new[] { "UIGuildWaitPlayerGrid.m_template", "UIGuildWaitPlayerSlot" }, new[] { "MemberCategory.itemPrefab", "MemberItem" },
     };
 
     // Registers the scenes and prefabs with the host (the tests register them the same way).
@@ -146,17 +171,42 @@ public static class Program
         // the settings panel's music and sound bars, a step each
         Host.RegisterField(typeof(GameUISettings), "m_GameRoot", 1, new Type[0], new[] { typeof(ButtonUIGameSettings), typeof(ButtonUIGameSettings) },
             bars => bars.GetComponentsInChildren<ButtonUIGameSettings>(true)[1].style = ButtonUIGameSettings.PROGRESS_STYLE.SOUND);
+        // the guild lists: the selected row's style is the row's child that the forms find by its name, and each list's paging bar
+        // pages its own form
+        foreach (Type row in new[] { typeof(DataRowGuild), typeof(DataRowGuildMember), typeof(DataRowHoly), typeof(DataRowSkill) })
+            Host.RegisterField(row, "selectedBG", 1, new Type[0], null, style => style.name = "selectedRowStyle");
+        Host.RegisterField(typeof(DataGridPagingBase), "dataGridViewPaging", 1, new Type[0], null,
+            paging => paging.GetComponent<DataGridViewPaging>().pagingDataGO = paging.transform.parent);
+        // the guild window's six tab buttons with their ids (the management tab's found by its name)
+        Host.RegisterField(typeof(FormBaseInfoTabCtrl), "btnTabList", 1, new Type[0], Enumerable.Repeat(typeof(GameObjectInfo), 6).ToArray(), list =>
+        {
+            GameObjectInfo[] tabs = list.GetComponentsInChildren<GameObjectInfo>(true);
+            for (int i = 0; i < tabs.Length; i++) tabs[i].name = "Tab_" + (tabs[i].ID = i + 1);
+        });
+        // the post list: its three posts, picked by their names, go to the post form
+        Host.RegisterField(typeof(FormBaseInfo), "formPostDict", 1, new[] { typeof(FormPostDict) }, null, posts =>
+        {
+            posts.GetComponent<FormPostDict>().receiveGO = posts.transform.parent.GetComponent<FormBaseInfo>().formUpdatePost.transform;
+            foreach (string post in new[] { FormPostDict.Chairman, FormPostDict.Administrator, FormPostDict.General })
+                new GameObject(post).transform.parent = posts.transform;
+        });
+        // a JP VIP plan card: its effect table holds the effect line that it copies, its button opens the card's plan
+        Host.RegisterField(typeof(MemberItem), "label", 1, new[] { typeof(UILabel) }, null,
+            line => line.transform.parent = line.transform.parent.GetComponent<MemberItem>().table.transform);
+        Host.RegisterField(typeof(MemberItem), "btn_open", 1, new Type[0], null,
+            button => button.GetComponent<ButtonOpenMemberEvent>().item = button.transform.parent.GetComponent<MemberItem>());
         foreach (string[] scene in Scenes)
             Host.RegisterScene(scene[0], Scripts(scene.Skip(1)));
         Host.RegisterCamera("Ayala", typeof(Camera));
         Host.RegisterCamera("PublicZone_new", typeof(Camera), typeof(CameraController));
         Host.RegisterCamera("*", typeof(Camera), typeof(CameraController));
         Host.RegisterPrefab("RealCommon", Scripts(new[] { "AssetHolder", "GameLogicController", "ObjCahe", "SoundManager" }));
-        // the kite window's skill grid lays out its rows; the city's task tracker is the city's only
+        // the kite window's skill grid lays out its rows, the guild window holds its joins; the city's task tracker is the city's only
         Action<GameObject> kiteGrid = root => root.GetComponentsInChildren<Kite_skillGrids>(true)[0].gameObject.AddComponent<UIGrid>();
-        Host.RegisterPrefab("UIRootPublicZone", Scripts(new[] { "GameUIRoot", "GameUIMainMenu" }), Scripts(MenuPanels), kiteGrid);
+        Action<GameObject> joins = kiteGrid + JoinGuildWindow;
+        Host.RegisterPrefab("UIRootPublicZone", Scripts(new[] { "GameUIRoot", "GameUIMainMenu" }), Scripts(MenuPanels), joins);
         Host.RegisterPrefab("UIRootHUD", Scripts(new[] { "GameUIRoot", "GameUIHUD", "GameUIMainMenu" }),
-            Scripts(MenuPanels.Where(panel => panel != "GameUITaskTrack").Concat(HudPanels)), kiteGrid);
+            Scripts(MenuPanels.Where(panel => panel != "GameUITaskTrack").Concat(HudPanels)), joins);
         Host.RegisterPrefab("Joystick", Scripts(new[] { "Joystick" }));
         Host.RegisterPrefab("Touchpad", Scripts(new[] { "RightTouchpad" }));
         for (int role = 1021; role <= 1028; role++)
@@ -183,6 +233,42 @@ public static class Program
         animation.AniSets[1].methodWhenEnd = "AttackAniEnd";
         controller.m_Attacks[0].m_nSkId = 1001;
         body.GetComponent<Health>().dieSignals = new SignalSender { receivers = new[] { new SignalSender.ReceiverItem { receiver = body, action = "DoDie" } } };
+    }
+
+    // The guild lists' rows, how many a page shows: their forms' dataGridView is declared by DataGridPagingBase, which the table
+    // can't name form by form.
+    static readonly string[][] GuildRows =
+    {
+        new[] { "FormGuild", "DataRowGuild", "5" }, new[] { "FormBaseInfo_TabB", "DataRowGuildMember", "5" },
+        new[] { "FormHandleApplication", "DataRowWaitApply", "5" }, new[] { "FormSelectHoly", "DataRowHoly", "6" },
+        new[] { "FormGuildBaseInfo_Tab_Skill", "DataRowSkill", "2" }, new[] { "Form_EventDataTable", "DataRowGuildEvent", "5" },
+    };
+
+    // The guild window's joins: each list's rows (the event log's with the line that stripes them), the base info tab's labels
+    // with the GOInfo ids that it binds them by, the notice box answering the notices.
+    static void JoinGuildWindow(GameObject root)
+    {
+        foreach (DataGridPagingBase form in root.GetComponentsInChildren<DataGridPagingBase>(true))
+        {
+            string[] rows = GuildRows.First(r => r[0] == form.GetType().Name);
+            for (int i = 0; i < int.Parse(rows[2]); i++)
+            {
+                GameObject row = new GameObject(rows[1] + i);
+                row.transform.parent = form.transform;
+                Host.FillSceneReferences(row.AddComponent(Script(rows[1])));
+                if (form is Form_EventDataTable) new GameObject("rowLineBg").transform.parent = row.transform;
+                form.dataGridView.Add(row.transform);
+            }
+        }
+        Transform tabA = root.GetComponentsInChildren<FormGuildBaseInfo_TabA>(true)[0].transform;
+        for (int id = 1; id <= 7; id++) // Enum_UI_BaseInfo: Level … NextContribution
+        {
+            GameObject label = new GameObject("info" + id);
+            label.transform.parent = tabA;
+            label.AddComponent<UILabel>();
+            label.AddComponent<GOInfo>().ID = id;
+        }
+        root.GetComponentsInChildren<TextBoxMultiline>(true)[0].receiveGO = root.GetComponentsInChildren<FormGuildBaseInfo_TabF>(true)[0].transform;
     }
 
     // "field=value": the value of that field on the child's script that has it (an enum's value by its name)

@@ -6,29 +6,14 @@ using Xunit;
 
 namespace AssemblyCSharp.Tests
 {
-    // The guild window of a member: its forms as the scene holds them, tabs, info, members and applications.
+    // The guild window of a member, as the main city's UI root holds it: tabs, info, members and applications.
     public abstract class GuildMoreTest : GuildTradeTest
     {
         protected FormBaseInfo window;
 
-        // The guild window with its forms and a connected Game.
-        protected void OpenWindow()
+        protected void OpenWindow(int post = 1, int holyId = 1, int holyLevel = 2, int holyValue = 0)
         {
-            Connect();
-            PlaceMessageBox();
-            Place<GuildMain>();
-            Place<FormGuild>();
-            Place<FormGuildCreate>();
-            Place<FormHoly>();
-            Place<PurviewBO>();
-            Place<FormCommon>();
-            Place<GuildOnlineShop>();
-            Place<CtrlButton_GuildMember>();
-            Place<FormGuildBaseInfo_TabA>();
-            Place<FormBaseInfo_TabB>();
-            Place<FormBaseInfoTabCtrl>();
-            window = Place<FormBaseInfo>();
-            Host.Run(1);
+            window = OpenGuildWindow(post, holyId, holyLevel, holyValue);
         }
 
         protected static Hashtable Member(int roleId, string name, int post, int profession, int grade, int online, string lastLogin)
@@ -44,48 +29,37 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void GuildInfoAnswerOpensTheWindowOnTheBaseInfoTab()
         {
-            OpenWindow();
+            OpenWindow(post: 2);
             FormGuildBaseInfo_TabA tabA = FormGuildBaseInfo_TabA.Instance;
-            foreach (int id in new[] { Enum_UI_BaseInfo.Level, Enum_UI_BaseInfo.GuildPoints, Enum_UI_BaseInfo.MemberCount, Enum_UI_BaseInfo.Post, Enum_UI_BaseInfo.Reputation })
-            {
-                GameObject label = new GameObject("label" + id);
-                label.AddComponent<UILabel>();
-                label.AddComponent<GOInfo>().ID = id;
-                label.transform.parent = tabA.transform;
-            }
-
-            Hashtable member = Table(ParameterCode.GuildMemberPost, 2, ParameterCode.GuildMemberContribution, 70,
-                ParameterCode.GuildMemberNextContribution, 100, ParameterCode.GuildMemberPrestige, 1);
-            Hashtable guild = Table(ParameterCode.GuildID, 12, ParameterCode.GuildName, "Dawn", ParameterCode.GuildGrade, 3,
-                ParameterCode.GuildMaxMember, 30, ParameterCode.GuildMemeberCount, 8, ParameterCode.GuildIntroduction, "Welcome",
-                ParameterCode.GuildLeaveMessage, "Be kind", ParameterCode.GuildPoints, 50, ParameterCode.GuildPointLV, 200,
-                ParameterCode.GuildHolyID, 1, ParameterCode.GuildHolyLevel, 2, ParameterCode.GuildHolyValue, 0);
-            Answer(184, Guild(SubOperationCode.Guild_Get_Info, ParameterCode.GuildMemberInfo, member, ParameterCode.GuildInfo, guild),
-                () => window.mainForm.activeSelf);
 
             Assert.True(window.tab_1.activeSelf);
             Assert.False(window.tab_2.activeSelf);
+            Assert.True(FormBaseInfoTabCtrl.Instance.tabCheckedBgLst[0].gameObject.activeSelf);
             Assert.Equal("Dawn", tabA.txtName.text);
             Assert.Equal("3", tabA.txtGrade.text);
             Assert.Equal("50/200", tabA.txtGuildPoints.text);
             Assert.Equal("8/30", tabA.txtMemberCount.text);
             Assert.Equal("Administrator", tabA.txtPost.text);
             Assert.Equal("Known", tabA.txtReputation.text);
+            Assert.Equal("70", tabA.txtContribution.text);
+            Assert.Equal("100", tabA.txtNextContribution.text);
             Assert.Equal("Be kind", tabA.txtLeaveMessage.text);
             Assert.Equal("Qinglong", tabA.holyName.text);
             Assert.Equal("Attack power of all members +2%", tabA.holyEffect.text);
+            Assert.Equal("Ann", tabA.form_EventDataTable_Start.dataGridView[0].GetComponent<DataRowGuildEvent>().PlayerRoleID_Txt.text);
             Assert.Equal(2, GuildMain.Instance.LoginPlayerPost);
             Assert.Equal(new List<int> { 1, 4, 6, 7, 8 }, Hero.MyHero.RoleGuildInfo.PlayerRolePurviewList);
         }
+
         [Fact]
         public void NoticeButtonsOpenTheTextBoxAndSendTheTypedTextAsItsKind()
         {
             OpenWindow();
-            FormGuildBaseInfo_TabF notices = Place<FormGuildBaseInfo_TabF>();
-            TextBoxMultiline textBox = Host.FillSceneReferences(window.formTextBoxMultiline.AddComponent<TextBoxMultiline>());
-            textBox.receiveGO = notices.transform;
-            window.formTextBoxMultiline.SetActive(false);
-            Host.Run(1);
+            FormGuildBaseInfo_TabF notices = FormGuildBaseInfo_TabF.Instance;
+            TextBoxMultiline textBox = window.formTextBoxMultiline.GetComponent<TextBoxMultiline>();
+            System.Func<int> infoAsks = () => GuildAsks(SubOperationCode.Guild_Get_Info);
+            Assert.False(window.formTextBoxMultiline.activeSelf);
+            Assert.Equal(1, infoAsks()); // on opening
 
             notices.UpdateLeaveMessage_Click();
             Assert.True(window.formTextBoxMultiline.activeSelf);
@@ -93,23 +67,23 @@ namespace AssemblyCSharp.Tests
             textBox.SendMessage("OK_Click", textBox.gameObject);
             Assert.False(window.formTextBoxMultiline.activeSelf);
             Assert.Equal("Raid at nine", Sent(SentGuild(SubOperationCode.Guild_Leave_Message), ParameterCode.GuildLeaveMessage));
-            System.Func<int> infoAsks = () => System.Linq.Enumerable.Count(Peer.SentOperations, o => o.OperationCode == (byte)ClientOperationCode.Guild
-                && o.Parameters.ContainsKey((byte)ParameterCode.SubOperationCode) && (byte)o.Parameters[(byte)ParameterCode.SubOperationCode] == (byte)SubOperationCode.Guild_Get_Info);
-            Assert.Equal(0, infoAsks());
-            Answer(184, Guild(SubOperationCode.Guild_Leave_Message, ParameterCode.Result, (int)ErrorCode.SUCCESS), () => infoAsks() == 1); // the notices are asked again
+            Answer(184, Guild(SubOperationCode.Guild_Leave_Message, ParameterCode.Result, (int)ErrorCode.SUCCESS), () => infoAsks() == 2); // the notices are asked again
             Assert.True(window.tab_1.activeSelf);
+            Answer(184, Guild(SubOperationCode.Guild_Leave_Message, ParameterCode.Result, (int)ErrorCode.Guild_Leave_Message_Invalid),
+                () => GameUIMessageBox.Instance.m_MsgOkBox.activeSelf);
+            Assert.Equal("The text is too long.", GameUIMessageBox.Instance.m_txtOkBox.text);
 
             notices.UpdateIntroduction_Click();
             Assert.Equal("", textBox.txt.text);
             textBox.SendMessage("OK_Click", textBox.gameObject); // nothing typed: closed, nothing sent
             Assert.False(window.formTextBoxMultiline.activeSelf);
             Host.Run(3);
-            Assert.DoesNotContain(Peer.SentOperations, o => o.Parameters.ContainsKey((byte)ParameterCode.GuildIntroduction));
+            Assert.Equal(0, GuildAsks(SubOperationCode.Guild_Introduction));
             notices.UpdateIntroduction_Click();
             textBox.txt.text = "Friendly guild";
             textBox.SendMessage("OK_Click", textBox.gameObject);
             Assert.Equal("Friendly guild", Sent(SentGuild(SubOperationCode.Guild_Introduction), ParameterCode.GuildIntroduction));
-            Answer(184, Guild(SubOperationCode.Guild_Introduction, ParameterCode.Result, (int)ErrorCode.SUCCESS), () => infoAsks() == 2);
+            Answer(184, Guild(SubOperationCode.Guild_Introduction, ParameterCode.Result, (int)ErrorCode.SUCCESS), () => infoAsks() == 3);
         }
 
         [Fact]
@@ -117,21 +91,13 @@ namespace AssemblyCSharp.Tests
         {
             OpenWindow();
             FormBaseInfoTabCtrl tabs = FormBaseInfoTabCtrl.Instance;
-            List<GameObject> bg = new List<GameObject>(), chosen = new List<GameObject>();
-            for (int i = 0; i < 6; i++)
-            {
-                bg.Add(new GameObject("bg" + i)); tabs.tabBgLst.Add(bg[i].transform);
-                chosen.Add(new GameObject("checked" + i)); tabs.tabCheckedBgLst.Add(chosen[i].transform);
-            }
-            GameObject skillTab = new GameObject("Tab_4");
-            skillTab.AddComponent<GameObjectInfo>().ID = FormBaseInfoTabCtrl.TabName_4;
 
-            tabs.SendMessage("Tab_Click", skillTab);
+            ClickTab(FormBaseInfoTabCtrl.TabName_4);
 
             Assert.True(window.tab_4.activeSelf);
             Assert.False(window.tab_1.activeSelf);
-            Assert.True(chosen[3].activeSelf && !bg[3].activeSelf);
-            Assert.True(!chosen[0].activeSelf && bg[0].activeSelf);
+            Assert.True(tabs.tabCheckedBgLst[3].gameObject.activeSelf && !tabs.tabBgLst[3].gameObject.activeSelf);
+            Assert.True(!tabs.tabCheckedBgLst[0].gameObject.activeSelf && tabs.tabBgLst[0].gameObject.activeSelf);
             Assert.Equal(1, Sent(SentGuild(SubOperationCode.Guild_Skill_List), ParameterCode.CurrentPage));
         }
     }
@@ -143,12 +109,12 @@ namespace AssemblyCSharp.Tests
 
         void ShowMembers()
         {
-            OpenWindow();
-            rows = Rows<DataRowGuildMember>(FormBaseInfo_TabB.Instance.dataGridView, 3);
-            foreach (DataRowGuildMember row in rows) row.selectedBG = row.transform.FindChild("selectedRowStyle"); // as the prefab wires it
-            Host.Run(1);
-            GuildMain.Instance.LoginPlayerPost = 2;
-            GuildMain.Instance.LoginPlayerRoleID = 5;
+            OpenWindow(post: 2);
+            GuildMain.Instance.LoginPlayerRoleID = 5; // the player's own role (the guild's info doesn't name it)
+            rows = Rows<DataRowGuildMember>(FormBaseInfo_TabB.Instance);
+            ClickTab(FormBaseInfoTabCtrl.TabName_2);
+            Assert.True(window.tab_2.activeSelf);
+            Assert.Equal(0, Sent(SentGuild(SubOperationCode.Guild_Member_List), ParameterCode.CurrentPage));
             Hashtable members = new Hashtable { { 0, Member(5, "Me", 2, 1, 30, 1, "") }, { 1, Member(9, "Ann", 3, 2, 25, 0, "2015-03-04 10:20:00") } };
             Answer(184, Guild(SubOperationCode.Guild_Member_List, ParameterCode.GuildMemberInfo, members, ParameterCode.TotalPageCount, 2),
                 () => rows[1].txtPlayerName.text != "");
@@ -179,18 +145,19 @@ namespace AssemblyCSharp.Tests
         public void KickingALowerMemberAsksThenSendsItButNotOneself()
         {
             ShowMembers();
-            FormBaseInfo_TabB tab = FormBaseInfo_TabB.Instance;
-
-            tab.SendCmdGuildMemberKickedOut();
+            GameObject kick = CtrlButton_GuildMember.Instance.btnGuildMemberKicked;
+            Assert.False(kick.activeSelf);
+            FormBaseInfo_TabB.Instance.SendCmdGuildMemberKickedOut();
             Assert.Equal(GameConfig.GetString("MSGBOX_SELECTROLE"), GameUIMessageBox.Instance.m_txtOkBox.text);
 
             Row("Me").On_SelectedRow(null);
-            tab.SendCmdGuildMemberKickedOut();
+            Assert.True(kick.activeSelf);
+            kick.SendMessage("OnClick");
             Assert.Equal(GameConfig.GetString("ID_Guild_Message_KickedOut_4"), GameUIMessageBox.Instance.m_txtOkBox.text);
 
             Row("Ann").On_SelectedRow(null);
             Assert.False(Row("Me").selectedBG.gameObject.activeSelf);
-            tab.SendCmdGuildMemberKickedOut();
+            kick.SendMessage("OnClick");
             Assert.Equal(GameConfig.GetString("ID_Guild_Message_KickedOut_2"), GameUIMessageBox.Instance.m_txtContent.text);
             GameUIMessageBox.Instance.DoBtnYes();
             Assert.Equal(9, Sent(SentGuild(SubOperationCode.Guild_Kickout), ParameterCode.PlayerRoleID));
@@ -200,8 +167,7 @@ namespace AssemblyCSharp.Tests
         public void MemberDetailShowsTheChosenRowsNameAndClass()
         {
             ShowMembers();
-            FormGuildBaseInfo_TabB_Detail detail = Place<FormGuildBaseInfo_TabB_Detail>();
-            Host.Run(1);
+            FormGuildBaseInfo_TabB_Detail detail = FormGuildBaseInfo_TabB_Detail.Instance;
             Row("Ann").On_SelectedRow(null);
 
             window.GuildMemberDetail_Click(new MessageEventInfo());
@@ -215,18 +181,16 @@ namespace AssemblyCSharp.Tests
         public void AppointingAPostPicksItFromTheListAndSendsIt()
         {
             ShowMembers();
-            FormUpdatePost form = Host.FillSceneReferences(window.formUpdatePost.AddComponent<FormUpdatePost>());
-            FormPostDict dict = window.formPostDict.AddComponent<FormPostDict>();
-            dict.receiveGO = form.transform;
-            window.formUpdatePost.SetActive(false);
+            FormUpdatePost form = window.formUpdatePost.GetComponent<FormUpdatePost>();
+            FormPostDict dict = window.formPostDict.GetComponent<FormPostDict>();
             Row("Ann").On_SelectedRow(null);
 
-            FormBaseInfo_TabB.Instance.SendCmdUpdatePost();
+            CtrlButton_GuildMember.Instance.btnUpdatePost.SendMessage("OnClick");
             Assert.True(window.formUpdatePost.activeSelf);
             Assert.Equal("Ann", form.txtPlayerName.text);
             form.SendMessage("OnSelect_Click", form.gameObject);
             Assert.True(window.formPostDict.activeSelf);
-            dict.SendMessage("SelectDictItem_Click", new GameObject(FormPostDict.Administrator));
+            dict.SendMessage("SelectDictItem_Click", dict.transform.FindChild(FormPostDict.Administrator).gameObject);
             Assert.False(window.formPostDict.activeSelf);
             Assert.Equal(GameConfig.GetString("ID_Guild_Post_Administrator"), form.txtCurrentSelectPost.text);
 
@@ -246,13 +210,10 @@ namespace AssemblyCSharp.Tests
         public void ManagementTabListsTheApplicantsAndAcceptsOneOrAll()
         {
             OpenWindow();
-            FormHandleApplication form = Host.FillSceneReferences(window.formHandleApplication.AddComponent<FormHandleApplication>());
-            List<DataRowWaitApply> rows = Rows<DataRowWaitApply>(form.dataGridView, 3);
-            Host.Run(1);
-            GameObject manage = new GameObject("Tab_6");
-            manage.AddComponent<GameObjectInfo>().ID = FormBaseInfoTabCtrl.TabName_6;
+            FormHandleApplication form = FormHandleApplication.Instance;
+            List<DataRowWaitApply> rows = Rows<DataRowWaitApply>(form);
 
-            FormBaseInfoTabCtrl.Instance.SendMessage("Tab_Click", manage);
+            ClickTab(FormBaseInfoTabCtrl.TabName_6);
             Assert.True(window.tab_6.activeSelf);
             Assert.True(window.formHandleApplication.activeSelf);
             Assert.Equal(0, Sent(SentGuild(SubOperationCode.Guild_Wait_List), ParameterCode.CurrentPage)); // pages count from 0 on the wire
@@ -272,12 +233,13 @@ namespace AssemblyCSharp.Tests
 
             lee.On_SelectedRow(null);
             Assert.True(lee.btnApplyOK.activeSelf);
-            window.SendCmdApplicationYes();
+            lee.btnApplyOK.SendMessage("OnClick");
             SentOperation yes = SentGuild(SubOperationCode.Guild_Application);
             Assert.Equal(22, Sent(yes, ParameterCode.PlayerRoleID));
             Assert.Equal(1, Sent(yes, ParameterCode.GuildApplication));
 
-            form.ApplicationAcceptAll();
+            form.m_BtnAcceptAll.SendMessage("OnClick");
+            GameUIMessageBox.Instance.DoBtnYes();
             Hashtable all = (Hashtable)Sent(SentGuild(SubOperationCode.Guild_Back_Wait_List_Cancel), ParameterCode.GuildMemberInfo);
             Assert.True(all.ContainsKey(21) && all.ContainsKey(22) && all.Count == 2);
         }
@@ -289,8 +251,6 @@ namespace AssemblyCSharp.Tests
         public void AcceptedApplicationReReadsTheListAndAFullGuildRefusesAcceptAll()
         {
             OpenWindow();
-            Host.FillSceneReferences(window.formHandleApplication.AddComponent<FormHandleApplication>());
-            Host.Run(1);
 
             Answer(184, Guild(SubOperationCode.Guild_Application, ParameterCode.Result, 1), () => SentGuild(SubOperationCode.Guild_Wait_List) != null);
             Assert.Equal(0, Sent(SentGuild(SubOperationCode.Guild_Wait_List), ParameterCode.CurrentPage));
@@ -304,36 +264,15 @@ namespace AssemblyCSharp.Tests
     // The holy relic tab, choosing or changing the relic, contributing guild tokens (item 530001) to it.
     public class GuildMoreHolyTests : GuildMoreTest
     {
-        // The player's guild and what the relic's 3-D model needs: the asset holder and the role's data.
-        void OwnGuild(int holyId, int holyLevel, int holyValue)
-        {
-            Place<AssetHolder>();
-            if (Hero.MyHero.myRoleData == null) Hero.MyHero.myRoleData = new RoleDataRaw();
-            GuildInfo guild = GuildlMsgHandler.Instance.GuildInfo;
-            guild.HolyID = holyId;
-            guild.HolyLevel = holyLevel;
-            guild.HolyValue = holyValue;
-            guild.Grade = 3;
-        }
-
-        static void GuildTokens(int count)
-        {
-            ItemBase token = new ItemBase { uid = 530001 };
-            Hero.MyHero.myRoleData.BackpackItems.Add(new InvGameItem(1, token) { CountOfStack = count });
-        }
-
         [Fact]
         public void HolyTabShowsTheRelicTheNextLevelAndTheProgress()
         {
-            OpenWindow();
-            FormBaseInfo_Tab_Holy tab = Place<FormBaseInfo_Tab_Holy>();
-            Host.Run(1);
-            OwnGuild(1, 1, 120);
+            OpenWindow(holyId: 1, holyLevel: 1, holyValue: 120);
+            FormBaseInfo_Tab_Holy tab = FormBaseInfo_Tab_Holy.Instance;
             Hero.MyHero.Gold = 900;
-            GameObject holyTab = new GameObject("Tab_3");
-            holyTab.AddComponent<GameObjectInfo>().ID = FormBaseInfoTabCtrl.TabName_3;
+            BagHolds(530001, 5);
 
-            FormBaseInfoTabCtrl.Instance.SendMessage("Tab_Click", holyTab);
+            ClickTab(FormBaseInfoTabCtrl.TabName_3);
 
             Assert.True(window.tab_3.activeSelf);
             Assert.Equal("Qinglong", tab.Name.text);
@@ -342,20 +281,18 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("120/300", tab.CurrentCompleted.text);
             Assert.Equal("3", tab.CurrentGuildLevel.text);
             Assert.Equal("900", tab.CurrentPlayerGold.text);
+            Assert.Equal("5", tab.CurrentPlayerProps.text);
         }
 
         [Fact]
         public void ContributionRefusesMoreTokensThanHeldAndSendsTheAmount()
         {
-            OpenWindow();
-            FormBaseInfo_Tab_Holy tab = Place<FormBaseInfo_Tab_Holy>();
-            Form_HolyContribution form = Host.FillSceneReferences(window.form_holyContribution.AddComponent<Form_HolyContribution>());
-            Host.Run(1);
-            OwnGuild(1, 1, 120);
-            GuildTokens(5);
-            window.GuildHoly_Click();
+            OpenWindow(holyId: 1, holyLevel: 1, holyValue: 120);
+            Form_HolyContribution form = window.form_holyContribution.GetComponent<Form_HolyContribution>();
+            BagHolds(530001, 5);
+            ClickTab(FormBaseInfoTabCtrl.TabName_3);
 
-            tab.Contribution_Click();
+            FormBaseInfo_Tab_Holy.Instance.Contribution_Click();
             Assert.True(window.form_holyContribution.activeSelf);
             Assert.Equal("120/300", form.CurrentCompleted.text);
             form.CurrencyValue.text = "0";
@@ -375,20 +312,14 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void ChangingTheRelicLocksTheCurrentOneAndAsksDiamondsForAnother()
         {
-            OpenWindow();
-            Place<GuildClientDB>();
-            FormBaseInfo_Tab_Holy tab = Place<FormBaseInfo_Tab_Holy>();
+            OpenWindow(holyId: 2, holyLevel: 1);
             FormHoly holy = FormHoly.Instance;
-            holy.form.SetActive(false);
-            FormSelectHoly select = Host.FillSceneReferences(holy.form.AddComponent<FormSelectHoly>());
-            List<DataRowHoly> rows = Rows<DataRowHoly>(select.dataGridView, 6);
-            foreach (DataRowHoly row in rows) row.selectedBG = row.transform.FindChild("selectedRowStyle");
-            Host.Run(1);
-            OwnGuild(2, 1, 0);
+            FormSelectHoly select = holy.form.GetComponent<FormSelectHoly>();
+            List<DataRowHoly> rows = Rows<DataRowHoly>(select);
             Hero.MyHero.VipGold = 100;
-            window.GuildHoly_Click();
+            ClickTab(FormBaseInfoTabCtrl.TabName_3);
 
-            tab.UpdateHoly_Click();
+            FormBaseInfo_Tab_Holy.Instance.UpdateHoly_Click();
             Assert.True(holy.form.activeSelf);
             DataRowHoly current = rows.Find(r => r.HolyType == 2), other = rows.Find(r => r.HolyType == 1);
             Assert.True(current.currentHoly.activeSelf);
@@ -419,21 +350,15 @@ namespace AssemblyCSharp.Tests
         void ShowSkills()
         {
             OpenWindow();
-            Hero.MyHero.myRoleData = new RoleDataRaw();
             Hero.MyHero.VipGold = 40;
-            CodeDB db = Place<CodeDB>();
-            tab = Place<FormGuildBaseInfo_Tab_Skill>();
-            db.baseInfoTabSkill = tab;
-            rows = Rows<DataRowSkill>(tab.dataGridView, 2);
-            foreach (DataRowSkill row in rows) row.selectedBG = row.transform.FindChild("selectedRowStyle");
-            Host.FillSceneReferences(window.form_SkillContribution.AddComponent<Form_SkillContribution>());
-            window.form_SkillContribution.SetActive(false);
-            Host.Run(1);
-            GuildlMsgHandler.Instance.GuildInfo.Grade = 2;
+            BagHolds(530001, 5);
+            tab = FormGuildBaseInfo_Tab_Skill.Instance;
+            rows = Rows<DataRowSkill>(tab);
+            ClickTab(FormBaseInfoTabCtrl.TabName_4);
             Hashtable skills = new Hashtable
             {
                 { 0, Table(ParameterCode.GuildSkillID, 3, ParameterCode.GuildSkillProcess, 4000, ParameterCode.GuildSkillIsCompleted, 0, ParameterCode.GuildSkillLevelMax, 5) },
-                { 1, Table(ParameterCode.GuildSkillID, 4, ParameterCode.GuildSkillProcess, 0, ParameterCode.GuildSkillIsCompleted, 0) },
+                { 1, Table(ParameterCode.GuildSkillID, 2, ParameterCode.GuildSkillProcess, 0, ParameterCode.GuildSkillIsCompleted, 0) },
             };
             Answer(184, Guild(SubOperationCode.Guild_Skill_List, ParameterCode.TotalPageCount, 2, ParameterCode.GuildSkillList, skills),
                 () => rows[1].gameObject.activeSelf);
@@ -450,8 +375,9 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("2", agility.NeedGuildLevel.text);
             Assert.Equal("4000/10000", agility.CurrentCompleted.text);
             Assert.True(agility.skillGold.activeSelf && !agility.skillVipGold.activeSelf);
-            Assert.Equal("2", tab.txtGuildCurrentLevel.text);
+            Assert.Equal("3", tab.txtGuildCurrentLevel.text);
             Assert.Equal("40", tab.txtDiamond.text);
+            Assert.Equal("5", tab.txtProps.text); // the bag's guild tokens
             Assert.Equal("1/2", tab.dataGridViewPaging.txtCurrentPage.text);
         }
 
@@ -460,60 +386,50 @@ namespace AssemblyCSharp.Tests
         {
             ShowSkills();
             Form_SkillContribution form = window.form_SkillContribution.GetComponent<Form_SkillContribution>();
-            DataRowSkill critical = rows.Find(r => r.ID == 4);
+            DataRowSkill intellect = rows.Find(r => r.ID == 2);
 
             tab.Completed_Click();
             Assert.False(window.form_SkillContribution.activeSelf);
-            critical.On_SelectedRow(critical.gameObject);
-            tab.Completed_Click();
+            intellect.On_SelectedRow(intellect.gameObject);
+            CodeDB.Instance.baseInfoTabSkill.Completed_Click(); // the tab's contribute button
             Assert.True(window.form_SkillContribution.activeSelf);
-            Assert.Equal("0/50", form.CurrentCompleted.text);
-            Assert.Equal("tipVipGold", form.spriteCurrency.spriteName);
+            Assert.Equal("0/20", form.CurrentCompleted.text);
+            Assert.Equal("tipGuildItem", form.spriteCurrency.spriteName);
 
-            form.CurrencyValue.text = "45";
+            form.CurrencyValue.text = "6";
             form.SendMessage("On_OK_Click", form.gameObject);
-            Assert.True(GameUIMessageBox.Instance.m_notEnoughMoneyBox.activeSelf);
-            form.CurrencyValue.text = "30";
+            Assert.Equal(GameConfig.GetString("ID_Guild_Message_Holy_3"), GameUIMessageBox.Instance.m_txtOkBox.text);
+            form.CurrencyValue.text = "5";
             form.SendMessage("On_OK_Click", form.gameObject);
             SentOperation sent = SentGuild(SubOperationCode.Guild_Contribute_Skill);
-            Assert.Equal(4, Sent(sent, ParameterCode.GuildSkillID));
-            Assert.Equal(30, Sent(sent, ParameterCode.GuildContributeValue));
+            Assert.Equal(2, Sent(sent, ParameterCode.GuildSkillID));
+            Assert.Equal(5, Sent(sent, ParameterCode.GuildContributeValue));
             Assert.False(window.form_SkillContribution.activeSelf);
 
-            Answer(184, Guild(SubOperationCode.Guild_Contribute_Skill, ParameterCode.Result, (int)ErrorCode.SUCCESS, ParameterCode.GuildSkillID, 4,
-                ParameterCode.GuildSkillProcess, 30, ParameterCode.GuildPoints, 60, ParameterCode.GuildPointLV, 200, ParameterCode.GuildGrade, 2,
+            Answer(184, Guild(SubOperationCode.Guild_Contribute_Skill, ParameterCode.Result, (int)ErrorCode.SUCCESS, ParameterCode.GuildSkillID, 2,
+                ParameterCode.GuildSkillProcess, 5, ParameterCode.GuildPoints, 60, ParameterCode.GuildPointLV, 200, ParameterCode.GuildGrade, 3,
                 ParameterCode.GuildMemberContribution, 10, ParameterCode.GuildMemberNextContribution, 100, ParameterCode.GuildMemberPrestige, 1),
-                () => GuildlMsgHandler.Instance.GuildInfo.GuildPoints == 60);
-            Assert.Equal(30, GuildlMsgHandler.Instance.GuildSkillList.Find(k => k.SkillID == 4).CurrentCompleted);
+                () => GuildAsks(SubOperationCode.Guild_Skill_List) == 2); // the page asked again
             Assert.Equal(1, Sent(SentGuild(SubOperationCode.Guild_Skill_List), ParameterCode.CurrentPage));
+            Assert.Equal(60, GuildlMsgHandler.Instance.GuildInfo.GuildPoints);
         }
     }
 
     // The guild's event log: five events a page, newest first.
     public class GuildMoreEventTests : GuildMoreTest
     {
-        static Hashtable Event(string name, int eventId, int parameter, string time)
-        {
-            return Table(ParameterCode.GuildEventName, name, ParameterCode.GuildEventID, eventId, ParameterCode.GuildEventParameter, parameter,
-                ParameterCode.GuildEventTimeStampString, time);
-        }
-
         [Fact]
         public void EventListAnswerShowsTheNewestFirstWithThePostOfAnAppointment()
         {
             OpenWindow();
-            GameObject table = new GameObject("table");
-            table.transform.parent = window.form_event_list.transform;
-            Form_EventDataTable form = Host.FillSceneReferences(table.AddComponent<Form_EventDataTable>());
-            List<DataRowGuildEvent> rows = Rows<DataRowGuildEvent>(form.dataGridView, 5);
-            foreach (DataRowGuildEvent row in rows) new GameObject("rowLineBg").transform.parent = row.transform;
-            Host.Run(1);
+            Form_EventDataTable form = window.form_event_list.GetComponent<Form_EventDataTable>();
+            List<DataRowGuildEvent> rows = Rows<DataRowGuildEvent>(form);
 
             window.Show_form_event_list();
             Assert.True(window.form_event_list.activeSelf);
             Assert.NotNull(SentGuild(SubOperationCode.Guild_Event_List));
 
-            Hashtable events = new Hashtable { { 7, Event("Ann", 1, 0, "2015-03-04 10:20:30") }, { 9, Event("Bob", 3, 2, "2015-03-05 08:00:15") } };
+            Hashtable events = new Hashtable { { 7, GuildEvent("Ann", 1, 0, "2015-03-04 10:20:30") }, { 9, GuildEvent("Bob", 3, 2, "2015-03-05 08:00:15") } };
             Answer(184, Guild(SubOperationCode.Guild_Event_List, ParameterCode.TotalPageCount, 3, ParameterCode.GuildEventList, events),
                 () => rows[1].gameObject.activeSelf);
 
@@ -543,25 +459,21 @@ namespace AssemblyCSharp.Tests
                 { (byte)GuildRoomKey.EGRK_MAP_ID, map }, { (byte)GuildRoomKey.EGRK_PLAYER_NUM, players } };
         }
 
-        // The lobby with its room grid: a table of room slots made from the slot prefab.
+        // The lobby from the main city, the player at level 15.
         static UIGuildCopy Lobby()
         {
-            UIGuildCopy lobby = Place<UIGuildCopy>();
-            lobby.m_RoomGrid.gameObject.AddComponent<UITable>();
-            lobby.m_RoomGrid.m_template = Place<UIGuildRoomSlot>().gameObject;
-            Host.Run(1);
-            return lobby;
+            EnterTheMainCity();
+            Hero.MyHero.myRoleData.Level = 15;
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_GUILDCOPY);
+            return UIGuildCopy.Instance;
         }
 
         [Fact]
         public void LobbyListsTheServerRoomsAndJoinsOnlyAChosenRoomOfTheRightLevel()
         {
-            Connect();
-            GameUIMessageBox box = PlaceMessageBox();
             UIGuildCopy lobby = Lobby();
-            Hero.MyHero.myRoleData = new RoleDataRaw { Level = 15 };
+            GameUIMessageBox box = GameUIMessageBox.Instance;
 
-            lobby.SetShow(true);
             Assert.True(lobby.m_MainPanal.activeSelf);
             Dictionary<byte, object> ask = WaitSent(158).Parameters;
             Assert.Equal((byte)GUILDROOM_REQUEST.GUILDROOM_REQUEST_ROOM_LIST, ask[0]);
@@ -595,11 +507,8 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void CreatePanelStepsThroughTheDungeonsAndRefusesOneAboveTheLevel()
         {
-            Connect();
-            GameUIMessageBox box = PlaceMessageBox();
             UIGuildCopy lobby = Lobby();
-            Hero.MyHero.myRoleData = new RoleDataRaw { Level = 15 };
-            lobby.SetShow(true);
+            GameUIMessageBox box = GameUIMessageBox.Instance;
 
             lobby.OnBtnCreate();
             Assert.True(lobby.m_CreatePanal.activeSelf);
@@ -609,7 +518,6 @@ namespace AssemblyCSharp.Tests
             Assert.False(lobby.m_SelectL.m_background.enabled);
             Assert.True(lobby.m_SelectR.m_background.enabled);
 
-            lobby.m_SelectR.type = GuildRoomBtn.Btns.selectR; // as the prefab sets it
             lobby.m_SelectR.SendMessage("OnClick");
             Assert.Equal("20", lobby.m_CopyLevel.text);
             Assert.Equal(Color.red, lobby.m_CopyLevel.color);
@@ -618,7 +526,7 @@ namespace AssemblyCSharp.Tests
             lobby.OnBtnDoCreate();
             Assert.Equal(GameConfig.GetString("MSG_LEVELLSEE"), box.m_txtOkBox.text);
 
-            lobby.OnBtnCopyL();
+            lobby.m_SelectL.SendMessage("OnClick");
             lobby.OnBtnDoCreate();
             Assert.Equal(701, WaitSent(158, p => (byte)p[0] == (byte)GUILDROOM_REQUEST.GUILDROOM_REQUEST_CREATE_ROOM).Parameters[(byte)GuildRoomKey.EGRK_MAP_ID]);
             Answer(158, new Dictionary<byte, object> { { 0, (byte)GUILDROOM_REQUEST.GUILDROOM_REQUEST_CREATE_ROOM }, { 7, (byte)CREATE_GUILDROOM_RLT.CGRR_TIMESENOUGH } },
@@ -628,34 +536,30 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void WaitingRoomListsTheMembersAndOnlyTheLeaderKicksOrStarts()
         {
-            Connect();
-            GameUIMessageBox box = PlaceMessageBox();
-            Hero.MyHero.myRoleData = new RoleDataRaw { RoleID = 7, RoleName = "Me", Level = 20 };
-            Player me = new Player(7) { IsMasterPlayer = true, PlayerName = "Me" };
-            Player ann = new Player(8) { PlayerName = "Ann", EquipGS = 900 };
-            ann.myRoleData.Level = 18;
-            ann.RoleType = 2;
-            MultiplayManager.Instance.MembersInRoom.AddRange(new[] { me, ann });
-            UIGuildInWaiting room = Place<UIGuildInWaiting>();
-            room.m_PlayerGrid.gameObject.AddComponent<UITable>();
-            Object.DestroyImmediate(room.m_PlayerGrid.m_template); // the grid's children are its rows
-            room.m_PlayerGrid.m_template = Place<UIGuildWaitPlayerSlot>().gameObject;
-            Host.Run(1);
+            EnterTheMainCity();
+            EnterMap(201); // a map's UI root
+            GameUIMessageBox box = GameUIMessageBox.Instance;
+            Player me = new Player(55) { IsMasterPlayer = true, PlayerName = "Ann" }; // the room's members: the hero and Bob
+            Player bob = new Player(8) { PlayerName = "Bob", EquipGS = 900 };
+            bob.myRoleData.Level = 18;
+            bob.RoleType = 2;
+            MultiplayManager.Instance.MembersInRoom.AddRange(new[] { me, bob });
+            UIGuildInWaiting room = UIGuildInWaiting.Instance;
 
             room.SetShow(true);
             UIGuildWaitPlayerSlot[] slots = room.m_PlayerGrid.GetComponentsInChildren<UIGuildWaitPlayerSlot>();
             Assert.Equal(2, slots.Length);
-            UIGuildWaitPlayerSlot annSlot = System.Array.Find(slots, x => x.m_PlayerName.text == "Ann");
-            Assert.Equal("GS: 900", annSlot.m_GS.text);
-            Assert.Equal("LV.18", annSlot.m_LV.text);
-            Assert.Equal("ladder-mage-icon", annSlot.m_PlayerFace.spriteName);
+            UIGuildWaitPlayerSlot bobSlot = System.Array.Find(slots, x => x.m_PlayerName.text == "Bob");
+            Assert.Equal("GS: 900", bobSlot.m_GS.text);
+            Assert.Equal("LV.18", bobSlot.m_LV.text);
+            Assert.Equal("ladder-mage-icon", bobSlot.m_PlayerFace.spriteName);
 
             room.OnBtnStart();
             Assert.Equal(GameConfig.GetString("MSGBOX_LEADERONLY"), box.m_txtOkBox.text);
             me.IsLeader = 1;
             room.OnBtnKick();
             Assert.Equal(GameConfig.GetString("MSGBOX_SELECTROLE"), box.m_txtOkBox.text);
-            annSlot.SendMessage("OnClick");
+            bobSlot.SendMessage("OnClick");
             room.OnBtnKick();
             Assert.Equal(GameConfig.GetString("MSG_CONFIRMKICK"), box.m_txtContent.text);
             box.DoBtnYes();

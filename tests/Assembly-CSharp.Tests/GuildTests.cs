@@ -33,18 +33,61 @@ namespace AssemblyCSharp.Tests
 
         public delegate bool Func();
 
-        // n rows of T as the scene's grid holds them, each with its selected-row style child.
-        protected static List<T> Rows<T>(List<Transform> grid, int n) where T : Component
+        // From the start into the main city, the main menu's guild button pressed (a member of guild 12 by the server's word when
+        // guildId is given), and a list's rows as the UI root holds them.
+        protected static void OpenGuild(int guildId = 0)
         {
-            List<T> rows = new List<T>();
-            for (int i = 0; i < n; i++)
-            {
-                GameObject row = Host.Place(typeof(T));
-                new GameObject("selectedRowStyle").transform.parent = row.transform;
-                grid.Add(row.transform);
-                rows.Add(row.GetComponent<T>());
-            }
-            return rows;
+            EnterTheMainCity();
+            if (guildId > 0)
+                Answer(184, Guild(SubOperationCode.Guild_JoinOne_All, ParameterCode.GuildID, guildId, ParameterCode.GuildJoinResult, 0),
+                    () => Hero.MyHero.MyGuild.GuildID == guildId);
+            Prepared<MainMenuButton>(b => b.mType = MainMenuButton.E_MPBUTTON_TYPE.SHOW_GUILD).OnClick();
+        }
+
+        // The guild window of a member of guild 12 and the server's Get_Info answer: the player's post, the guild Dawn at grade 3 with
+        // its relic and its last event.
+        protected static FormBaseInfo OpenGuildWindow(int post = 1, int holyId = 1, int holyLevel = 2, int holyValue = 0)
+        {
+            OpenGuild(12);
+            Assert.True(FormBaseInfo.Instance.mainForm.activeSelf);
+            Assert.NotNull(SentGuild(SubOperationCode.Guild_Get_Info));
+            Hashtable member = Table(ParameterCode.GuildMemberPost, post, ParameterCode.GuildMemberContribution, 70,
+                ParameterCode.GuildMemberNextContribution, 100, ParameterCode.GuildMemberPrestige, 1);
+            Hashtable guild = Table(ParameterCode.GuildID, 12, ParameterCode.GuildName, "Dawn", ParameterCode.GuildGrade, 3,
+                ParameterCode.GuildMaxMember, 30, ParameterCode.GuildMemeberCount, 8, ParameterCode.GuildIntroduction, "Welcome",
+                ParameterCode.GuildLeaveMessage, "Be kind", ParameterCode.GuildPoints, 50, ParameterCode.GuildPointLV, 200,
+                ParameterCode.GuildHolyID, holyId, ParameterCode.GuildHolyLevel, holyLevel, ParameterCode.GuildHolyValue, holyValue,
+                ParameterCode.LastEventOne, GuildEvent("Ann", 1, 0, "2015-03-04 10:20:30"));
+            Answer(184, Guild(SubOperationCode.Guild_Get_Info, ParameterCode.GuildMemberInfo, member, ParameterCode.GuildInfo, guild),
+                () => FormGuildBaseInfo_TabA.Instance.txtName.text == "Dawn");
+            return FormBaseInfo.Instance;
+        }
+
+        protected static Hashtable GuildEvent(string name, int eventId, int parameter, string time)
+        {
+            return Table(ParameterCode.GuildEventName, name, ParameterCode.GuildEventID, eventId, ParameterCode.GuildEventParameter, parameter,
+                ParameterCode.GuildEventTimeStampString, time);
+        }
+
+        // A click on the guild window's tab button of that id.
+        protected static void ClickTab(int id)
+        {
+            FormBaseInfoTabCtrl tabs = FormBaseInfoTabCtrl.Instance;
+            tabs.SendMessage("Tab_Click", tabs.btnTabList.transform.FindChild("Tab_" + id).gameObject);
+        }
+
+        protected static List<T> Rows<T>(DataGridPagingBase form) where T : Component
+        {
+            return form.dataGridView.ConvertAll(row => row.GetComponent<T>());
+        }
+
+        // The server's bag: count of item baseId (op 180).
+        protected static void BagHolds(int baseId, int count)
+        {
+            Hashtable item = new Hashtable { { (byte)ITEM_OP_PARAM.PARAM_ITEM_UID, 901 }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BASEUID, baseId },
+                { (byte)ITEM_OP_PARAM.PARAM_ITEM_COUNTOFSTACK, count }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BINDFLAG, 0 }, { (byte)2, 2 }, { (byte)3, 0 } };
+            Answer(180, new Dictionary<byte, object> { { 0, (byte)1 }, { 15, new Hashtable { { 1, item } } } },
+                () => Hero.MyHero.HeroBackpack.GetItemAmount(baseId) == count);
         }
 
         protected static Dictionary<byte, object> Guild(SubOperationCode sub, params object[] keyValues)
@@ -80,7 +123,18 @@ namespace AssemblyCSharp.Tests
 
         protected static SentOperation SentGuild(SubOperationCode sub)
         {
-            return WaitSent((byte)ClientOperationCode.Guild, p => p.ContainsKey((byte)ParameterCode.SubOperationCode) && (byte)p[(byte)ParameterCode.SubOperationCode] == (byte)sub);
+            return WaitSent((byte)ClientOperationCode.Guild, p => IsGuild(p, sub));
+        }
+
+        // How many requests of that sub-operation have reached the server.
+        protected static int GuildAsks(SubOperationCode sub)
+        {
+            return System.Linq.Enumerable.Count(Peer.SentOperations, o => o.OperationCode == (byte)ClientOperationCode.Guild && IsGuild(o.Parameters, sub));
+        }
+
+        static bool IsGuild(Dictionary<byte, object> p, SubOperationCode sub)
+        {
+            return p.ContainsKey((byte)ParameterCode.SubOperationCode) && (byte)p[(byte)ParameterCode.SubOperationCode] == (byte)sub;
         }
     }
 
@@ -90,14 +144,10 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void ShowGuildWithoutAGuildOpensTheListAndRequestsItsFirstPage()
         {
-            Connect();
-            FormGuild form = Place<FormGuild>();
-            Place<FormBaseInfo>();
-            Host.Run(1);
+            OpenGuild();
 
-            GuildlMsgHandler.Instance.ShowGuild();
-
-            Assert.True(form.formGuild.activeSelf);
+            Assert.True(FormGuild.Instance.formGuild.activeSelf);
+            Assert.False(FormBaseInfo.Instance.mainForm.activeSelf);
             SentOperation sent = SentGuild(SubOperationCode.Guild_Guild_List);
             Assert.Equal(0, Sent(sent, ParameterCode.CurrentPage));
         }
@@ -105,11 +155,9 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void GuildListAnswerFillsTheRowsWithTheHolyNameFromTheTable()
         {
-            Connect();
-            FormGuild form = Place<FormGuild>();
-            Place<FormBaseInfo>();
-            List<DataRowGuild> rows = Rows<DataRowGuild>(form.dataGridView, 2);
-            Host.Run(1);
+            OpenGuild();
+            FormGuild form = FormGuild.Instance;
+            List<DataRowGuild> rows = Rows<DataRowGuild>(form);
 
             Hashtable guild = Table(ParameterCode.GuildID, 12, ParameterCode.GuildName, "Dawn", ParameterCode.GuildGrade, 3,
                 ParameterCode.GuildMaxMember, 30, ParameterCode.GuildMemeberCount, 8, ParameterCode.GuildIntroduction, "Welcome",
@@ -121,23 +169,26 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("3", rows[0].txtGrade.text);
             Assert.Equal("8", rows[0].txtMemberCount.text);
             Assert.Equal("Suzaku", rows[0].txtHoly.text);
-            Assert.Equal(12, rows[0].guildID);
             Assert.Equal("", rows[1].txtName.text);
             Assert.Equal("1/3", form.dataGridViewPaging.txtCurrentPage.text);
+
+            rows[0].On_SelectedRow(rows[0].gameObject); // the row clicked, then its apply button
+            Assert.True(rows[0].selectedBG.gameObject.activeSelf);
+            Assert.True(form.btnApplyJoin.activeSelf);
+            form.btnApplyJoin.SendMessage("OnClick");
+            Assert.Equal(12, Sent(SentGuild(SubOperationCode.Guild_Join), ParameterCode.GuildID));
         }
 
         [Fact]
         public void JoinAnswerMarksTheApplicationAndAFailureShowsItsMessage()
         {
-            Connect();
-            GameUIMessageBox box = PlaceMessageBox();
-            FormGuild form = Place<FormGuild>();
-            Place<FormBaseInfo>();
-            Host.Run(1);
+            OpenGuild();
+            GameUIMessageBox box = GameUIMessageBox.Instance;
 
             Answer(184, Guild(SubOperationCode.Guild_Join, ParameterCode.Result, (int)ErrorCode.SUCCESS),
                 () => Hero.MyHero.MyGuild.GuildApply == 2);
             Assert.True(box.m_MsgOkBox.activeSelf);
+            Assert.True(FormGuild.Instance.btnApplyJoinCancel.activeSelf);
 
             Answer(184, Guild(SubOperationCode.Guild_Join, ParameterCode.Result, (int)ErrorCode.Guild_Agree_UpToEightLimit),
                 () => box.m_txtOkBox.text == "The guild is full.");
@@ -173,8 +224,8 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void ClientDbTakesTheCreateCostFromTheConfigAndPagesTheHolyTable()
         {
-            GuildClientDB db = Place<GuildClientDB>();
-            Host.Run(1);
+            EnterTheMainCity();
+            GuildClientDB db = GuildClientDB.Instance;
 
             db.LoadConfig(new Dictionary<int, object> { { 0, "x" }, { -1, "800" } });
             Assert.Equal(800, db.playerGuildManager.GetCreateGuildDiamond());
@@ -234,16 +285,14 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void AppointingAChairmanTakesAwayTheManagementTabAndRightGatedObjects()
         {
-            Connect();
-            Hero.MyHero.RoleGuildInfo.SetNewPurview(1);
-            PurviewBO bo = Place<PurviewBO>();
+            OpenGuildWindow(post: 1);
+            PurviewBO bo = PurviewBO.Instance;
             GameObject kick = new GameObject("kick");
             kick.SetActive(false); // as the scene holds it: its right set before it first wakes
             kick.AddComponent<PurviewSafety>().purviewID = 2;
             kick.SetActive(true);
             Host.Run(1);
-            bo.CheckPurview();
-            Assert.True(bo.ViewManagementOperationsTab.activeSelf);
+            Assert.True(bo.ViewManagementOperationsTab.activeSelf); // the chairman's
             Assert.True(kick.activeSelf);
 
             Answer(184, Guild(SubOperationCode.Guild_Update_Post, ParameterCode.Result, (int)ErrorCode.SUCCESS, ParameterCode.GuildMemberPost, 1),
@@ -260,17 +309,15 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void NextPageAsksTheGridForItAndStopsAtTheLast()
         {
-            Connect();
-            FormGuild form = Place<FormGuild>();
-            Host.Run(1);
-            DataGridViewPaging paging = form.dataGridViewPaging;
-            paging.pagingDataGO = form.transform;
-            paging.maxPage = 2;
-            paging.ShowCurrentPage();
+            OpenGuild();
+            DataGridViewPaging paging = FormGuild.Instance.dataGridViewPaging;
+            Answer(184, Guild(SubOperationCode.Guild_Guild_List, ParameterCode.GuildList, new Hashtable(), ParameterCode.TotalPageCount, 2),
+                () => paging.txtCurrentPage.text == "1/2");
             Assert.False(paging.btnPre.gameObject.activeSelf);
 
             paging.SendMessage("NextPage_Click", paging.btnNext.gameObject);
             Assert.Equal("2/2", paging.txtCurrentPage.text);
+            Assert.True(RunUntil(() => GuildAsks(SubOperationCode.Guild_Guild_List) == 2));
             Assert.Equal(1, Sent(SentGuild(SubOperationCode.Guild_Guild_List), ParameterCode.CurrentPage));
             Assert.False(paging.btnNext.gameObject.activeSelf);
             Assert.True(paging.btnPre.gameObject.activeSelf);
@@ -292,39 +339,38 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void GuildShopListAnswerSplitsGoldAndDiamondPricesByCategory()
         {
-            Connect();
-            List<MPETypes> events = new List<MPETypes>();
-            MultiplayManager.OnEventHandler record = a => events.Add(a.Type);
-            MultiplayManager.Instance.onMPEvent += record;
-            try
+            OpenGuildWindow();
+            GuildOnlineShop shop = GuildOnlineShop.Instance;
+            GameUIMessageBox box = GameUIMessageBox.Instance;
+            Hero.MyHero.VipGold = 20;
+            Hero.MyHero.HeroBackpack.SizeOfBackpack = 4; // four rows open (the start's role answer opens more than the bag holds)
+            ClickTab(FormBaseInfoTabCtrl.TabName_5);
+            Assert.True(shop.m_rootUI.activeSelf);
+            Assert.Equal((byte)1, WaitSent(151).Parameters[2]); // the first category
+
+            Hashtable goods = new Hashtable
             {
-                Hashtable goods = new Hashtable
-                {
-                    { 101, new Hashtable { { (byte)0, 1001 }, { (byte)1, 2 }, { (byte)2, 1 }, { (byte)3, 1 }, { (byte)4, 1000500 } } },
-                    { 102, new Hashtable { { (byte)0, 2001 }, { (byte)1, 1 }, { (byte)2, 0 }, { (byte)3, 5 }, { (byte)4, 30 } } },
-                };
-                Answer(151, new Dictionary<byte, object> { { 1, (byte)1 }, { 3, goods } }, () => events.Contains(MPETypes.REQUEST_GUILDSHOPITEM_OK));
+                { 101, new Hashtable { { (byte)0, 1001 }, { (byte)1, 2 }, { (byte)2, 1 }, { (byte)3, 1 }, { (byte)4, 1000500 } } },
+                { 102, new Hashtable { { (byte)0, 2001 }, { (byte)1, 1 }, { (byte)2, 0 }, { (byte)3, 5 }, { (byte)4, 30 } } },
+            };
+            Answer(151, new Dictionary<byte, object> { { 1, (byte)1 }, { 3, goods } }, () => !shop.m_lblLoading.enabled);
+            GuildShopItemSlot[] slots = shop.m_grid.GetComponentsInChildren<GuildShopItemSlot>();
+            Assert.Equal(6, slots.Length); // a page of six
+            GuildShopItemSlot sword = System.Array.Find(slots, x => x.m_lblPrice.text == "500"), potion = System.Array.Find(slots, x => x.m_lblPrice.text == "30");
+            Assert.Equal("tipGold", sword.m_imgGold.spriteName);
+            Assert.Equal("tipVipGold", potion.m_imgGold.spriteName);
 
-                GuildShopManager shop = GuildShopManager.Instance;
-                Assert.Equal(2, shop.GetCountBySort(1));
-                InvGameItem sword = System.Linq.Enumerable.First(new[] { shop.GetItemByIndex(1, 0), shop.GetItemByIndex(1, 1) }, i => i.ShopGoodID == 101);
-                Assert.Equal(500, sword.ShopGPrice);
-                Assert.Equal(0, sword.ShopVIPPrice);
-                Assert.Equal(2, sword.ItemGuildLevel);
-                InvGameItem potion = System.Linq.Enumerable.First(new[] { shop.GetItemByIndex(1, 0), shop.GetItemByIndex(1, 1) }, i => i.ShopGoodID == 102);
-                Assert.Equal(30, potion.ShopVIPPrice);
-                Assert.Equal(0, potion.ShopGPrice);
+            potion.OnClick();
+            shop.ConfirmBuyItem();
+            Assert.Equal(GameConfig.GetString("NOT_ENOUGH_DIAMONDS"), box.m_txtOkBox.text);
+            Hero.MyHero.VipGold = 40;
+            shop.ConfirmBuyItem();
+            box.DoBtnYes();
+            Dictionary<byte, object> buy = WaitSent(151, p => (byte)p[1] == 2).Parameters;
+            Assert.Equal(102, buy[4]);
+            Assert.Equal(1, buy[5]);
 
-                events.Clear();
-                shop.RequestListBySort(1); // already held: no new request
-                Host.Run(3);
-                Assert.Contains(MPETypes.REQUEST_GUILDSHOPITEM_OK, events);
-                Assert.Null(LastSent(151));
-
-                Answer(151, new Dictionary<byte, object> { { 1, (byte)2 } }, () => events.Contains(MPETypes.SHOPBUY_ITEM_FAIL), 0);
-                Answer(151, new Dictionary<byte, object> { { 1, (byte)2 } }, () => events.Contains(MPETypes.SHOPBUY_ITEM_OK), 1);
-            }
-            finally { MultiplayManager.Instance.onMPEvent -= record; }
+            Answer(151, new Dictionary<byte, object> { { 1, (byte)2 } }, () => box.m_txtOkBox.text == GameConfig.GetString("MSGSHOPBUYOK"), 1);
         }
     }
 }

@@ -99,15 +99,9 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void AuctionTabButtonSwitchesPanelsUnlessDisabled()
         {
-            Connect();
-            PlaceMessageBox();
-            Hero.MyHero.myRoleData = new RoleDataRaw();
-            GameUIAuction auction = Place<GameUIAuction>();
-            auction.m_gridBuy = TradeMoreAuctionTests.Grid<AuctionGrid>(auction.transform);
-            auction.m_gridBuy.m_template = Place<UIAuctionItem>().gameObject;
-            Place<UIAuctionSlot>(); // the sale slot on the auction tab
-            Host.Run(1);
-            auction.SetShow(true);
+            EnterTheMainCity();
+            GameUIAuction auction = GameUIAuction.Instance;
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_AUCTION);
             AuctionButton sell = Button(AuctionButton.ButtonType.SELECTAUCTION);
 
             sell.SetDisable(true);
@@ -161,27 +155,16 @@ namespace AssemblyCSharp.Tests
                 { (byte)NET_EXCHANGE.ITEM_LEVEL, 1 }, { (byte)NET_EXCHANGE.ITEM_SORT, sort }, { (byte)NET_EXCHANGE.ITEM_TICKETCOUNT, tickets } };
         }
 
-        static void Tickets(int count)
-        {
-            Hero.MyHero.myRoleData.BackpackItems.Clear();
-            Hero.MyHero.myRoleData.BackpackItems.Add(new InvGameItem(1, new ItemBase { uid = 520001 }) { CountOfStack = count });
-        }
-
         [Fact]
         public void ExchangeShopListsTicketPricesAndBuysOnlyWithEnoughTickets()
         {
-            Connect();
-            GameUIMessageBox box = PlaceMessageBox();
-            Hero.MyHero.myRoleData = new RoleDataRaw();
+            EnterTheMainCity();
+            GameUIMessageBox box = GameUIMessageBox.Instance;
             Hero.MyHero.HeroBackpack.SizeOfBackpack = 2;
-            Tickets(3);
-            GameUIExchange shop = Place<GameUIExchange>();
-            Object.DestroyImmediate(shop.m_grid.m_template);
-            shop.m_grid.m_template = Place<ExchangeItemSlot>().gameObject;
-            shop.m_grid.m_grid = shop.m_grid.gameObject.AddComponent<UIGrid>();
-            Host.Run(1);
+            BagHolds(520001, 3); // three exchange tickets in the server's bag
+            GameUIExchange shop = GameUIExchange.Instance;
 
-            shop.SetShow(true);
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_EXCHANGE);
             Assert.Equal("3", shop.m_lblExchange.text);
             Assert.True(shop.m_lblLoading.enabled);
             Assert.NotNull(WaitSent(157));
@@ -199,9 +182,9 @@ namespace AssemblyCSharp.Tests
             shop.ConfirmBuyItem();
             Assert.Equal(GameConfig.GetString("NOT_ENOUGH_EXCHANGE"), box.m_txtOkBox.text);
 
-            Tickets(8);
-            shop.SetShow(false);
-            shop.SetShow(true); // reopened: the count is read again
+            BagHolds(520001, 8);
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_PUBLICZONE);
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_EXCHANGE); // reopened: the count is read again
             Assert.Equal("8", shop.m_lblExchange.text);
             potion.OnClick();
             shop.ConfirmBuyItem();
@@ -221,16 +204,6 @@ namespace AssemblyCSharp.Tests
             base.Dispose();
         }
 
-        // The plan card prefab: its effect table holds the effect-line template as its one child.
-        static GameObject PlanPrefab()
-        {
-            MemberItem card = Place<MemberItem>();
-            card.label.transform.parent = card.table.transform;
-            card.label.AddComponent<UILabel>();
-            card.btn_open.item = card;
-            return card.gameObject;
-        }
-
         static Hashtable Plan(int seconds, byte autoRenew)
         {
             return new Hashtable { { (byte)Xml.ParameterCode.DialogId, seconds }, { (byte)Xml.ParameterCode.Options, (byte)0 }, { (byte)Xml.ParameterCode.ItemBox, autoRenew } };
@@ -239,12 +212,8 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void InfoAnswerShowsThePlansWithTheirEffectsAndTimeLeft()
         {
-            Connect();
-            GameConfig.Instance.Init(); // as GameConfigLoader does on loading
-            UIJPVIPPanel panel = Place<UIJPVIPPanel>();
-            panel.info.mType = MEMBER_TYPE.MEMBER_SYSTEM;
-            panel.info.itemPrefab = PlanPrefab();
-            Host.Run(1);
+            EnterTheMainCity();
+            UIJPVIPPanel panel = UIJPVIPPanel.Instance;
             panel.SetShow(true);
 
             Answer(140, new Dictionary<byte, object> { { (byte)ParameterCode.OpCode, (byte)JPVIP_OP_CODE.INFO },

@@ -32,13 +32,14 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void AgeGateLetsOnlyAdultsReachThePaymentWhichGrantsNothing()
         {
-            Connect();
+            EnterTheMainCity();
             Game.Instance.yyy_clientsdk = "AppChina"; // this SDK asks the amount in a box before calling the device
-            GameUIMessageBox box = PlaceMessageBox();
-            Place<GameUIShop>();
-            GameUIJPNShop gate = Place<GameUIJPNShop>();
+            GameUIMessageBox box = GameUIMessageBox.Instance;
+            GameUIShop.Instance.SetShowAlert(true); // the shop's age gate
+            GameUIJPNShop gate = GameUIShop.Instance.jpnShopAlert.GetComponent<GameUIJPNShop>();
             Host.Run(1);
             Hero.MyHero.VipGold = 40;
+            int sent = Peer.SentOperations.Count;
 
             gate.SendMessage("BtnYesOne");
             Assert.Equal(GameConfig.GetString("JPN_SHOP_INPUT_TITLE"), box.m_txtInputBox.text);
@@ -59,7 +60,7 @@ namespace AssemblyCSharp.Tests
             Host.Run(5);
 
             Assert.Equal(40, Hero.MyHero.VipGold);
-            Assert.Empty(Peer.SentOperations);
+            Assert.Equal(sent, Peer.SentOperations.Count);
         }
     }
 

@@ -1198,7 +1198,7 @@ public class GuildlMsgHandler
                 }
             case (int)ErrorCode.Guild_Leave_Message_Invalid:
                 {  //设置公告内容过长
-                    sErrorCode = GameConfig.GetString("ID_Guild_Msg_Same");
+                    sErrorCode = GameConfig.GetString("ID_Guild_Msg_Maxlength");
                     break;
                 }
             case (int)ErrorCode.Guild_Introduction_Invalid:
