@@ -42,7 +42,10 @@ public static class Program
         "FPSShowControl", "FormGuild", "FormBaseInfo", "FormBaseInfo_TabB", "CtrlButton_GuildMember", "FormCommon", "FormHoly",
         "FormGuildCreate", "FormBaseInfo_Tab_Holy", "FormGuildBaseInfo_TabA", "FormGuildBaseInfo_TabB_Detail", "FormHandleApplication",
         "FormBaseInfoTabCtrl", "GuildOnlineShop", "GameUIItemAward", "GameUILook", "ChatSystemMain", "CenterIcon", "UIEquipmentSlot",
-        "Kite_skillGrids"
+        "Kite_skillGrids",
+        "UIFixLeftShowPanel", "UICombineShowPanel", "UIQupdateShowPanel", "UILupdateShowPanel", "UIEnhanceLeftShowPanel",
+        "IdentifyLeftShowPanel", "StonePercentTip_Detail", "UIInsetStoneLeftShowPanel", "UIHitHoleLeftShowPanel", "UIStoneCombineLeftshow",
+        "UIPickUpLeftShowPanel", "UIDiamondUpgradeLeftShowPanel"
     };
     static readonly string[] HudPanels =
     {
@@ -71,15 +74,22 @@ public static class Program
         new[] { "GameUIChooseIcon.chooseIcon*8" }, new[] { "GameUILevelSelector.m_chkDiffs*4" },
         new[] { "GameUITalent.m_SlotSets*4", "/", "UITalentSlot" },
         new[] { "GameUIPVPInRoom.m_PlayerItems*8" },
-        new[] { "UIFixPanel.Btn_Fix_one,Btn_Fix_all,Btn_Dispart,Btn_Combine,Btn_Qupdate,Btn_Lupdate", "Btn_FixTip" },
-        new[] { "UIFixPanel.ItemList_fix", "UIFixGrid" }, new[] { "UIFixPanel.ItemList_dispart", "UIDispartGrid" },
-        new[] { "UIFixPanel.ItemList_combine", "UICombineGrid" }, new[] { "UIFixPanel.ItemList_Qupdate", "UIQupdateGrid" },
-        new[] { "UIFixPanel.ItemList_Lupdate", "UILupdateGrid" }, new[] { "UIFixPanel.Data_NorDetail", "UIEquipProperty" },
-        new[] { "UIInsetStonePanel.Btn_InsetStone,Btn_Hithole,Btn_stoneCombine,Btn_stonePickup,Btn_DiamondUpgrade", "Btn_InsetStoneTip" },
-        new[] { "UIInsetStonePanel.ItemList_insetstone", "InsetStoneGrid" }, new[] { "UIInsetStonePanel.ItemList_hithole", "HitHoleGrid" },
-        new[] { "UIInsetStonePanel.ItemList_stonecombine", "UIStoneCombineGrid" },
-        new[] { "UIInsetStonePanel.ItemList_stonepickup", "StonePickupGrid" },
-        new[] { "UIInsetStonePanel.ItemList_diamondupgrade", "DiamondUpgradeGrid" },
+        new[] { "UIFixPanel.Btn_Fix_one", "Btn_FixTip" }, new[] { "UIFixPanel.Btn_Fix_all", "Btn_FixTip", "Type=fixall" },
+        new[] { "UIFixPanel.Btn_Dispart", "Btn_FixTip", "Type=dispart" }, new[] { "UIFixPanel.Btn_Combine", "Btn_FixTip", "Type=combine" },
+        new[] { "UIFixPanel.Btn_Qupdate", "Btn_FixTip", "Type=Qupdate" }, new[] { "UIFixPanel.Btn_Lupdate", "Btn_FixTip", "Type=Lupdate" },
+        new[] { "UIFixPanel.ItemList_fix", "UIFixGrid", "UITable" }, new[] { "UIFixPanel.ItemList_dispart", "UIDispartGrid", "UITable" },
+        new[] { "UIFixPanel.ItemList_combine", "UICombineGrid", "UITable" }, new[] { "UIFixPanel.ItemList_Qupdate", "UIQupdateGrid", "UITable" },
+        new[] { "UIFixPanel.ItemList_Lupdate", "UILupdateGrid", "UITable" }, new[] { "UIDispartShowPanel.Data_NorDetail", "UIEquipProperty" },
+        new[] { "UIInsetStonePanel.Btn_InsetStone", "Btn_InsetStoneTip" },
+        new[] { "UIInsetStonePanel.Btn_Hithole", "Btn_InsetStoneTip", "BtnType=hitHole" },
+        new[] { "UIInsetStonePanel.Btn_stoneCombine", "Btn_InsetStoneTip", "BtnType=stoneCombine" },
+        new[] { "UIInsetStonePanel.Btn_stonePickup", "Btn_InsetStoneTip", "BtnType=stonepickup" },
+        new[] { "UIInsetStonePanel.Btn_DiamondUpgrade", "Btn_InsetStoneTip", "BtnType=diamondupgrade" },
+        new[] { "UIInsetStonePanel.ItemList_insetstone", "InsetStoneGrid", "UITable" },
+        new[] { "UIInsetStonePanel.ItemList_hithole", "HitHoleGrid", "UITable" },
+        new[] { "UIInsetStonePanel.ItemList_stonecombine", "UIStoneCombineGrid", "UITable" },
+        new[] { "UIInsetStonePanel.ItemList_stonepickup", "StonePickupGrid", "UITable" },
+        new[] { "UIInsetStonePanel.ItemList_diamondupgrade", "DiamondUpgradeGrid", "UITable" },
         new[] { "UIGuildCopy.m_RoomGrid", "UITable" }, new[] { "UIGuildInWaiting.m_PlayerGrid", "UITable" },
         new[] { "GameUIMelee.m_gRooms", "UIGrid" },
         new[] { "GameUICharacter.m_face_table", "CharacterFacegrids", "UITable" },
@@ -94,6 +104,33 @@ public static class Program
         new[] { "GameUILevelSelector.m_grid", "UIGrid" }, new[] { "GameUITaskList.m_grid", "UIGrid" },
         new[] { "GameUIAuction.m_gridBuy", "UIGrid" }, new[] { "GameUIFriend.m_grid", "UIGrid" }, new[] { "GameUIDailyTask.m_grid", "UIGrid" },
         new[] { "GameUIKakao.m_gridGamePlayer", "UIGrid" }, new[] { "GameUIExchange.m_grid", "UIGrid" },
+        // the workshop windows: blacksmith, enhancer, gem inlay, bomb soul, ore to gem, skills and talents
+        new[] { "GameUIEquipProperty.AllData_one,AllData_two", "UIEquipProperty" }, new[] { "GameUIItemAward.AwardSlot1", "UIAwardItemSlot" },
+        new[] { "UIFixPanel.panel_1,panel_2", "UIPanel" },
+        new[] { "UIEquipProperty.Grids", "UIDetailDisableTween", "UITable" },
+        new[] { "UIEquipProperty.AddGrids,IdentifyGrids,EnchantGrids,AllEquipGrids", "UIequipSquareGrid" },
+        new[] { "UIEquipProperty.SoulStarGrids", "UIEquipPropertySoulGrid", "UIGrid" },
+        new[] { "UIEquipProperty.AddstoneGrids", "UIInsetStoneGrids", "UIGrid" },
+        new[] { "UIFixLeftShowPanel.Data_NorDetail", "UIEquipProperty" }, new[] { "UIFixLeftShowPanel.Grids", "UIDetailDisableTween", "UITable" },
+        new[] { "UIEnhancePanel.Btn_Identify", "BtnType=identify" }, new[] { "UIEnhancePanel.Btn_Godbless", "BtnType=godbless" },
+        new[] { "UIEnhancePanel.Btn_BuyMaterial", "BtnType=buymaterial" },
+        new[] { "UIEnhancePanel.ItemList_enhance", "UITable" },
+        new[] { "UIEnhancePanel.m_girdEffect,m_girdSuccessEffect", "/", "GodblessEffectItem", "GodblessEffectItem", "GodblessEffectItem",
+            "GodblessEffectItem", "GodblessEffectItem", "GodblessEffectItem" },
+        new[] { "UIEnhancePanel.IdentifyStoneTip", "IdentifyStoneTip" }, new[] { "UIEnhancePanel.IdentifyTip", "IdentifyTip" },
+        new[] { "UIEnhancePanel.WashStoneTip", "WashStoneTip" }, new[] { "UIEnhancePanel.WashTip", "WashTip" },
+        new[] { "UIEnhanceLeftShowPanel.Data_NorDetail", "UIEquipProperty" }, new[] { "UIEnhanceLeftShowPanel.Data_EnhDetail", "Data_Enhance_Detail" },
+        new[] { "UIEnhanceLeftShowPanel.Grids", "UIDetailDisableTween", "UITable" },
+        new[] { "IdentifyLeftShowPanel.AllData", "UIEquipProperty" }, new[] { "IdentifyLeftShowPanel.Grids", "UIDetailDisableTween", "UITable" },
+        new[] { "UIInsetStonePanel.Panel_1,Panel_2,Panel_4,Panel_5", "UIPanel" },
+        new[] { "UIInsetStonePanel.HitHoleTip", "HitHoleTipShow" }, new[] { "UIInsetStonePanel.PickupTip", "PickUpTipControl" },
+        new[] { "UIInsetStoneLeftShowPanel.Data_NorDetail", "UIEquipProperty" }, new[] { "UIHitHoleLeftShowPanel.Data_NorDetail", "UIEquipProperty" },
+        new[] { "UIPickUpLeftShowPanel.Data_NorDetail", "UIEquipProperty" },
+        new[] { "UIDiamondUpgradeLeftShowPanel.Data_NorDetail", "UIEquipProperty" },
+        new[] { "UIBombSoulPanel.m_UpgradePanel", "UIBombSoul_Advance" },
+        new[] { "UIBombSoul_Enchanting.m_EquipGrids", "UITable" }, new[] { "UIBombSoul_Advance.m_EquipGrids", "UITable" },
+        new[] { "InjectSoulPanel.m_SoulGrids", "UIGrid" },
+        new[] { "UIOreToGemPanel.m_TargetSelect", "BoxCollider" }, new[] { "UIOreToGemPanel.m_ShowGrid", "UITable" },
     };
 
     // The templates that lists clone their rows from, each a prefab of its own: "Script.field", then its scripts.
@@ -107,6 +144,17 @@ public static class Program
         new[] { "ExchangeGrid.m_template", "ExchangeItemSlot" }, new[] { "UIKakaoGamePlayerGrid.m_template", "UIKakaoGamePlayerSlot" },
         new[] { "Kite_skillGrids.m_template", "KiteSkillSlot" }, new[] { "GameLogicController.TextStylePre", "ExpEffect" },
         new[] { "GameLogicController.ItemNamePanel", "ShowName" },
+        // the workshop windows
+        new[] { "UIEnhanceGrid.m_template", "UIEnhanceSlot" }, new[] { "UIIdentifyGrid.m_template", "UIEnhanceSlot" },
+        new[] { "UIGodblessGrid.m_template", "UIEnhanceSlot" },
+        new[] { "InsetStoneGrid.m_template", "InsetStoneSlot" }, new[] { "HitHoleGrid.m_template", "InsetStoneSlot" },
+        new[] { "UIStoneCombineGrid.m_template", "InsetStoneSlot" }, new[] { "StonePickupGrid.m_template", "InsetStoneSlot" },
+        new[] { "DiamondUpgradeGrid.m_template", "InsetStoneSlot" },
+        new[] { "Enchanting_equipGrids.m_template", "EnchantingItemSlot" }, new[] { "Upgrade_equipGrids.m_template", "UpgradeItemSlot" },
+        new[] { "EquipInjectSoulGrids.m_template", "InjectSoulItemSlot" }, new[] { "InjectionGrids.m_template", "injectSlot" },
+        new[] { "EnchantTable.m_template", "EnchantTableData" }, new[] { "KiteskillGrid_list.m_template", "KiteSkillupgradeSlot" },
+        new[] { "UIOreToGemGrid.m_template", "OreToGemSlot" },
+        new[] { "UIEquipPropertySoulGrid.m_SoulStar", "UISprite" }, new[] { "UIInsetStoneGrids.template", "UIEquipPropertyAddStone" },
     };
 
     // Registers the scenes and prefabs with the host (the tests register them the same way).
@@ -146,6 +194,26 @@ public static class Program
         // the settings panel's music and sound bars, a step each
         Host.RegisterField(typeof(GameUISettings), "m_GameRoot", 1, new Type[0], new[] { typeof(ButtonUIGameSettings), typeof(ButtonUIGameSettings) },
             bars => bars.GetComponentsInChildren<ButtonUIGameSettings>(true)[1].style = ButtonUIGameSettings.PROGRESS_STYLE.SOUND);
+        // the bomb-soul pages: the kite skills, the enchant table and the inject lists, each list laying out its rows
+        Host.RegisterField(typeof(UIBombSoulPanel), "m_KiteSkillPanel", 1, new Type[0],
+            new[] { typeof(KiteSkillUpgradeSys), typeof(KiteskillGrid_list), typeof(KiteSkillDetailIcon) },
+            page => page.GetComponentsInChildren<KiteskillGrid_list>(true)[0].gameObject.AddComponent<UITable>());
+        Host.RegisterField(typeof(UIBombSoulPanel), "m_EnchantingPanel", 1, new[] { typeof(UIBombSoul_Enchanting) }, new[] { typeof(EnchantTable) },
+            page => page.GetComponentsInChildren<EnchantTable>(true)[0].gameObject.AddComponent<UITable>());
+        Host.RegisterField(typeof(UIBombSoulPanel), "m_InjectSoulPanel", 1, new[] { typeof(InjectSoulPanel) },
+            new[] { typeof(EquipInjectSoulGrids), typeof(InjectionGrids) }, page =>
+            {
+                page.GetComponentsInChildren<EquipInjectSoulGrids>(true)[0].gameObject.AddComponent<UITable>();
+                page.GetComponentsInChildren<InjectionGrids>(true)[0].gameObject.AddComponent<UIGrid>();
+            });
+        // the item tip's eight action buttons, each with its index
+        Host.RegisterField(typeof(GameUIEquipProperty), "ReturnScreen", 1, new Type[0], Enumerable.Repeat(typeof(UIUnEquip), 8).ToArray(),
+            screen => { UIUnEquip[] buttons = screen.GetComponentsInChildren<UIUnEquip>(true); for (int i = 0; i < buttons.Length; i++) buttons[i].nIndex = i; });
+        // the skill window's nine learn slots and the soul-skill page's six, each with its index
+        Host.RegisterField(typeof(GameUISkill), "m_SlotSets", 1, new Type[0], Enumerable.Repeat(typeof(UISkillLearnSlot), 9).ToArray(),
+            sets => { UISkillLearnSlot[] slots = sets.GetComponentsInChildren<UISkillLearnSlot>(true); for (int i = 0; i < slots.Length; i++) slots[i].slot = i; });
+        Host.RegisterField(typeof(GameUISoulSkill), "m_rootUI", 1, new Type[0], Enumerable.Repeat(typeof(SoulSkillSlot), 6).ToArray(),
+            root => { SoulSkillSlot[] slots = root.GetComponentsInChildren<SoulSkillSlot>(true); for (int i = 0; i < slots.Length; i++) slots[i].slot = i; });
         foreach (string[] scene in Scenes)
             Host.RegisterScene(scene[0], Scripts(scene.Skip(1)));
         Host.RegisterCamera("Ayala", typeof(Camera));

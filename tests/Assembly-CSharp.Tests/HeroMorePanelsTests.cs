@@ -157,14 +157,14 @@ namespace AssemblyCSharp.Tests
         public void SkillPanelListsTheClassSkillsAndAsksToLearnTheSelectedOne()
         {
             Hero hero = HeroTests.MakeHero(1, 10);
-            GameUIMessageBox box = PlaceMessageBox();
-            UISkillLearnSlot slot = Place<UISkillLearnSlot>(); // slot 0
-            GameUISkill panel = Place<GameUISkill>();
-            panel.m_learnButton.mType = SkillButton.BUTTON_TYPE.TRYBUY;
-            Host.Run(1);
+            HudMenuTests.PlaceMainMenu(); // the skill window with its nine learn slots
+            GameUIMessageBox box = GameUIMessageBox.Instance;
+            GameUISkill panel = GameUISkill.Instance;
             Assert.False(panel.m_rootUI.activeSelf);
 
-            panel.SetShow(true);
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_SKILL);
+            UISkillLearnSlot slot = UISkillLearnSlot.m_slotSets[0];
+            Assert.Equal(9, UISkillLearnSlot.m_slotSets.Count);
             Assert.Equal("Slash", slot.m_skillName.text);
             Assert.Equal("skill_slash", slot.icon.spriteName);
             Assert.Equal("Slash", panel.m_lblSkillName.text); // the first slot is shown
@@ -221,16 +221,12 @@ namespace AssemblyCSharp.Tests
         {
             Hero hero = HeroTests.MakeHero(1, 10);
             hero.VipGold = 100;
-            GameUIMessageBox box = PlaceMessageBox();
-            GameUITalent panel = Place<GameUITalent>();
-            GameObject warrior = new GameObject("Warrior");
-            warrior.transform.parent = panel.transform;
-            UITalentSlot slot = Part<UITalentSlot>("Talent0", warrior.transform);
-            panel.m_SlotSets = new[] { warrior, new GameObject("Mage") };
-            panel.m_addButton.mType = TalentButton.E_TALENTBUTTON_TYPE.TALENTADD;
-            Host.Run(1);
+            HudMenuTests.PlaceMainMenu(); // the talent window with a slot set a class
+            GameUIMessageBox box = GameUIMessageBox.Instance;
+            GameUITalent panel = GameUITalent.Instance;
+            UITalentSlot slot = panel.m_SlotSets[0].GetComponentInChildren<UITalentSlot>();
 
-            panel.SetShow(true);
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_TALENT);
             Assert.Equal("0/1", slot.m_showLevel.text);
             Assert.Equal("Treasure Hunter", panel.m_lblTitleName.text);
             Assert.True(slot.m_backgroundSelected.enabled);

@@ -120,13 +120,16 @@ namespace AssemblyCSharp.Tests
         public void SoulSkillPanelShowsTheChosenSkillsSoulAndInfusesAHundred()
         {
             Hero hero = SoulHero(100201, 400);
-            GameUIMessageBox box = PlaceMessageBox();
-            SoulSkillSlot slot = Place<SoulSkillSlot>();
-            GameUISoulSkill panel = Place<GameUISoulSkill>();
-            panel.m_rootUI.SetActive(false);
-            Host.Run(1);
+            HudMenuTests.PlaceMainMenu(); // the bomb-soul panel's soul-skill page with its six slots
+            GameUIMessageBox box = GameUIMessageBox.Instance;
+            GameUISoulSkill panel = GameUISoulSkill.Instance;
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_BOMBSOUL);
+            GameObject page = new GameObject("RoleSkill");
+            page.AddComponent<Btn_BombSoul>().Btn_Type = Btn_BombSoul.Btn_Bomb.RoleSkill;
 
-            panel.SetShow(true);
+            page.SendMessage("OnClick");
+            SoulSkillSlot slot = SoulSkillSlot.m_slotSets[0];
+            Assert.True(panel.m_rootUI.activeSelf);
             Assert.Equal("500/1000", panel.m_txtCurRoleSoul.text);
             Assert.Equal("Soul Slash", slot.m_skillName.text);
             slot.SendMessage("OnClick");
@@ -249,16 +252,9 @@ namespace AssemblyCSharp.Tests
             KiteDatas.KiteSkills[9001] = new SpriteSetSkill { m_ID = 9001, m_slot = 1, m_nLevel = 2, m_nMaxLevel = 5 };
             KiteDatas.KiteSkills[9002] = new SpriteSetSkill { m_ID = 9002, m_slot = 2, m_nLevel = 0, m_nMaxLevel = 5 };
             KiteDatas.m_KiteNowSkill = 9001;
-            Place<KiteSysControl>();
-            Place<KiteSkillUpgradeSys>();
-            GameObject template = HeroMorePanelsTests.Part<KiteSkillupgradeSlot>("KiteSkill", null).gameObject;
-            GameObject gridObject = new GameObject("Grid");
-            gridObject.SetActive(false);
-            KiteskillGrid_list grid = gridObject.AddComponent<KiteskillGrid_list>();
-            grid.m_template = template;
-            gridObject.AddComponent<UITable>();
-            gridObject.SetActive(true);
-            Host.Run(1);
+            HudMenuTests.PlaceMainMenu(); // the bomb-soul panel's kite-skill page
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_BOMBSOUL);
+            KiteskillGrid_list grid = KiteskillGrid_list.Instance;
 
             grid.RefreshGrid();
             Assert.Equal(2, grid.transform.childCount);
@@ -279,15 +275,14 @@ namespace AssemblyCSharp.Tests
             HeroTests.MakeHero(1, 10);
             KiteDatas.KiteSkills[9001] = new SpriteSetSkill { m_ID = 9001, m_nLevel = 1, m_nMaxLevel = 5, m_nExp = 40, m_nUnLockLV = 3 };
             KiteDatas.m_KiteLV = 1;
-            GameUIMessageBox box = PlaceMessageBox();
-            Place<KiteSysControl>();
-            Place<UIBombSoulPanel>();
-            KiteSkillUpgradeSys sys = Place<KiteSkillUpgradeSys>();
+            HudMenuTests.PlaceMainMenu(); // the bomb-soul panel's kite-skill page
+            GameUIMessageBox box = GameUIMessageBox.Instance;
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_BOMBSOUL);
+            KiteSkillUpgradeSys sys = KiteSkillUpgradeSys.Instance;
             Assert.Equal((byte)1, HeroTests.Sent(145).Parameters[0]); // the pet's details on opening
-            KiteSkillDetailIcon detail = Place<KiteSkillDetailIcon>();
-            KiteSkillupgradeSlot slot = Place<KiteSkillupgradeSlot>();
-            slot.m_UID = 9001;
-            Host.Run(1);
+            KiteSkillDetailIcon detail = KiteSkillDetailIcon.Instance;
+            KiteskillGrid_list.Instance.RefreshGrid();
+            KiteSkillupgradeSlot slot = KiteskillGrid_list.Instance.transform.GetChild(0).GetComponent<KiteSkillupgradeSlot>();
 
             slot.SendMessage("OnClick");
             Assert.True(sys.m_Detail.activeSelf);

@@ -1,21 +1,37 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 namespace AssemblyCSharp.Tests
 {
-    // The blacksmith's repair page: the damaged items, and repairing one or everything worn.
-    public class ItemsBlacksmithTests : HostTest
+    // The blacksmith, opened from the main menu of the city with the server's bag: repairing one or everything worn,
+    // and the dismantle, chip combine and convert pages.
+    public class ItemsBlacksmithTests : ItemsStartTest
     {
-        public ItemsBlacksmithTests()
+        static UIFixPanel OpenTheBlacksmith()
         {
-            ItemsKit.MakeHero();
-            Connect();
+            UIFixPanel smith = UIFixPanel.Instance;
+            // the row template (UIFixSlot) stays out of the start's table until the host fills a template within a template
+            ItemsKit.UsePrefab(ref smith.ItemList_fix.GetComponent<UIFixGrid>().m_template, ItemsKit.Prefab<UIFixSlot>());
+            ItemsKit.UsePrefab(ref smith.ItemList_dispart.GetComponent<UIDispartGrid>().m_template, ItemsKit.Prefab<UIFixSlot>());
+            ItemsKit.UsePrefab(ref smith.ItemList_combine.GetComponent<UICombineGrid>().m_template, ItemsKit.Prefab<UIFixSlot>());
+            ItemsKit.UsePrefab(ref smith.ItemList_Qupdate.GetComponent<UIQupdateGrid>().m_template, ItemsKit.Prefab<UIFixSlot>());
+            ItemsKit.UsePrefab(ref smith.ItemList_Lupdate.GetComponent<UILupdateGrid>().m_template, ItemsKit.Prefab<UIFixSlot>());
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_BLACKSMITH);
+            return smith;
         }
 
-        public override void Dispose()
+        static void Press(Btn_Fixpanel.Btn_fix page)
         {
-            ItemsKit.Reset();
-            base.Dispose();
+            GameObject tab = new GameObject(page.ToString());
+            tab.AddComponent<Btn_Fixpanel>().Btn_FixType = page;
+            tab.SendMessage("OnClick");
+        }
+
+        // the row of that item in a page's list
+        static GameObject Row(GameObject list, int uid)
+        {
+            return list.GetComponentsInChildren<UIFixSlot>().First(row => row.slot == uid).gameObject;
         }
 
         static void Click(GameObject button)
@@ -27,81 +43,72 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void RepairPageListsTheDamagedAndRepairsAllOrTheChosenOne()
         {
-            InvGameItem worn = ItemsKit.Wear(1001, 0);
+            EnterWithTheBag(ItemsKit.Item(11, 1001, 1, 0, true), ItemsKit.Item(12, 1003, 1, 0), ItemsKit.Item(13, 1004, 1, 1));
+            InvGameItem worn = Hero.MyHero.myRoleData.Equipments[0];
             worn.ItemInternalLevel = 10;
-            worn.CurDurability = 50;
-            InvGameItem bagged = ItemsKit.Give(1003);
+            worn.CurDurability = worn.baseItem.durabilityValue;
+            InvGameItem bagged = Hero.MyHero.HeroBackpack.GetItemByUID(12);
             bagged.CurDurability = 10;
-            ItemsKit.Give(1004);
-            PlaceMessageBox();
-            Place<GameUIEquipment>();
-            UIFixLeftShowPanel left = Place<UIFixLeftShowPanel>();
-            ItemsKit.Wire(Host.FillSceneReferences(left.Data_NorDetail.AddComponent<UIEquipProperty>()));
-            UIFixPanel smith = Place<UIFixPanel>();
-            Host.FillSceneReferences(smith.Btn_Fix_one.AddComponent<Btn_FixTip>()).Type = Btn_FixTip.Btn_Fix_Tip.fixone;
-            Host.FillSceneReferences(smith.Btn_Fix_all.AddComponent<Btn_FixTip>()).Type = Btn_FixTip.Btn_Fix_Tip.fixall;
-            foreach (GameObject button in new[] { smith.Btn_Dispart, smith.Btn_Combine, smith.Btn_Qupdate, smith.Btn_Lupdate })
-                Host.FillSceneReferences(button.AddComponent<Btn_FixTip>());
-            smith.ItemList_fix.AddComponent<UIFixGrid>().m_template = ItemsKit.Prefab<UIFixSlot>();
-            smith.ItemList_fix.AddComponent<UITable>();
-            Host.Run(1);
-
-            smith.SetShow(true);
+            InvGameItem helm = Hero.MyHero.HeroBackpack.GetItemByUID(13);
+            helm.CurDurability = helm.baseItem.durabilityValue;
+            UIFixPanel smith = OpenTheBlacksmith();
             Assert.True(smith.Fix_panel.activeSelf);
+            Assert.Equal(1, smith.ItemList_fix.transform.childCount);
+            smith.Btn_Fix_all.SendMessage("OnClick"); // nothing worn needs repair: the button stays off
+            Assert.False(GameUIMessageBox.Instance.m_MsgBoxPanel.activeSelf);
+
+            worn.CurDurability = 50;
+            Press(Btn_Fixpanel.Btn_fix.fix);
             Assert.Equal(100000.ToString(), smith.lbl_Coins.text);
             Transform grid = smith.ItemList_fix.transform;
             Assert.Equal(2, grid.childCount); // the full helm is not listed
             Assert.Equal(bagged.ItemUID, grid.GetChild(0).GetComponent<UIFixSlot>().slot);
             Assert.Equal("E", grid.GetChild(1).GetComponent<UIFixSlot>().label.text);
 
-            Click(smith.Btn_Fix_all);
-            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.REPAIR_EQUIP));
-            Assert.Equal(0, LastSent(180).Parameters[1]);
-
-            grid.GetChild(1).gameObject.SendMessage("OnClick");
-            Assert.Same(worn, smith.kItem);
-            Assert.True(left.LeftShow_Fix.activeSelf);
-            int sent = Peer.SentOperations.Count;
+            grid.GetChild(0).gameObject.SendMessage("OnClick");
+            Assert.Same(bagged, smith.kItem);
+            Assert.True(UIFixLeftShowPanel.Instance.LeftShow_Fix.activeSelf);
             Click(smith.Btn_Fix_one);
-            Assert.True(RunUntil(() => Peer.SentOperations.Count > sent && (int)LastSent(180).Parameters[1] == worn.ItemUID));
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.REPAIR_EQUIP));
+            Assert.Equal(bagged.ItemUID, LastSent(180).Parameters[1]);
+            Assert.True(RunUntil(() => grid.childCount == 1)); // the stand-in's echo: the armour repaired
+
+            int sent = Peer.SentOperations.Count;
+            Click(smith.Btn_Fix_all);
+            Assert.True(RunUntil(() => Peer.SentOperations.Count > sent && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.REPAIR_EQUIP));
+            Assert.Equal(0, LastSent(180).Parameters[1]);
+            ItemsKit.NoPartMissing();
         }
 
         [Fact]
-        public void FixButtonsStayOffWhenNothingWornNeedsRepair()
+        public void ChipCombineDismantleAndConvertPagesListTheirItemsAndThePreviewShowsWhatIsMissing()
         {
-            ItemsKit.Give(1003).CurDurability = 10;
-            PlaceMessageBox();
-            UIFixPanel smith = Place<UIFixPanel>();
-            foreach (GameObject button in new[] { smith.Btn_Fix_one, smith.Btn_Fix_all, smith.Btn_Dispart, smith.Btn_Combine, smith.Btn_Qupdate, smith.Btn_Lupdate })
-                Host.FillSceneReferences(button.AddComponent<Btn_FixTip>());
-            smith.Btn_Fix_all.GetComponent<Btn_FixTip>().Type = Btn_FixTip.Btn_Fix_Tip.fixall;
-            smith.ItemList_fix.AddComponent<UIFixGrid>().m_template = ItemsKit.Prefab<UIFixSlot>();
-            smith.ItemList_fix.AddComponent<UITable>();
-            Host.Run(1);
+            EnterWithTheBag(ItemsKit.Item(11, 430001, 4, 0), ItemsKit.Item(12, 1003, 1, 1), ItemsKit.Item(13, 430002, 10, 2));
+            InvGameItem chips = Hero.MyHero.HeroBackpack.GetItemByUID(11);
+            UIFixPanel smith = OpenTheBlacksmith();
 
-            smith.SetShow(true);
-            smith.Btn_Fix_all.SendMessage("OnClick");
+            Press(Btn_Fixpanel.Btn_fix.dispart);
+            Assert.True(smith.Dispart_panel.activeSelf);
+            Assert.Equal(1, smith.ItemList_dispart.transform.childCount); // the armour, not the chips
+            smith.ItemList_dispart.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            Assert.Equal(12, smith.kItem.ItemUID);
+            Assert.True(smith.m_DispartShow_Left.LeftShow_Dispart.activeSelf);
 
-            Assert.False(GameUIMessageBox.Instance.m_MsgBoxPanel.activeSelf);
-            Host.Run(5);
-            Assert.DoesNotContain(Peer.SentOperations, o => o.OperationCode == 180);
-        }
+            Press(Btn_Fixpanel.Btn_fix.Qupdate);
+            Assert.Equal(1, smith.ItemList_Qupdate.transform.childCount); // the armour chips
+            Press(Btn_Fixpanel.Btn_fix.Lupdate);
+            Assert.Equal(1, smith.ItemList_Lupdate.transform.childCount);
 
-        [Fact]
-        public void ChipCombinePreviewShowsTheChipsAndPriceStillMissing()
-        {
-            ItemsKit.Stock(430001, 102, "Armour Chip");
-            ItemsKit.Stock(430002, 114, "Wing Chip");
-            InvGameItem chips = ItemsKit.Give(430001, 4);
-            UICombineShowPanel preview = Place<UICombineShowPanel>();
-            Host.Run(1);
-
-            preview.setdata(chips);
+            Press(Btn_Fixpanel.Btn_fix.combine);
+            Assert.Equal(2, smith.ItemList_combine.transform.childCount);
+            Row(smith.ItemList_combine, 11).SendMessage("OnClick");
+            UICombineShowPanel preview = UICombineShowPanel.Instance;
+            Assert.Same(chips, smith.kItem);
             Assert.Equal("[ed1c24]4/10", preview.itemNum.text); // quality 2 needs 10
             Assert.Contains("[f6ff00]18000G[-]", preview.Details.text); // 2000 + 2000 x (level 1 + 1) x 4
             Assert.Contains("[f6ff00]10-19", preview.Details.text);
 
-            ItemsKit.Give(430001, 6);
+            chips.CountOfStack = 10;
             Hero.MyHero.myRoleData.Gold = 17999;
             preview.setdata(chips);
             Assert.Equal("10/10", preview.itemNum.text);
@@ -109,12 +116,13 @@ namespace AssemblyCSharp.Tests
             Assert.StartsWith("[ed1c24]", preview.dissatisfy.text);
             Assert.False(UIFixCalculate.CheckCombineBtn(chips));
 
-            InvGameItem wingChips = ItemsKit.Give(430002, 10);
             Hero.MyHero.VipGold = 200;
-            preview.setdata(wingChips);
+            Row(smith.ItemList_combine, 13).SendMessage("OnClick"); // the wing chips
             Assert.Contains("[f6ff00]200" + GameConfig.GetString("LBL_DIAMOND"), preview.Details.text);
             Assert.Equal(string.Empty, preview.dissatisfy.text);
-            Assert.True(UIFixCalculate.CheckCombineBtn(wingChips));
+            Click(smith.Btn_Combine);
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.OP_INSERT));
+            ItemsKit.NoPartMissing();
         }
     }
 }

@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
@@ -8,18 +11,12 @@ using Object = UnityEngine.Object;
 namespace AssemblyCSharp.Tests
 {
     // The bomb-soul panel's equipment pages: advance, enchant and soul injection, up to the request each sends.
-    public class ItemsBombSoulTests : HostTest
+    public class ItemsBombSoulTests : ItemsStartTest
     {
         public ItemsBombSoulTests()
         {
             ItemsKit.MakeHero();
             Connect();
-        }
-
-        public override void Dispose()
-        {
-            ItemsKit.Reset();
-            base.Dispose();
         }
 
         // the request the 2.2 s effect delay sends on op 180
@@ -30,20 +27,25 @@ namespace AssemblyCSharp.Tests
             return LastSent(180).Parameters;
         }
 
+        // the bomb-soul panel of the city's main menu, on that page
+        static UIBombSoulPanel Open(Btn_BombSoul.Btn_Bomb page)
+        {
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_BOMBSOUL);
+            GameObject tab = new GameObject(page.ToString());
+            tab.AddComponent<Btn_BombSoul>().Btn_Type = page;
+            tab.SendMessage("OnClick");
+            return UIBombSoulPanel.Instance;
+        }
+
         [Fact]
         public void AdvanceListsTheAdvanceableItemAndSendsTheAdvanceRequest()
         {
             InvGameItem sword = ItemsKit.Give(1001);
             ItemsKit.Give(1003);
-            UIBombSoulPanel panel = Place<UIBombSoulPanel>();
-            UIBombSoul_Advance advance = Place<UIBombSoul_Advance>();
-            ItemsKit.UsePrefab(ref advance.m_EquipGrids.m_template, ItemsKit.Prefab<UpgradeItemSlot>());
-            advance.m_EquipGrids.gameObject.AddComponent<UITable>();
-            Place<GameUIEquipment>();
-            ItemsKit.Wire(advance.m_AllDataOne);
-            ItemsKit.Wire(advance.m_AllDataTwo);
+            HudMenuTests.PlaceMainMenu();
+            UIBombSoulPanel panel = Open(Btn_BombSoul.Btn_Bomb.Upgrade);
+            UIBombSoul_Advance advance = UIBombSoul_Advance.Instance;
 
-            advance.RefreshData();
             Assert.Equal(1, advance.m_EquipGrids.transform.childCount); // only the sword has an advanced form
             advance.m_EquipGrids.transform.GetChild(0).gameObject.SendMessage("OnClick");
 
@@ -56,34 +58,35 @@ namespace AssemblyCSharp.Tests
             Dictionary<byte, object> request = ForgeRequestAfterEffect(ITEM_OP_CODE.EQUIP_ADVANCE);
             Assert.Equal(sword.ItemUID, request[1]);
             Assert.False(panel.NoHIT.activeSelf);
+            ItemsKit.NoPartMissing();
         }
 
         [Fact]
-        public void BombSoulButtonsShowOnePageAndTheCoinsFollowTheHero()
+        public void BombSoulPagesListTheWornAndBagItemsAndTheCoinsFollowTheHero()
         {
-            ItemsKit.Give(1001);
-            Place<GameUISoulSkill>();
-            Place<GameUIBaohunSkill>();
-            UIBombSoulPanel panel = Place<UIBombSoulPanel>();
-            UIBombSoul_Advance advance = Place<UIBombSoul_Advance>();
-            ItemsKit.UsePrefab(ref advance.m_EquipGrids.m_template, ItemsKit.Prefab<UpgradeItemSlot>());
-            advance.m_EquipGrids.gameObject.AddComponent<UITable>();
-            Host.Run(1);
+            EnterWithTheBag(ItemsKit.Item(11, 1005, 1, 0, true), ItemsKit.Item(12, 1005, 1, 0), ItemsKit.Item(13, 1001, 1, 1));
+            Hero.MyHero.myRoleData.Equipments[0].m_EquipProperty = new Dictionary<int, int> { { 1, 50 } };
+            Hero.MyHero.HeroBackpack.GetItemByUID(13).m_EquipProperty = new Dictionary<int, int> { { 2, 30 } };
+            UIBombSoulPanel panel = UIBombSoulPanel.Instance;
             Assert.False(panel.UIRoot.activeSelf);
-
-            panel.SetShow(true);
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_BOMBSOUL);
             Assert.True(panel.UIRoot.activeSelf);
             Assert.True(panel.m_KiteSkillPanel.activeSelf);
 
-            GameObject upgrade = new GameObject("Upgrade");
-            upgrade.AddComponent<Btn_BombSoul>().Btn_Type = Btn_BombSoul.Btn_Bomb.Upgrade;
-            upgrade.SendMessage("OnClick");
-            Assert.True(panel.m_UpgradePanel.activeSelf);
+            Open(Btn_BombSoul.Btn_Bomb.Enchanting); // the quality-5 blades, the worn one and the bagged one
+            Assert.True(panel.m_EnchantingPanel.activeSelf);
             Assert.False(panel.m_KiteSkillPanel.activeSelf);
+            Assert.Equal(new[] { 11, 12 }, UIBombSoul_Enchanting.Instance.m_EquipGrids.GetComponentsInChildren<EnchantingItemSlot>()
+                .Select(row => row.slot).OrderBy(uid => uid));
+            Open(Btn_BombSoul.Btn_Bomb.Upgrade); // the sword
+            Assert.True(panel.m_UpgradePanel.activeSelf);
             Assert.False(panel.m_EnchantingPanel.activeSelf);
-            Assert.Equal(1, advance.m_EquipGrids.transform.childCount);
-            Assert.True(advance.m_Normal.activeSelf);
-            Assert.False(advance.m_AddToButton.activeSelf);
+            Assert.Equal(1, UIBombSoul_Advance.Instance.m_EquipGrids.transform.childCount);
+            Assert.True(UIBombSoul_Advance.Instance.m_Normal.activeSelf);
+            Assert.False(UIBombSoul_Advance.Instance.m_AddToButton.activeSelf);
+            Open(Btn_BombSoul.Btn_Bomb.InjectSoul); // what has properties: the worn blade and the sword
+            Assert.True(panel.m_InjectSoulPanel.activeSelf);
+            Assert.Equal(2, EquipInjectSoulGrids.Instance.transform.childCount);
 
             Hero.MyHero.Gold = 1234;
             Hero.MyHero.VipGold = 56;
@@ -94,23 +97,21 @@ namespace AssemblyCSharp.Tests
             quit.AddComponent<Btn_BombSoul>().Btn_Type = Btn_BombSoul.Btn_Bomb.QuitPanel;
             quit.SendMessage("OnClick");
             Assert.False(panel.UIRoot.activeSelf);
+            ItemsKit.NoPartMissing();
         }
 
         [Fact]
         public void EnchantConfirmedSendsTheEnchantRequestAndShortSoulShowsTheBox()
         {
-            InvGameItem sword = ItemsKit.Give(1001);
-            PlaceMessageBox();
-            UIBombSoulPanel panel = Place<UIBombSoulPanel>();
-            ItemsKit.PlaceEnchantTable();
-            UIBombSoul_Enchanting enchant = Place<UIBombSoul_Enchanting>();
-            Host.Run(1);
+            InvGameItem blade = ItemsKit.Give(1005);
+            HudMenuTests.PlaceMainMenu();
+            UIBombSoulPanel panel = Open(Btn_BombSoul.Btn_Bomb.Enchanting);
+            UIBombSoul_Enchanting enchant = UIBombSoul_Enchanting.Instance;
             GameObject button = new GameObject("Enchant");
             button.AddComponent<Btn_enchanting>();
 
-            enchant.SetDate(sword);
-            Assert.Equal(sword.ItemUID, enchant.m_EnchantItemUID);
-            Assert.Equal(sword.GetEnchantCost(), enchant.m_EnchantCost);
+            Assert.Equal(blade.ItemUID, enchant.m_EnchantItemUID); // the first row, chosen on opening
+            Assert.Equal(blade.GetEnchantCost(), enchant.m_EnchantCost);
             Assert.True(enchant.m_EnchantCost > 0);
             Assert.True(EnchantTable.Instance.transform.GetChild(0).gameObject.activeSelf); // weapon rows
 
@@ -123,7 +124,8 @@ namespace AssemblyCSharp.Tests
             GameUIMessageBox.Instance.DoBtnYes();
             Assert.True(enchant.m_EnchantEffect.activeSelf);
             Assert.True(panel.NoHIT.activeSelf);
-            Assert.Equal(sword.ItemUID, ForgeRequestAfterEffect(ITEM_OP_CODE.EQUIP_ENCHANT)[1]);
+            Assert.Equal(blade.ItemUID, ForgeRequestAfterEffect(ITEM_OP_CODE.EQUIP_ENCHANT)[1]);
+            ItemsKit.NoPartMissing();
         }
 
         [Fact]
@@ -131,18 +133,14 @@ namespace AssemblyCSharp.Tests
         {
             InvGameItem sword = ItemsKit.Give(1001);
             sword.m_EquipProperty = new Dictionary<int, int> { { 1, 50 }, { 2, 30 } };
-            PlaceMessageBox();
-            UIBombSoulPanel panel = Place<UIBombSoulPanel>();
-            InjectionGrids rows = Place<InjectionGrids>();
-            ItemsKit.UsePrefab(ref rows.m_template, ItemsKit.Prefab<injectSlot>());
-            InjectSoulPanel inject = Place<InjectSoulPanel>();
-            ItemsKit.UsePrefab(ref inject.m_SoulGrids.m_SoulStar, ItemsKit.Prefab<UISprite>());
-            inject.m_SoulGrids.gameObject.AddComponent<UIGrid>();
-            rows.gameObject.AddComponent<UIGrid>();
-            Host.Run(1);
+            HudMenuTests.PlaceMainMenu();
+            UIBombSoulPanel panel = Open(Btn_BombSoul.Btn_Bomb.InjectSoul);
+            InjectSoulPanel inject = InjectSoulPanel.Instance;
+            Transform rows = InjectionGrids.Instance.transform;
 
-            inject.SetData(sword);
-            Assert.Equal(2, rows.transform.childCount);
+            EquipInjectSoulGrids.Instance.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            Assert.Same(sword, inject.m_SelectItem);
+            Assert.Equal(2, rows.childCount);
             Assert.Equal(10, inject.m_SoulGrids.transform.childCount);
             Assert.Equal("Star_empty", inject.m_SoulGrids.transform.GetChild(0).GetComponent<UISprite>().spriteName);
             int cost = inject.GetSoulCostAmount(sword);
@@ -153,12 +151,13 @@ namespace AssemblyCSharp.Tests
             Assert.False(inject.m_learnSoulEffect.activeSelf);
 
             Hero.MyHero.SoulPoint = cost;
-            rows.transform.GetChild(1).gameObject.SendMessage("OnClick");
+            rows.GetChild(1).gameObject.SendMessage("OnClick");
             inject.EquipInjectSoul(inject.m_propertyID);
             Assert.True(panel.NoHIT.activeSelf);
             Dictionary<byte, object> request = ForgeRequestAfterEffect(ITEM_OP_CODE.SOUL_INFUSE);
             Assert.Equal(sword.ItemUID, request[1]);
             Assert.Equal(2, request[33]);
+            ItemsKit.NoPartMissing();
         }
 
         static void Answer(byte subCode, short returnCode, Dictionary<byte, object> parameters)
@@ -172,11 +171,8 @@ namespace AssemblyCSharp.Tests
         {
             InvGameItem sword = ItemsKit.Give(1001);
             Place<NetMsgHandler>();
-            PlaceMessageBox();
-            Place<UIBombSoulPanel>();
-            ItemsKit.PlaceEnchantTable();
-            UIBombSoul_Enchanting enchant = Place<UIBombSoul_Enchanting>();
-            Host.Run(1);
+            HudMenuTests.PlaceMainMenu();
+            UIBombSoul_Enchanting enchant = UIBombSoul_Enchanting.Instance;
 
             Answer(36, 1, new Dictionary<byte, object> { { 1, sword.ItemUID }, { 35, (int)EQUIP_PROPERTY.EQUIP_PROPERTY_DIZZY } });
             Assert.True(RunUntil(() => sword.m_EnchantID != 0));
@@ -195,14 +191,8 @@ namespace AssemblyCSharp.Tests
         {
             InvGameItem sword = ItemsKit.Give(1001);
             Place<NetMsgHandler>();
-            PlaceMessageBox();
-            Place<GameUIEquipment>();
-            UIBombSoul_Advance advance = Place<UIBombSoul_Advance>();
-            ItemsKit.UsePrefab(ref advance.m_EquipGrids.m_template, ItemsKit.Prefab<UpgradeItemSlot>());
-            advance.m_EquipGrids.gameObject.AddComponent<UITable>();
-            ItemsKit.Wire(advance.m_AllDataOne);
-            ItemsKit.Wire(advance.m_AllDataTwo);
-            Host.Run(1);
+            HudMenuTests.PlaceMainMenu();
+            UIBombSoul_Advance advance = UIBombSoul_Advance.Instance;
             advance.SetData(sword);
             Assert.True(advance.m_Detail.activeSelf);
             Hero.MyHero.HeroBackpack.PickupBackpackItemByUID(sword.ItemUID); // the server took the sword
@@ -225,15 +215,9 @@ namespace AssemblyCSharp.Tests
             InvGameItem sword = ItemsKit.Give(1001);
             sword.m_EquipProperty = new Dictionary<int, int> { { 1, 50 }, { 2, 30 } };
             Place<NetMsgHandler>();
-            PlaceMessageBox();
-            Place<UIBombSoulPanel>();
-            InjectionGrids rows = Place<InjectionGrids>();
-            ItemsKit.UsePrefab(ref rows.m_template, ItemsKit.Prefab<injectSlot>());
-            rows.gameObject.AddComponent<UIGrid>();
-            InjectSoulPanel inject = Place<InjectSoulPanel>();
-            ItemsKit.UsePrefab(ref inject.m_SoulGrids.m_SoulStar, ItemsKit.Prefab<UISprite>());
-            inject.m_SoulGrids.gameObject.AddComponent<UIGrid>();
-            Host.Run(1);
+            HudMenuTests.PlaceMainMenu();
+            InjectionGrids rows = InjectionGrids.Instance;
+            InjectSoulPanel inject = InjectSoulPanel.Instance;
 
             Answer(34, 1, new Dictionary<byte, object> { { 1, sword.ItemUID }, { 34, "1;1;0" } }); // soul row 1 twice, one failure
 
@@ -250,9 +234,61 @@ namespace AssemblyCSharp.Tests
         }
     }
 
+    // Items tests that go in from the start: the main city entered, then the server's bag (op 180, the item list).
+    public abstract class ItemsStartTest : HostTest
+    {
+        protected ItemsStartTest()
+        {
+            ItemsKit.Log();
+        }
+
+        public override void Dispose()
+        {
+            ItemsKit.Reset();
+            base.Dispose();
+        }
+
+        protected static void EnterWithTheBag(params Hashtable[] items)
+        {
+            EnterTheMainCity();
+            Hashtable list = new Hashtable();
+            for (int i = 0; i < items.Length; i++) list[i] = items[i];
+            Answer(180, new Dictionary<byte, object> { { 0, (byte)ITEM_OP_CODE.ITEM_LIST }, { 15, list } });
+            Assert.True(RunUntil(() => Hero.MyHero.myRoleData.NewItemUNIID > 0));
+            Hero.MyHero.HeroBackpack.SizeOfBackpack = HeroBackpack.BAG_UNLOCK_SIZE; // the start's role answer opens 30 pages, more than the bag's 80 slots
+            Hero.MyHero.Gold = 100000;
+        }
+    }
+
     // Shared setup of the items tests: the hero, bag items and prefabs as the editor wires them.
     static class ItemsKit
     {
+        // An item of the server's bag (op 180's item list): in that bag slot, or worn in that equipment slot.
+        internal static Hashtable Item(int uid, int baseId, int count = 1, int slot = 0, bool worn = false)
+        {
+            return new Hashtable
+            {
+                { (byte)ITEM_OP_PARAM.PARAM_ITEM_UID, uid }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BASEUID, baseId },
+                { (byte)ITEM_OP_PARAM.PARAM_ITEM_COUNTOFSTACK, count }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BINDFLAG, 0 },
+                { (byte)2, worn ? 1 : 2 }, { (byte)3, slot }
+            };
+        }
+
+        static TextWriter console;
+
+        // What the scripts log from here on, kept (Reset gives the console back).
+        internal static void Log()
+        {
+            console = Console.Out;
+            Console.SetOut(new StringWriter());
+        }
+
+        // No script threw on a part that its window lacks (an empty field, a missing component, an empty list).
+        internal static void NoPartMissing()
+        {
+            Assert.DoesNotMatch(@"Exception: System\.(NullReference|IndexOutOfRange|ArgumentOutOfRange)Exception", Console.Out.ToString());
+        }
+
         internal static Hero MakeHero()
         {
             Hero.mInstance = null;
@@ -270,6 +306,8 @@ namespace AssemblyCSharp.Tests
 
         internal static void Reset()
         {
+            if (console != null) Console.SetOut(console);
+            console = null;
             Hero.mInstance = null;
             ItemListTemp.Instance.ClearData();
             foreach (ItemBase item in stocked) GameConfig.Instance.ItemDatabase.AllItems.Remove(item);
@@ -328,20 +366,6 @@ namespace AssemblyCSharp.Tests
         {
             Object.DestroyImmediate(template);
             template = prefab;
-        }
-
-        // The detail pane's grid objects carry their grid scripts in the scene.
-        internal static UIEquipProperty Wire(UIEquipProperty pane)
-        {
-            foreach (GameObject grid in new[] { pane.AddGrids, pane.IdentifyGrids, pane.EnchantGrids, pane.AllEquipGrids })
-                grid.AddComponent<UIequipSquareGrid>();
-            pane.SoulStarGrids.AddComponent<UIEquipPropertySoulGrid>().m_SoulStar = Prefab<UISprite>();
-            pane.SoulStarGrids.AddComponent<UIGrid>();
-            pane.AddstoneGrids.AddComponent<UIInsetStoneGrids>().template = Prefab<UIEquipPropertyAddStone>();
-            pane.AddstoneGrids.AddComponent<UIGrid>();
-            pane.Grids.AddComponent<UIDetailDisableTween>();
-            pane.Grids.AddComponent<UITable>();
-            return pane;
         }
 
         // EnchantTable makes its 11 rows from its template in Awake, so it is instantiated from a prefab that has one.

@@ -27,7 +27,8 @@ namespace AssemblyCSharp.Tests
             sword.m_HoleData[0] = 2002;
             sword.m_HoleData[1] = 1;
             Place<GameUIEquipment>();
-            UIEquipProperty pane = ItemsKit.Wire(Place<UIEquipProperty>());
+            RegisterScenes();
+            UIEquipProperty pane = Place<UIEquipProperty>(); // its grids as the start's table holds them
 
             pane.ShowItemDetails(sword, false);
 

@@ -6,33 +6,17 @@ using Xunit;
 namespace AssemblyCSharp.Tests
 {
     // The enhance panel: the candidate list, the chosen item's rates and cost, and the enhance request.
-    public class ItemsEnhanceTests : HostTest
+    public class ItemsEnhanceTests : ItemsStartTest
     {
         readonly UIEnhancePanel panel;
-        readonly UIEnhanceLeftShowPanel left;
 
+        // the enhancer as the city's main menu holds it
         public ItemsEnhanceTests()
         {
             ItemsKit.MakeHero();
             Connect();
-            PlaceMessageBox();
-            Place<GameUIEquipment>();
-            Place<StonePercentTip_Detail>();
-            left = Place<UIEnhanceLeftShowPanel>();
-            left.Grids.AddComponent<UIDetailDisableTween>();
-            left.Grids.AddComponent<UITable>();
-            ItemsKit.Wire(Host.FillSceneReferences(left.Data_NorDetail.AddComponent<UIEquipProperty>()));
-            Host.FillSceneReferences(left.Data_EnhDetail.AddComponent<Data_Enhance_Detail>());
-            panel = Place<UIEnhancePanel>();
-            ItemsKit.UsePrefab(ref panel.ItemList_enhance.m_template, ItemsKit.Prefab<UIEnhanceSlot>());
-            panel.ItemList_enhance.gameObject.AddComponent<UITable>();
-            Host.Run(1);
-        }
-
-        public override void Dispose()
-        {
-            ItemsKit.Reset();
-            base.Dispose();
+            HudMenuTests.PlaceMainMenu();
+            panel = UIEnhancePanel.Instance;
         }
 
         [Fact]
@@ -45,7 +29,7 @@ namespace AssemblyCSharp.Tests
             ItemsKit.Give(1003).EnhancedLevel = 12; // at the top already
             Assert.False(panel.RootUI.activeSelf);
 
-            panel.SetShow(true);
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_ENHANCE);
             Assert.True(panel.Enhance_panel.activeSelf);
             Assert.Equal(1, panel.ItemList_enhance.transform.childCount);
             Assert.Equal("Metal Crystal", panel.MetalStone.text);
@@ -69,13 +53,14 @@ namespace AssemblyCSharp.Tests
             Assert.EndsWith("+100%", panel.AddStone.text);
 
             StonePercentTip_Detail.Instance.SetData();
-            panel.ButtonEnhance();
+            panel.Btn_Enhance.SendMessage("OnClick");
             GameUIMessageBox.Instance.DoBtnYes();
             Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.EQUIP_ENHANCE));
             Dictionary<byte, object> request = LastSent(180).Parameters;
             Assert.Equal(sword.ItemUID, request[1]);
             Assert.Equal(440001, request[20]);
             Assert.Null(panel.kItem); // the list is refreshed
+            ItemsKit.NoPartMissing();
         }
 
         [Fact]
@@ -101,19 +86,32 @@ namespace AssemblyCSharp.Tests
             button.SendMessage("OnClick");
         }
 
-        [Fact]
-        public void IdentifyAgainShowsThePriceAndIdentifyPaysWithGoldOrTheStone()
+        static void Press(Btn_EnhancePanel.Btn_Enhance page)
         {
-            IdentifyStoneTip stoneTip = Place<IdentifyStoneTip>();
-            Host.Run(1);
+            GameObject tab = new GameObject(page.ToString());
+            tab.AddComponent<Btn_EnhancePanel>().Btn_EnhanceType = page;
+            tab.SendMessage("OnClick");
+        }
+
+        [Fact]
+        public void IdentifyPicksTheItemShowsThePriceAndIdentifyPaysWithGoldOrTheStone()
+        {
             InvGameItem helm = ItemsKit.Give(1004);
             helm.ItemInternalLevel = 10;
             helm.IsIdentify = 1;
-            panel.kItem = helm;
+            helm.m_HideEquipProperty = new Dictionary<int, int> { { 1, 5 } };
+            ItemsKit.Give(1001); // nothing hidden to identify
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_ENHANCE);
+            Press(Btn_EnhancePanel.Btn_Enhance.Identify);
+            Assert.True(panel.Identify_panel.activeSelf);
+            Assert.Equal(1, panel.ItemList_identify.transform.childCount);
 
-            PressIdentify(Btn_IdentifyTip.Btn_Identify_Tip.again);
+            panel.ItemList_identify.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            Assert.Same(helm, panel.kItem);
+            panel.ButtonAddToIconIdentify();
+            panel.Btn_Identify.SendMessage("OnClick");
+            IdentifyStoneTip stoneTip = IdentifyStoneTip.Instace;
             Assert.True(panel.IdentifyStoneTip.activeSelf);
-            Assert.False(panel.IdentifyTip.activeSelf);
             Assert.Equal("[ff0000]0/1", stoneTip.Num.text);
             Assert.Equal("Item_Stone_04", stoneTip.Icon.spriteName);
             Assert.Contains("3200", stoneTip.Price.text); // identified yellow helm: 2000 + 30 x 10 x 1 x 4 gold
@@ -123,7 +121,11 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(helm.ItemUID, LastSent(180).Parameters[1]);
             Assert.Equal(0, LastSent(180).Parameters[20]);
             Assert.False(panel.IdentifyStoneTip.activeSelf);
+            ItemsKit.NoPartMissing();
 
+            PressIdentify(Btn_IdentifyTip.Btn_Identify_Tip.again);
+            Assert.True(panel.IdentifyStoneTip.activeSelf);
+            Assert.False(panel.IdentifyTip.activeSelf);
             InvGameItem stone = ItemsKit.Give(480001);
             stoneTip.gameObject.SendMessage("OnActivate");
             Assert.True(stoneTip.isfree);
@@ -137,22 +139,12 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void GodBlessListsAdvancedItemsAndBlessesOnceTheMaterialsAreThere()
         {
-            ItemsKit.UsePrefab(ref panel.ItemList_godbless.m_template, ItemsKit.Prefab<UIEnhanceSlot>());
-            foreach (GodblessEffectGrid effects in new[] { panel.m_girdEffect, panel.m_girdSuccessEffect })
-                for (int i = 0; i < 6; i++) // the effect rows the panel holds
-                {
-                    GameObject row = new GameObject("row" + i);
-                    row.transform.parent = effects.transform;
-                    effects.m_slots.Add(Host.FillSceneReferences(row.AddComponent<GodblessEffectItem>()));
-                }
-            ItemsKit.Wire(panel.m_godblessLeftPanel.AllData);
             InvGameItem staff = ItemsKit.Give(1002); // the sword's advanced form
             staff.m_EquipProperty = new Dictionary<int, int> { { 1, 5 } };
             ItemsKit.Give(1001);
-            GameObject godBless = new GameObject("GodBless");
-            godBless.AddComponent<Btn_EnhancePanel>().Btn_EnhanceType = Btn_EnhancePanel.Btn_Enhance.GodBless;
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_ENHANCE);
 
-            godBless.SendMessage("OnClick");
+            Press(Btn_EnhancePanel.Btn_Enhance.GodBless);
             Assert.True(panel.GodBless_panel.activeSelf);
             Assert.Equal(1, panel.ItemList_godbless.transform.childCount);
             Assert.True(panel.m_godblessLeftPanel.Explain.activeSelf);
@@ -167,15 +159,17 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(2, panel.m_girdEffect.m_slots.FindAll(r => r.lblEffect.enabled).Count); // property 1 and the weapon bonus
             Assert.Contains(staff.GodblessPrice.ToString(), panel.lblGodblessPrice.text);
 
-            panel.ButtonGodbless(); // no materials: nothing happens
+            panel.Btn_Godbless.SendMessage("OnClick"); // no materials: nothing happens
             Assert.False(GameUIMessageBox.Instance.m_MsgBoxPanel.activeSelf);
 
             ItemsKit.Give(2002);
             ItemsKit.Give(2001);
-            panel.ButtonGodbless();
+            panel.ButtonAddToIconGodbless();
+            panel.Btn_Godbless.SendMessage("OnClick");
             GameUIMessageBox.Instance.DoBtnYes();
             Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.EQUIP_GODBLESS));
             Assert.Equal(staff.ItemUID, LastSent(180).Parameters[1]);
+            ItemsKit.NoPartMissing();
         }
 
         [Fact]
@@ -193,7 +187,7 @@ namespace AssemblyCSharp.Tests
             Assert.True(panel.WashStoneTip.activeSelf);
             Assert.False(panel.WashTip.activeSelf);
 
-            WashStoneTip stoneTip = Host.FillSceneReferences(panel.WashStoneTip.AddComponent<WashStoneTip>());
+            WashStoneTip stoneTip = panel.WashStoneTip.GetComponent<WashStoneTip>();
             ItemsKit.Give(480002);
             stoneTip.gameObject.SendMessage("OnActivate"); // the stone ticked
             Assert.Equal("Item_Stone_05", stoneTip.Icon.spriteName);
@@ -205,8 +199,6 @@ namespace AssemblyCSharp.Tests
         public void GodBlessAnswerRaisesTheLevelAndShowsTheSuccessPanel()
         {
             Place<NetMsgHandler>();
-            ItemsKit.Wire(panel.m_godblessLeftPanel.AllData);
-            ItemsKit.UsePrefab(ref panel.ItemList_godbless.m_template, ItemsKit.Prefab<UIEnhanceSlot>());
             InvGameItem staff = ItemsKit.Give(1002);
             staff.m_GodBlessLevel = 3;
             Host.Run(1);
@@ -256,7 +248,6 @@ namespace AssemblyCSharp.Tests
         {
             ItemsKit.Say(((EQUIP_PROPERTY)1).ToString(), "Power {0}");
             Place<NetMsgHandler>();
-            Host.FillSceneReferences(panel.IdentifyTip.AddComponent<IdentifyTip>());
             InvGameItem helm = ItemsKit.Give(1004);
             helm.m_HideEquipProperty = new Dictionary<int, int> { { 1, 5 } };
             panel.IdentifyTip.SetActive(false);

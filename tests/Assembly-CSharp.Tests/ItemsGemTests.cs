@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using UnityEngine;
@@ -6,30 +7,26 @@ using Xunit;
 namespace AssemblyCSharp.Tests
 {
     // The gem workshop's hole punching: the candidate grid, the success and price tip, and the confirm request.
-    public class ItemsGemTests : HostTest
+    public class ItemsGemTests : ItemsStartTest
     {
         readonly UIInsetStonePanel workshop;
         readonly HitHoleTipShow holeTip;
 
+        // the gem workshop as the city's main menu holds it
         public ItemsGemTests()
         {
             ItemsKit.MakeHero();
             Connect();
-            PlaceMessageBox();
-            workshop = Place<UIInsetStonePanel>();
-            foreach (GameObject button in new[] { workshop.Btn_InsetStone, workshop.Btn_Hithole, workshop.Btn_stoneCombine, workshop.Btn_stonePickup, workshop.Btn_DiamondUpgrade })
-                Host.FillSceneReferences(button.AddComponent<Btn_InsetStoneTip>());
-            HitHoleGrid grid = workshop.ItemList_hithole.AddComponent<HitHoleGrid>();
-            grid.m_template = ItemsKit.Prefab<InsetStoneSlot>();
-            workshop.ItemList_hithole.AddComponent<UITable>();
-            holeTip = Place<HitHoleTipShow>();
-            Host.Run(1);
+            HudMenuTests.PlaceMainMenu();
+            workshop = UIInsetStonePanel.Instance;
+            holeTip = HitHoleTipShow.Instance;
         }
 
-        public override void Dispose()
+        static void Press<T>(Action<T> type) where T : Component
         {
-            ItemsKit.Reset();
-            base.Dispose();
+            GameObject button = new GameObject(typeof(T).Name);
+            type(button.AddComponent<T>());
+            button.SendMessage("OnClick");
         }
 
         [Fact]
@@ -116,26 +113,37 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void GemCombinePaneCountsTheGemsAndPricesTheCombine()
+        public void GemCombinePageCountsTheGemsPricesTheCombineAndSendsIt()
         {
-            UIStoneCombineLeftshow pane = Place<UIStoneCombineLeftshow>();
-            Host.Run(1);
-            InvGameItem gems = ItemsKit.Give(2002, 2);
-            workshop.kItem_equip = gems;
+            InvGameItem gems = ItemsKit.Give(2003, 2);
+            ItemsKit.Give(2002, 3); // the top gems combine no further
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_JEWEL);
+            Press<Btn_StoneHome>(tab => tab.Btn_Type = Btn_StoneHome.Btn_StoneHomeType.stoneCombine);
+            Assert.Equal(1, workshop.ItemList_stonecombine.transform.childCount);
 
-            pane.setdata(gems);
+            workshop.ItemList_stonecombine.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            UIStoneCombineLeftshow pane = UIStoneCombineLeftshow.Instance;
+            Assert.Same(gems, workshop.kItem_equip);
             Assert.Equal("[ed1c24]2/3", pane.itemNum.text);
-            Assert.Equal("[f6ff00]1000", pane.lbl_price.text); // StoneCombine: 1000 coins
+            Assert.Equal("[f6ff00]500", pane.lbl_price.text); // StoneCombine: 500 coins
             Assert.True(pane.coins.enabled);
             Assert.True(pane.enoughtprice);
             Assert.StartsWith("[ed1c24]", pane.lbl_dissatisfy.text);
 
             gems.CountOfStack = 3;
-            Hero.MyHero.myRoleData.Gold = 999;
+            Hero.MyHero.myRoleData.Gold = 499;
             pane.setdata(gems);
             Assert.Equal("3/3", pane.itemNum.text);
-            Assert.Equal("[ed1c24]1000", pane.lbl_price.text);
+            Assert.Equal("[ed1c24]500", pane.lbl_price.text);
             Assert.False(pane.enoughtprice);
+
+            Hero.MyHero.myRoleData.Gold = 500;
+            workshop.ItemList_stonecombine.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            workshop.Btn_stoneCombine.SendMessage("OnClick");
+            GameUIMessageBox.Instance.DoBtnYes(); // the combined gem is bound
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == 16));
+            Assert.Equal(2003, LastSent(180).Parameters[1]);
+            ItemsKit.NoPartMissing();
         }
 
         [Fact]
@@ -162,13 +170,9 @@ namespace AssemblyCSharp.Tests
         public void PickingAnItemAndPressingPunchOpensTheTipThenConfirmSends()
         {
             InvGameItem sword = ItemsKit.Give(1001);
-            Place<GameUIEquipment>();
-            UIHitHoleLeftShowPanel left = Place<UIHitHoleLeftShowPanel>();
-            ItemsKit.Wire(Host.FillSceneReferences(left.Data_NorDetail.AddComponent<UIEquipProperty>()));
-            workshop.Panel_2.AddComponent<UIPanel>();
-            workshop.Btn_Hithole.GetComponent<Btn_InsetStoneTip>().BtnType = Btn_InsetStoneTip.Btn_InsetStone_type.hitHole;
-            Host.Run(1);
-            workshop.InsetStoneStatus(UIInsetStonePanel.InsetStone_Status.hitHole);
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_JEWEL);
+            Press<Btn_StoneHome>(tab => tab.Btn_Type = Btn_StoneHome.Btn_StoneHomeType.hitHole);
+            UIHitHoleLeftShowPanel left = UIHitHoleLeftShowPanel.Instance;
 
             workshop.ItemList_hithole.transform.GetChild(0).gameObject.SendMessage("OnClick");
             Assert.Same(sword, workshop.kItem_equip);
@@ -176,21 +180,18 @@ namespace AssemblyCSharp.Tests
             workshop.Btn_Hithole.SendMessage("OnClick"); // still disabled: nothing put in the hole
             Assert.False(workshop.HitHoleTip.activeSelf);
 
-            GameObject addToIcon = new GameObject("AddToIcon");
-            addToIcon.AddComponent<Btn_insetAddToIcon>().type = Btn_insetAddToIcon.AddBtnType.HitHole;
-            addToIcon.SendMessage("OnClick");
+            Press<Btn_insetAddToIcon>(add => add.type = Btn_insetAddToIcon.AddBtnType.HitHole);
             Assert.True(left.HoleItem.enabled);
             workshop.Btn_Hithole.SendMessage("OnClick");
             Assert.True(workshop.HitHoleTip.activeSelf);
             Assert.Equal("[ff0000]0/1", holeTip.ItemNum1.text);
             Assert.True(holeTip.enoughtprice);
 
-            GameObject confirm = new GameObject("Confirm");
-            confirm.AddComponent<Btn_InsetStoneFinalTips>().Btn_type = Btn_InsetStoneFinalTips.TipType.HitHoleComfirm;
-            confirm.SendMessage("OnClick");
+            Press<Btn_InsetStoneFinalTips>(confirm => confirm.Btn_type = Btn_InsetStoneFinalTips.TipType.HitHoleComfirm);
             Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == 18));
             Assert.Equal(sword.ItemUID, LastSent(180).Parameters[1]);
             Assert.Equal(0, LastSent(180).Parameters[20]); // no punch stone
+            ItemsKit.NoPartMissing();
         }
 
         [Fact]
@@ -200,28 +201,30 @@ namespace AssemblyCSharp.Tests
             InvGameItem sword = ItemsKit.Give(1001);
             sword.ItemInternalLevel = 10;
             sword.m_HoleData = new[] { 1, 2002, 0, 0 };
-            PickUpTipControl pickTip = Place<PickUpTipControl>();
-            Host.Run(1);
-            workshop.kItem_equip = sword;
-            GameObject confirm = new GameObject("Confirm");
-            confirm.AddComponent<Btn_InsetStoneFinalTips>().Btn_type = Btn_InsetStoneFinalTips.TipType.PickupComfirm;
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_JEWEL);
+            Press<Btn_StoneHome>(tab => tab.Btn_Type = Btn_StoneHome.Btn_StoneHomeType.stonePickup);
+            workshop.ItemList_stonepickup.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            Press<Btn_insetAddToIcon>(add => add.type = Btn_insetAddToIcon.AddBtnType.StonePickup);
 
-            pickTip.stoneSet(sword);
+            workshop.Btn_stonePickup.SendMessage("OnClick");
+            PickUpTipControl pickTip = PickUpTipControl.Instance;
+            Assert.True(workshop.PickupTip.activeSelf);
             Assert.False(pickTip.lbl_stone1.enabled); // an empty hole
             Assert.EndsWith("Enhance Stone", pickTip.lbl_stone2.text);
             Assert.Equal(1, pickTip.stoneNum);
 
-            confirm.SendMessage("OnClick"); // the first hole holds no gem
+            Press<Btn_InsetStoneFinalTips>(confirm => confirm.Btn_type = Btn_InsetStoneFinalTips.TipType.PickupComfirm); // no gem there
             Assert.True(GameUIMessageBox.Instance.m_MsgOkBox.activeSelf);
             Assert.False(GameUIMessageBox.Instance.m_MsgBoxPanel.activeSelf);
 
             pickTip.stoneNum = 2;
-            confirm.SendMessage("OnClick");
+            Press<Btn_InsetStoneFinalTips>(confirm => confirm.Btn_type = Btn_InsetStoneFinalTips.TipType.PickupComfirm);
             Assert.Equal("Take it out for 4000 gold?", GameUIMessageBox.Instance.m_txtContent.text); // 2000 + 50 x 10 x 2 x 2
             GameUIMessageBox.Instance.DoBtnYes();
             Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == 19));
             Assert.Equal(sword.ItemUID, LastSent(180).Parameters[1]);
             Assert.Equal(1, LastSent(180).Parameters[30]);
+            ItemsKit.NoPartMissing();
         }
 
         [Fact]
@@ -229,10 +232,15 @@ namespace AssemblyCSharp.Tests
         {
             InvGameItem sword = ItemsKit.Give(1001);
             sword.m_HoleData = new[] { 2002, 1, 1, 0 };
-            InvGameItem gem = ItemsKit.Give(2002);
-            workshop.kItem_equip = sword;
-            workshop.kItem_isnotequip = gem;
-            workshop.Btn_InsetStone.GetComponent<Btn_InsetStoneTip>().BtnType = Btn_InsetStoneTip.Btn_InsetStone_type.insetStone;
+            ItemsKit.Give(2002);
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_JEWEL);
+            Transform grid = workshop.ItemList_insetstone.transform;
+            Assert.Equal(2, grid.childCount);
+            foreach (int row in new[] { 0, 1 }) // the sword, then the gem, each put in its hole
+            {
+                grid.GetChild(row).gameObject.SendMessage("OnClick");
+                Press<Btn_insetAddToIcon>(add => add.type = Btn_insetAddToIcon.AddBtnType.InsetStone);
+            }
 
             workshop.Btn_InsetStone.SendMessage("OnClick");
             GameUIMessageBox.Instance.DoBtnYes();
@@ -241,6 +249,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(sword.ItemUID, request[1]);
             Assert.Equal(2002, request[20]);
             Assert.Equal(1, request[30]);
+            ItemsKit.NoPartMissing();
 
             sword.m_HoleData = new[] { 2002, 2002, 2002, 0 }; // no punched hole left
             int sent = Peer.SentOperations.Count;

@@ -3,33 +3,21 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 namespace AssemblyCSharp.Tests
 {
     // The item tip with its action buttons, the actions they take, and selling or dropping by drag and drop.
-    public class ItemsMenuTests : HostTest
+    public class ItemsMenuTests : ItemsStartTest
     {
         readonly GameUIEquipProperty tip;
 
+        // the item tip, its panes and its eight buttons as the city's main menu holds them
         public ItemsMenuTests()
         {
             ItemsKit.MakeHero();
             Connect();
-            PlaceMessageBox();
-            Place<GameUIEquipment>();
-            Place<GameUIItemAward>();
-            Place<UIEquipProPanelKeyControl>();
-            for (int i = 0; i < 8; i++) PlaceButton(i);
-            tip = Place<GameUIEquipProperty>();
-            foreach (GameObject pane in new[] { tip.AllData_one, tip.AllData_two })
-                ItemsKit.Wire(Host.FillSceneReferences(pane.AddComponent<UIEquipProperty>()));
-            foreach (GameObject tween in new[] { tip.Tween1, tip.Tween2 })
-            {
-                tween.AddComponent<UIDetailDisableTween>();
-                tween.AddComponent<UITable>();
-            }
-            Host.Run(1);
+            HudMenuTests.PlaceMainMenu();
+            tip = GameUIEquipProperty.Instance;
         }
 
         public override void Dispose()
@@ -38,17 +26,7 @@ namespace AssemblyCSharp.Tests
             UIUnEquip.UnEquiped = 0;
             UIItemSlot.s_cursorItem.CleanItem();
             ActionManager.Instance.CleanCD();
-            ItemsKit.Reset();
             base.Dispose();
-        }
-
-        // the tip's button of that index, as the scene holds it (its index set before Awake registers it)
-        static void PlaceButton(int index)
-        {
-            UIUnEquip button = Resources.Load<UIUnEquip>("ItemsTests/UIUnEquip" + Guid.NewGuid());
-            button.nIndex = index;
-            Host.FillSceneReferences(button);
-            Object.Instantiate(button.gameObject);
         }
 
         static List<UIUnEquip.EquipBtnType> ShownButtons()
@@ -101,7 +79,6 @@ namespace AssemblyCSharp.Tests
             Assert.False(tip.AllData_one.activeSelf);
             Assert.False(tip.ReturnScreen.activeSelf);
 
-            Place<UIEquipmentSlot>(); // the equipment panel's slot, whose InvEquipment the button wears through
             tip.showitem(sword);
             Click(UIUnEquip.EquipBtnType.Equip); // change
             Assert.Same(sword, Hero.MyHero.myRoleData.Equipments[0]);
@@ -111,6 +88,7 @@ namespace AssemblyCSharp.Tests
             Click(UIUnEquip.EquipBtnType.Equip); // take off
             Assert.Null(Hero.MyHero.myRoleData.Equipments[0]);
             Assert.Same(sword, Hero.MyHero.HeroBackpack.GetItemByUID(sword.ItemUID));
+            ItemsKit.NoPartMissing();
         }
 
         [Fact]
@@ -119,7 +97,7 @@ namespace AssemblyCSharp.Tests
             InvGameItem sword = InvGameItem.createNewItem(1001, 1);
             Hero.MyHero.AddAwardItem(sword);
             GameUIItemAward.Instance.SetShow(true);
-            UIAwardItemSlot slot = Host.FillSceneReferences(GameUIItemAward.Instance.AwardSlot1.AddComponent<UIAwardItemSlot>());
+            UIAwardItemSlot slot = GameUIItemAward.Instance.AwardSlot1.GetComponent<UIAwardItemSlot>();
             slot.UpdateItem();
             Assert.True(slot.icon.enabled);
 
@@ -131,6 +109,7 @@ namespace AssemblyCSharp.Tests
             Assert.Null(Hero.MyHero.GetAwardItemByIndex(0));
             Assert.False(slot.icon.enabled);
             Assert.False(tip.AllData_one.activeSelf);
+            ItemsKit.NoPartMissing();
         }
 
         [Fact]
@@ -259,9 +238,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void WarehouseOpenTipStoresTheTypedCountButNotMoreThanTheStack()
         {
-            GameUIWarehouse warehouse = Place<GameUIWarehouse>();
-            Host.Run(1);
-            warehouse.m_uiRoot.SetActive(true);
+            GameUIWarehouse.Instance.m_uiRoot.SetActive(true);
             InvGameItem potions = ItemsKit.Give(2001, 5);
 
             tip.showitem(potions);
@@ -270,14 +247,13 @@ namespace AssemblyCSharp.Tests
             GameUIMessageBox.Instance.m_inputBox.text = "9";
             GameUIMessageBox.Instance.DoInputBox(true);
             Host.Run(5);
-            Assert.DoesNotContain(Peer.SentOperations, o => o.OperationCode == 180);
+            Assert.DoesNotContain(Peer.SentOperations, o => o.OperationCode == 180 && (byte)o.Parameters[0] == (byte)ITEM_OP_CODE.MOVETO_WAREHOUSE);
 
             tip.showitem(potions);
             Click(UIUnEquip.EquipBtnType.PutIntoWarehouse);
             GameUIMessageBox.Instance.m_inputBox.text = "3";
             GameUIMessageBox.Instance.DoInputBox(true);
-            Assert.True(RunUntil(() => LastSent(180) != null));
-            Assert.Equal((byte)ITEM_OP_CODE.MOVETO_WAREHOUSE, LastSent(180).Parameters[0]);
+            Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.MOVETO_WAREHOUSE));
             Assert.Equal(3, LastSent(180).Parameters[5]);
         }
     }

@@ -5,21 +5,8 @@ using Xunit;
 namespace AssemblyCSharp.Tests
 {
     // The ore-to-gem exchange: pick an ore from the bag, pick its gem, type the amount, confirm.
-    public class ItemsOreToGemTests : HostTest
+    public class ItemsOreToGemTests : ItemsStartTest
     {
-        public ItemsOreToGemTests()
-        {
-            ItemsKit.MakeHero();
-            ItemsKit.Stock(450001, 103, "Iron Ore");
-            Connect();
-        }
-
-        public override void Dispose()
-        {
-            ItemsKit.Reset();
-            base.Dispose();
-        }
-
         static void Press(Btn_OreToGemPanel.Btn_OreToGem type)
         {
             GameObject button = new GameObject(type.ToString());
@@ -30,18 +17,9 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void ChosenOreIsExchangedForTheTypedAmountOfItsGem()
         {
-            ItemsKit.Give(450001, 5);
-            ItemsKit.Give(2001);
-            PlaceMessageBox();
-            Place<GameUIEquipment>();
-            UIOreToGemPanel panel = Place<UIOreToGemPanel>();
-            ItemsKit.UsePrefab(ref panel.m_ShowGrid.m_template, ItemsKit.Prefab<OreToGemSlot>());
-            panel.m_ShowGrid.gameObject.AddComponent<UITable>();
-            ItemsKit.Wire(Host.FillSceneReferences(panel.m_LeftShow.Data_NorDetail.AddComponent<UIEquipProperty>()));
-            panel.m_TargetSelect.gameObject.AddComponent<BoxCollider>();
-            Host.Run(1);
-
-            panel.SetShow(true);
+            EnterWithTheBag(ItemsKit.Item(11, 450001, 5, 0), ItemsKit.Item(12, 2001, 1, 1));
+            UIOreToGemPanel panel = UIOreToGemPanel.Instance;
+            GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_ORETOGEM);
             Assert.Equal(1, panel.m_ShowGrid.transform.childCount); // the ore, not the potion
             OreToGemSlot oreSlot = panel.m_ShowGrid.transform.GetChild(0).GetComponent<OreToGemSlot>();
             Assert.Equal("5", oreSlot.label.text);
@@ -53,6 +31,7 @@ namespace AssemblyCSharp.Tests
             Assert.True(oreSlot.UIcheck.enabled);
             Press(Btn_OreToGemPanel.Btn_OreToGem.OTG_OreInIcon);
             Assert.True(panel.HoleItem.enabled);
+            Assert.True(panel.m_TargetSelect.collider.enabled);
             Assert.Equal(new List<string> { GameConfig.GetString("PleaseChoose"), "Enhance Stone" }, panel.m_TargetSelect.items);
             panel.gameObject.SendMessage("OnTargetSelect", "Enhance Stone");
 
@@ -68,6 +47,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(450001, request[(byte)ExchangeCode.MSG_SHOP_ID]);
             Assert.Equal(3, request[(byte)ExchangeCode.MSG_ITEM_AMOUNT]);
             Assert.Equal(1, request[(byte)ExchangeCode.MSG_SHOP_TYPE]);
+            ItemsKit.NoPartMissing();
 
             int sent = Peer.SentOperations.Count;
             Press(Btn_OreToGemPanel.Btn_OreToGem.OTG_ToGem); // more than the bag holds
