@@ -234,7 +234,8 @@ namespace AssemblyCSharp.Tests
         }
     }
 
-    // Items tests that go in from the start: the main city entered, then the server's bag (op 180, the item list).
+    // Items tests through the start's roots (the city's UI root, or the main city entered with the server's bag, op 180's
+    // item list), the scripts' log kept to show a part that a window lacks.
     public abstract class ItemsStartTest : HostTest
     {
         protected ItemsStartTest()
