@@ -213,7 +213,9 @@ public static class Program
         new[] { "Enchanting_equipGrids.m_template", "EnchantingItemSlot" }, new[] { "Upgrade_equipGrids.m_template", "UpgradeItemSlot" },
         new[] { "EquipInjectSoulGrids.m_template", "InjectSoulItemSlot" }, new[] { "InjectionGrids.m_template", "injectSlot" },
         new[] { "EnchantTable.m_template", "EnchantTableData" }, new[] { "KiteskillGrid_list.m_template", "KiteSkillupgradeSlot" },
-        new[] { "UIOreToGemGrid.m_template", "OreToGemSlot" },
+        new[] { "UIOreToGemGrid.m_template", "OreToGemSlot" }, new[] { "UIFixGrid.m_template", "UIFixSlot" },
+        new[] { "UIDispartGrid.m_template", "UIFixSlot" }, new[] { "UICombineGrid.m_template", "UIFixSlot" },
+        new[] { "UIQupdateGrid.m_template", "UIFixSlot" }, // UILupdateGrid's too
         new[] { "UIEquipPropertySoulGrid.m_SoulStar", "UISprite" }, new[] { "UIInsetStoneGrids.template", "UIEquipPropertyAddStone" },
     };
 

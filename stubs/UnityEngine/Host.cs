@@ -136,12 +136,18 @@ namespace UnityEngine
                 }
                 if (held.set != null) held.set(child);
             }
-            // a template is a prefab of its own: its parts are filled as a prefab's are
-            if (depth > 1 || template) foreach (Component part in parts) FillSceneReferences(part, part, template ? 3 : depth - 1, null);
+            // a template is a prefab of its own: its parts are filled as a prefab's are (but a template met while one is being
+            // filled, such as a row's field that names its own list, no deeper than its place)
+            bool fresh = template && templatesFilling == 0;
+            if (fresh) templatesFilling++;
+            try { if (depth > 1 || fresh) foreach (Component part in parts) FillSceneReferences(part, part, fresh ? 3 : depth - 1, null); }
+            finally { if (fresh) templatesFilling--; }
             if (template) foreach (Transform t in child.GetComponentsInChildren<Transform>(true)) Unregister(t.gameObject);
             if (type == typeof(GameObject)) return child;
             return parts.Count > 0 && type != typeof(Transform) && type != typeof(Component) ? (object)parts[0] : child.transform;
         }
+
+        static int templatesFilling;
 
         sealed class Field { public int count; public Type[] scripts, partScripts; public Action<GameObject> set; public bool template; }
         static readonly Dictionary<string, Field> fields = new Dictionary<string, Field>();

@@ -343,7 +343,6 @@ namespace AssemblyCSharp.Tests
             GuildOnlineShop shop = GuildOnlineShop.Instance;
             GameUIMessageBox box = GameUIMessageBox.Instance;
             Hero.MyHero.VipGold = 20;
-            Hero.MyHero.HeroBackpack.SizeOfBackpack = 4; // four rows open (the start's role answer opens more than the bag holds)
             ClickTab(FormBaseInfoTabCtrl.TabName_5);
             Assert.True(shop.m_rootUI.activeSelf);
             Assert.Equal((byte)1, WaitSent(151).Parameters[2]); // the first category

@@ -140,7 +140,7 @@ namespace AssemblyCSharp.Tests
             GameUICharacter.Instance.SelectCharacter(RoleLoginDataHandle.Instance.GetRoleData(0));
             Assert.True(RunUntil(() => LastSent(245) != null));
             Host.Run(3);
-            Answer(245, new Dictionary<byte, object> { { 6, 0 }, { 7, 100 }, { 24, 1 }, { 12, 30 }, { 10, "" }, { 26, 4 } });
+            Answer(245, new Dictionary<byte, object> { { 6, 0 }, { 7, 100 }, { 24, 1 }, { 12, 4 }, { 10, "" }, { 26, 4 } });
             Answer(170, new Dictionary<byte, object> { { 245, 1000 } }, 6); // the role's max HP and HP
             Answer(170, new Dictionary<byte, object> { { 245, 1000 } }, 3);
             Assert.True(RunUntil(() => LastSent(179) != null)); // the town; the stand-in's echo of op 179 names map 101

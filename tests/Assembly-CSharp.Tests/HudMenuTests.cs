@@ -44,11 +44,11 @@ namespace AssemblyCSharp.Tests
 
         // Every state of the main menu in the main city, and of the HUD in the forest road, entered from the start: the UI
         // roots hold each part that a state reaches. What throws still waits for what the server or the player gives first
-        // (the bag, the prize prices, an NPC or a story), or is a handler reading the stand-in's echo.
+        // (the prize prices, an NPC or a story), or is a handler reading the stand-in's echo.
         [Fact]
         public void MainMenuAndHudOpenEveryStateInTheCityAndInTheForestRoad()
         {
-            string[] unprepared = { "HeroBackpack.GetItemByIndex", "GameUIGaQia.SetCoin", "GameUIDialog.Refresh", "GameUIScore.Refresh" };
+            string[] unprepared = { "GameUIGaQia.SetCoin", "GameUIDialog.Refresh", "GameUIScore.Refresh" };
             TextWriter console = Console.Out;
             StringWriter log = new StringWriter();
             Console.SetOut(log);

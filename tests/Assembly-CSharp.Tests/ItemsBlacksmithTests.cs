@@ -11,12 +11,6 @@ namespace AssemblyCSharp.Tests
         static UIFixPanel OpenTheBlacksmith()
         {
             UIFixPanel smith = UIFixPanel.Instance;
-            // the row template (UIFixSlot) stays out of the start's table until the host fills a template within a template
-            ItemsKit.UsePrefab(ref smith.ItemList_fix.GetComponent<UIFixGrid>().m_template, ItemsKit.Prefab<UIFixSlot>());
-            ItemsKit.UsePrefab(ref smith.ItemList_dispart.GetComponent<UIDispartGrid>().m_template, ItemsKit.Prefab<UIFixSlot>());
-            ItemsKit.UsePrefab(ref smith.ItemList_combine.GetComponent<UICombineGrid>().m_template, ItemsKit.Prefab<UIFixSlot>());
-            ItemsKit.UsePrefab(ref smith.ItemList_Qupdate.GetComponent<UIQupdateGrid>().m_template, ItemsKit.Prefab<UIFixSlot>());
-            ItemsKit.UsePrefab(ref smith.ItemList_Lupdate.GetComponent<UILupdateGrid>().m_template, ItemsKit.Prefab<UIFixSlot>());
             GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_BLACKSMITH);
             return smith;
         }

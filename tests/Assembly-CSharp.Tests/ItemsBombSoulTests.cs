@@ -256,7 +256,6 @@ namespace AssemblyCSharp.Tests
             for (int i = 0; i < items.Length; i++) list[i] = items[i];
             Answer(180, new Dictionary<byte, object> { { 0, (byte)ITEM_OP_CODE.ITEM_LIST }, { 15, list } });
             Assert.True(RunUntil(() => Hero.MyHero.myRoleData.NewItemUNIID > 0));
-            Hero.MyHero.HeroBackpack.SizeOfBackpack = HeroBackpack.BAG_UNLOCK_SIZE; // the start's role answer opens 30 pages, more than the bag's 80 slots
             Hero.MyHero.Gold = 100000;
         }
     }
@@ -360,13 +359,6 @@ namespace AssemblyCSharp.Tests
             T part = Resources.Load<T>("ItemsTests/" + typeof(T).Name + Guid.NewGuid());
             Host.FillSceneReferences(part);
             return part.gameObject;
-        }
-
-        // a template field pointing at a prefab instead of the blank child the host placed
-        internal static void UsePrefab(ref GameObject template, GameObject prefab)
-        {
-            Object.DestroyImmediate(template);
-            template = prefab;
         }
 
         // EnchantTable makes its 11 rows from its template in Awake, so it is instantiated from a prefab that has one.

@@ -102,7 +102,6 @@ namespace AssemblyCSharp.Tests
             string[] shown = System.Array.ConvertAll(box.rewardList.GetComponentsInChildren<FirstConsumptionSlot>(), slot => slot.label.enabled ? slot.label.text : "");
             Assert.Equal(new[] { "Small Potion", "Enhance Stone", "Leather Armour", "", "", "", "", "" }, shown);
 
-            Hero.MyHero.HeroBackpack.SizeOfBackpack = 4; // four lines open: the way in answers 30, more than the bag's 20
             Dictionary<byte, object> sent = SocialChatTests.SentBy(162, () => Click(UIActivityButton.UIActivityButtonType.GetReward));
             Assert.True(sent.ContainsKey((byte)AWARD_OP_CODE.OP_CLIENT_REQUIRE_PREPAID_AWARD));
         }
