@@ -320,9 +320,9 @@ namespace AssemblyCSharp.Tests
             KiteDatas.m_KiteShow = true;
             KiteDatas.Instance.m_ProAtk = 100;
             Place<AssetHolder>();
-            KiteSysControl control = Place<KiteSysControl>();
-            GameUIKite panel = Place<GameUIKite>();
-            Host.Run(1);
+            HudMenuTests.PlaceMainMenu(); // the city's kite window
+            KiteSysControl control = KiteSysControl.Instance;
+            GameUIKite panel = GameUIKite.Instance;
             Assert.False(panel.UIRoot.activeSelf);
 
             panel.SetShow(true);

@@ -193,13 +193,14 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(GameConfig.GetString("FirstPayMid") + " 1", ActivityData.instance.curActivityData.BagContent[1].bagName);
         }
     
+        // the city's gacha (the prize prices given), its draw, and the server's prize shown once the pot has stopped
         [Fact]
-        public void GachaSilverPotShowsItsPricesAndDrawsOnlyWithEnoughDiamonds()
+        public void GachaSilverPotShowsItsPricesAndDrawsOnlyWithEnoughDiamondsThenShowsThePrize()
         {
-            SocialFriendTests.Connect();
+            SocialFriendTests.Connect(messageBox: false);
             AwardData.Instance.SetData("101,10;102,20;103,30");
-            GameUIGaQia gacha = Place<GameUIGaQia>();
-            Host.Run(1);
+            HudMenuTests.PlaceMainMenu();
+            GameUIGaQia gacha = GameUIGaQia.Instance;
             gacha.SetShow(true);
             Assert.True(gacha.BeginPanel.activeSelf);
             Assert.Equal(CODE_LOTTERY_PARAM.UI_OPEN, SocialChatTests.Sent(148)[1]);
@@ -223,6 +224,12 @@ namespace AssemblyCSharp.Tests
             Assert.Equal((byte)2, draw[2]);
             Assert.Equal((byte)1, draw[3]);
             Assert.Equal(CODE_LOTTERY_PARAM.LOTTERY, draw[1]);
+            Assert.Empty(SocialFriendTests.Thrown(() =>
+            {
+                Answer(148, new Dictionary<byte, object> { { 1, CODE_LOTTERY_PARAM.LOTTERY }, { 2, (byte)2 }, { 4, 2001 }, { 5, 3 }, { 8, (byte)0 } });
+                Assert.True(RunUntil(() => gacha.Result_Item.Count == 1));
+                Assert.True(RunUntil(() => gacha.ResultPanel.activeSelf, 300)); // the pot shakes, stops on the prize, then the result
+            }));
         }
     
         [Fact]

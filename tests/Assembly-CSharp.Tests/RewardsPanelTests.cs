@@ -29,9 +29,9 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void AwardPickerHandsThePickOnAndWarnsBeforeClosingWithAwardsLeft()
         {
-            SocialFriendTests.Connect();
-            GameUIItemAward picker = Place<GameUIItemAward>();
-            Host.Run(1);
+            SocialFriendTests.Connect(messageBox: false);
+            HudMenuTests.PlaceMainMenu();
+            GameUIItemAward picker = GameUIItemAward.Instance; // the city's
             AwardReceiver receiver = new GameObject("receiver").AddComponent<AwardReceiver>();
             picker.Receiver = receiver.gameObject;
             picker.SetShow(true);

@@ -17,7 +17,7 @@ namespace AssemblyCSharp.Tests
             Hero.mInstance = null;
         }
 
-        // The chat box as the HUD holds it (its channel rows filled as the prefab has them), connected, started.
+        // The chat box of the city's UI root (with the chat system), connected, started.
         void PlaceChat()
         {
             GameConfig.Instance.Init();
@@ -28,27 +28,8 @@ namespace AssemblyCSharp.Tests
 
         internal static GameUIHUDChatBox PlaceChatBoxOnly()
         {
-            Place<ChatSystemMain>();
-            GameUIHUDChatBox box = Place<GameUIHUDChatBox>();
-            box.m_controlChatCheckbox = Rows<UICheckbox>(box, 7);
-            box.m_enabledCheckbox = Rows<UICheckbox>(box, 8);
-            box.m_uiLabelSet = Rows<UILabel>(box, 8);
-            box.m_chooseChannel = Rows<UILabel>(box, 8);
-            foreach (UILabel l in box.m_chooseChannel) l.gameObject.AddComponent<Collider>();
-            Host.Run(1);
-            return box;
-        }
-
-        internal static T[] Rows<T>(Component owner, int n) where T : Component
-        {
-            T[] rows = new T[n];
-            for (int i = 0; i < n; i++)
-            {
-                GameObject go = new GameObject(typeof(T).Name + i);
-                go.transform.parent = owner.transform;
-                rows[i] = go.AddComponent<T>();
-            }
-            return rows;
+            HudMenuTests.PlaceMainMenu();
+            return GameUIHUDChatBox.Instance;
         }
 
         // The parameters of the last request with this code once the network thread has sent it.
