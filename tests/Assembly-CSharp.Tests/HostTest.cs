@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using ExitGames.Client.Photon;
 using UnityEngine;
@@ -154,6 +155,20 @@ namespace AssemblyCSharp.Tests
             Game.Instance.RequestEnterRoom(mapId);
             Assert.True(RunUntil(() => Application.loadedLevelName == "Loading"));
             Assert.True(RunUntil(() => Application.loadedLevelName != "Loading" && LoadGameScene.ms_loadStatus, 600));
+        }
+
+        // Where the scripts threw (class.method, the first frame in the game's code) while act ran, as the host logged it, but
+        // for the network handlers (those that NetMsgHandler hands an answer to) reading the stand-in's echo of a request.
+        protected internal static string[] Thrown(Action act)
+        {
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try { act(); }
+            finally { Console.SetOut(console); }
+            return Regex.Matches(log.ToString(), @"^Exception: .*\n(?:   at System\..*\n)*   at ([\w.`]+)\(.*\n(?:   at ([\w.`]+))?", RegexOptions.Multiline)
+                .Cast<Match>().Where(m => !m.Groups[1].Value.Contains("MsgHandle") && m.Groups[2].Value != "NetMsgHandler.DoOperationResponse")
+                .Select(m => m.Groups[1].Value).Distinct().ToArray();
         }
 
         protected static SentOperation LastSent(byte operationCode)

@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -35,13 +33,6 @@ namespace AssemblyCSharp.Tests
             return GameUIMainMenu.Instance;
         }
 
-        // Where a script threw, as the host logged it: the class and method of its first frame in the game's code.
-        static string[] ThrownAt(string log)
-        {
-            return Regex.Matches(log, @"^Exception: .*\n(?:   at System\..*\n)*   at ([\w.`]+)\(", RegexOptions.Multiline)
-                .Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToArray();
-        }
-
         // Every state of the main menu in the main city, and of the HUD in the forest road, entered from the start: the UI
         // roots hold each part that a state reaches. What throws still waits for what the server or the player gives first
         // (the prize prices, an NPC or a story), or is a handler reading the stand-in's echo.
@@ -49,10 +40,7 @@ namespace AssemblyCSharp.Tests
         public void MainMenuAndHudOpenEveryStateInTheCityAndInTheForestRoad()
         {
             string[] unprepared = { "GameUIGaQia.SetCoin", "GameUIDialog.Refresh", "GameUIScore.Refresh" };
-            TextWriter console = Console.Out;
-            StringWriter log = new StringWriter();
-            Console.SetOut(log);
-            try
+            Assert.Empty(Thrown(() =>
             {
                 EnterTheMainCity();
                 foreach (GameUIMainMenu.E_UISTATUS state in Enum.GetValues(typeof(GameUIMainMenu.E_UISTATUS)))
@@ -74,12 +62,7 @@ namespace AssemblyCSharp.Tests
                     Host.Run(1);
                     if (state == GameUIHUD.E_UISTATUS.E_MAINHUD) Assert.True(GameUIHUDChatBox.Instance.m_uiRoot.activeSelf);
                 }
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.Empty(ThrownAt(log.ToString()).Where(at => !at.Contains("MsgHandle") && !unprepared.Contains(at)));
+            }).Except(unprepared));
         }
 
         static void Connect()

@@ -130,7 +130,7 @@ namespace AssemblyCSharp.Tests
         {
             Hero.MyHero.CurCSP = 20;
             HudMoreLevelTests.PlaceHud();
-            Assert.Empty(ModesMoreTest.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 HUDCSPPanel csp = HUDCSPPanel.mInstance;
                 Assert.Equal(0.2f, csp.m_sliderCSP.sliderValue, 3);

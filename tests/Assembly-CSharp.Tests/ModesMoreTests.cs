@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
@@ -30,20 +28,6 @@ namespace AssemblyCSharp.Tests
         {
             Assert.True(RunUntil(() => LastSent(op) != null, 60));
             return LastSent(op);
-        }
-
-        // Where a script threw while act ran, as the host logged it: the first frame in the game's code (a handler reading the
-        // stand-in's echo aside, one that the network handler calls with the response).
-        internal static string[] Thrown(Action act)
-        {
-            TextWriter console = Console.Out;
-            StringWriter log = new StringWriter();
-            Console.SetOut(log);
-            try { act(); }
-            finally { Console.SetOut(console); }
-            return Regex.Matches(log.ToString(), @"^Exception: .*\n(?:   at System\..*\n)*   at ([\w.`]+)\(.*\n   at ([\w.`]+)\(", RegexOptions.Multiline)
-                .Cast<Match>().Where(m => !m.Groups[1].Value.Contains("MsgHandle") && m.Groups[2].Value != "NetMsgHandler.DoOperationResponse")
-                .Select(m => m.Groups[1].Value).Distinct().ToArray();
         }
 
         protected static T[] Labels<T>(int n) where T : Component

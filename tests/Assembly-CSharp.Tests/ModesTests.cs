@@ -25,7 +25,7 @@ namespace AssemblyCSharp.Tests
             Connect();
             Place<NetMsgHandler>();
             HudMenuTests.PlaceMainMenu();
-            Assert.Empty(ModesMoreTest.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 GameUILadder ladder = GameUILadder.Instance;
 
@@ -187,7 +187,7 @@ namespace AssemblyCSharp.Tests
             Connect();
             Place<NetMsgHandler>();
             HudMenuTests.PlaceMainMenu();
-            Assert.Empty(ModesMoreTest.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 GameUIMelee melee = GameUIMelee.Instance;
 
@@ -310,7 +310,7 @@ namespace AssemblyCSharp.Tests
             Connect();
             Place<NetMsgHandler>();
             HudMenuTests.PlaceMainMenu();
-            Assert.Empty(ModesMoreTest.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 GameUIPVPMain main = GameUIPVPMain.Instance;
 

@@ -79,7 +79,7 @@ namespace AssemblyCSharp.Tests
             EnterTheMainCity();
             Hero.MyHero.RoleType = 2; // a mage: the reward item's action names the mage's gift bag
             FirstConsumptionBox box = FirstConsumptionBox.instance;
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 UIActivityPanel.instance.SetShowFlag(true, false); // as the hint ticker opens it
                 Click(UIActivityButton.UIActivityButtonType.FirstConsumption);
@@ -111,7 +111,7 @@ namespace AssemblyCSharp.Tests
         {
             EnterTheMainCity();
             UILotteryScore score = null;
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 UIActivityPanel.instance.SetShowFlag(true, false); // as the hint ticker opens it
                 Dictionary<byte, object> asked = SocialChatTests.SentBy(144, () => Click(UIActivityButton.UIActivityButtonType.LotteryScore));
@@ -224,7 +224,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal((byte)2, draw[2]);
             Assert.Equal((byte)1, draw[3]);
             Assert.Equal(CODE_LOTTERY_PARAM.LOTTERY, draw[1]);
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 Answer(148, new Dictionary<byte, object> { { 1, CODE_LOTTERY_PARAM.LOTTERY }, { 2, (byte)2 }, { 4, 2001 }, { 5, 3 }, { 8, (byte)0 } });
                 Assert.True(RunUntil(() => gacha.Result_Item.Count == 1));
@@ -257,7 +257,7 @@ namespace AssemblyCSharp.Tests
             EnterTheMainCity();
             UIActivityPanel panel = UIActivityPanel.instance;
             FormCumulativeRechargeList form = panel.cumulativeRecharge.GetComponent<FormCumulativeRechargeList>();
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 panel.SetShowFlag(true, false); // as the hint ticker opens it
                 Dictionary<byte, object> asked = SocialChatTests.SentBy(152, () => Click(UIActivityButton.UIActivityButtonType.CumulativeRecharge));
@@ -275,7 +275,7 @@ namespace AssemblyCSharp.Tests
 
             FormCumulativeRechargeDetail detail = panel.activeListPopupForm.GetComponent<FormCumulativeRechargeDetail>();
             FormCRGoodsTable goods = panel.pancelGoods.GetComponent<FormCRGoodsTable>();
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 Dictionary<byte, object> asked = SocialChatTests.SentBy(152, () => row1.SendMessage("On_RowClick", row1.gameObject));
                 Assert.Equal((byte)4, asked[1]);

@@ -109,7 +109,7 @@ namespace AssemblyCSharp.Tests
         {
             EnterTheMainCity();
             UIGoftPanel centre = null;
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 centre = OpenGiftCentre(new Hashtable { { 1, new Hashtable() }, { 3, new Hashtable() }, { 14, new Hashtable() } });
                 Host.Run(1);
@@ -121,7 +121,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("Recharge any amount", centre.goPanels[0].GetComponent<GiftItem>().left_label.text);
 
             string[] rows = null;
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 Tab(centre, "Level Gift").SendMessage("OnClick");
                 rows = System.Array.ConvertAll(centre.goPanels[1].GetComponentsInChildren<GiftItem>(), r => r.left_label.text);

@@ -94,7 +94,7 @@ namespace AssemblyCSharp.Tests
         {
             EnterTheMainCity();
             UIYearPanelAction panel = UIYearPanelAction.Instance;
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_YEARPANEL);
                 Assert.True(UIYearAction.Instance.m_Root.activeSelf);
@@ -109,7 +109,7 @@ namespace AssemblyCSharp.Tests
             Assert.True(panel.m_BuyButton.activeSelf);
             Assert.False(panel.m_StartButton.activeSelf);
 
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 Click(Btn_YearAction.Btn_type.TabExchange);
                 Host.Run(1);

@@ -57,7 +57,7 @@ namespace AssemblyCSharp.Tests
         {
             EnterTheMainCity(() => { Hero.MyHero.nFestivalStartHour = 0; Hero.MyHero.nFestivalEndHour = 24; }); // as the role's data gives them
             UITimingGift gift = UITimingGift.Instance;
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 UIActivityPanel.instance.SetShowFlag(true, false); // as the hint ticker opens it
                 Prepared<UIActivityButton>(b => b.buttonType = UIActivityButton.UIActivityButtonType.TimingGift).SendMessage("OnClick");
@@ -85,7 +85,7 @@ namespace AssemblyCSharp.Tests
         {
             EnterTheMainCity();
             GameGetRewardPanel panel = GameGetRewardPanel.Instance;
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 Prepared<UIENHANCEBTNTEST>(b => b.mytype = UIENHANCEBTNTEST.type.getreward).SendMessage("OnClick");
                 Assert.True(panel.m_rootUI.activeSelf);
@@ -154,7 +154,7 @@ namespace AssemblyCSharp.Tests
         {
             EnterTheMainCity();
             GameUIGetFuli hub = GameUIGetFuli.Instance;
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 Prepared<MainMenuButton>(b => b.mType = MainMenuButton.E_MPBUTTON_TYPE.GETFULI).OnClick();
                 Assert.True(hub.m_normalPanel.activeSelf);

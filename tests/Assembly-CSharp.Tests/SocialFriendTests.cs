@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
@@ -32,26 +30,6 @@ namespace AssemblyCSharp.Tests
             HostTest.Connect();
             Place<NetMsgHandler>();
             if (messageBox) PlaceMessageBox();
-        }
-
-        // Where the scripts threw (class.method) while act ran, as the host logged it, but for the network handlers (those
-        // that NetMsgHandler hands an answer to) reading the stand-in's echo of a request.
-        internal static string[] Thrown(Action act)
-        {
-            TextWriter console = Console.Out;
-            StringWriter log = new StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                act();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return Regex.Matches(log.ToString(), @"^Exception: .*\n(?:   at System\..*\n)*   at ([\w.`]+)\(.*\n(?:   at ([\w.`]+))?", RegexOptions.Multiline)
-                .Cast<Match>().Where(m => !m.Groups[1].Value.Contains("MsgHandle") && m.Groups[2].Value != "NetMsgHandler.DoOperationResponse")
-                .Select(m => m.Groups[1].Value).Distinct().ToArray();
         }
 
         // The message box with its yes/no buttons, as the prefab has them.

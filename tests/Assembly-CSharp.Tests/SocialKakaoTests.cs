@@ -74,7 +74,7 @@ namespace AssemblyCSharp.Tests
         {
             EnterTheMainCity();
             GameUIKakao kakao = GameUIKakao.Instance;
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_KAKAO);
                 AppServerController.Instance.YYYKakaoGamePlayerList("<list><friend nickname=\"Kim\" kakaoID=\"k1\" brirovoID=\"71\"/></list>");

@@ -121,7 +121,7 @@ namespace AssemblyCSharp.Tests
         public void InboxAsksForTheListOnceAndShowsNewestFirst()
         {
             PlacePanel();
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 Prepared<MainMenuButton>(b => b.mType = MainMenuButton.E_MPBUTTON_TYPE.EMAILPANEL).OnClick();
                 Assert.True(panel.receivemailPanel.activeSelf);
@@ -196,7 +196,7 @@ namespace AssemblyCSharp.Tests
             Hero.MyHero.AddOneFriend(new cFriendInfo { m_Name = "Bob", m_Online = 1, m_RoleId = 1 });
             Hero.MyHero.AddOneFriend(new cFriendInfo { m_Name = "Cid", m_Online = 0, m_RoleId = 2 });
             Btn_mailFriendslot offline = null;
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 Prepared<MainMenuButton>(b => b.mType = MainMenuButton.E_MPBUTTON_TYPE.EMAILPANEL).OnClick();
                 Click(MainPanelBtnControl.Btns.showsendpanel);

@@ -126,7 +126,7 @@ namespace AssemblyCSharp.Tests
             };
             RunUntil(() => false, 10);
             TeamSystemOne first = list.m_Team[0].GetComponent<TeamSystemOne>();
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 Peer.ServerRespond(new OperationResponse
                 {
@@ -147,7 +147,7 @@ namespace AssemblyCSharp.Tests
             Assert.True(RunUntil(() => GameUIMessageBox.Instance.m_txtOkBox.text == "You are already in a team."));
 
             GameUITeamMembers hud = GameUITeamMembers.Instance;
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 ButtonTeamSystem_List row = new GameObject("row").AddComponent<ButtonTeamSystem_List>();
                 row.style = ButtonTeamSystem_List.STYLE.Choose0;
@@ -239,7 +239,7 @@ namespace AssemblyCSharp.Tests
 
             Hero.MyHero.AddOneFriend(new cFriendInfo { m_Name = "Cid", m_Online = 1, m_RoleId = 3 });
             ButtonTeamSystemFriendSlot friend = null;
-            Assert.Empty(SocialFriendTests.Thrown(() =>
+            Assert.Empty(Thrown(() =>
             {
                 ButtonTeamSystem_Team invite = new GameObject("Invite").AddComponent<ButtonTeamSystem_Team>();
                 invite.style = ButtonTeamSystem_Team.STYLE.Invite;
