@@ -106,6 +106,15 @@ public static class Program
         new[] { "GameUIAuction.m_gridBuy", "UIGrid" }, new[] { "GameUIFriend.m_grid", "UIGrid" }, new[] { "GameUIDailyTask.m_grid", "UIGrid" },
         new[] { "GameUIKakao.m_gridGamePlayer", "UIGrid" }, new[] { "GameUIExchange.m_grid", "UIGrid" },
         new[] { "UIItemSlot.ItemSets*0" }, // set by the item set that lists the slot, if any
+        // each of a list's slots with its index ("=#"): the NPC dialog's lines, the guide's anchors (one an EnumBtnID, a click on
+        // each the step of its button), the stage-end boxes, the survival skills, the survival rewards, the mail list's rows
+        // and the party HUD's members
+        new[] { "GameUIDialog.m_setDialogLines*3", "UIDialogLine", "nIndex=#" },
+        new[] { "HelpTransformMain.btnPosArray*38", "HelpfulHintText", "HelpSubFlowClick", "btnID=#" },
+        new[] { "GameUITicket.ticketBox*5", "btnPosition=#" }, new[] { "GameUISurvivalSkill.m_skillSlots*3", "nSkillIndex=#" },
+        new[] { "GameUISurvivalGetReward.m_slots*5", "IsInPublicZone=True", "indexOfAward=#" },
+        new[] { "GameUISurvivalViewReward.m_slots*5", "IsViewReward=True", "indexOfAward=#" },
+        new[] { "UIMailPanelControl.UImail_Slot*4", "m_Index=#" }, new[] { "GameUITeamMembers.m_slots*4", "m_nIndex=#" },
         // the NPC dialog's task rewards, the stage reward grid, the box flip's close button, the level selector's start and the
         // ladder's page buttons, the PVP lobby's rooms and the PVP result's winners and losers
         new[] { "GameUIDialog.m_taskDetailRewardItems*2" }, new[] { "GameUILevelReward.m_grid", "UIGrid" },
@@ -256,28 +265,10 @@ public static class Program
         // the settings panel's music and sound bars, a step each
         Host.RegisterField(typeof(GameUISettings), "m_GameRoot", 1, new Type[0], new[] { typeof(ButtonUIGameSettings), typeof(ButtonUIGameSettings) },
             bars => bars.GetComponentsInChildren<ButtonUIGameSettings>(true)[1].style = ButtonUIGameSettings.PROGRESS_STYLE.SOUND);
-        // each of a list's slots with its index: the NPC dialog's lines, the guide's anchors (a click on each the step of its
-        // button), the level selector's stages, the stage-end boxes, the survival skills, the survival rewards (the award
-        // panel's this wave's then the next wave's) and the ladder's rows
-        Host.RegisterField(typeof(GameUIDialog), "m_setDialogLines", 3, new[] { typeof(UIDialogLine) }, null,
-            line => line.GetComponent<UIDialogLine>().nIndex = Index(line));
-        Host.RegisterField(typeof(HelpTransformMain), "btnPosArray", Enum.GetValues(typeof(EnumBtnID)).Cast<int>().Max() + 1,
-            new[] { typeof(HelpfulHintText), typeof(HelpSubFlowClick) }, null, anchor => anchor.GetComponent<HelpSubFlowClick>().btnID = Index(anchor));
+        // each of a list's slots with its index: the level selector's stages, the survival award panel's rewards (this wave's
+        // then the next wave's) and the ladder's rows
         Host.RegisterField(typeof(GameUILevelSelector), "m_panelStory", 1, new Type[0], Enumerable.Repeat(typeof(UILevelItemSlot), 4).ToArray(),
             panel => { int i = 0; foreach (UILevelItemSlot stage in panel.GetComponentsInChildren<UILevelItemSlot>(true)) stage.nIndex = i++; });
-        Host.RegisterField(typeof(GameUITicket), "ticketBox", 5, new Type[0], null, box => box.GetComponent<TicketBoxButton>().btnPosition = Index(box));
-        Host.RegisterField(typeof(GameUISurvivalSkill), "m_skillSlots", 3, new Type[0], null,
-            slot => slot.GetComponent<SurvivalSkillSlot>().nSkillIndex = Index(slot));
-        Host.RegisterField(typeof(GameUISurvivalGetReward), "m_slots", 5, new Type[0], null, slot =>
-        {
-            slot.GetComponent<UISurvivalAwardSlot>().IsInPublicZone = true;
-            slot.GetComponent<UISurvivalAwardSlot>().indexOfAward = Index(slot);
-        });
-        Host.RegisterField(typeof(GameUISurvivalViewReward), "m_slots", 5, new Type[0], null, slot =>
-        {
-            slot.GetComponent<UISurvivalAwardSlot>().IsViewReward = true;
-            slot.GetComponent<UISurvivalAwardSlot>().indexOfAward = Index(slot);
-        });
         Host.RegisterField(typeof(GameUISurvivalAward), "m_slots", 4, new Type[0], null, slot =>
         {
             slot.GetComponent<UISurvivalAwardSlot>().IsCurWave = Index(slot) < 2;
@@ -288,9 +279,6 @@ public static class Program
         // the PVP room's seats' buttons, each the kick, close or open of its seat
         Host.RegisterField(typeof(PVPRoomPlayerItem), "m_BtnControl", 1, new[] { typeof(PVPBtn_Kick) }, null,
             button => button.GetComponent<PVPBtn_Kick>().nIndex = Index(button.transform.parent.gameObject));
-        // the mail list's four rows and the party HUD's four members, each showing the one of its place
-        Host.RegisterField(typeof(UIMailPanelControl), "UImail_Slot", 4, new Type[0], null, row => row.GetComponent<UIMailSlot>().m_Index = Index(row));
-        Host.RegisterField(typeof(GameUITeamMembers), "m_slots", 4, new Type[0], null, slot => slot.GetComponent<UITeamMemberSlot>().m_nIndex = Index(slot));
         // the gift centre's pages: the first recharge gift's own, then the task lists of the level and weekend gifts; a gift's
         // claim button names its gift
         Host.RegisterField(typeof(UIGoftPanel), "goPanels", 3, new Type[0], null,
@@ -446,14 +434,16 @@ public static class Program
         root.GetComponentsInChildren<TextBoxMultiline>(true)[0].receiveGO = root.GetComponentsInChildren<FormGuildBaseInfo_TabF>(true)[0].transform;
     }
 
-    // "field=value": the value of that field on the child's script that has it (an enum's value by its name)
+    // "field=value": the value of that field on the child's script that has it (an enum's value by its name; "#": the child's
+    // index in its array)
     static void SetValues(GameObject child, string[] values)
     {
         foreach (string[] value in values.Select(v => v.Split('=')))
         {
             Component script = child.GetComponents<Component>().First(c => c.GetType().GetField(value[0]) != null);
             System.Reflection.FieldInfo field = script.GetType().GetField(value[0]);
-            field.SetValue(script, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value[1]) : Convert.ChangeType(value[1], field.FieldType));
+            object given = value[1] == "#" ? Index(child) : field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value[1]) : (object)value[1];
+            field.SetValue(script, Convert.ChangeType(given, field.FieldType));
         }
     }
 
