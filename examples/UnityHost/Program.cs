@@ -106,6 +106,10 @@ public static class Program
         new[] { "GameUIAuction.m_gridBuy", "UIGrid" }, new[] { "GameUIFriend.m_grid", "UIGrid" }, new[] { "GameUIDailyTask.m_grid", "UIGrid" },
         new[] { "GameUIKakao.m_gridGamePlayer", "UIGrid" }, new[] { "GameUIExchange.m_grid", "UIGrid" },
         new[] { "UIItemSlot.ItemSets*0" }, // set by the item set that lists the slot, if any
+        // the guild lists' rows, as many as a page shows (DataGridPagingBase declares each form's list)
+        new[] { "FormGuild.dataGridView*5", "DataRowGuild" }, new[] { "FormBaseInfo_TabB.dataGridView*5", "DataRowGuildMember" },
+        new[] { "FormHandleApplication.dataGridView*5", "DataRowWaitApply" }, new[] { "FormSelectHoly.dataGridView*6", "DataRowHoly" },
+        new[] { "FormGuildBaseInfo_Tab_Skill.dataGridView*2", "DataRowSkill" },
         // each of a list's slots with its index ("=#"): the NPC dialog's lines, the guide's anchors (one an EnumBtnID, a click on
         // each the step of its button), the stage-end boxes, the survival skills, the survival rewards, the mail list's rows
         // and the party HUD's members
@@ -290,6 +294,9 @@ public static class Program
         // the role look's friend and team labels, each on its button, whose collider the look turns off
         foreach (string label in new[] { "friendLabel", "teamLabel" })
             Host.RegisterField(typeof(GameUILook), label, 1, new Type[0], null, OnAButton);
+        // the guild lists' rows, as many as a page shows (the event log's with the line that stripes them)
+        Host.RegisterField(typeof(Form_EventDataTable), "dataGridView", 5, new[] { typeof(DataRowGuildEvent) }, null,
+            row => new GameObject("rowLineBg").transform.parent = row.transform);
         // the guild lists: the selected row's style is the row's child that the forms find by its name, and each list's paging bar
         // pages its own form
         foreach (Type row in new[] { typeof(DataRowGuild), typeof(DataRowGuildMember), typeof(DataRowHoly), typeof(DataRowSkill) })
@@ -398,31 +405,10 @@ public static class Program
         return int.Parse(new string(child.name.Reverse().TakeWhile(char.IsDigit).Reverse().ToArray()));
     }
 
-    // The guild lists' rows, how many a page shows: their forms' dataGridView is declared by DataGridPagingBase, which the table
-    // can't name form by form.
-    static readonly string[][] GuildRows =
-    {
-        new[] { "FormGuild", "DataRowGuild", "5" }, new[] { "FormBaseInfo_TabB", "DataRowGuildMember", "5" },
-        new[] { "FormHandleApplication", "DataRowWaitApply", "5" }, new[] { "FormSelectHoly", "DataRowHoly", "6" },
-        new[] { "FormGuildBaseInfo_Tab_Skill", "DataRowSkill", "2" }, new[] { "Form_EventDataTable", "DataRowGuildEvent", "5" },
-    };
-
-    // The guild window's joins: each list's rows (the event log's with the line that stripes them), the base info tab's labels
-    // with the GOInfo ids that it binds them by, the notice box answering the notices.
+    // The guild window's joins: the base info tab's labels with the GOInfo ids that it binds them by, the notice box answering
+    // the notices.
     static void JoinGuildWindow(GameObject root)
     {
-        foreach (DataGridPagingBase form in root.GetComponentsInChildren<DataGridPagingBase>(true))
-        {
-            string[] rows = GuildRows.First(r => r[0] == form.GetType().Name);
-            for (int i = 0; i < int.Parse(rows[2]); i++)
-            {
-                GameObject row = new GameObject(rows[1] + i);
-                row.transform.parent = form.transform;
-                Host.FillSceneReferences(row.AddComponent(Script(rows[1])));
-                if (form is Form_EventDataTable) new GameObject("rowLineBg").transform.parent = row.transform;
-                form.dataGridView.Add(row.transform);
-            }
-        }
         Transform tabA = root.GetComponentsInChildren<FormGuildBaseInfo_TabA>(true)[0].transform;
         for (int id = 1; id <= 7; id++) // Enum_UI_BaseInfo: Level … NextContribution
         {

@@ -75,7 +75,8 @@ namespace UnityEngine
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), true)) continue;
                     Field held;
-                    fields.TryGetValue(t.Name + "." + f.Name, out held);
+                    // what the table gives the script's own class, else the class that declares the field
+                    if (!fields.TryGetValue(target.GetType().Name + "." + f.Name, out held)) fields.TryGetValue(t.Name + "." + f.Name, out held);
                     bool isList = f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>);
                     if (f.FieldType.IsArray || isList)
                     {
