@@ -271,15 +271,13 @@ public static class Program
             bars => bars.GetComponentsInChildren<ButtonUIGameSettings>(true)[1].style = ButtonUIGameSettings.PROGRESS_STYLE.SOUND);
         // each of a list's slots with its index: the level selector's stages, the survival award panel's rewards (this wave's
         // then the next wave's) and the ladder's rows
-        Host.RegisterField(typeof(GameUILevelSelector), "m_panelStory", 1, new Type[0], Enumerable.Repeat(typeof(UILevelItemSlot), 4).ToArray(),
-            panel => { int i = 0; foreach (UILevelItemSlot stage in panel.GetComponentsInChildren<UILevelItemSlot>(true)) stage.nIndex = i++; });
+        IndexedParts<UILevelItemSlot>(typeof(GameUILevelSelector), "m_panelStory", 4, (stage, i) => stage.nIndex = i);
         Host.RegisterField(typeof(GameUISurvivalAward), "m_slots", 4, new Type[0], null, slot =>
         {
             slot.GetComponent<UISurvivalAwardSlot>().IsCurWave = Index(slot) < 2;
             slot.GetComponent<UISurvivalAwardSlot>().indexOfAward = Index(slot) % 2;
         });
-        Host.RegisterField(typeof(GameUILadder), "root", 1, new Type[0], Enumerable.Repeat(typeof(LadderItem), 5).ToArray(),
-            root => { int i = 0; foreach (LadderItem row in root.GetComponentsInChildren<LadderItem>(true)) row.nIndex = i++; });
+        IndexedParts<LadderItem>(typeof(GameUILadder), "root", 5, (row, i) => row.nIndex = i);
         // the PVP room's seats' buttons, each the kick, close or open of its seat
         Host.RegisterField(typeof(PVPRoomPlayerItem), "m_BtnControl", 1, new[] { typeof(PVPBtn_Kick) }, null,
             button => button.GetComponent<PVPBtn_Kick>().nIndex = Index(button.transform.parent.gameObject));
@@ -334,13 +332,10 @@ public static class Program
                 page.GetComponentsInChildren<InjectionGrids>(true)[0].gameObject.AddComponent<UIGrid>();
             });
         // the item tip's eight action buttons, each with its index
-        Host.RegisterField(typeof(GameUIEquipProperty), "ReturnScreen", 1, new Type[0], Enumerable.Repeat(typeof(UIUnEquip), 8).ToArray(),
-            screen => { UIUnEquip[] buttons = screen.GetComponentsInChildren<UIUnEquip>(true); for (int i = 0; i < buttons.Length; i++) buttons[i].nIndex = i; });
+        IndexedParts<UIUnEquip>(typeof(GameUIEquipProperty), "ReturnScreen", 8, (button, i) => button.nIndex = i);
         // the skill window's nine learn slots and the soul-skill page's six, each with its index
-        Host.RegisterField(typeof(GameUISkill), "m_SlotSets", 1, new Type[0], Enumerable.Repeat(typeof(UISkillLearnSlot), 9).ToArray(),
-            sets => { UISkillLearnSlot[] slots = sets.GetComponentsInChildren<UISkillLearnSlot>(true); for (int i = 0; i < slots.Length; i++) slots[i].slot = i; });
-        Host.RegisterField(typeof(GameUISoulSkill), "m_rootUI", 1, new Type[0], Enumerable.Repeat(typeof(SoulSkillSlot), 6).ToArray(),
-            root => { SoulSkillSlot[] slots = root.GetComponentsInChildren<SoulSkillSlot>(true); for (int i = 0; i < slots.Length; i++) slots[i].slot = i; });
+        IndexedParts<UISkillLearnSlot>(typeof(GameUISkill), "m_SlotSets", 9, (slot, i) => slot.slot = i);
+        IndexedParts<SoulSkillSlot>(typeof(GameUISoulSkill), "m_rootUI", 6, (slot, i) => slot.slot = i);
         foreach (string[] scene in Scenes)
             Host.RegisterScene(scene[0], Scripts(scene.Skip(1)));
         Host.RegisterCamera("Ayala", typeof(Camera));
@@ -397,6 +392,16 @@ public static class Program
         button.AddComponent<BoxCollider>();
         button.transform.parent = label.transform.parent;
         label.transform.parent = button.transform;
+    }
+
+    // A field's child holding count parts of a script, each on a child of its own, given its index.
+    static void IndexedParts<T>(Type script, string field, int count, Action<T, int> index) where T : Component
+    {
+        Host.RegisterField(script, field, 1, new Type[0], Enumerable.Repeat(typeof(T), count).ToArray(), holder =>
+        {
+            T[] parts = holder.GetComponentsInChildren<T>(true);
+            for (int i = 0; i < parts.Length; i++) index(parts[i], i);
+        });
     }
 
     // the index of an array's child, which is named after the field and its index
