@@ -57,12 +57,11 @@ namespace AssemblyCSharp.Tests
             Assert.True(RunUntil(() => Game.Instance.Connected));
         }
 
-        // The message box with its yes/no buttons as its prefab holds them, past its Start.
-        protected static GameUIMessageBox PlaceMessageBox()
+        // The message box with its yes/no buttons as the start's scenes hold it, past its Start.
+        protected internal static GameUIMessageBox PlaceMessageBox()
         {
+            RegisterScenes();
             GameUIMessageBox box = Place<GameUIMessageBox>();
-            Host.FillSceneReferences(box.m_Yes.AddComponent<MessageBoxButton>()).btnType = MessageBoxButton.MSGBOXBUTTONTYPE.BUTTONYES;
-            Host.FillSceneReferences(box.m_No.AddComponent<MessageBoxButton>()).btnType = MessageBoxButton.MSGBOXBUTTONTYPE.BUTTONNO;
             Host.Run(1);
             return box;
         }

@@ -32,16 +32,6 @@ namespace AssemblyCSharp.Tests
             if (messageBox) PlaceMessageBox();
         }
 
-        // The message box with its yes/no buttons, as the prefab has them.
-        internal static void PlaceMessageBox()
-        {
-            Prepared<GameUIMessageBox>(b =>
-            {
-                Host.FillSceneReferences(b.m_Yes.AddComponent<MessageBoxButton>());
-                Host.FillSceneReferences(b.m_No.AddComponent<MessageBoxButton>());
-            });
-        }
-
         // The friend panel with its list grid and row template, as the prefab wires them.
         void PlaceFriends()
         {
