@@ -539,11 +539,10 @@ namespace AssemblyCSharp.Tests
             EnterTheMainCity();
             EnterMap(201); // a map's UI root
             GameUIMessageBox box = GameUIMessageBox.Instance;
-            Player me = new Player(55) { IsMasterPlayer = true, PlayerName = "Ann" }; // the room's members: the hero and Bob
-            Player bob = new Player(8) { PlayerName = "Bob", EquipGS = 900 };
-            bob.myRoleData.Level = 18;
-            bob.RoleType = 2;
-            MultiplayManager.Instance.MembersInRoom.AddRange(new[] { me, bob });
+            Answer(177, new Dictionary<byte, object> { { 244, (byte)0 }, { 1, 55 }, { 3, 1 }, { 4, 1 }, { 5, new Hashtable { { 8, 1 } } } });
+            WorldMorePlayerTests.PlayerDetail(55, "Ann"); // the room's members as the server details them: the hero and Bob
+            WorldMorePlayerTests.PlayerDetail(8, "Bob", new Hashtable { { (byte)PlayerPropertityType.PROPERTITY_LEVEL, 18 }, { (byte)PlayerPropertityType.PROP_EQUIP_SCORE, 900 } });
+            Assert.True(RunUntil(() => MultiplayManager.Instance.MembersInRoom.Count == 2));
             UIGuildInWaiting room = UIGuildInWaiting.Instance;
 
             room.SetShow(true);
@@ -556,16 +555,15 @@ namespace AssemblyCSharp.Tests
 
             room.OnBtnStart();
             Assert.Equal(GameConfig.GetString("MSGBOX_LEADERONLY"), box.m_txtOkBox.text);
-            me.IsLeader = 1;
+            Peer.ServerEvent(new EventData { Code = (byte)ROOM_C_S_SUBOPEAR_TYPE.ERCS_LEADER_CHANGE, Parameters = { { 2, 8 }, { 0, 55 } } });
+            Assert.True(RunUntil(() => MultiplayManager.Instance.GetPlayerByID(55).IsLeader == 1));
             room.OnBtnKick();
             Assert.Equal(GameConfig.GetString("MSGBOX_SELECTROLE"), box.m_txtOkBox.text);
             bobSlot.SendMessage("OnClick");
             room.OnBtnKick();
             Assert.Equal(GameConfig.GetString("MSG_CONFIRMKICK"), box.m_txtContent.text);
             box.DoBtnYes();
-            Dictionary<byte, object> kick = WaitSent(177).Parameters;
-            Assert.Equal((byte)20, kick[244]);
-            Assert.Equal(8, kick[2]);
+            Assert.Equal(8, WaitSent(177, p => (byte)p[244] == 20).Parameters[2]); // the kick
 
             room.OnBtnStart();
             box.DoBtnYes();

@@ -378,12 +378,14 @@ namespace AssemblyCSharp.Tests
             Assert.False(PlayerInput.ms_active); // dead: no control
         }
 
-        // the server's object detail of a player (a woman of role 2) at (10, 4)
-        static void PlayerDetail(int id, string name)
+        // the server's object detail of a player (a woman of role 2) at (10, 4), with more of his properties
+        internal static void PlayerDetail(int id, string name, Hashtable more = null)
         {
             Hashtable dress = new Hashtable { { 1, 0 }, { 2, 0 }, { 3, 0 }, { 4, 0 }, { 5, 0 }, { 6, 0 }, { 7, 0 }, { 8, 0 } };
-            Answer(177, new Dictionary<byte, object> { { 244, (byte)1 }, { 2, id }, { 6, (byte)ROOMOBJ_TYPE.OBJ_TYPE_PLAYER }, { 7, 10f }, { 8, 4f }, { 9, 1 }, { 5, new Hashtable
-                { { (byte)9, 2 }, { (byte)10, name }, { (byte)11, 0 }, { (byte)12, 1 }, { (byte)13, 300 }, { (byte)14, 400 }, { (byte)25, 0 }, { (byte)26, dress }, { (byte)27, 0 } } } });
+            Hashtable detail = new Hashtable
+                { { (byte)9, 2 }, { (byte)10, name }, { (byte)11, 0 }, { (byte)12, 1 }, { (byte)13, 300 }, { (byte)14, 400 }, { (byte)25, 0 }, { (byte)26, dress }, { (byte)27, 0 } };
+            foreach (DictionaryEntry property in more ?? new Hashtable()) detail[property.Key] = property.Value;
+            Answer(177, new Dictionary<byte, object> { { 244, (byte)1 }, { 2, id }, { 6, (byte)ROOMOBJ_TYPE.OBJ_TYPE_PLAYER }, { 7, 10f }, { 8, 4f }, { 9, 1 }, { 5, detail } });
         }
 
         // Joining a PVP room (op 179 into the arena's waiting map 602): the hero in the room opens the room panel. The room's
