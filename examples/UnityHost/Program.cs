@@ -56,9 +56,9 @@ public static class Program
         { "RoleData", "Health", "PlayerController", "CharacterMovementMotor", "PlayerAnimation", "PlayerDress", "BuffController" };
 
     // What a script's fields hold where the code reads parts through them: "Script.field,field" ("*N": arrays of N; "*0": a
-    // field the prefabs leave empty, which the code sets), then
-    // the scripts on the child that fills each ("field=value": a value of one of them, such as a button's type), and after
-    // "/" the scripts each on a child of its own.
+    // field the prefabs leave empty, which the code sets), then the scripts on the child that fills each ("field=value": a
+    // value of one of them, such as a button's type; "field=#": the child's index in its array), and after "/" the scripts
+    // each on a child of its own.
     static readonly string[][] Fields =
     {
         new[] { "PlayerDress.WeaponPoses*1" }, new[] { "PlayerDress.m_DefaultDress,m_CurentDress*8" },
