@@ -97,7 +97,7 @@ public static class Program
         new[] { "GameUISettings.m_boxs,m_fpsboxs*3" }, new[] { "UILoadingRoot.m_loadingSprites*1" },
         new[] { "LockerAnimation.m_ShowPose,m_Stand" }, new[] { "GameUICharacter.herofaces*3", "chooseFaceBtn" },
         new[] { "GameUICharacter.face_check*3" }, new[] { "SplashController.m_SplashPics*1", "SplashButton" },
-        new[] { "GameUIHUD.m_SkillBtns*5", "UIPlayerSkillSlot" }, new[] { "GameUIHUD.m_QuickDrug*2", "UISkillSlot" },
+        new[] { "GameUIHUD.m_SkillBtns*5", "UIPlayerSkillSlot", "SkillIndex=#" }, new[] { "GameUIHUD.m_QuickDrug*2", "UISkillSlot", "shortCutIndex=#" },
         new[] { "GameUISkill.m_learnButton", "mType=TRYBUY" }, new[] { "GameUITalent.m_addButton", "mType=TALENTADD" },
         new[] { "GameUIEquipment.m_willUseButton", "mType=USEITEMYES" },
         // list grids, laid out by their UIGrid
@@ -364,7 +364,8 @@ public static class Program
     }
 
     // A role's body is the player's (the tag and layer that triggers and hits read); its clips' events and its death reach its
-    // controller. Its first attack (skill 1001) plays the attack clip (state 1), whose end the controller hears.
+    // controller. Its first attack (skill 1001) plays the attack clip (state 1), whose end the controller hears; so does each skill
+    // that the skill table lets a hero put on his skill buttons.
     static void JoinBody(GameObject body)
     {
         body.tag = "Player";
@@ -375,6 +376,7 @@ public static class Program
         animation.AniSets[1].nState = controller.m_Attacks[0].m_Ani0Id = 1;
         animation.AniSets[1].methodWhenEnd = "AttackAniEnd";
         controller.m_Attacks[0].m_nSkId = 1001;
+        controller.m_Skills = new[] { 1001, 1002, 1003, 1004, 2001 }.Select(skill => new SkillInfo { m_nSkId = skill, m_Ani0Id = 1 }).ToArray();
         body.GetComponent<Health>().dieSignals = new SignalSender { receivers = new[] { new SignalSender.ReceiverItem { receiver = body, action = "DoDie" } } };
     }
 

@@ -161,6 +161,10 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(GameConfig.GetString("ID_Guild_Message_KickedOut_2"), GameUIMessageBox.Instance.m_txtContent.text);
             GameUIMessageBox.Instance.DoBtnYes();
             Assert.Equal(9, Sent(SentGuild(SubOperationCode.Guild_Kickout), ParameterCode.PlayerRoleID));
+            int asks = GuildAsks(SubOperationCode.Guild_Member_List);
+            Answer(184, Guild(SubOperationCode.Guild_Kickout, ParameterCode.Result, (int)ErrorCode.SUCCESS),
+                () => GuildAsks(SubOperationCode.Guild_Member_List) > asks); // the list asked again, from its first page
+            Assert.Equal(0, Sent(SentGuild(SubOperationCode.Guild_Member_List), ParameterCode.CurrentPage));
         }
 
         [Fact]

@@ -297,7 +297,7 @@ namespace AssemblyCSharp.Tests
 
             Answer(184, Guild(SubOperationCode.Guild_Update_Post, ParameterCode.Result, (int)ErrorCode.SUCCESS, ParameterCode.GuildMemberPost, 1),
                 () => !bo.ViewManagementOperationsTab.activeSelf);
-            Assert.Equal(-1, Sent(SentGuild(SubOperationCode.Guild_Member_List), ParameterCode.CurrentPage));
+            Assert.Equal(0, Sent(SentGuild(SubOperationCode.Guild_Member_List), ParameterCode.CurrentPage));
             kick.GetComponent<PurviewSafety>().CheckPurview();
             Assert.False(kick.activeSelf);
         }

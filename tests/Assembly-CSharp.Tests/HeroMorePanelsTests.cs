@@ -295,9 +295,12 @@ namespace AssemblyCSharp.Tests
             MultiplayManager.Instance.UpdateEvent();
             Assert.True(panel.m_root.activeSelf);
             Assert.Equal(string.Format(GameConfig.GetString("SOUL_CLEANCD"), 50), panel.m_txtCost.text);
+            // the time left when the frame read the clock, however long the machine took: 1 h 2 min 5 s or less
+            System.DateTime before = System.DateTime.Now;
             Host.Run(1);
-            Assert.Contains(panel.m_txtLeftTime.text, new[] { "4", "3" }.Select(
-                s => string.Format(GameConfig.GetString("SOUL_CD_LEFTTIME"), "1", "2", s)));
+            int most = (int)(hero.GetSoulCDEndTime() - before).TotalSeconds, least = (int)(hero.GetSoulCDEndTime() - System.DateTime.Now).TotalSeconds;
+            Assert.Contains(panel.m_txtLeftTime.text, Enumerable.Range(least, most - least + 1).Select(s => System.TimeSpan.FromSeconds(s)).Select(
+                left => string.Format(GameConfig.GetString("SOUL_CD_LEFTTIME"), ((int)left.TotalHours).ToString(), left.Minutes.ToString(), left.Seconds.ToString())));
 
             panel.ConfirmPay();
             SentOperation sent = HeroTests.Sent(146);

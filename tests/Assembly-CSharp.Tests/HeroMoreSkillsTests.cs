@@ -1,5 +1,7 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
@@ -57,63 +59,6 @@ namespace AssemblyCSharp.Tests
             hero.SoulPoint = 500;
             hero.SkillSoulDic[talentId] = skillSoul;
             return hero;
-        }
-
-        [Fact]
-        public void SkillBarSlotShowsItsSkillDisablesItOnShortMpAndCountsTheCooldown()
-        {
-            Hero hero = HeroTests.MakeHero(1, 10);
-            hero.LearnSkillByServer(100101);
-            hero.SizeOfSkillSlot = 2;
-            hero.heroShortCut.SetShortCutValue(true, 0, 100101);
-            hero.MaxMP = 100;
-            hero.MP = 100;
-            Player(hero);
-            UIPlayerSkillSlot slot = Place<UIPlayerSkillSlot>();
-            UIPlayerSkillSlot locked = Place<UIPlayerSkillSlot>();
-            locked.SkillIndex = 3;
-            Host.Run(1);
-
-            Assert.True(slot.m_icon.enabled);
-            Assert.Equal("skillc_slash", slot.m_icon.spriteName);
-            Assert.False(slot.disableField.enabled);
-            Assert.True(locked.m_lock.enabled);
-            Assert.False(locked.m_icon.enabled);
-
-            hero.MP = 5; // Slash costs 10
-            Assert.True(slot.disableField.enabled);
-            hero.SkillNewCD(1001); // 2 s
-            Host.Run(5);
-            Assert.True(slot.txtCDMS.enabled);
-            Assert.Equal("1s", slot.txtCDMS.text);
-            Assert.InRange(slot.sliderCD.sliderValue, 0.9f, 1f);
-        }
-
-        [Fact]
-        public void QuickUseSlotUsesThePotionCountsItsCooldownAndForgetsItWhenGone()
-        {
-            Hero hero = HeroTests.MakeHero(1, 10);
-            hero.heroObj = new GameObject("Hero");
-            InvGameItem potions = HeroTests.Item(91, 2001);
-            potions.CountOfStack = 120;
-            hero.HeroBackpack.AddItem(potions, false);
-            hero.heroShortCut.SetShortCutValue(false, 0, 2001);
-            UISkillSlot slot = Place<UISkillSlot>();
-            Host.Run(1);
-            Assert.Equal("99", slot.label.text);
-            Assert.True(slot.background.enabled);
-
-            slot.SendMessage("OnClick");
-            SentOperation sent = HeroTests.Sent(180);
-            Assert.Equal((byte)ITEM_OP_CODE.USE_ITEM, sent.Parameters[0]);
-            Assert.Equal(91, sent.Parameters[1]);
-            Host.Run(5);
-            Assert.Equal("4s", slot.txtCDMS.text); // potions cool down 5 s
-
-            hero.HeroBackpack.PickupBackpackItemByUID(91);
-            Host.Run(1);
-            Assert.Equal(0, hero.heroShortCut.GetShortCutValue(false, 0));
-            Assert.False(slot.background.enabled);
         }
 
         [Fact]
@@ -357,6 +302,79 @@ namespace AssemblyCSharp.Tests
             Object.DestroyImmediate(target);
             Host.Run(1);
             Assert.False(pet.gameObject.activeSelf);
+        }
+    }
+    // The HUD's skill and quick-use buttons in a map, as the start's UI root and the hero's body hold them.
+    public class HeroSkillBarTests : HostTest
+    {
+        public override void Dispose()
+        {
+            Hero.MyHero.ClearSkillCD();
+            Hero.mInstance = null;
+            ActionManager.Instance.CleanCD();
+            base.Dispose();
+        }
+
+        // The server's skill list gives Slash, put on the second button: that button shows it and sets its slot, is off on short
+        // MP, and a press casts the skill (its cast reaches the server) and counts its cooldown; the fifth, past the role's four
+        // slots, is locked.
+        [Fact]
+        public void SkillBarButtonShowsItsSlotsSkillCastsItOnAPressAndCountsTheCooldown()
+        {
+            EnterTheMainCity();
+            EnterMap(201);
+            Hero hero = Hero.MyHero;
+            hero.MaxMP = 100;
+            hero.MP = 100;
+            hero.heroShortCut.SetShortCutValue(true, 1, 100101);
+            Answer(231, new Dictionary<byte, object> { { 1, (byte)1 }, { 5, new Hashtable { { 100101, 0 } } } });
+            UIPlayerSkillSlot[] buttons = GameUIHUD.Instance.m_SkillBtns.Select(b => b.GetComponent<UIPlayerSkillSlot>()).ToArray();
+            Assert.True(RunUntil(() => buttons[1].m_icon.enabled, 30));
+            Assert.Equal("skillc_slash", buttons[1].m_icon.spriteName);
+            Assert.False(buttons[0].m_icon.enabled);
+            Assert.True(buttons[4].m_lock.enabled);
+            int[] slots = (int[])typeof(PlayerController).GetField("m_SlotSkill", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(hero.heroController);
+            Assert.Equal(new[] { 0, 1001 }, slots.Take(2));
+            Assert.False(buttons[1].disableField.enabled);
+
+            buttons[1].SendMessage("OnPress", true);
+            Assert.True(RunUntil(() => LastSent(177) != null && (byte)LastSent(177).Parameters[244] == 8, 10));
+            Assert.Equal(1001, ((Hashtable)LastSent(177).Parameters[4])[(byte)8]);
+            Host.Run(5);
+            Assert.Equal("1s", buttons[1].txtCDMS.text); // Slash cools down 2 s
+            hero.MP = 5; // Slash costs 10
+            Assert.True(buttons[1].disableField.enabled);
+        }
+
+        // A potion on the second quick-use shortcut: the second button shows its count, uses it, counts the cooldown and
+        // forgets it when the bag has none.
+        [Fact]
+        public void QuickUseButtonUsesItsShortcutsPotionCountsItsCooldownAndForgetsItWhenGone()
+        {
+            EnterTheMainCity();
+            EnterMap(201);
+            Hero hero = Hero.MyHero;
+            InvGameItem potions = HeroTests.Item(91, 2001);
+            potions.CountOfStack = 120;
+            hero.HeroBackpack.AddItem(potions, false);
+            hero.heroShortCut.SetShortCutValue(false, 1, 2001);
+            UISkillSlot slot = GameUIHUD.Instance.m_QuickDrug[1].GetComponent<UISkillSlot>();
+            Host.Run(1);
+            Assert.Equal("99", slot.label.text);
+            Assert.True(slot.background.enabled);
+            Assert.False(GameUIHUD.Instance.m_QuickDrug[0].GetComponent<UISkillSlot>().background.enabled);
+
+            slot.SendMessage("OnClick");
+            SentOperation sent = HeroTests.Sent(180);
+            Assert.Equal((byte)ITEM_OP_CODE.USE_ITEM, sent.Parameters[0]);
+            Assert.Equal(91, sent.Parameters[1]);
+            Host.Run(5);
+            Assert.Equal("4s", slot.txtCDMS.text); // potions cool down 5 s
+
+            hero.HeroBackpack.PickupBackpackItemByUID(91);
+            Host.Run(1);
+            Assert.Equal(0, hero.heroShortCut.GetShortCutValue(false, 1));
+            Assert.False(slot.background.enabled);
         }
     }
 }

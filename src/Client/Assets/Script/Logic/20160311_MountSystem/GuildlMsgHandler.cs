@@ -404,7 +404,7 @@ public class GuildlMsgHandler
                     int nResult = (int)parameter[(byte)ParameterCode.Result];
                     if (nResult == (int)ErrorCode.SUCCESS)
                     {
-                        RequestGuild_Member_List(0);
+                        RequestGuild_Member_List(1);
                     }
                     else
                     {
@@ -448,7 +448,7 @@ public class GuildlMsgHandler
                     if (nResult == (int)ErrorCode.SUCCESS)
                     {
                         int nNewPost = (int)parameter[(byte)ParameterCode.GuildMemberPost];
-                        RequestGuild_Member_List(0);
+                        RequestGuild_Member_List(1);
                         if (nNewPost == 1)
                         {
                             Hero.MyHero.RoleGuildInfo.SetNewPurview(3);
