@@ -73,7 +73,6 @@ public static class Program
         new[] { "GameUIHUDChatBox.m_controlChatCheckbox*7" }, new[] { "GameUIHUDChatBox.m_enabledCheckbox,m_uiLabelSet*8" },
         new[] { "GameUIHUDChatBox.m_chooseChannel*8", "BoxCollider" },
         new[] { "GameUIChooseIcon.chooseIcon*8" }, new[] { "GameUILevelSelector.m_chkDiffs*4" },
-        new[] { "GameUITalent.m_SlotSets*4", "/", "UITalentSlot" },
         new[] { "GameUIPVPInRoom.m_PlayerItems*8" },
         new[] { "UIFixPanel.Btn_Fix_one", "Btn_FixTip" }, new[] { "UIFixPanel.Btn_Fix_all", "Btn_FixTip", "Type=fixall" },
         new[] { "UIFixPanel.Btn_Dispart", "Btn_FixTip", "Type=dispart" }, new[] { "UIFixPanel.Btn_Combine", "Btn_FixTip", "Type=combine" },
@@ -336,6 +335,18 @@ public static class Program
         // the skill window's nine learn slots and the soul-skill page's six, each with its index
         IndexedParts<UISkillLearnSlot>(typeof(GameUISkill), "m_SlotSets", 9, (slot, i) => slot.slot = i);
         IndexedParts<SoulSkillSlot>(typeof(GameUISoulSkill), "m_rootUI", 6, (slot, i) => slot.slot = i);
+        // the talent window's class sets, each with a slot for each talent slot that the talent table gives its class's talents
+        // (the warrior's 0 to 5, the mage's 1)
+        int[][] talentSlots = { new[] { 0, 1, 2, 3, 4, 5 }, new[] { 1 }, new int[0], new int[0] };
+        Host.RegisterField(typeof(GameUITalent), "m_SlotSets", 4, new Type[0], null, set =>
+        {
+            foreach (int shown in talentSlots[Index(set)])
+            {
+                GameObject slot = new GameObject("UITalentSlot");
+                slot.transform.parent = set.transform;
+                Host.FillSceneReferences(slot.AddComponent<UITalentSlot>()).ShowIndex = shown;
+            }
+        });
         foreach (string[] scene in Scenes)
             Host.RegisterScene(scene[0], Scripts(scene.Skip(1)));
         Host.RegisterCamera("Ayala", typeof(Camera));

@@ -219,36 +219,45 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void TalentPanelAddsAPointAndSendsTheNewTalentsButForgettingNeedsDiamonds()
         {
-            Hero hero = HeroTests.MakeHero(1, 10);
+            Hero hero = HeroTests.MakeHero(1, 20); // Soul Slash's level
             hero.VipGold = 100;
             HudMenuTests.PlaceMainMenu(); // the talent window with a slot set a class
             GameUIMessageBox box = GameUIMessageBox.Instance;
             GameUITalent panel = GameUITalent.Instance;
-            UITalentSlot slot = panel.m_SlotSets[0].GetComponentInChildren<UITalentSlot>();
+            UITalentSlot[] slots = panel.m_SlotSets[0].GetComponentsInChildren<UITalentSlot>();
+            UITalentSlot slot = slots[0];
 
             GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_TALENT);
-            Assert.Equal("0/1", slot.m_showLevel.text);
+            Assert.Equal(new[] { "0/1", "0/1", "0/1", "0/1", "0/2", "0/2" }, slots.Select(s => s.m_showLevel.text)); // the warrior's six
             Assert.Equal("Treasure Hunter", panel.m_lblTitleName.text);
             Assert.True(slot.m_backgroundSelected.enabled);
             Assert.False(panel.m_SlotSets[1].activeSelf);
             panel.m_addButton.SendMessage("OnClick");
             Assert.Equal("1/1", slot.m_showLevel.text);
-            Assert.Equal(string.Format(GameConfig.GetString("UITALENT_REMAINPOTINT"), 4), panel.m_lblRemainPoint.text);
+            Assert.Equal(string.Format(GameConfig.GetString("UITALENT_REMAINPOTINT"), 9), panel.m_lblRemainPoint.text);
             Assert.False(panel.m_addButton.gameObject.activeSelf); // nothing more to add there
+            slots[1].SendMessage("OnClick"); // Slash, which Soul Slash needs
+            panel.m_addButton.SendMessage("OnClick");
+            slots[4].SendMessage("OnClick");
+            Assert.Equal("Soul Slash", panel.m_lblTitleName.text);
+            panel.m_addButton.SendMessage("OnClick");
+            Assert.Equal("1/2", slots[4].m_showLevel.text);
             panel.Finish();
             SentOperation sent = HeroTests.Sent(232);
             Assert.Equal((byte)TALENT_OP_CODE.LEARN_MULITY, sent.Parameters[1]);
-            Assert.Equal(101901, ((Hashtable)sent.Parameters[3])[0]);
+            Hashtable learnt = (Hashtable)sent.Parameters[3];
+            Assert.Equal(new object[] { 101901, 100101, 100201 }, new[] { learnt[0], learnt[1], learnt[2] });
             Place<NetMsgHandler>();
             Peer.ServerRespond(new OperationResponse { OperationCode = 232, ReturnCode = 1, Parameters = sent.Parameters }); // the server's yes
-            Assert.True(RunUntil(() => Hero.IsTalentLearnt(101901, hero.LearntTalentList)));
+            Assert.True(RunUntil(() => Hero.IsTalentLearnt(100201, hero.LearntTalentList)));
             panel.SetShow(false);
             panel.SetShow(true);
             Assert.Equal("1/1", slot.m_showLevel.text);
-            Assert.Equal(string.Format(GameConfig.GetString("UITALENT_REMAINPOTINT"), 4), panel.m_lblRemainPoint.text);
+            Assert.Equal("1/2", slots[4].m_showLevel.text);
+            Assert.Equal(string.Format(GameConfig.GetString("UITALENT_REMAINPOTINT"), 9), panel.m_lblRemainPoint.text); // skills cost none
 
             panel.ForgetTalent(); // 200 + 10 a level
-            Assert.Equal(string.Format(GameConfig.GetString("TALENT_FORGETCONFIRM"), 300), box.m_txtContent.text);
+            Assert.Equal(string.Format(GameConfig.GetString("TALENT_FORGETCONFIRM"), 400), box.m_txtContent.text);
             box.m_Yes.SendMessage("OnClick");
             Assert.True(box.m_notEnoughMoneyBox.activeSelf);
         }
