@@ -133,10 +133,9 @@ public static class Program
         new[] { "UIActivityPanel.activeListPopupForm", "FormCumulativeRechargeDetail" },
         new[] { "FormCumulativeRechargeDetail.itemParentTrans", "UITable" },
         new[] { "UIActivityPanel.pancelGoods", "FormCRGoodsTable" }, new[] { "FormCRGoodsTable.lst*8", "DR_FormCRGoodsTable" },
-        new[] { "UIActivityPanel.ActionLists", "UIActionLists" }, new[] { "UIActivityPanel.TimingGift", "UITimingGift" },
+        new[] { "UIActivityPanel.ActionLists", "UIActionLists" },
         new[] { "UILotteryScore.m_LadderItems*3" },
         new[] { "GameGetRewardPanel.m_GetRewardbtns*3" },
-        new[] { "UIYearAction.m_ActionPanel", "UIYearPanelAction" }, new[] { "UIYearAction.m_ExchangePanel", "UIYearPanelExchange" },
         new[] { "UIYearPanelExchange.m_grid", "UIGrid" },
         new[] { "GameUITeamSystem_Team.m_UserName,m_Face,m_Profession,m_GS,m_Lv,m_Button,m_ButtonText,m_Leader*4" },
         new[] { "GameUITeamSystem_Team.m_friendlistGrids", "TeamSystemFriendGrids", "UITable" },
@@ -286,8 +285,14 @@ public static class Program
             page => Host.FillSceneReferences(Index(page) == 0 ? (Component)page.AddComponent<GiftItem>() : page.AddComponent<GoftGrid>()));
         Host.RegisterField(typeof(GiftItem), "m_GetReward_Button", 1, new[] { typeof(ButtonGiftEvent) }, null,
             button => button.GetComponent<ButtonGiftEvent>().giftItem = button.transform.parent.GetComponent<GiftItem>());
-        // the activity panel's lottery-score page, hidden till its tab shows it (and asks for the ranking)
+        // the activity panel's lottery-score and timed-gift pages, hidden till their tabs show them (the ranking asked, the gift's
+        // label set for the hour)
         Host.RegisterField(typeof(UIActivityPanel), "LotteryScore", 1, new[] { typeof(UILotteryScore) }, null, page => page.SetActive(false));
+        Host.RegisterField(typeof(UIActivityPanel), "TimingGift", 1, new[] { typeof(UITimingGift) }, null, page => page.SetActive(false));
+        // the New Year window's action and exchange pages, under its root (hidden at its start)
+        Action<GameObject> underRoot = page => page.transform.parent = page.transform.parent.GetComponent<UIYearAction>().m_Root.transform;
+        Host.RegisterField(typeof(UIYearAction), "m_ActionPanel", 1, new[] { typeof(UIYearPanelAction) }, null, underRoot);
+        Host.RegisterField(typeof(UIYearAction), "m_ExchangePanel", 1, new[] { typeof(UIYearPanelExchange) }, null, underRoot);
         // the role look's friend and team labels, each on its button, whose collider the look turns off
         foreach (string label in new[] { "friendLabel", "teamLabel" })
             Host.RegisterField(typeof(GameUILook), label, 1, new Type[0], null, OnAButton);
@@ -336,8 +341,8 @@ public static class Program
         IndexedParts<UISkillLearnSlot>(typeof(GameUISkill), "m_SlotSets", 9, (slot, i) => slot.slot = i);
         IndexedParts<SoulSkillSlot>(typeof(GameUISoulSkill), "m_rootUI", 6, (slot, i) => slot.slot = i);
         // the talent window's class sets, each with a slot for each talent slot that the talent table gives its class's talents
-        // (the warrior's 0 to 5, the mage's 1)
-        int[][] talentSlots = { new[] { 0, 1, 2, 3, 4, 5 }, new[] { 1 }, new int[0], new int[0] };
+        // (the warrior's 0 to 5, the mage's 1; the classes that the table gives none keep the one slot that the window opens on)
+        int[][] talentSlots = { new[] { 0, 1, 2, 3, 4, 5 }, new[] { 1 }, new[] { 0 }, new[] { 0 } };
         Host.RegisterField(typeof(GameUITalent), "m_SlotSets", 4, new Type[0], null, set =>
         {
             foreach (int shown in talentSlots[Index(set)])

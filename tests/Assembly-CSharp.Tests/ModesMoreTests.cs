@@ -306,6 +306,9 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(GameConfig.GetString("LEVEL_START_SURVIVAL"), box.m_txtContent.text);
             box.DoBtnYes();
             Assert.Equal(201, WaitSentOp(179).Parameters[1]);
+            Answer(187, new Dictionary<byte, object> { { 1, (byte)CODE_TEAM_TYPE.TEAM_SELECTFAIL } }, 11); // the server refuses: no tries left
+            Assert.True(RunUntil(() => box.m_MsgOkBox.activeSelf));
+            Assert.Equal(GameConfig.GetString("TEAM_SRVIVAL_NO_TIMES"), box.m_txtOkBox.text);
         }
 
         [Fact]

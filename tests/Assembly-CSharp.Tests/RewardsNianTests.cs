@@ -93,13 +93,14 @@ namespace AssemblyCSharp.Tests
         public void NianPanelOffersPaidTriesWhenNoneAreLeftAndKeepsLowLevelsOut()
         {
             EnterTheMainCity();
-            UIYearPanelAction panel = UIYearPanelAction.Instance;
+            UIYearPanelAction panel = null;
             Assert.Empty(Thrown(() =>
             {
                 GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_YEARPANEL);
                 Assert.True(UIYearAction.Instance.m_Root.activeSelf);
-                Assert.True(panel.gameObject.activeInHierarchy);
                 Assert.True(RunUntil(() => LastSent(206) != null));
+                panel = UIYearPanelAction.Instance; // the action page, shown under the window's root
+                Assert.True(panel.gameObject.activeInHierarchy);
                 Assert.Equal((byte)CODE_SURVIVAL_TYPE.VISIT_NIAN_NPC, LastSent(206).Parameters[1]);
                 Host.Run(3); // the stand-in's own echo first
                 Answer(206, new Dictionary<byte, object> { { 1, (byte)CODE_SURVIVAL_TYPE.SHOW_NIAN_UI }, { 9, 0 }, { 10, 50 }, { 12, 0 } });

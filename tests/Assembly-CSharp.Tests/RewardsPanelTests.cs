@@ -50,17 +50,19 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("close", receiver.heard[1]);
         }
 
-        // From the start, the festival on all day: the activity panel's timed-gift page offers the gift, takes it and shows
-        // it taken; out of the festival's hours it is closed.
+        // From the start, the festival's hours not come when the city loads, then on all day: the activity panel's timed-gift
+        // page offers the gift, takes it and shows it taken; out of the festival's hours it is closed.
         [Fact]
         public void FestivalGiftButtonFollowsTheFestivalHoursAndTakesTheGift()
         {
-            EnterTheMainCity(() => { Hero.MyHero.nFestivalStartHour = 0; Hero.MyHero.nFestivalEndHour = 24; }); // as the role's data gives them
-            UITimingGift gift = UITimingGift.Instance;
+            EnterTheMainCity(() => Hero.MyHero.nFestivalStartHour = Hero.MyHero.nFestivalEndHour = 24); // as the role's data gives them
+            Hero.MyHero.nFestivalStartHour = 0; // the festival's hours come
+            UITimingGift gift = null;
             Assert.Empty(Thrown(() =>
             {
                 UIActivityPanel.instance.SetShowFlag(true, false); // as the hint ticker opens it
                 Prepared<UIActivityButton>(b => b.buttonType = UIActivityButton.UIActivityButtonType.TimingGift).SendMessage("OnClick");
+                gift = UITimingGift.Instance;
                 Assert.True(gift.gameObject.activeInHierarchy);
                 Assert.Equal(GameConfig.GetString("GETREWARDBOXBUTTON"), gift.btn_label.text);
 
