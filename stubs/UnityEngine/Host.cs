@@ -59,7 +59,8 @@ namespace UnityEngine
 
         // Each empty public or [SerializeField] field of a GameObject or component type (not [HideInInspector]) gets a blank
         // child named after it; an empty array or list field is an empty one, as the editor leaves it. The component put on
-        // such a child has its own references filled the same way (as a prefab wires its parts), three levels deep at most.
+        // such a child has its own references filled the same way (as a prefab wires its parts), three levels deep at most;
+        // the third level's templates too, each a prefab of its own.
         public static void FillSceneReferences(Component c)
         {
             FillSceneReferences(c, c, 3, null);
@@ -77,6 +78,7 @@ namespace UnityEngine
                     Field held;
                     // what the table gives the script's own class, else the class that declares the field
                     if (!fields.TryGetValue(target.GetType().Name + "." + f.Name, out held)) fields.TryGetValue(t.Name + "." + f.Name, out held);
+                    if (depth < 1 && (held == null || !held.template)) continue; // past the depth, only a template (a prefab of its own)
                     bool isList = f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>);
                     if (f.FieldType.IsArray || isList)
                     {
@@ -141,7 +143,7 @@ namespace UnityEngine
             // filled, such as a row's field that names its own list, no deeper than its place)
             bool fresh = template && templatesFilling == 0;
             if (fresh) templatesFilling++;
-            try { if (depth > 1 || fresh) foreach (Component part in parts) FillSceneReferences(part, part, fresh ? 3 : depth - 1, null); }
+            try { if (depth > 0 || fresh) foreach (Component part in parts) FillSceneReferences(part, part, fresh ? 3 : depth - 1, null); }
             finally { if (fresh) templatesFilling--; }
             if (template) foreach (Transform t in child.GetComponentsInChildren<Transform>(true)) Unregister(t.gameObject);
             if (type == typeof(GameObject)) return child;

@@ -141,6 +141,7 @@ namespace AssemblyCSharp.Tests
         {
             InvGameItem staff = ItemsKit.Give(1002); // the sword's advanced form
             staff.m_EquipProperty = new Dictionary<int, int> { { 1, 5 } };
+            staff.m_HoleData[0] = 2002; // an Enhance Stone inlaid
             ItemsKit.Give(1001);
             GameUIMainMenu.Instance.SetCurStatue(GameUIMainMenu.E_UISTATUS.E_ENHANCE);
 
@@ -152,6 +153,11 @@ namespace AssemblyCSharp.Tests
             panel.ItemList_godbless.transform.GetChild(0).gameObject.SendMessage("OnClick");
             Assert.Same(staff, panel.kItem);
             Assert.False(panel.m_godblessLeftPanel.Explain.activeSelf);
+            Transform stones = panel.m_godblessLeftPanel.AllData.AddstoneGrids.transform; // the pane's row of the inlaid stone
+            Assert.Equal(1, stones.childCount);
+            UIEquipPropertyAddStone stone = stones.GetChild(0).GetComponent<UIEquipPropertyAddStone>();
+            Assert.Equal("Item_Stone_01", stone.stone.spriteName);
+            Assert.Equal("Attack +10", stone.lbl_stoneEffect.text);
             panel.ButtonAddToIconGodbless();
             Assert.Equal("Enhance Stone", panel.BlessMaterial1Name.text);
             Assert.Equal("0/1", panel.BlessMaterial1Num.text);
