@@ -24,8 +24,8 @@ public static class Program
 
     // The prefabs that the code loads by name: their root scripts, then the scripts on children of their own.
     // LoadGameScene's RealCommon and UI roots (the main menu in the main city, the HUD and the main menu elsewhere,
-    // each with the panels that the main menu, the HUD and their buttons reach through their Instance), the role bundles
-    // RO1021..RO1028 (AssetHolder) that give a role's body, and the hero's input objects (Joystick, Touchpad).
+    // each with the panels that the main menu, the HUD, their buttons and the server's messages reach through their Instance),
+    // the role bundles RO1021..RO1028 (AssetHolder) that give a role's body, and the hero's input objects (Joystick, Touchpad).
     static readonly string[] MenuPanels =
     {
         "GameUIMessageBox", "UIRewardBox", "UIActivityPanel", "SettingChat", "GameUIAward", "UIMailPanelControl", "UIHelpButton",
@@ -45,12 +45,13 @@ public static class Program
         "Kite_skillGrids", "PurviewBO", "FormGuildBaseInfo_TabF", "GuildClientDB", "CodeDB", "FormGuildBaseInfo_Tab_Skill",
         "UIFixLeftShowPanel", "UICombineShowPanel", "UIQupdateShowPanel", "UILupdateShowPanel", "UIEnhanceLeftShowPanel",
         "IdentifyLeftShowPanel", "StonePercentTip_Detail", "UIInsetStoneLeftShowPanel", "UIHitHoleLeftShowPanel", "UIStoneCombineLeftshow",
-        "UIPickUpLeftShowPanel", "UIDiamondUpgradeLeftShowPanel"
+        "UIPickUpLeftShowPanel", "UIDiamondUpgradeLeftShowPanel", "UIFirstBlood"
     };
     static readonly string[] HudPanels =
     {
         "GameUIDeath", "GameUIScore", "UIGuildInWaiting", "GameUIPVPResult", "GameUISurvivalWin", "GameUISurvivalLose",
-        "GameUITextLog", "UITeachingMain", "UIPushTextShow", "HelpTransformMain", "GameUITicket", "HUDCSPPanel", "HUDSurvival"
+        "GameUITextLog", "UITeachingMain", "UIPushTextShow", "HelpTransformMain", "GameUITicket", "HUDCSPPanel", "HUDSurvival",
+        "UICountDown", "DmgListPanal"
     };
     static readonly string[] Body =
         { "RoleData", "Health", "PlayerController", "CharacterMovementMotor", "PlayerAnimation", "PlayerDress", "BuffController" };
@@ -92,7 +93,7 @@ public static class Program
         new[] { "UIInsetStonePanel.ItemList_stonepickup", "StonePickupGrid", "UITable" },
         new[] { "UIInsetStonePanel.ItemList_diamondupgrade", "DiamondUpgradeGrid", "UITable" },
         new[] { "UIGuildCopy.m_RoomGrid", "UITable" }, new[] { "UIGuildInWaiting.m_PlayerGrid", "UITable" },
-        new[] { "GameUIMelee.m_gRooms", "UIGrid" },
+        new[] { "GameUIMelee.m_gRooms", "UIGrid" }, new[] { "DmgListPanal.m_LadderInfo*5", "DmgListItem" },
         new[] { "GameUICharacter.m_face_table", "CharacterFacegrids", "UITable" },
         new[] { "GameUISettings.m_boxs,m_fpsboxs*3" }, new[] { "UILoadingRoot.m_loadingSprites*1" },
         new[] { "LockerAnimation.m_ShowPose,m_Stand" }, new[] { "GameUICharacter.herofaces*3", "chooseFaceBtn" },

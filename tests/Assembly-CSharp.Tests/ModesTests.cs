@@ -154,12 +154,11 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             Place<NetMsgHandler>();
-            DmgListPanal list = Place<DmgListPanal>();
-            list.m_LadderInfo = new[] { Place<DmgListItem>(), Place<DmgListItem>(), Place<DmgListItem>() };
-            Host.Run(2);
-            Assert.False(list.m_Root.activeSelf);
             Hero.MyHero.GameMapId = 701;
             Hero.MyHero.myRoleData = new RoleDataRaw { RoleID = 7, RoleName = "Me" };
+            HudMoreLevelTests.PlaceHud();
+            DmgListPanal list = DmgListPanal.Instance;
+            Assert.False(list.m_Root.activeSelf);
 
             Hashtable dmg = new Hashtable
             {
@@ -182,7 +181,7 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void MeleeLobbyAsksTheArenaStateAndShowsTheChampions()
+        public void MeleeLobbyAsksTheArenaStateShowsTheChampionsAndNoticesTheCountdown()
         {
             Connect();
             Place<NetMsgHandler>();
@@ -244,6 +243,17 @@ namespace AssemblyCSharp.Tests
                     }
                 });
                 Assert.True(RunUntil(() => box.m_txtOkBox.text == "The arena is full."));
+
+                Peer.ServerEvent(new EventData // the arena's countdown, told to every player
+                {
+                    Code = 196,
+                    Parameters = new Dictionary<byte, object>
+                    {
+                        { (byte)MELEE_MSG_PRAMATERS.EMMPT_ETYPE, (byte)MELEE_MSG_ETYPE.EMMET_ONECOUNTSTART }, { (byte)MELEE_MSG_PRAMATERS.EMMPT_ONECOUNTVALUE, 30 },
+                    }
+                });
+                Assert.True(RunUntil(() => UIFirstBlood.Instance.UIroot.activeSelf));
+                Assert.Equal("The arena opens in 30 seconds.", UIFirstBlood.Instance.lbl_pushtextshow.text);
             }));
         }
 
