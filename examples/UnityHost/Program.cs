@@ -45,7 +45,7 @@ public static class Program
         "Kite_skillGrids", "PurviewBO", "FormGuildBaseInfo_TabF", "GuildClientDB", "CodeDB", "FormGuildBaseInfo_Tab_Skill",
         "UIFixLeftShowPanel", "UICombineShowPanel", "UIQupdateShowPanel", "UILupdateShowPanel", "UIEnhanceLeftShowPanel",
         "IdentifyLeftShowPanel", "StonePercentTip_Detail", "UIInsetStoneLeftShowPanel", "UIHitHoleLeftShowPanel", "UIStoneCombineLeftshow",
-        "UIPickUpLeftShowPanel", "UIDiamondUpgradeLeftShowPanel", "UIFirstBlood"
+        "UIPickUpLeftShowPanel", "UIDiamondUpgradeLeftShowPanel", "UIFirstBlood", "ShowTipsXX"
     };
     static readonly string[] HudPanels =
     {
@@ -94,6 +94,7 @@ public static class Program
         new[] { "UIInsetStonePanel.ItemList_diamondupgrade", "DiamondUpgradeGrid", "UITable" },
         new[] { "UIGuildCopy.m_RoomGrid", "UITable" }, new[] { "UIGuildInWaiting.m_PlayerGrid", "UITable" },
         new[] { "GameUIMelee.m_gRooms", "UIGrid" }, new[] { "DmgListPanal.m_LadderInfo*5", "DmgListItem" },
+        new[] { "ShowTipsXX.m_TipShowPanel", "SpringPosition" },
         new[] { "GameUICharacter.m_face_table", "CharacterFacegrids", "UITable" },
         new[] { "GameUISettings.m_boxs,m_fpsboxs*3" }, new[] { "UILoadingRoot.m_loadingSprites*1" },
         new[] { "LockerAnimation.m_ShowPose,m_Stand" }, new[] { "GameUICharacter.herofaces*3", "chooseFaceBtn" },

@@ -145,6 +145,8 @@ namespace AssemblyCSharp.Tests
             Answer(170, new Dictionary<byte, object> { { 245, 1000 } }, 3);
             Assert.True(RunUntil(() => LastSent(179) != null)); // the town; the stand-in's echo of op 179 names map 101
             Assert.True(RunUntil(() => Application.loadedLevelName == "PublicZone_new" && LoadGameScene.ms_loadStatus, 600));
+            Assert.True(RunUntil(() => LastSent(143) != null)); // the menu's hint ticker asks for the day's events
+            Host.Run(3); // and reads the stand-in's echoes
         }
 
         // From where the hero stands into another map as the game goes there: op 179 asked, the stand-in's echo names the

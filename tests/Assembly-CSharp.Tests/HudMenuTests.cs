@@ -187,13 +187,11 @@ namespace AssemblyCSharp.Tests
             Hero hero = HeroTests.MakeHero(1, 25); // talent points to spend, no guild yet
             hero.RemainTalentPoint = 2;
             PlaceMainMenu();
-            ShowTipsXX tips = Place<ShowTipsXX>();
-            SpringPosition slide = tips.m_TipShowPanel.AddComponent<SpringPosition>();
-            Host.Run(1);
+            ShowTipsXX tips = ShowTipsXX.Instance;
+            SpringPosition slide = tips.m_TipShowPanel.GetComponent<SpringPosition>();
             Assert.Equal(new Vector3(240f, 0f, 0f), slide.target); // nothing to tell: slid away
 
-            MultiplayManager.Instance.AddNewEvent(MPETypes.UI_PRE_LOAD_FINISH); // the menu has loaded
-            MultiplayManager.Instance.UpdateEvent();
+            MultiplayManager.Instance.UpdateEvent(); // the menu has loaded (its root's event)
             Assert.True(RunUntil(() => LastSent(143) != null && LastSent(144) != null, 30));
             Host.Run(1);
             Assert.Equal((byte)1, LastSent(143).Parameters[0]); // the events are asked for
@@ -216,6 +214,11 @@ namespace AssemblyCSharp.Tests
             Host.Run(1);
             Assert.Equal(2, tips.m_AllTips.Count);
             Assert.Equal("You have unused talent points.", tips.m_TipShowText.text);
+
+            hero.HeroBackpack.AddItem(InvGameItem.createNewItem(1001), false); // a sword got: it can be enhanced
+            tips.TipTextRight();
+            Host.Run(1);
+            Assert.Equal("Your equipment can be enhanced.", tips.m_TipShowText.text);
         }
 
         [Fact]

@@ -24,6 +24,7 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             Place<NetMsgHandler>();
+            HeroTests.MakeHero(1, 10); // the role's data, which the menu's hints read once loaded
             HudMenuTests.PlaceMainMenu();
             Assert.Empty(Thrown(() =>
             {
@@ -185,6 +186,7 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             Place<NetMsgHandler>();
+            HeroTests.MakeHero(1, 10); // the role's data, which the menu's hints read once loaded
             HudMenuTests.PlaceMainMenu();
             Assert.Empty(Thrown(() =>
             {
@@ -319,6 +321,7 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             Place<NetMsgHandler>();
+            HeroTests.MakeHero(1, 10); // the role's data, which the menu's hints read once loaded
             HudMenuTests.PlaceMainMenu();
             Assert.Empty(Thrown(() =>
             {
