@@ -338,8 +338,9 @@ namespace AssemblyCSharp.Tests
             Assert.False(buttons[1].disableField.enabled);
 
             buttons[1].SendMessage("OnPress", true);
-            Assert.True(RunUntil(() => LastSent(177) != null && (byte)LastSent(177).Parameters[244] == 8, 10));
-            Assert.Equal(1001, ((Hashtable)LastSent(177).Parameters[4])[(byte)8]);
+            SentOperation cast = null; // the skill's cast (op 177, sub-code 8), whatever its end sends after it
+            Assert.True(RunUntil(() => (cast = Peer.SentOperations.LastOrDefault(o => o.OperationCode == 177 && (byte)o.Parameters[244] == 8)) != null, 30));
+            Assert.Equal(1001, ((Hashtable)cast.Parameters[4])[(byte)8]);
             Host.Run(5);
             Assert.Equal("1s", buttons[1].txtCDMS.text); // Slash cools down 2 s
             hero.MP = 5; // Slash costs 10

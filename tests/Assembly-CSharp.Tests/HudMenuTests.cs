@@ -219,6 +219,8 @@ namespace AssemblyCSharp.Tests
             tips.TipTextRight();
             Host.Run(1);
             Assert.Equal("Your equipment can be enhanced.", tips.m_TipShowText.text);
+            hero.HeroBackpack.AddItem(InvGameItem.createNewItem(520001), false); // an exchange ticket got: the Storekeeper takes it
+            Assert.NotNull(tips.HasTipsType(E_TIP_TYPE.ETT_EXCHANGE));
         }
 
         [Fact]

@@ -460,7 +460,7 @@ public class ShowTipsXX : MonoBehaviour
 
     public void OnHeroGetItem(InvGameItem item)
     {
-        if (item.ItemUID == 520001)
+        if (item.baseItem.uid == 520001)
         {
             GetNewTips(E_TIP_TYPE.ETT_EXCHANGE, string.Empty);
             return;
