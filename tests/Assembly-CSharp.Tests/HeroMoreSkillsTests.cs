@@ -305,7 +305,7 @@ namespace AssemblyCSharp.Tests
         }
     }
     // The HUD's skill and quick-use buttons in a map, as the start's UI root and the hero's body hold them.
-    public class HeroSkillBarTests : HostTest
+    public class HeroSkillBarTests : WorldNetTest
     {
         public override void Dispose()
         {
@@ -338,9 +338,8 @@ namespace AssemblyCSharp.Tests
             Assert.False(buttons[1].disableField.enabled);
 
             buttons[1].SendMessage("OnPress", true);
-            SentOperation cast = null; // the skill's cast (op 177, sub-code 8), whatever its end sends after it
-            Assert.True(RunUntil(() => (cast = Peer.SentOperations.LastOrDefault(o => o.OperationCode == 177 && (byte)o.Parameters[244] == 8)) != null, 30));
-            Assert.Equal(1001, ((Hashtable)cast.Parameters[4])[(byte)8]);
+            Assert.True(RunUntil(() => Sent(177, 8).Count > 0, 30)); // the skill's cast, whatever its end sends after it
+            Assert.Equal(1001, ((Hashtable)Sent(177, 8).Single().Parameters[4])[(byte)8]);
             Host.Run(5);
             Assert.Equal("1s", buttons[1].txtCDMS.text); // Slash cools down 2 s
             hero.MP = 5; // Slash costs 10
