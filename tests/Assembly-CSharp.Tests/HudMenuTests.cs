@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -184,6 +185,7 @@ namespace AssemblyCSharp.Tests
         public void HintTickerListsWhatTheHeroCanDoAndItsClickLeadsThere()
         {
             Connect();
+            Place<NetMsgHandler>(); // the login scene's kept network handler
             Hero hero = HeroTests.MakeHero(1, 25); // talent points to spend, no guild yet
             hero.RemainTalentPoint = 2;
             PlaceMainMenu();
@@ -199,7 +201,8 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("You have unused talent points.", tips.m_TipShowText.text);
             Assert.Equal(Vector3.zero, slide.target);
 
-            tips.GetNewTips(E_TIP_TYPE.ETT_ACTION, "Wild Hunt"); // an event opens; hints go by weight
+            Answer(144, new Dictionary<byte, object> { { 0, (byte)3 }, { 1, 1 } }); // the wild event is on; hints go by weight
+            Assert.True(RunUntil(() => tips.HasTipsType(E_TIP_TYPE.ETT_ACTION) != null));
             tips.TipTextRight();
             Host.Run(1);
             Assert.Equal("Wild Hunt is open now.", tips.m_TipShowText.text);

@@ -490,7 +490,7 @@ public class ShowTipsXX : MonoBehaviour
 
     public void OnActionWildMsg()
     {
-        CheckActionLists();
+        CheckActionWild();
     }
 
     public void OnActionListMsg()
