@@ -66,12 +66,6 @@ namespace AssemblyCSharp.Tests
             }).Except(unprepared));
         }
 
-        static void Connect()
-        {
-            Game.Instance.StartNewConnect("127.0.0.1:4530", "Lite");
-            Assert.True(RunUntil(() => Game.Instance.Connected));
-        }
-
         [Fact]
         public void MenuRouterShowsTheAskedPanelAfterHidingTheOthers()
         {
@@ -184,8 +178,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void HintTickerListsWhatTheHeroCanDoAndItsClickLeadsThere()
         {
-            Connect();
-            Place<NetMsgHandler>(); // the login scene's kept network handler
+            NetworkTests.Connect(); // through the login scene's kept network handler
             Hero hero = HeroTests.MakeHero(1, 25); // talent points to spend, no guild yet
             hero.RemainTalentPoint = 2;
             PlaceMainMenu();
