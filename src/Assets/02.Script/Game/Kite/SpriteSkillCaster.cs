@@ -141,7 +141,7 @@ public class SpriteSkillCaster
 
                 if (DistOf2D(tfHero.position, Health.m_AllHealths[i].transform.position) <= nDist + nBodyR)
                 {
-                    vTagForward = Health.m_AllHealths[i].transform.position - tfHero.position;
+                    vTagForward = (Health.m_AllHealths[i].transform.position - tfHero.position).normalized;
                     fAngle = Vector3.Dot(vSelfForward, vTagForward);  
                     if(fAngle < nFanDegree)
                     {
@@ -245,7 +245,7 @@ public class SpriteSkillCaster
 
                 if (DistOf2D(tfHero.position, Health.m_AllHealths[i].transform.position) <= nDist + nBodyR)
                 {
-                    vTagPos = Health.m_AllHealths[i].transform.position - tfHero.position;
+                    vTagPos = (Health.m_AllHealths[i].transform.position - tfHero.position).normalized;
                     fAngle = Vector3.Dot(vSelfForward, vTagPos);
 
                     if (fAngle >= 0.7f)
