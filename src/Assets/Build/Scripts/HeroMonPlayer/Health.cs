@@ -311,8 +311,8 @@ public class Health : MonoBehaviour
 
     public void NetGetHp(int nHP, int nMaxHP)
     {
-        realHealth = nHP;
         MaxHP = nMaxHP;
+        realHealth = nHP;
     }
 
     public bool onDodge()
@@ -460,7 +460,7 @@ public class Health : MonoBehaviour
 
     public void Die(bool dieAni, bool isMasterAttack)
     {
-        if (m_TimeToDieByGod == 0.0f)
+        if (m_TimeToDieByGod != 0.0f)
             CancelInvoke("CheckTimeToDieByGod");
 
         if (this.gameObject.layer == 8)
@@ -736,7 +736,7 @@ public class Health : MonoBehaviour
             realHealth = MaxHP;
         if (m_IsMasterPlayer)
         {
-            Hero.MyHero.SetHPWithEffect((int)realHealth, false);
+            Hero.MyHero.SetHPWithEffect(nVal, false);
         }
     }
 
