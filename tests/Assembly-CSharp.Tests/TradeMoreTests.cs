@@ -81,6 +81,17 @@ namespace AssemblyCSharp.Tests
             box.DoBtnYes();
             Assert.True(box.m_waitingBoxPanel.activeSelf); // until the server answers
             Assert.Equal(7000000000L, WaitSent(209).Parameters[(byte)AuctionCode.FIELD_AUCTION_SERIAL_NUMBER]);
+
+            // bidding on a lot: a slip of the keys is refused, not a crash; a bid of all one's diamonds goes out
+            Hero.MyHero.VipGold = 60;
+            auction.SetTryBuyItem(System.Array.Find(rows, r => r.m_item != null && r.m_item.auctionID == 7000000001L).m_item); // bid 30
+            auction.BuyBid();
+            box.m_inputBox.text = "abc";
+            box.DoInputBox(true);
+            auction.BuyBid();
+            box.m_inputBox.text = "60";
+            box.DoInputBox(true);
+            Assert.Equal(60, WaitSent(200).Parameters[(byte)AUCTION_DATA.USER_BID_PRICE]);
         }
     }
     // The buttons of the auction and guild windows: one script, its type set in the prefab.
@@ -115,6 +126,10 @@ namespace AssemblyCSharp.Tests
             Assert.False(auction.m_panelListGrid.activeSelf);
             Assert.Equal("100", auction.m_lblAuctionBid.text);
             Assert.Equal("0", auction.m_lblAuctionFix.text);
+
+            auction.m_lblAuctionFix.text = "0"; // no buy-now price: the opening bid stays
+            auction.OnSubmitFix();
+            Assert.Equal("100", auction.m_lblAuctionBid.text);
         }
 
         [Fact]

@@ -314,30 +314,30 @@ public class GameUIAuction : MonoBehaviour
         }
         else if (args.Type == MPETypes.AUCTION_MYBIDINFO)
         {
-            m_showingList = Hero.MyHero.m_myBidItems;
             float fCurTime = Time.time;
-            foreach (InvAuctionItem item in m_showingList)
+            foreach (InvAuctionItem item in Hero.MyHero.m_myBidItems)
             {
                 item.m_fRemainStartTime = fCurTime;
             }
 
-            if (m_curTabStatus == TABSTATUS.RECORD)
+            if (m_curTabStatus == TABSTATUS.RECORD && m_bMyBid)
             {
+                m_showingList = Hero.MyHero.m_myBidItems;
                 m_curPageIndexOfBuyList = 0;
                 RefreshBuyList();
             }
         }
         else if (args.Type == MPETypes.AUCTION_MYSELLINFO)
         {
-            m_showingList = Hero.MyHero.m_mySellItems;
             float fCurTime = Time.time;
-            foreach (InvAuctionItem item in m_showingList)
+            foreach (InvAuctionItem item in Hero.MyHero.m_mySellItems)
             {
                 item.m_fRemainStartTime = fCurTime;
             }
 
-            if (m_curTabStatus == TABSTATUS.RECORD)
+            if (m_curTabStatus == TABSTATUS.RECORD && !m_bMyBid)
             {
+                m_showingList = Hero.MyHero.m_mySellItems;
                 m_curPageIndexOfBuyList = 0;
                 RefreshBuyList();
             }
@@ -365,7 +365,7 @@ public class GameUIAuction : MonoBehaviour
 
         if (!Hero.MyHero.m_auctionItems.ContainsKey(m_nWaitServerSearchType))
         {
-            m_showingList.Clear();
+            m_showingList = new List<InvAuctionItem>();
             RefreshBuyList();
             return;
         }
@@ -732,17 +732,21 @@ public class GameUIAuction : MonoBehaviour
             return true;
         }
 
-        int nPrice = int.Parse(content);
-        if (nPrice <= m_wantBuyItem.bidPrice)
+        int nPrice = 0;
+        if (!int.TryParse(content, out nPrice) || nPrice <= m_wantBuyItem.bidPrice)
         {
             GameUIMessageBox.DoMessageOKBox(GameConfig.GetString("AU_ERR_LOWPRICE"));
             return true;
         }
 
-        if (nPrice < Hero.MyHero.VipGold)
+        if (m_wantBuyItem.isGold ? nPrice <= Hero.MyHero.Gold : nPrice <= Hero.MyHero.VipGold)
         {
             Game.Instance.RequestBuyBidAuction(m_wantBuyItem.auctionID, nPrice);
             GameUIMessageBox.ShowWaitingBox(GameConfig.GetString("UI_WAITING"));
+        }
+        else if (m_wantBuyItem.isGold)
+        {
+            GameUIMessageBox.Instance.DoNotEnoughMoneyBox(nPrice - Hero.MyHero.Gold);
         }
         else
         {
@@ -902,7 +906,7 @@ public class GameUIAuction : MonoBehaviour
             m_lblAuctionFix.text = "0";
         }
         int nBid = int.Parse(m_lblAuctionBid.text);
-        if (nBid != 0 && nFix < nBid)
+        if (nFix != 0 && nFix < nBid)
         {
             m_lblAuctionBid.text = nFix.ToString();
         }
