@@ -282,7 +282,7 @@ public class RoleInfoSlot : MonoBehaviour
 				}
 				else
 				{
-					setAttribute(GameConfig.GetString("TIP_MF"),"("+GameConfig.GetString("GUILDADD")+"+"+Hero.MyHero.GuildAdd_MF+"%)"+(Hero.MyHero.MF/100f));
+					setAttribute(GameConfig.GetString("TIP_MF"),"("+GameConfig.GetString("GUILDADD")+"+"+Hero.MyHero.GuildAdd_MF+"%)"+(Hero.MyHero.MF)+"%" );
 				}
 				break;
 			}
