@@ -87,7 +87,7 @@ public class UILotteryScore : MonoBehaviour
         m_CurPage = LotteryScoreMsgHandler.Instance.m_CurPage;
         m_MaxPage = System.Math.Max(LotteryScoreMsgHandler.Instance.m_MaxPage, 1);
         m_ShowPage.text = string.Format("{0} / {1}", m_CurPage + 1, m_MaxPage);
-        if (LotteryScoreMsgHandler.Instance.m_MyLadder > 0)
+        if (LotteryScoreMsgHandler.Instance.m_MyLadder >= 0)
         {
             m_MyScore.text = string.Format(GameConfig.GetString("TXT_LOTTERYSCORE_SELF"), LotteryScoreMsgHandler.Instance.m_MyScore, LotteryScoreMsgHandler.Instance.m_MyLadder + 1);
         }
