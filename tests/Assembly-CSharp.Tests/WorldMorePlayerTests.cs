@@ -168,6 +168,14 @@ namespace AssemblyCSharp.Tests
             Assert.True(Hero.MyHero.GetLeftCDTimeBySkillID(1002) > 0);
             player.CmdSkillsByIdx(0); // cooling down
             Assert.Single(Sent(177, 8));
+
+            // the slash's fan (cos 0.5) hits a monster close in front but not one far off to the side
+            Health near = Monster(503, new Vector3(0.3f, 0, 0.4f)), side = Monster(504, new Vector3(3, 0, 1));
+            Host.Run(2);
+            player.MouseDown();
+            Assert.True(RunUntil(() => Sent(177, 10).Count > 2, 30));
+            Assert.Same(player.gameObject, near.m_Attacker);
+            Assert.Null(side.m_Attacker);
         }
         [Fact]
         public void StickInputRunsThePlayerAndTellsTheRoomAndLettingGoStopsHimAfterTenFrames()

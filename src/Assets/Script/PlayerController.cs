@@ -1190,7 +1190,7 @@ public class PlayerController : MonoBehaviour
 				if (DistOf2D(m_transform.position, Health.m_AllHealths[i].transform.position) <= nDist + nTargetRadius)
 				{
 					vDir = Health.m_AllHealths[i].transform.position - m_transform.position;
-					fDot = Vector3.Dot(vFwd, vDir);
+					fDot = Vector3.Dot(vFwd.normalized, vDir.normalized);
 					if (fDot >= nFanDegree)
 					{
 						OnHitTarget(Health.m_AllHealths[i]);
@@ -1315,7 +1315,7 @@ public class PlayerController : MonoBehaviour
 				if (DistOf2D(m_transform.position, Health.m_AllHealths[i].transform.position) <= nDist + nTargetRadius)
 				{
 					vDir = Health.m_AllHealths[i].transform.position - m_transform.position;
-					fDot = Vector3.Dot(vFwd, vDir);
+					fDot = Vector3.Dot(vFwd.normalized, vDir.normalized);
 					if (fDot >= 0.7f)
 					{
 						OnHitTarget(Health.m_AllHealths[i]);
@@ -2786,7 +2786,7 @@ public class PlayerController : MonoBehaviour
 		{
 			//发送被击中事件
 			
-			int nSJEID = m_wpInf.m_ShoujiEffectID;
+			int nSJEID = (m_wpInf != null) ? m_wpInf.m_ShoujiEffectID : 0;
 			
 			if (m_CurrentCmd == PlayerCommond.ePC_skill)
 			{
@@ -3488,13 +3488,14 @@ public class PlayerController : MonoBehaviour
 		AimPos.z += m_CurSkillData.m_JumpDist*Mathf.Sin(a);
 
 		Vector3 dir = AimPos-transform.position;
+		dir.Normalize();
 		RaycastHit hit;
 		Physics.Raycast(transform.position, dir, out hit, distance, 2048);
 		
 		if(hit.collider)
 		{
 			float radius = m_CCControl.radius * m_CCControl.transform.lossyScale.x;
-			float dot = Vector3.Dot(-transform.forward, -hit.normal) ;
+			float dot = Vector3.Dot(dir, -hit.normal) ;
 			
 			if(dot != 0)
 				distance = hit.distance - radius/dot - 0.01f;
@@ -3504,7 +3505,7 @@ public class PlayerController : MonoBehaviour
 		
 		if(distance >0.0f)
 		{
-			Vector3 vPos = transform.position + -transform.forward * distance;
+			Vector3 vPos = transform.position + dir * distance;
 			transform.position = vPos;
 		}
 		return;
