@@ -56,6 +56,8 @@ public class GuildOnlineShop : MonoBehaviour
     void OnDestroy()
     {
         MultiplayManager.Instance.onMPEvent -= HandleGuildShopManagerInstanceonRequestSuccess;
+        if (Hero.MyHero != null)
+            Hero.MyHero.onAttrDataChanged -= HandleHeroMyHeroonAttrDataChanged;
         mInstance = null; 
     }
 
