@@ -33,7 +33,10 @@ public class TrapObject : FireThing
 	void Start()
 	{
 		m_NextTime = Time.time;
-		m_EndTime = Time.time + m_LifeTime;
+		if (!m_bOpen)
+		{
+			m_EndTime = Time.time + m_LifeTime;
+		}
 	}
 
 	void OnEnable()
