@@ -57,6 +57,7 @@ public class GameUIMelee : MonoBehaviour
 		}
         else
         {
+			m_nDetail = 0;
 			if (!m_bNeedSendOpenUI && Time.time >= m_SendRequest + 10f)
             {
 				m_bNeedSendOpenUI = true;
@@ -94,6 +95,7 @@ public class GameUIMelee : MonoBehaviour
 
 	public void NewStateCome()
     {
+		m_nDetail = 0;
 		if (!m_bNeedSendOpenUI)
         {
 			m_bNeedSendOpenUI = true;
