@@ -39,9 +39,9 @@ public class NPCGRIDS2 : MonoBehaviour
         {
 			for (int i = 0; i < delta; i++)
             {
-				if (transform.GetChild(i) != null)
+				if (transform.GetChild(0) != null)
                 {
-					Destroy(transform.GetChild(i).gameObject);
+					DestroyImmediate(transform.GetChild(0).gameObject);
 				}
 			}
 		}
