@@ -122,7 +122,9 @@ public class SuitManager : CsvLoader
                     {
                         if (m_SuitData[id][i] != 0 && nEquipNum >= m_SuitData[id][i+2])
                         {
-                            retData.Add(m_SuitData[id][i], m_SuitData[id][i + 1]);
+                            int cur = 0;
+                            retData.TryGetValue(m_SuitData[id][i], out cur);
+                            retData[m_SuitData[id][i]] = cur + m_SuitData[id][i + 1];
                         }
                     }
                 }
