@@ -177,6 +177,10 @@ public class RoomObjectController {
                         {
                             RegionManager.Instance.OnMonsterRemove(nid);
                         }
+                        else if (m_RoomObjList[nid].ObjectType == (byte)ROOMOBJ_TYPE.OBJ_TYPE_NPC && RegionManager.Instance != null)
+                        {
+                            RegionManager.Instance.OnNPCRemove(nid);
+                        }
                         ObjectPool.poolHandle.DestroyObject(m_RoomObjList[nid].m_gameObject);
                     }
                 }
@@ -242,6 +246,10 @@ public class RoomObjectController {
                             if (obj.ObjectType == (byte)ROOMOBJ_TYPE.OBJ_TYPE_MONSTER && RegionManager.Instance != null)
                             {
                                 RegionManager.Instance.OnMonsterRemove(obj.ObjectID);
+                            }
+                            else if (obj.ObjectType == (byte)ROOMOBJ_TYPE.OBJ_TYPE_NPC && RegionManager.Instance != null)
+                            {
+                                RegionManager.Instance.OnNPCRemove(obj.ObjectID);
                             }
                             ObjectPool.poolHandle.DestroyObject(obj.m_gameObject);
 						}
@@ -378,6 +386,10 @@ public class RoomObjectController {
                     if (m_RoomObjList[nid].ObjectType == (byte)ROOMOBJ_TYPE.OBJ_TYPE_MONSTER && RegionManager.Instance != null)
                     {
                         RegionManager.Instance.OnMonsterRemove(nid);
+                    }
+                    else if (m_RoomObjList[nid].ObjectType == (byte)ROOMOBJ_TYPE.OBJ_TYPE_NPC && RegionManager.Instance != null)
+                    {
+                        RegionManager.Instance.OnNPCRemove(nid);
                     }
                     ObjectPool.poolHandle.DestroyObject(m_RoomObjList[nid].m_gameObject);
 				}

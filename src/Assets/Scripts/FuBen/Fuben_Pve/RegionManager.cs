@@ -187,7 +187,13 @@ public class RegionManager : MonoBehaviour
         {
             return;
         }
+        m_AllNPCID.Add(npcID);
         StartCoroutine(RealCreateNPC(npcID, assetID, level, npcType, vecPos, curhp, maxhp));
+    }
+
+    public void OnNPCRemove(int npcId)
+    {
+        m_AllNPCID.Remove(npcId);
     }
 
     public void OnMonsterRemove(int monsterId)
