@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CSVHelper;
 using UnityEngine;
 
@@ -102,7 +103,7 @@ public class SkillDatabase : CsvLoader
             }
 
             ++index;
-            if (!float.TryParse(str_value[index], out skillData.m_FanCos))
+            if (!float.TryParse(str_value[index], NumberStyles.Float, CultureInfo.InvariantCulture, out skillData.m_FanCos))
             {
                 Debug.Log("skills config error values[10]" + str_value[index]);
                 continue;
