@@ -134,7 +134,10 @@ public class SoundManager : MonoBehaviour
         ms_asMusic.volume = ms_volumeMusic;
 
         if (newVolume != 0)
-            ms_asMusic.Play();
+        {
+            if (!ms_asMusic.isPlaying)
+                ms_asMusic.Play();
+        }
         else
             ms_asMusic.Stop();
     }
