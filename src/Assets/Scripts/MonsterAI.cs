@@ -581,6 +581,7 @@ public class MonsterAI : MonoBehaviour
         {
             return;
         }
+        UpdateNeedActiveSkill();
         CheckEvent();
         UpdateAI();
     }
@@ -1783,6 +1784,7 @@ public class MonsterAI : MonoBehaviour
                 if (player.gameObject.activeSelf && player.m_MainHealth.realHealth > 0 && player.gameObject.layer != 0 && DistOf2D(transform.position, player.transform.position) <= nDist)
                 {
                     vPlayerSelf  = player.transform.position - gameObject.transform.position;
+                    vPlayerSelf.Normalize();
                     fdotV        =  Vector3.Dot(vSelf, vPlayerSelf);
                     if (fdotV >= nFanDegree)
                     {
@@ -1896,6 +1898,7 @@ public class MonsterAI : MonoBehaviour
                 if (player.gameObject.activeSelf && player.m_MainHealth.realHealth > 0 && player.gameObject.layer != 0 && DistOf2D(transform.position, player.transform.position) <= nDist)
                 {
                     vPlayerSelf = player.transform.position - gameObject.transform.position;
+                    vPlayerSelf.Normalize();
                     fdotV = Vector3.Dot(vSelf, vPlayerSelf);
                     if (fdotV >= 0.6)
                     {
@@ -2640,7 +2643,13 @@ public class MonsterAI : MonoBehaviour
                 GameObject ObjShoot = GetBulletPre(m_SkillInfos[m_nSkIdx].m_BulletId);
                 if (ObjShoot != null)
                 {
-                    m_CurrentSkBullet = Instantiate(ObjShoot, m_SkillInfos[m_nSkIdx].m_BulletPos.position, Quaternion.identity) as GameObject;
+                    Vector3 vFrom = m_localTrans.position;
+                    vFrom.y += 0.6f;
+                    if (m_SkillInfos[m_nSkIdx].m_BulletPos)
+                    {
+                        vFrom = m_SkillInfos[m_nSkIdx].m_BulletPos.position;
+                    }
+                    m_CurrentSkBullet = Instantiate(ObjShoot, vFrom, Quaternion.identity) as GameObject;
                 }
             }
             else
