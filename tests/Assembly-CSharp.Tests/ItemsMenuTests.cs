@@ -255,6 +255,11 @@ namespace AssemblyCSharp.Tests
             GameUIMessageBox.Instance.DoInputBox(true);
             Assert.True(RunUntil(() => LastSent(180) != null && (byte)LastSent(180).Parameters[0] == (byte)ITEM_OP_CODE.MOVETO_WAREHOUSE));
             Assert.Equal(3, LastSent(180).Parameters[5]);
+
+            tip.showitem(potions, true, false, GameUIEquipProperty.E_WHERE.E_WAREHOUSE); // the tip of a warehouse stack
+            MultiplayManager.Instance.AddNewEvent(MPETypes.ITEM_DETAIL, potions.ItemUID); // its details arrive
+            MultiplayManager.Instance.UpdateEvent();
+            Assert.Equal(new[] { UIUnEquip.EquipBtnType.None, UIUnEquip.EquipBtnType.TakeOutFromWarehouse }, ShownButtons()); // still "Take out"
         }
     }
 }

@@ -21,6 +21,9 @@ public class GameUIEquipProperty : MonoBehaviour {
 	
 	private InvGameItem equipment;
 	public static InvGameItem deliItem;
+	private bool mLastNeedShowButtons = true;
+	private bool mLastSendEquipmentButton = false;
+	private E_WHERE mLastWhere = E_WHERE.E_NONE;
 	//点击一个按钮显示一个tips
 	//左边
 	public GameObject panel1;
@@ -70,11 +73,11 @@ public class GameUIEquipProperty : MonoBehaviour {
 			case MPETypes.ITEM_DETAIL:
 				if (AllData_one.activeSelf && deliItem != null && deliItem.ItemUID == args.UID)
 				{
-					showitem(deliItem, true, false, E_WHERE.E_NONE);
+					showitem(deliItem, mLastNeedShowButtons, mLastSendEquipmentButton, mLastWhere);
 				}
-				if (AllData_two.activeSelf && deliItem != null && deliItem.ItemUID == args.UID)
+				else if (AllData_two.activeSelf && deliItem != null && deliItem.ItemUID == args.UID)
 				{
-					showitem(deliItem, true, false, E_WHERE.E_NONE);
+					showitem(deliItem, mLastNeedShowButtons, mLastSendEquipmentButton, mLastWhere);
 				}
 				break;
 			case MPETypes.AUCTIONITEM_DETAIL:
@@ -102,6 +105,9 @@ public class GameUIEquipProperty : MonoBehaviour {
 								&& GameUIWarehouse.Instance.m_uiRoot.activeSelf;
 
 			deliItem = item;
+			mLastNeedShowButtons = bNeedShowButtons;
+			mLastSendEquipmentButton = bSendEquipmentButton;
+			mLastWhere = eWhere;
 			//左边窗
 			AllData_one.GetComponent<UIEquipProperty>().ShowItemDetails(item, false);
 			//临时存储，为了右拖时提示
