@@ -31,7 +31,7 @@ public class GameUIHUD : MonoBehaviour
         E_GOODSITEM,      
     }
 
-    private E_UISTATUS m_Curstatus;
+    private E_UISTATUS m_Curstatus = (E_UISTATUS)(-1);
 
     public static GameUIHUD Instance
     {
