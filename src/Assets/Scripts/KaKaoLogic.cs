@@ -226,6 +226,7 @@ public class KakaoMsgHandler
             string strRlt = rlt.ToString();
 
             GameUIMessageBox.DoMessageOKBox(GameConfig.GetString(strRlt), null);
+            MultiplayManager.Instance.AddNewEvent(MPETypes.KAKAO_INVITE_KAKAOFRIEND_FAIL);
         }
     }
 

@@ -310,7 +310,7 @@ public class UIKakaoFriendSlot : MonoBehaviour
                 break;
 
             default:
-                break;
+                return;
         }
 
         GameUIMessageBox.HideWaitingBox();
