@@ -260,6 +260,10 @@ public class UIMailPanelControl : MonoBehaviour
         {
             m_detailPrice.text = data.ItemPrice.ToString();
         }
+        else
+        {
+            m_detailPrice.text = "0";
+        }
 
         if (data.MailType == MAIL_TYPE.EMT_FRIEND || data.MailType == MAIL_TYPE.EMT_GUILD)
         {
