@@ -101,7 +101,7 @@ public class OnlineShopManager
 
             if (MAX_SHOPITEM_SORT <= nSort)
             {
-                MAX_SHOPITEM_SORT++;
+                MAX_SHOPITEM_SORT = nSort + 1;
             }
 
             // HOT ITEM
