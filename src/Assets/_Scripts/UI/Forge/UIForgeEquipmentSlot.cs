@@ -14,6 +14,11 @@ public class UIForgeEquipmentSlot : UIItemSlot
         m_slotSets[slot] = this;
     }
 
+    void Start()
+    {
+        m_slotSets[slot] = this;
+    }
+
     public override void OnTooltip(bool show)
     {
         CleanSelectedStatus();
