@@ -135,5 +135,22 @@ namespace AssemblyCSharp.Tests
             Assert.True(centre.goPanels[0].activeSelf);
             Assert.False(centre.goPanels[2].activeSelf);
         }
+
+        // The first recharge gift gone from the open list (already taken): the centre opens without error and the level
+        // gift's tab shows its page.
+        [Fact]
+        public void GiftCentreWithoutTheFirstRechargeGiftOpensAndShowsTheOtherTab()
+        {
+            EnterTheMainCity();
+            UIGoftPanel centre = null;
+            Assert.Empty(Thrown(() =>
+            {
+                centre = OpenGiftCentre(new Hashtable { { 3, new Hashtable() } });
+                Host.Run(1);
+            }));
+            Assert.Null(Tab(centre, "First Recharge"));
+            Tab(centre, "Level Gift").SendMessage("OnClick");
+            Assert.True(centre.goPanels[1].activeSelf);
+        }
     }
 }

@@ -84,7 +84,7 @@ public class ButtonPanelManger : MonoBehaviour
             ui.Reposition(true);
         }
 
-        if (initShowType != -100)
+        if (initShowType != -100 && gt != null)
         {
             showOnePanel(gt);
         }
