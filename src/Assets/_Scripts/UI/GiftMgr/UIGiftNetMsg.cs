@@ -145,7 +145,10 @@ public class UIGiftNetMsg
                         }
                         m_Times[time.activeId] = time;
                     }
-                    UIGoftPanel.instance.rootObject.SetActive(true);
+                    if (UIGoftPanel.instance != null)
+                    {
+                        UIGoftPanel.instance.rootObject.SetActive(true);
+                    }
                 }
                 break;
 
