@@ -22,7 +22,7 @@ public class EquipInjectSoulGrids : MonoBehaviour
 		//Calculate up or down
 		int num = 0;
 		int itemnum = InjectSoulPanel.Instance.GetInjectAmount();
-		KiteSysControl.Instance.KiteSkillcheck.Clear ();
+		InjectSoulPanel.Instance.m_checkList.Clear ();
 		int childnum = transform.childCount;
 		if (itemnum > childnum)
 		{
