@@ -206,6 +206,16 @@ namespace AssemblyCSharp.Tests
             Assert.True(monday.CountLabel.enabled);
             Assert.Equal("5000Gold", tuesday.label.text); // the gold reward: its amount before the bag's name
             Assert.False(tuesday.CountLabel.enabled);
+
+            // Tuesday's reward an item the table lacks: the day shows no name and no count
+            Assert.Empty(Thrown(() =>
+            {
+                Answer(162, new Dictionary<byte, object> { { 4, "2,1" }, { 5, "2001,3;999999,1" } });
+                RunUntil(() => !tuesday.label.enabled);
+            }));
+            Assert.Equal("", tuesday.label.text);
+            Assert.False(tuesday.label.enabled);
+            Assert.False(tuesday.CountLabel.enabled);
         }
     }
 }

@@ -101,7 +101,11 @@ public class EveryDayRewardSlot : MonoBehaviour
 			}
 			if (label != null)
 			{
-				if (baseitem.uid != 777777)
+				if (baseitem == null)
+				{
+					label.text = "";
+				}
+				else if (baseitem.uid != 777777)
 				{
 					label.text = baseitem.name;
 				}
@@ -109,11 +113,11 @@ public class EveryDayRewardSlot : MonoBehaviour
 				{
 					label.text = mItem.num.ToString() + baseitem.name;
 				}
-				label.enabled = true;
+				label.enabled = baseitem != null;
 			}
 			if (CountLabel != null)
 			{
-				if (mItem.num > 1 && baseitem.uid != 777777)
+				if (baseitem != null && mItem.num > 1 && baseitem.uid != 777777)
 				{
 					CountLabel.text = mItem.num.ToString();
 					CountLabel.enabled = true;
