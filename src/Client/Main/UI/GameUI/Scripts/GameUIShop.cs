@@ -53,6 +53,8 @@ public class GameUIShop : MonoBehaviour
     void OnDestroy()
     {
         MultiplayManager.Instance.onMPEvent -= HandleOnlineShopManagerInstanceonRequestSuccess;
+        if (Hero.MyHero != null)
+            Hero.MyHero.onAttrDataChanged -= HandleHeroMyHeroonAttrDataChanged;
         mInstance = null;
     }
     private void Start()
