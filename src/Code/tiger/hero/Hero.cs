@@ -2063,7 +2063,7 @@ public class Hero
             TalentBase tmpTalent;
             foreach (int preTalentID in item.Preconditions)
             {
-                tmpTalent = GameConfig.Instance.TalentDB.FindTalentByID(talentID);
+                tmpTalent = GameConfig.Instance.TalentDB.FindTalentByID(preTalentID);
                 if (!tmpTalent.IsSkillSlot() || tmpTalent.TalentType == 1001)
                 {
                     AddTalent(preTalentID);
