@@ -37,7 +37,6 @@ public class LoadingController : MonoBehaviour
         if (Application.GetStreamProgressForLevel(GameSceneManager.sNextScene) != 1.0f)
         {
             m_bLoadPhase2 = m_bIsLoadStream = true;
-            Application.LoadLevelAsync(GameSceneManager.sNextScene);
         }
         else
         {
