@@ -77,6 +77,8 @@ public class MonsterGenerator
                 if (m_MonsterAssets[i].m_Request == null)
                 {
                     AssetBundle ab = m_MonsterAssets[i].m_WWW.assetBundle;
+                    if (ab == null)
+                        continue;
                     m_MonsterAssets[i].m_Request = ab.LoadAsync(m_MonsterAssets[i].m_name, typeof(GameObject));
                     bLoaded = false;
                     break;
@@ -100,6 +102,8 @@ public class MonsterGenerator
         {
             if (m_MonsterAssets[i].m_name == id)
             {
+                if (m_MonsterAssets[i].m_Request == null)
+                    return null;
                 return (GameObject)m_MonsterAssets[i].m_Request.asset;
             }
         }
@@ -112,7 +116,8 @@ public class MonsterGenerator
         {
             if (m_MonsterAssets[i].m_WWW != null)
             {
-                m_MonsterAssets[i].m_WWW.assetBundle.Unload(true);
+                if (m_MonsterAssets[i].m_WWW.assetBundle != null)
+                    m_MonsterAssets[i].m_WWW.assetBundle.Unload(true);
                 m_MonsterAssets[i].m_WWW.Dispose();
                 m_MonsterAssets[i].m_WWW = null;
                 m_MonsterAssets[i].m_Request = null;
