@@ -71,15 +71,15 @@ public class HeroAttrData
         int nValue = m_AttrData[(int)RoleAttrIndex.Role_BaseAttackPower];
         if (m_OccType == (int)OccupationMask.OCC_MASK_FIRST || m_OccType == (int)OccupationMask.OCC_MASK_FORTH)
         {
-            nValue = GetHeroBaseSTR() * 2;
+            nValue += GetHeroBaseSTR() * 2;
         }
         else if (m_OccType == (int)OccupationMask.OCC_MASK_SECOND)
         {
-            nValue = GetHeroBaseINT() * 2;     
+            nValue += GetHeroBaseINT() * 2;     
         }
         else
         {
-            nValue = GetHeroBaseAGI() * 2;          
+            nValue += GetHeroBaseAGI() * 2;          
         }
         return nValue;
     }
