@@ -122,9 +122,9 @@ public class UIDetailDisableTween : MonoBehaviour
 		// 신의 가호
 		if ( table7_godbless != null && table7_godbless_detail != null ) {
 			if (table7_godbless_detail.GetComponent<UILabel> ().text != string.Empty)
-				table7_godbless_detail.SetActive (true);
+				table7_godbless.SetActive (true);
 			else {
-				table7_godbless_detail.SetActive (false);
+				table7_godbless.SetActive (false);
 				count += 1;
 			}
 		}
