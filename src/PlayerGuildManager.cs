@@ -29,7 +29,7 @@ public class PlayerGuildManager : MonoBehaviour, I_PlayerGuild
 	public Dictionary<int, object> FillDictPurview(string txt)
 	{
 		Dictionary<int, object> dictionary = new Dictionary<int, object>();
-		if (txt.Contains(","))
+		if (txt.Length > 0)
 		{
 			string[] array = txt.Split(new char[]
 			{
