@@ -138,7 +138,7 @@ public class PlayerRoleGuildInfo
 		}
 		string purview = purviewDate.purview;
 		this._PlayerRolePurviewList.Clear();
-		if (purview.Contains(","))
+		if (!string.IsNullOrEmpty(purview))
 		{
 			string[] array = purview.Split(new char[]
 			{
