@@ -492,8 +492,8 @@ public class SimpleBullet : FireThing
 	void ChangeDir()
 	{
 		 Vector3 v3 = Vector3.zero;
-		 v3.x = UnityEngine.Random.Range(-1, 1);
-		 v3.z = UnityEngine.Random.Range(-1, 1);
+		 v3.x = UnityEngine.Random.Range(-1, 2);
+		 v3.z = UnityEngine.Random.Range(-1, 2);
 		 if (v3.x == 0 && v3.z == 0)
 		 {
 		 	v3.x = 1;
@@ -656,6 +656,7 @@ public class SimpleBullet : FireThing
 
 			Vector3 forw = transform.forward;
 			Vector3 vec = otarget.transform.position - transform.position;
+			vec.Normalize();
 			float f = Vector3.Dot(forw, vec);
 			if (f >= 0.4)
 			{
