@@ -329,6 +329,17 @@ namespace AssemblyCSharp.Tests
                 Assert.False(view.m_rootUI.activeSelf);
             }));
         }
+
+        [Fact]
+        public void ANewHeroWithNoChallengeUnlockedCanNeitherStartNorViewRewards()
+        {
+            GameUISurvival entry = Entry();
+            Hero.MyHero.SurvivalFinishedWave = 0; // a new hero: no wave finished, no challenge shown
+            entry.SetShow(true);
+            entry.DoStart(); // pressing Start or View rewards does nothing
+            entry.ViewReward();
+            Assert.False(GameUISurvivalViewReward.Instance.m_rootUI.activeSelf);
+        }
     }
     // The story level selector: the map cards, a map's stages by difficulty, the stage detail and starting it.
     public class ModesMoreLevelSelectorTests : ModesMoreTest

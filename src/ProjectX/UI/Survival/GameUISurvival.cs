@@ -202,6 +202,11 @@ public class GameUISurvival : MonoBehaviour {
 	
 	public void DoStart()
 	{
+		if(m_curShowingData == null)
+		{
+			return;
+		}
+		
 		if(Hero.MyHero.CurCSP < m_curShowingData.stamina)
 		{
 			GameUICSP.Instance.SetShow(true);
@@ -260,6 +265,11 @@ public class GameUISurvival : MonoBehaviour {
 	
 	public void ViewReward()
 	{
+		if(m_curShowingData == null)
+		{
+			return;
+		}
+		
 		int nWave = GameConfig.Instance.StorySectionDB.FindByID(m_curShowingData.storySectionID).regionSectionID;
 		GameUISurvivalViewReward.Instance.DoShow(nWave);
 	}
