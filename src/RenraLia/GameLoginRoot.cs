@@ -232,7 +232,10 @@ public class GameLoginRoot : MonoBehaviour
 				{
 					StartReconnect();
 				}
-				HideLoad();
+				else
+				{
+					HideLoad();
+				}
 				break;
 			case MPETypes.AUTH_FAIL:
 				if (args.UID == 3)
