@@ -728,7 +728,7 @@ public class KiteSysControl : MonoBehaviour
                 m_Kite.GetComponent<KiteFlyFollow>().enabled = false;
                 m_Kite.SetActive(true);
                 m_Kite.layer = Pos.gameObject.layer;
-                Renderer[] childrenRenders = Pos.gameObject.GetComponentsInChildren<Renderer>();
+                Renderer[] childrenRenders = m_Kite.GetComponentsInChildren<Renderer>();
                 foreach (Renderer childrd in childrenRenders)
                 {
                     childrd.gameObject.layer = Pos.gameObject.layer;
