@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -45,6 +46,13 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("Enhance Stone", gems.stone_list[0].name);
             Assert.Null(gems.stone_list[1]);
             Assert.Equal(2, pane.AddstoneGrids.transform.childCount);
+
+            ItemsKit.Say(((EQUIP_PROPERTY)1).ToString(), "Power {0}");
+            InvGameItem helm = ItemsKit.Give(1004);
+            helm.IsIdentify = 1; // as the first identify answer leaves it: identified, no stars yet
+            helm.m_HideEquipProperty = new Dictionary<int, int> { { 1, 5 } };
+            pane.ShowItemDetails(helm, false);
+            Assert.Contains("Power 1\n", pane.IdentifyDetail.text); // the small hidden property shown, without stars
         }
 
         [Fact]

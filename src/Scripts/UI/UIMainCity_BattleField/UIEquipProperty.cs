@@ -149,7 +149,7 @@ public class UIEquipProperty : MonoBehaviour
 				{
 					if(GameUIEquipment.Instance != null)
 						BaseAttack.text = "[ffff00]" + item.Atkvalue;
-					if(GameUIEquipment.Instance.GetAtkDefValue_B(item)>0)
+					if(GameUIEquipment.Instance != null && GameUIEquipment.Instance.GetAtkDefValue_B(item)>0)
 						BaseAttack.text = BaseAttack.text + "+[00ff00]"+ GameUIEquipment.Instance.GetAtkDefValue_B(item);
 					BaseAtkType.text = "[ffffff]" + GameConfig.GetString("TIP_ATK_LABEL");
 				}
@@ -157,7 +157,7 @@ public class UIEquipProperty : MonoBehaviour
 				{
 					if(GameUIEquipment.Instance != null)
 						BaseAttack.text = "[ffff00]" + item.DefValue;
-					if(GameUIEquipment.Instance.GetAtkDefValue_B(item)>0)
+					if(GameUIEquipment.Instance != null && GameUIEquipment.Instance.GetAtkDefValue_B(item)>0)
 						BaseAttack.text = BaseAttack.text + "+[00ff00]"+ GameUIEquipment.Instance.GetAtkDefValue_B(item);
 					BaseAtkType.text = "[ffffff]" + GameConfig.GetString("TIP_DEF_LABEL");
 				}
@@ -320,8 +320,11 @@ public class UIEquipProperty : MonoBehaviour
 								}
 								else if(pair.Value < 10 && pair.Value > 0)
 								{
+									if(item.identify_star.ContainsKey(pair.Key))
 									IdentifyDetail.text +=  "     " + ItemTipPanel.kBlue2 + string.Format(strTmp,"1") + "  (" + 
 											(GetStarNum(item.identify_star[pair.Key],pair.Value,item)).ToString() + GameConfig.GetString("LBL_STAR") + ")\n";
+									else
+										IdentifyDetail.text +=  "     " + ItemTipPanel.kBlue2 + string.Format(strTmp,"1") + "\n";
 									if(IdentifyGrids != null)
 									{
 										IdentifyGrids.GetComponent<UIequipSquareGrid>().squareNum = IdentifyGrids.GetComponent<UIequipSquareGrid>().squareNum + 1;
