@@ -21,6 +21,7 @@ public class WeaponInf : MonoBehaviour
 
     public Transform m_BundleEffectPos;//特效绑定
     GameObject m_BundleEffect;
+    int m_HoldEffectLoadSeq = 0;
 
 	void Awake()
 	{
@@ -65,6 +66,7 @@ public class WeaponInf : MonoBehaviour
     }
     public void ApplyHoldEffect()
     {
+        m_HoldEffectLoadSeq++;
         if (m_BundleEffect != null)
         {
             ObjectPool.poolHandle.DestroyObject(m_BundleEffect);
@@ -83,6 +85,7 @@ public class WeaponInf : MonoBehaviour
 
     public IEnumerator LoadHoldEffect(string nn)
     {
+        int nSeq = m_HoldEffectLoadSeq;
         short nError = 0;
         while (!AssetHolder.Instance.HasWpEffectPre(nn))
         {
@@ -93,6 +96,10 @@ public class WeaponInf : MonoBehaviour
                 yield break;
             }
             yield return new WaitForFixedUpdate();
+        }
+        if (nSeq != m_HoldEffectLoadSeq)
+        {
+            yield break;
         }
         GameObject pre = AssetHolder.Instance.GetWpEffectPre(nn);
         if (pre != null)
