@@ -156,6 +156,9 @@ public UISprite[] herofaces;
 			yield return tmp_www;
 			if (tmp_www.error != null)
             {
+				Debug.LogError(url + " : " + tmp_www.error);
+				m_loadingUIRoot.StartHideEffect();
+				GameUIMessageBox.DoMessageOKBox(GameConfig.GetString("GAME_RES_LOAD_ERR"), null);
 				tmp_www.Dispose();
 				tmp_www = null;
 				yield break;
