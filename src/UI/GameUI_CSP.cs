@@ -95,7 +95,7 @@ public class GameUICSP : MonoBehaviour
     {
         if (bYes)
         {
-            m_bSendRequest = false;
+            m_bSendRequest = true;
 
             Game.Instance.RequestAddCSP(m_nWillRecoverLevel);
         }

@@ -38,14 +38,18 @@ namespace AssemblyCSharp.Tests
             Host.Run(2);
             csp.SetShow(true);
 
+            csp.RecoverCSP(2); // 150 > 100 diamonds
+            Assert.True(box.m_notEnoughMoneyBox.activeSelf);
+            box.CloseNotEnoughMoneyBox();
+
             csp.RecoverCSP(1); // second level costs 60 at the third recovery
             Assert.True(box.m_MsgBoxPanel.activeSelf);
             Assert.Equal(string.Format(GameConfig.GetString("CSP_RECOVER_COST"), 60), box.m_txtContent.text);
             box.m_Yes.SendMessage("OnClick");
             Assert.Equal(1, HeroTests.Sent(188).Parameters[1]);
 
-            csp.RecoverCSP(2); // 150 > 100 diamonds
-            Assert.True(box.m_notEnoughMoneyBox.activeSelf);
+            csp.RecoverCSP(1); // a second recovery before the server's answer is not asked for again
+            Assert.False(box.m_MsgBoxPanel.activeSelf);
         }
 
         // the box's buttons as its prefab holds them
