@@ -288,9 +288,9 @@ public class GameUITicket : MonoBehaviour
             //金币不够
             if (Hero.MyHero.Gold < nNeedGold)
             {
-                needBagNum = (nNeedGold - (int)Hero.MyHero.Gold) / GlodNumByVipGlod * vipGlodToBag + 1;
+                needBagNum = (nNeedGold - (int)Hero.MyHero.Gold) / GlodNumByVipGlod + 1;
                 //提示金币不足
-                GameUIMessageBox.Instance.DoNotEnoughMoneyBox(GlodNumByVipGlod * needBagNum);
+                GameUIMessageBox.Instance.DoNotEnoughMoneyBox(nNeedGold - (int)Hero.MyHero.Gold);
                 return false;
             }
         }

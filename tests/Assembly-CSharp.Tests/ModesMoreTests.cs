@@ -492,6 +492,7 @@ namespace AssemblyCSharp.Tests
                 Assert.NotNull(WaitSentOp(194));
                 ticket.ticketBox[0].OnClick(); // the next box costs 500 gold: more than held
                 Assert.True(box.m_notEnoughMoneyBox.activeSelf);
+                Assert.Equal(string.Format(GameConfig.GetString("QUICKPAYGOLD"), 200, 100, 20000), box.m_notEnoughMoneyBoxContent.text); // short by 200 gold: one 100-diamond pack
                 ticket.m_btnClose.SendMessage("OnClick");
                 Assert.Equal("Close? Unclaimed rewards will be lost.", box.m_txtContent.text); // the close button asks first
             }));
