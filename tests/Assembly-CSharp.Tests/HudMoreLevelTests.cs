@@ -102,6 +102,11 @@ namespace AssemblyCSharp.Tests
             death.SetDeathUI(GameUIDeath.E_DEATH_TYPE.E_WILD); // as a wild map shows it (the map table has none)
             death.m_btnForceRevive.SendMessage("OnClick");
             Assert.Equal("Use a revive potion to revive here?", box.m_txtContent.text);
+
+            death.SetDeathUI(GameUIDeath.E_DEATH_TYPE.E_GUILD); // in a guild map, once the countdown ends the revive is the free one
+            death.StartDeathCountDown(-1);
+            death.m_btnRevive.SendMessage("OnClick");
+            Assert.Equal((byte)0, HeroTests.Sent(167).Parameters[0xF4]); // not the potion (1) nor diamonds (2)
         }
 
         [Fact]

@@ -208,7 +208,7 @@ public class GameUIDeath : MonoBehaviour
 
     public void OnBtnGameOverContinue()
     {
-        if (m_curDeathType == E_DEATH_TYPE.E_WILD)
+        if (m_curDeathType == E_DEATH_TYPE.E_WILD || m_curDeathType == E_DEATH_TYPE.E_GUILD)
         {
             Game.Instance.HeroRevive(0, 0);
         }
