@@ -68,7 +68,7 @@ public class GoftItem : MonoBehaviour
             if (gb.RewardFour != 0)
             {
                 ItemBase ib4 = GameConfig.Instance.ItemDatabase.FindItemByID(gb.RewardFour);
-                setSlot(items[0], ib4, gb.AmountFour);
+                setSlot(items[3], ib4, gb.AmountFour);
             }
         }
         else
