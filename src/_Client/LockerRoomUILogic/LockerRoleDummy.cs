@@ -215,5 +215,12 @@ public class LockerRoleDummy : MonoBehaviour {
 			m_lblCenterContent.enabled = true;
             m_deleteButton.enabled = true;
         }
+		else if(mChild != null)
+		{
+			PlayerDress pDress = mChild.GetComponent(typeof(PlayerDress)) as PlayerDress;
+			pDress.ChangeDressingItems(ModelIDs);
+			pDress.ClearUpdateSuitFlag();
+			m_deleteButton.enabled = true;
+		}
 	}
 }
