@@ -24,7 +24,7 @@ public class LockerRoomButtonRoleType : MonoBehaviour {
 
 	void OnDisable()
 	{
-		m_allSlots[RoleType] = null;
+		m_allSlots.Remove(RoleType);
 	}
 	
 	public void SetNormal()
