@@ -121,7 +121,7 @@ public class EnhanceCalculate {
 			}
 			else
 			{
-				if(Hero.MyHero.VipGold >= Diamond_price)
+				if(Hero.MyHero.Gold >= coins_price)
 				{
 					enhance_IsFullfill = true;
 				}
