@@ -136,6 +136,7 @@ public class GameConfigLoader : MonoBehaviour
             {
                 tmp_www.Dispose();
                 tmp_www = null;
+                ms_configError = true;
                 yield break;
             }
 
