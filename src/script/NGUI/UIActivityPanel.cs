@@ -161,7 +161,10 @@ public class UIActivityPanel : MonoBehaviour {
     public void ClickTabBtn(E_TabPanal newPanal)
     {
         if (m_CurPanal == newPanal)
+        {
+            ShowTabPanal(newPanal, true);
             return;
+        }
 
         ShowTabPanal(m_CurPanal, false);
         ShowTabPanal(newPanal, true);
