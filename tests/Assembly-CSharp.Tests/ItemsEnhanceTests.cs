@@ -199,6 +199,9 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("Item_Stone_05", stoneTip.Icon.spriteName);
             Assert.Equal("1/1", stoneTip.Num.text);
             Assert.EndsWith(" [c81919]0[-]", stoneTip.Price.text);
+            panel.kItem = ItemsKit.Give(1001);
+            stoneTip.gameObject.SendMessage("OnActivate"); // not ticked: the fee of washing the chosen sword, in diamonds
+            Assert.Equal("Cost: 52 diamonds", stoneTip.Price.text); // not the stone's own fee in gold
         }
 
         [Fact]

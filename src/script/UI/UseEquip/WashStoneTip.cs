@@ -53,15 +53,16 @@ public class WashStoneTip : MonoBehaviour
         {
             Price.text = GameConfig.GetString("LBL_IDENTIFYRESULT") + " [c81919]0[-]";
         }
-        else
+        else if (UIEnhancePanel.Instance.kItem != null)
         {
+            string washPrice = WashCalculate.GetWashyPrice(UIEnhancePanel.Instance.kItem).ToString();
             if (WashCalculate.iscoins == true)
             {
-                Price.text = GameConfig.GetString("LBL_IDENTIFYRESULT") + WashCalculate.GetWashyPrice(wItem).ToString() + GameConfig.GetString("LBL_MONEY");
+                Price.text = GameConfig.GetString("LBL_IDENTIFYRESULT") + washPrice + GameConfig.GetString("LBL_MONEY");
             }
             else
             {
-                Price.text = GameConfig.GetString("LBL_IDENTIFYRESULT") + WashCalculate.GetWashyPrice(wItem).ToString() + GameConfig.GetString("LBL_DIAMOND");
+                Price.text = GameConfig.GetString("LBL_IDENTIFYRESULT") + washPrice + GameConfig.GetString("LBL_DIAMOND");
             }
         }
     }
