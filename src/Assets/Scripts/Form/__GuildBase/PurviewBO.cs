@@ -63,7 +63,7 @@ public class PurviewBO : MonoBehaviour
     private Dictionary<int, object> FillDictPurview(string txt)
     {
         Dictionary<int, object> dict = new Dictionary<int, object>();
-        if (txt.Contains(","))
+        if (txt.Length > 0)
         {
             string[] arr = txt.Split(',');
             if (arr.Length > 0)
