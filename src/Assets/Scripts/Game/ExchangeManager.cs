@@ -127,7 +127,7 @@ public class ExchangeManager
                 }
                 if (nSort >= MAX_SHOPITEM_SORT)
                 {
-                    MAX_SHOPITEM_SORT++;
+                    MAX_SHOPITEM_SORT = nSort + 1;
                 }
             }
         }
