@@ -93,7 +93,7 @@ public class GuildShopManager
             //最大的页别为
             if (MAX_SHOPITEM_SORT <= nCategory)
             {
-                MAX_SHOPITEM_SORT++;
+                MAX_SHOPITEM_SORT = nCategory + 1;
             }
         }
 
