@@ -329,6 +329,17 @@ namespace AssemblyCSharp.Tests
                 Assert.False(view.m_rootUI.activeSelf);
             }));
         }
+
+        [Fact]
+        public void ANewHeroWithNoChallengeUnlockedCanNeitherStartNorViewRewards()
+        {
+            GameUISurvival entry = Entry();
+            Hero.MyHero.SurvivalFinishedWave = 0; // a new hero: no wave finished, no challenge shown
+            entry.SetShow(true);
+            entry.DoStart(); // pressing Start or View rewards does nothing
+            entry.ViewReward();
+            Assert.False(GameUISurvivalViewReward.Instance.m_rootUI.activeSelf);
+        }
     }
     // The story level selector: the map cards, a map's stages by difficulty, the stage detail and starting it.
     public class ModesMoreLevelSelectorTests : ModesMoreTest
@@ -481,6 +492,7 @@ namespace AssemblyCSharp.Tests
                 Assert.NotNull(WaitSentOp(194));
                 ticket.ticketBox[0].OnClick(); // the next box costs 500 gold: more than held
                 Assert.True(box.m_notEnoughMoneyBox.activeSelf);
+                Assert.Equal(string.Format(GameConfig.GetString("QUICKPAYGOLD"), 200, 100, 20000), box.m_notEnoughMoneyBoxContent.text); // short by 200 gold: one 100-diamond pack
                 ticket.m_btnClose.SendMessage("OnClick");
                 Assert.Equal("Close? Unclaimed rewards will be lost.", box.m_txtContent.text); // the close button asks first
             }));
