@@ -56,8 +56,7 @@ public class GuildOnlineShop : MonoBehaviour
     void OnDestroy()
     {
         MultiplayManager.Instance.onMPEvent -= HandleGuildShopManagerInstanceonRequestSuccess;
-        if (Hero.MyHero != null)
-            Hero.MyHero.onAttrDataChanged -= HandleHeroMyHeroonAttrDataChanged;
+        Hero.MyHero.onAttrDataChanged -= HandleHeroMyHeroonAttrDataChanged;
         mInstance = null; 
     }
 

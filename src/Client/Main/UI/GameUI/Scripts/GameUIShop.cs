@@ -53,8 +53,7 @@ public class GameUIShop : MonoBehaviour
     void OnDestroy()
     {
         MultiplayManager.Instance.onMPEvent -= HandleOnlineShopManagerInstanceonRequestSuccess;
-        if (Hero.MyHero != null)
-            Hero.MyHero.onAttrDataChanged -= HandleHeroMyHeroonAttrDataChanged;
+        Hero.MyHero.onAttrDataChanged -= HandleHeroMyHeroonAttrDataChanged;
         mInstance = null;
     }
     private void Start()
