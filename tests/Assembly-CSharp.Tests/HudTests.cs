@@ -38,6 +38,16 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void BoxesAskedForBetweenScenesAreSkipped()
+        {
+            Assert.Null(GameUIMessageBox.Instance); // no scene holds a message box
+            GameUIMessageBox.DoMessageOKBox("Disconnected");
+            GameUIMessageBox.DoMessageBox("Leave the team?", null);
+            GameUIMessageBox.ShowWaitingBox("Loading");
+            GameUIMessageBox.DoInputBox("Name your guild", null, "OK");
+        }
+
+        [Fact]
         public void InputBoxHandsTheTypedTextToItsHandler()
         {
             GameUIMessageBox box = PlaceMessageBox();

@@ -210,9 +210,9 @@ public class GameUIMessageBox : MonoBehaviour
 
 	public static void DoMessageBox(string showContent, string btnYes, string btnNo, MsgBoxResultHandler handler, bool B_quickteam = false)
 	{
-		Instance.ClearAllMsgBox();
 		if (Instance != null)
 		{
+			Instance.ClearAllMsgBox();
 			if (B_quickteam)
 			{
 				if (Instance.m_QuickTeam != null)
@@ -265,9 +265,9 @@ public class GameUIMessageBox : MonoBehaviour
 
 	public static void ShowWaitingBox(string showContent)
 	{
-		Instance.ClearAllMsgBox();
          if (Instance != null)
 		{
+			Instance.ClearAllMsgBox();
 			Instance.m_waitingBoxExit.SetActive(true);
 			Instance.m_waitingBoxPanel.SetActive(true);
 			Instance.m_txtWaitingBox.text = showContent;
@@ -285,9 +285,9 @@ public class GameUIMessageBox : MonoBehaviour
 
 	public static void DoInputBox(string showContent, InputBoxResultHandler handler, string buttonContent, string defaultString = "",INPUT_TYPE type = INPUT_TYPE.NullType, int maxChar = 0)
 	{
-		Instance.ClearAllMsgBox();
 		if (Instance != null)
 		{
+			Instance.ClearAllMsgBox();
 			Instance.m_inputBoxPanel.SetActive(true);
 			Instance.m_txtInputBox.text = showContent;
 			Instance.m_inputBox.text = defaultString;
@@ -321,9 +321,9 @@ public class GameUIMessageBox : MonoBehaviour
 
 	public static void DoMessageOKBox(string showContent, OkBoxResultHandler handler = null)
 	{
-		Instance.ClearAllMsgBox();
 		if (Instance != null)
 		{
+			Instance.ClearAllMsgBox();
 			Instance.m_txtOkBox.text = showContent;
 			Instance.m_MsgOkBox.SetActive(true);
 			Instance.onOkBoxEvent = handler;
