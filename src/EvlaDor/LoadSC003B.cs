@@ -24,6 +24,7 @@ public class LoadSC003B : MonoBehaviour
         if (m_download.error != null)
         {
             Debug.LogError(m_download.error);
+            yield break;
         }
 
         m_request = m_download.assetBundle.LoadAsync("SC003_B", null);

@@ -124,6 +124,7 @@ public class LoadingController : MonoBehaviour
         if (m_download.error != null)
         {
             Debug.LogError(m_download.error);
+            yield break;
         }
 
         m_request = m_download.assetBundle.LoadAsync(GameSceneManager.sNextScene, null);
