@@ -32,7 +32,18 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             Place<NetMsgHandler>();
-            InvGameItem sword = ItemsKit.Give(1001);
+            Hashtable bag = new Hashtable
+            {
+                { 1, new Hashtable { { (byte)ITEM_OP_PARAM.PARAM_ITEM_UID, 77 }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BASEUID, 1001 },
+                    { (byte)ITEM_OP_PARAM.PARAM_ITEM_COUNTOFSTACK, 1 }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BINDFLAG, 0 }, { (byte)2, 2 }, { (byte)3, 0 } } },
+            };
+            Peer.ServerRespond(new OperationResponse // the bag list: no property block
+            {
+                OperationCode = 180,
+                Parameters = new Dictionary<byte, object> { { 0, (byte)1 }, { 15, bag } }
+            });
+            Assert.True(RunUntil(() => Hero.MyHero.GetItemByUID(77) != null));
+            InvGameItem sword = Hero.MyHero.GetItemByUID(77);
 
             sword.CheckItemDetail();
             Assert.True(RunUntil(() => LastSent(180) != null));

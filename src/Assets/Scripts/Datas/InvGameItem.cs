@@ -293,10 +293,10 @@ public class InvGameItem
             {
                 m_GodBlessLevel = (int)ht[(byte)ITEM_OP_PARAM.PARAM_ITEM_GOD_BLESS];
             }
-        }
 
-        m_gotDetail = true;
-        m_requestDetail = false;
+            m_gotDetail = true;
+            m_requestDetail = false;
+        }
     }
 
     /// <summary>
