@@ -132,6 +132,7 @@ namespace AssemblyCSharp.Tests
         public void EnemyTabAsksForTheEnemyListAndShowsIt()
         {
             PlaceFriends();
+            Hero.MyHero.AddOneFriend(new cFriendInfo { m_Name = "Bob", m_Online = 1, m_RoleId = 42, m_Level = 30 });
             friends.SelectEnemy(true);
             Assert.Equal((byte)MutualSystem.MutualParam.getEnemyList, SocialChatTests.Sent(166)[0]);
 
@@ -140,6 +141,11 @@ namespace AssemblyCSharp.Tests
 
             Assert.True(RunUntil(() => MutualSystem.instance.isEnemy("Foe")));
             Assert.True(Hero.MyHero.IsFriend("Foe")); // the panel shows the enemies in its list
+
+            friends.SelectEnemy(true); // the tab again, then back to the friends
+            friends.SelectTabList(true);
+            Assert.True(Hero.MyHero.IsFriend("Bob"));
+            Assert.False(Hero.MyHero.IsFriend("Foe"));
         }
 
         [Fact]

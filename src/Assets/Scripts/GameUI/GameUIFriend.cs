@@ -33,6 +33,7 @@ public class GameUIFriend : MonoBehaviour {
 #region 数据
 	bool m_firstGetEnemy = true;
 	bool m_firstGetShield = true;
+	List<cFriendInfo> m_FriendList = new List<cFriendInfo>();//敌人、黑名单页借用好友列表显示,好友暂存于此
 	Dictionary<byte,object> m_SendData = new Dictionary<byte, object>();
 	FriendData_iis m_FriendAddRlt = new FriendData_iis();
 	FriendData_iis m_FriendAddReply = new FriendData_iis();
@@ -93,6 +94,8 @@ public class GameUIFriend : MonoBehaviour {
 		if (bChecked)
 		{
 			m_PanalList.SetActive(true );
+			if (m_currenPanel != Panel.friend)
+				addToDisplay(ref m_FriendList);
 			m_currenPanel = Panel.friend;
 			RefreshList();
 		}
@@ -106,6 +109,7 @@ public class GameUIFriend : MonoBehaviour {
 	{
 		if (bChecked)
 		{
+			KeepFriendList();
 			m_currenPanel = Panel.enemy;
 			if(m_firstGetEnemy){
 				MutualSystem.instance.sendGetEnemyList();
@@ -125,6 +129,7 @@ public class GameUIFriend : MonoBehaviour {
 	{
 		if (bChecked)
 		{
+			KeepFriendList();
 			m_currenPanel = Panel.shield;
 			if(m_firstGetShield){
 				Hero.MyHero.ClearFriends();
@@ -139,6 +144,15 @@ public class GameUIFriend : MonoBehaviour {
 		{
 			
 		}
+	}
+
+	void KeepFriendList()
+	{
+		if (m_currenPanel != Panel.friend)
+			return;
+		m_FriendList.Clear();
+		for (int i = 0; i < Hero.MyHero.GetFriendCount(); i++)
+			m_FriendList.Add(Hero.MyHero.GetFriendInfo(i, false));
 	}
 
 	#region 界面数据刷新
