@@ -169,6 +169,14 @@ namespace AssemblyCSharp.Tests
             Assert.Contains("Leader", names);
             Assert.Contains("Ann", names);
             Assert.True(GameUITeamSystem_Team.Instance.IsShow()); // the finder shows the team joined
+
+            Peer.ServerRespond(new OperationResponse
+            {
+                OperationCode = 155,
+                Parameters = new Dictionary<byte, object> { { 3, 1 }, { 2, 1 }, { 1, new Dictionary<byte, object>() } } // no team left
+            });
+            Assert.True(RunUntil(() => !first.m_RootUI.activeSelf));
+            Assert.Equal("1 / 1", list.m_Page.text);
         }
 
         [Fact]

@@ -530,8 +530,8 @@ public class GameUITeamSystem_List : MonoBehaviour
                                 }
                             }
                         }
-                        Refresh();
                     }
+                    Refresh();
                     break;
                 case 9:
                     GameUIMessageBox.HideWaitingBox();
