@@ -343,6 +343,10 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(string.Format(GameConfig.GetString("ID_Guild_Holy_Msg_1"), 500), GameUIMessageBox.Instance.m_txtContent.text);
             GameUIMessageBox.Instance.DoBtnYes();
             Assert.Equal(1, Sent(SentGuild(SubOperationCode.Guild_Change_Holy), ParameterCode.GuildHolyID));
+
+            select.ShowGridView(new MessageEventInfo { dict = { { 1, "1,Qinglong,a,1" }, { 2, "2,Suzaku,b,2" } } }); // rows the server sends
+            Assert.Equal(new[] { 1, 2 }, new[] { rows[0].HolyType, rows[1].HolyType });
+            Assert.Same(rows[1], select.currentRow); // the guild's own relic chosen
         }
     }
     // The tech tab: the guild's skills two to a page, contributing gold, tokens or diamonds to one.

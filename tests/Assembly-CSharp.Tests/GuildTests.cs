@@ -233,6 +233,12 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(6, db.GetDataTable(1).Count);
             Assert.Equal("Qinglong", db.GetDataTable(1)[1].Name);
             Assert.Equal("Peacock", Assert.Single(db.GetDataTable(2).Values).Name);
+
+            db.LoadGuildHolyTable(new MessageEventInfo { dict = { { 1, "5,x,y,2" }, { -1, "900" } } }); // the server's rows
+            Assert.Equal("Suzaku", GuildClientDB.GuildHolyList[1].Name); // type 2's name from the table
+            Assert.Equal(2, GuildClientDB.GuildHolyList[1].HolyType);
+            Assert.Equal(900, db.playerGuildManager.GetCreateGuildDiamond());
+            GuildClientDB.GuildHolyList = null;
         }
     }
 

@@ -154,13 +154,13 @@ public class GuildClientDB : MonoBehaviour
 							int.TryParse(array[0], out result);
 							guildHolyInfo.ID = result;
 							result = 0;
+							int.TryParse(array[3], out result);
+							guildHolyInfo.HolyType = result;
+							result = 0;
 							int.TryParse(guildHolyInfo.Level, out result);
 							GuildHolyInfo info = GuildHolyDetailConfigDB.Instance.GetInfo(guildHolyInfo.HolyType, result);
 							guildHolyInfo.Name = info.Name;
 							guildHolyInfo.EffectText = info.EffectText;
-							result = 0;
-							int.TryParse(array[3], out result);
-							guildHolyInfo.HolyType = result;
 							dictionary.Add(num, guildHolyInfo);
 						}
 					}

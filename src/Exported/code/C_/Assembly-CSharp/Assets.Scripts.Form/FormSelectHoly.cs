@@ -196,7 +196,7 @@ public class FormSelectHoly : DataGridPagingBase
             {
                 GuildHolyInfo key = new GuildHolyInfo();
 
-                //ID,Name, EffectText
+                //ID,Name, EffectText, HolyType
                 string rowTxt = kv.Value.ToString();
                 string[] arr = rowTxt.Split(',');
 
@@ -206,6 +206,9 @@ public class FormSelectHoly : DataGridPagingBase
                 key.ID = ID;
                 key.Name = arr[1];
                 key.EffectText = arr[2];
+                int HolyType = 0;
+                int.TryParse(arr[3], out HolyType);
+                key.HolyType = HolyType;
                 lst.Add(key);
             }
         }
