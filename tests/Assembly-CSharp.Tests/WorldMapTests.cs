@@ -15,6 +15,7 @@ namespace AssemblyCSharp.Tests
             MapManager.Instance.ClearMapData();
             StoryMapDesignDatabase.Instance.m_mapDesignSet.Clear();
             base.Dispose();
+            Hero.mInstance = null;
         }
 
         [Fact]
@@ -26,6 +27,28 @@ namespace AssemblyCSharp.Tests
             StoryMapDesign design = StoryMapDesignDatabase.Instance.m_mapDesignSet["SC003_A"].Designs[0]; // ServerMap/SC003_A.xml
             Assert.Equal(1, design.mapDesignID);
             Assert.Empty(story.m_triggers); // the design's triggers: none yet
+        }
+
+        [Fact]
+        public void AllPlayersInBoxHoldsOnlyWhileEveryPlayerStandsInside()
+        {
+            Place<usePhoton>();
+            MapCondition inBox = new MapConditionWorld().CreateCondition(new StoryMapConditionData { conditionType = 1, parameters = "0;0;200000;200000" });
+            Hero.MyHero.heroObj = new GameObject("Hero");
+            Hero.MyHero.heroObj.transform.position = new Vector3(1, 0, 1);
+            Assert.True(inBox.IsTrue());
+
+            GameObject other = new GameObject("Other");
+            other.AddComponent<RoleData>();
+            other.AddComponent<PlayerController>();
+            other.AddComponent<Health>();
+            other.transform.position = new Vector3(5, 0, 1);
+            Host.Run(1);
+            Assert.False(inBox.IsTrue()); // another player still outside
+            other.transform.position = new Vector3(1, 0, 1.5f);
+            Assert.True(inBox.IsTrue());
+            Hero.MyHero.heroObj.transform.position = new Vector3(1, 0, 3);
+            Assert.False(inBox.IsTrue());
         }
 
         // The local player's body as a trigger sees it: tagged Player, with its role data and collider.

@@ -31,7 +31,7 @@ public class MapConditionAllPlayerInBox:MapCondition
         {
             ShadowPlayer shadowPlayer = keyValue.Value;
             var p = shadowPlayer.m_controller.transform.position;
-            if(p.x > x1 && p.x < x2 && p.z > z1 && p.z < z2)
+            if(!(p.x > x1 && p.x < x2 && p.z > z1 && p.z < z2))
             {
                 return false;
             }
@@ -41,11 +41,11 @@ public class MapConditionAllPlayerInBox:MapCondition
             var p = Hero.MyHero.heroObj.transform.position;
             if (p.x > x1 && p.x < x2 && p.z > z1 && p.z < z2)
             {
-                return false;
+                return true;
             }
             else
             {
-                return true;
+                return false;
             }
         }
         return false;
