@@ -75,7 +75,7 @@ public class GameLoginRoot : MonoBehaviour
 		}
 
 		accountName = PlayerPrefs.GetString("SAV_AC");
-		accountPassword = PlayerPrefs.GetString("SAV_PS");
+		accountPassword = GameUILogin.ms_savedPassword;
 		
 		GameConfig.CreateInstance();
 		

@@ -32,6 +32,7 @@ namespace AssemblyCSharp.Tests
         {
             Game.Instance.Disconnect();
             Game.Instance.IsEnterLoginYYY = Game.Instance.IsEnterLoginServer = Game.Instance.IsEnterGameServer = false;
+            GameUILogin.ms_savedPassword = string.Empty;
             GameUISettings.mAutoAim = 0; // as the settings panel reads it at login
             RoleLoginDataHandle.Instance.ClearData(); // the account's roles
             Host.Reset();

@@ -34,11 +34,12 @@ namespace AssemblyCSharp.Tests
         }
 
         // Typed account and password, sent with the login button, up to the game server's login operation.
-        void LogInToGameServer(string account, string password)
+        void LogInToGameServer(string account, string password, bool saveAccount = false)
         {
             PlaceLoginScene();
             GameUILogin.Instance.mTxtAcount.text = account;
             GameUILogin.Instance.mTxtPassword.text = password;
+            GameUILogin.Instance.m_saveAccount.isChecked = saveAccount;
             GameObject button = new GameObject("LoginButton");
             button.AddComponent<LoginButtonLogin>().m_type = LoginButtonLogin.BUTTON_TYPE.ACCOUNTLOGIN;
             button.SendMessage("OnClick");
@@ -92,11 +93,17 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void LoginButtonConnectsAndSendsTheTypedAccount()
         {
-            LogInToGameServer("hero01", "secret");
+            LogInToGameServer("hero01", "secret", true);
 
             Dictionary<byte, object> login = LastSent(248).Parameters;
             Assert.Equal("hero01", login[0]);
             Assert.Equal("secret", login[1]);
+            Assert.Equal("hero01", PlayerPrefs.GetString("SAV_AC")); // the account kept as asked
+            Assert.Equal("", PlayerPrefs.GetString("SAV_PS")); // the password never on the device
+            Application.LoadLevel("Ayala"); // back at the login scene in this run
+            Host.Run(10);
+            Assert.Equal("secret", GameUILogin.Instance.mTxtPassword.text);
+            Assert.Equal("secret", GameLoginRoot.Instance.accountPassword);
         }
 
         [Fact]

@@ -88,7 +88,7 @@ namespace AssemblyCSharp.Tests
             PlaceLoginScene();
             GameUILogin login = GameUILogin.Instance;
             Assert.Equal("saved01", login.mTxtAcount.text);
-            Assert.Equal("pw01", login.mTxtPassword.text);
+            Assert.Equal("", login.mTxtPassword.text); // a password stored on the device is not read
 
             Game.Instance.yyy_clientsdk = "Sogou";
             Game.Instance.isKorea = true;

@@ -26,6 +26,7 @@ public class GameUILogin : MonoBehaviour
     public UIInput mTxtAcount;
 	public UIInput mTxtPassword;
 	public UICheckbox m_saveAccount;
+	public static string ms_savedPassword = string.Empty;//密码只保存在本次运行中,不写入本地
 	
 	private E_UISTATUS mCurStatus;
 
@@ -47,7 +48,7 @@ public class GameUILogin : MonoBehaviour
 	void Start ()
 	{
         mTxtAcount.text = PlayerPrefs.GetString("SAV_AC");
-        mTxtPassword.text = PlayerPrefs.GetString("SAV_PS");
+        mTxtPassword.text = ms_savedPassword;
         mTxtPassword.label.password = true;
 	}
 	
@@ -56,13 +57,15 @@ public class GameUILogin : MonoBehaviour
         if (m_saveAccount.isChecked)
         {
             PlayerPrefs.SetString("SAV_AC", this.mTxtAcount.text);
-            PlayerPrefs.SetString("SAV_PS", this.mTxtPassword.text);
+            PlayerPrefs.SetString("SAV_PS", string.Empty);
+            ms_savedPassword = this.mTxtPassword.text;
             PlayerPrefs.Save();
         }
         else
         {
             PlayerPrefs.SetString("SAV_AC", string.Empty);
             PlayerPrefs.SetString("SAV_PS", string.Empty);
+            ms_savedPassword = string.Empty;
             PlayerPrefs.Save();
         }
 	}
