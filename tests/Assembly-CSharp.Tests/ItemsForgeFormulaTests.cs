@@ -32,11 +32,7 @@ namespace AssemblyCSharp.Tests
         {
             Connect();
             Place<NetMsgHandler>();
-            Hashtable bag = new Hashtable
-            {
-                { 1, new Hashtable { { (byte)ITEM_OP_PARAM.PARAM_ITEM_UID, 77 }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BASEUID, 1001 },
-                    { (byte)ITEM_OP_PARAM.PARAM_ITEM_COUNTOFSTACK, 1 }, { (byte)ITEM_OP_PARAM.PARAM_ITEM_BINDFLAG, 0 }, { (byte)2, 2 }, { (byte)3, 0 } } },
-            };
+            Hashtable bag = new Hashtable { { 1, NetworkTests.NetItem(77, 1001, 1, 0, 2) } };
             Peer.ServerRespond(new OperationResponse // the bag list: no property block
             {
                 OperationCode = 180,

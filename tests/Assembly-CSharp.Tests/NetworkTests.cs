@@ -114,7 +114,7 @@ namespace AssemblyCSharp.Tests
         }
 
         // An item as the server sends it: its bag position (key 2) and index there (key 3) beside the item's own keys.
-        static Hashtable NetItem(int uid, int baseId, int count, int index, int position)
+        internal static Hashtable NetItem(int uid, int baseId, int count, int index, int position)
         {
             return new Hashtable
             {
